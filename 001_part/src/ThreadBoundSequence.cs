@@ -1,0 +1,31 @@
+using System;
+using System.Diagnostics;
+
+internal static partial class ThreadBoundTypes
+{
+	internal sealed partial class ThreadBoundSequence : SequenceBase<int>, IThreadBound, IProvider<int>, IRefreshable, ISequenceCursor
+	{
+		private int state;
+
+		private int current;
+
+		private int initialThreadId;
+
+		private int workingLimit;
+
+		public int Limit;
+
+		private int index;
+
+		private IProvider<int> source;
+
+		[DebuggerHidden]
+		public ThreadBoundSequence(int state)
+		{
+			this.state = state;
+			// Records the constructing thread's managed id; Limit and workingLimit are left at
+			// zero.
+			initialThreadId = Environment.CurrentManagedThreadId;
+		}
+	}
+}

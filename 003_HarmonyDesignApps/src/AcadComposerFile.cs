@@ -1,0 +1,1306 @@
+using System.IO;
+using System.Xml;
+using Harmony.Common;
+
+namespace Harmony.DesignApps
+{
+    /// <summary>
+    /// Reads or writes an encrypted xml instructions file for AutoCAD that has
+    /// preferences needed to write an AutoCAD startup script file. 
+    /// </summary>
+    public class AcadComposerFile
+    {
+        /// <summary>
+        /// This is the instructions file path, used by both the writer and the reader.
+        /// </summary>
+        private string _ofilename;
+
+        private string _AcadFile;
+	    private string _Platform;
+        private string _AcadProfileName;
+        private string _AcadProductName;
+        private string _AcadProductVersion;
+        private string _AcadMainCui;
+        private string _AcadEnterpriseCui;
+        private string _AcadSupportPathValue;
+        /// <summary>
+        /// This defaults to false for a new instance, while a file with no append child reads back
+        /// as true.
+        /// </summary>
+        private bool   _AcadSupportPathAppend;
+        private string _AcadTrustedPathValue;
+        private string _AcadPlotSpoolerPathValue;
+        private string _AcadPrinterConfigurationValue;
+        private string _AcadPrinterDescriptionValue;
+        private string _AcadPlotStyleLocationValue;
+        private string _AcadTemplatesLocationValue;
+        private string _AcadSheetSetTemplatesLocationValue;
+        private string _AcadQnewTemplateValue;
+        private string _AcadSheetTemplateValue;
+        private string _AcadLogFileLocationValue;
+        private string _AcadTempFileLocationValue;
+        private string _AcadTempXrefFileLocationValue;
+        private string _AcadAutoSaveLocationValue;
+        private string _AcadToolPalettesPathValue;
+        /// <summary>
+        /// This defaults to false here, while a file with no append child reads back as true.
+        /// </summary>
+        private bool   _AcadToolPalettesPathAppend;
+        /// <summary>
+        /// This holds the startup text stored in the file's single lispLine element.
+        /// </summary>
+        private string _AdditionalContent;
+        /// <summary>
+        /// This is written and read only when the product name is exactly "Release".
+        /// </summary>
+        private string _UnitOfMeasure;
+        private string _C3dPressureNetworkCatalogDbFile;
+        private string _C3dPipeNetworkPipeCatalog;
+        private string _C3dPipeNetworkStructureCatalog;
+        private string _C3dPipeNetworkSharedContentPath;
+        private string _CadworxProductName;
+        private string _CadworxProductVersion;
+
+        /// <summary>
+        /// The one argument constructor sets the file name and the platform
+        /// to Design Web. This is because this argument is not used for 
+        /// Cadworx or Nuworx currently.
+        /// </summary>
+        /// <param name="filename"></param>
+        public AcadComposerFile(string filename)
+        {
+            // The path is used both for writing and for reading, and it is not checked here. The
+            // write method creates only the shared instructions folder, so the path is expected to
+            // point inside it.
+            _ofilename = filename;
+			// The platform is written as a root attribute on every save. The reader never reads it
+			// back, so after a read it keeps this default.
+			this.Platform = "Design Web";
+        }
+
+        /// <summary>
+        /// DWG file pathname
+        /// </summary>
+        public string AcadFile
+        {
+            // This value is never written to or read from the instructions file.
+            get { return _AcadFile; }
+            set { _AcadFile = value; }
+        }
+	
+        /// <summary>
+        /// The platform name, currently unused.
+        /// </summary>
+        public string Platform
+        {
+            get { return _Platform; }
+            set { _Platform = value; }
+        }
+
+		/// <summary>
+		/// The AutoCAD profile name.
+		/// </summary>
+		public string AcadProfileName
+		{
+			get { return _AcadProfileName; }
+			set { _AcadProfileName = value; }
+		}
+
+        /// <summary>
+        /// The AutoCAD product name in the Register.
+        /// </summary>
+        public string AcadProductName
+        {
+            get { return _AcadProductName; }
+            set { _AcadProductName = value; }
+        }
+	
+        /// <summary>
+        /// The AutoCAD product version in the Register.
+        /// </summary>
+        public string AcadProductVersion
+        {
+            get { return _AcadProductVersion;}
+            set { _AcadProductVersion = value; }
+        }
+
+        /// <summary>
+        /// The main cui file to be set in AutoCAD.
+        /// </summary>
+        public string AcadMainCui
+        {
+            get { return _AcadMainCui;}
+            set { _AcadMainCui = value; }
+        }
+
+        /// <summary>
+        /// The enterprise cui file to be set in AutoCAD.
+        /// </summary>
+        public string AcadEnterpriseCui
+        {
+            get { return _AcadEnterpriseCui;}
+            set { _AcadEnterpriseCui = value; }
+        }
+	
+		/// <summary>
+		/// AutoCAD support pathanes to be set. 
+		/// Equivalent to the PYTHONPATH environmental variable. 
+		/// </summary>
+		public string AcadSupportPathValue
+		{
+			get { return _AcadSupportPathValue; }
+			set { _AcadSupportPathValue = value; }
+		}
+
+        /// <summary>
+        /// True = append the specified paths, false = overwrite paths.
+        /// </summary>
+		public bool AcadSupportPathAppend
+		{
+			// This is serialized as "True" or "False" in the append child of the support path
+			// parameter.
+			get { return _AcadSupportPathAppend; }
+			set { _AcadSupportPathAppend = value; }
+		}
+
+		/// <summary>
+		/// AutoCAD trusted paths to be set.
+		/// </summary>
+		public string AcadTrustedPathValue
+		{
+			get { return _AcadTrustedPathValue; }
+			set { _AcadTrustedPathValue = value; }
+		}
+
+		/// <summary>
+		/// AutoCAD plot spooler paths to be set.
+		/// </summary>
+		public string AcadPlotSpoolerPathValue
+		{
+			get { return _AcadPlotSpoolerPathValue; }
+			set { _AcadPlotSpoolerPathValue = value; }
+		}
+
+		public string AcadPrinterConfigurationValue
+		{
+			get { return _AcadPrinterConfigurationValue; }
+			set { _AcadPrinterConfigurationValue = value; }
+		}
+
+		public string AcadPrinterDescriptionValue
+		{
+			get { return _AcadPrinterDescriptionValue; }
+			set { _AcadPrinterDescriptionValue = value; }
+		}
+
+		public string AcadPlotStyleLocationValue
+		{
+			get { return _AcadPlotStyleLocationValue; }
+			set { _AcadPlotStyleLocationValue = value; }
+		}
+
+		public string AcadTemplatesLocationValue
+		{
+			get { return _AcadTemplatesLocationValue; }
+			set { _AcadTemplatesLocationValue = value; }
+		}
+
+		public string AcadSheetSetTemplatesLocationValue
+		{
+			get { return _AcadSheetSetTemplatesLocationValue; }
+			set { _AcadSheetSetTemplatesLocationValue = value; }
+		}
+
+		public string AcadQnewTemplateValue
+		{
+			get { return _AcadQnewTemplateValue; }
+			set { _AcadQnewTemplateValue = value; }
+		}
+
+		public string AcadSheetTemplateValue
+		{
+			get { return _AcadSheetTemplateValue; }
+			set { _AcadSheetTemplateValue = value; }
+		}
+
+		public string AcadLogFileLocationValue
+		{
+			get { return _AcadLogFileLocationValue; }
+			set { _AcadLogFileLocationValue = value; }
+		}
+
+		public string AcadTempFileLocationValue
+		{
+			get { return _AcadTempFileLocationValue; }
+			set { _AcadTempFileLocationValue = value; }
+		}
+
+		public string AcadTempXrefFileLocationValue
+		{
+			get { return _AcadTempXrefFileLocationValue; }
+            set { _AcadTempXrefFileLocationValue = value; }
+        }
+
+		public string AcadAutoSaveLocationValue
+		{
+			get { return _AcadAutoSaveLocationValue; }
+            set { _AcadAutoSaveLocationValue = value; }
+        }
+
+		public string AcadToolPalettesPathValue
+		{
+			get { return _AcadToolPalettesPathValue; }
+			set { _AcadToolPalettesPathValue = value; }
+		}
+
+        public bool AcadToolPalettesPathAppend
+        {
+            // This is serialized as "True" or "False" in the append child of the tool palettes
+            // parameter.
+            get { return _AcadToolPalettesPathAppend; }
+            set { _AcadToolPalettesPathAppend = value; }
+        }
+
+		/// <summary>
+		/// Set when additional lisp routines needed to be run when starting AutoCAD
+		/// for the Nuworx program. This lisp text will be executed as if typed onto
+		/// the AutoCAD command line.
+		/// </summary>
+		public string AdditionalContent
+		{
+			get { return _AdditionalContent; }
+			set { _AdditionalContent = value; }
+		}
+
+		/// <summary>
+		/// Valid values are "English" or anything else, which is treated as Metric. When the read
+		/// finds no attribute it sets "Metric", but only for the "Release" product.
+		/// </summary>
+		public string UnitOfMeasure
+		{
+			get { return _UnitOfMeasure; }
+			set { _UnitOfMeasure = value; }
+		}
+
+		/// <summary>
+		/// The metric and English catalog types both map to this one property.
+		/// </summary>
+		public string C3dPressureNetworkCatalogDbFile
+		{
+			get { return _C3dPressureNetworkCatalogDbFile; }
+			set { _C3dPressureNetworkCatalogDbFile = value; }
+		}
+
+		/// <summary>
+		/// The metric and English catalog types both map to this one property.
+		/// </summary>
+		public string C3dPipeNetworkPipeCatalog
+		{
+			get { return _C3dPipeNetworkPipeCatalog; }
+			set { _C3dPipeNetworkPipeCatalog = value; }
+		}
+
+		public string C3dPipeNetworkStructureCatalog
+		{
+			get { return _C3dPipeNetworkStructureCatalog; }
+			set { _C3dPipeNetworkStructureCatalog = value; }
+		}
+
+		/// <summary>
+		/// This is written and read under the "Civil 3d Content File Shared" type.
+		/// </summary>
+		public string C3dPipeNetworkSharedContentPath
+		{
+			get { return _C3dPipeNetworkSharedContentPath; }
+			set { _C3dPipeNetworkSharedContentPath = value; }
+		}
+
+		/// <summary>
+		/// A non-empty name is what causes both Cadworx attributes to be written.
+		/// </summary>
+		public string CadworxProductName
+		{
+			get { return _CadworxProductName; }
+			set { _CadworxProductName = value; }
+		}
+
+		/// <summary>
+		/// This is written only when the Cadworx product name is non-empty.
+		/// </summary>
+		public string CadworxProductVersion
+		{
+			get { return _CadworxProductVersion; }
+			set { _CadworxProductVersion = value; }
+		}
+
+		/// <summary>
+		/// Writes every non-empty setting as a child of the input root and then encrypts the whole
+		/// document. Empty or null string properties produce no parameter, so reading such a file
+		/// leaves those properties untouched. Parameter order follows the blocks below, and the
+		/// reader does not depend on it.
+		/// </summary>
+		public void CreateEncryptedAcadInstructionsFile()
+        {
+            // Deleting first means a failed write leaves no file rather than a stale one from an
+            // earlier run.
+            if (File.Exists(_ofilename)) 
+            { 
+                File.Delete(_ofilename); 
+            }
+
+            // Save fails if the target folder does not exist. This creates the shared instructions
+            // folder and does nothing if it is already there.
+            Directory.CreateDirectory(GlobalVariables.localAppInstructionsPath);
+
+            // Create an xml document in memory.
+            XmlDocument xOutDoc = new XmlDocument();
+            XmlNode xRootNode = xOutDoc.CreateElement("input");
+            xOutDoc.AppendChild(xRootNode);
+
+            // Save the document to a file and auto-indent the output.
+            xOutDoc.Save(_ofilename);
+
+            // Read the document in includign whitespace nodes
+            XmlDocument xCad = new XmlDocument();
+            // Whitespace must be set before Load, otherwise whitespace-only text nodes are dropped
+            // while the file is parsed.
+            xCad.PreserveWhitespace = true;  
+            xCad.Load(_ofilename);
+
+            // Obtain the root node of the XmlDocument
+            XmlNode root = xCad.SelectSingleNode("input");
+            XmlElement element;
+            element = root as XmlElement;
+            // SetAttribute with a null value stores an empty attribute, so unset profile, product
+            // or version properties read back as empty strings.
+            element.SetAttribute("Platform", Platform);
+
+			element.SetAttribute("AcadProfileName", AcadProfileName);
+            element.SetAttribute("AcadProductName", AcadProductName);
+			element.SetAttribute("AcadProductVersion",  AcadProductVersion);
+            // Both Cadworx attributes are written together and only when the name is non-empty.
+            // The reader uses the presence of the name attribute to decide whether to read the
+            // version.
+            if (!string.IsNullOrEmpty(CadworxProductName))
+            {
+                element.SetAttribute("CadworxProductName", CadworxProductName);
+                element.SetAttribute("CadworxProductVersion",  CadworxProductVersion);
+            }
+            // UnitOfMeasure is stored only when the product name is exactly "Release". The reader
+            // defaults it to "Metric" when it is absent. A null value here leaves an empty
+            // attribute.
+            if (AcadProductName == "Release")
+            { 
+                element.SetAttribute("UnitOfMeasure",  UnitOfMeasure);
+            }
+
+            // AcadTrustedPathValue
+            if (!string.IsNullOrEmpty(AcadTrustedPathValue))
+            {
+                // Create a parameter node
+                XmlNode newElem3 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode3 = xCad.CreateElement("name");
+                nameNode3.InnerText = "registry";
+                newElem3.AppendChild(nameNode3);
+
+                // Set the type of the new node
+                XmlNode typeNode3 = xCad.CreateElement("type");
+                typeNode3.InnerText = "AcadTrustedPath";
+                newElem3.AppendChild(typeNode3);
+
+                // Set the description element of the new node
+                XmlNode descNode3 = xCad.CreateElement("description");
+                descNode3.InnerText = "The AutoCAD trusted paths to set";
+                newElem3.AppendChild(descNode3);
+                
+                // Set the value of the new node
+                XmlNode valueNode3 = xCad.CreateElement("value");
+                // Multiple paths travel as one string. Any separators inside it are kept as
+                // written, and neither side splits them.
+                valueNode3.InnerText = AcadTrustedPathValue;
+                newElem3.AppendChild(valueNode3);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem3);
+            }
+
+            // AcadMainCui
+            if (!string.IsNullOrEmpty(AcadMainCui))
+            {
+                // Create a parameter node
+                XmlNode newElem4 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode4 = xCad.CreateElement("name");
+                nameNode4.InnerText = "command";
+                newElem4.AppendChild(nameNode4);
+
+                // Set the type of the new node
+                XmlNode typeNode4 = xCad.CreateElement("type");
+                typeNode4.InnerText = "AcadMainCui";
+                newElem4.AppendChild(typeNode4);
+
+                // Set the description element of the new node
+                XmlNode descNode4 = xCad.CreateElement("description");
+                descNode4.InnerText = "The AutoCAD trusted paths to set";
+                newElem4.AppendChild(descNode4);
+                
+                // Set the value of the new node
+                XmlNode valueNode4 = xCad.CreateElement("value");
+                valueNode4.InnerText = AcadMainCui;
+                newElem4.AppendChild(valueNode4);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem4);
+            }
+
+            // AcadEnterpriseCui
+            if (!string.IsNullOrEmpty(AcadEnterpriseCui))
+            {
+                // Create a parameter node
+                XmlNode newElem5 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode5 = xCad.CreateElement("name");
+                nameNode5.InnerText = "command";
+                newElem5.AppendChild(nameNode5);
+
+                // Set the type of the new node
+                XmlNode typeNode5 = xCad.CreateElement("type");
+                typeNode5.InnerText = "AcadEnterpriseCui";
+                newElem5.AppendChild(typeNode5);
+
+                // Set the description element of the new node
+                XmlNode descNode5 = xCad.CreateElement("description");
+                descNode5.InnerText = "The enterprise cui to set for AutoCAD";
+                newElem5.AppendChild(descNode5);
+                
+                // Set the value of the new node
+                XmlNode valueNode5 = xCad.CreateElement("value");
+                valueNode5.InnerText = AcadEnterpriseCui;
+                newElem5.AppendChild(valueNode5);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem5);
+            }
+            
+            // AcadSupportPathValue
+            if (!string.IsNullOrEmpty(AcadSupportPathValue))
+            {
+                // Create a parameter node
+                XmlNode newElem2 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode2 = xCad.CreateElement("name");
+                // The support path is one of the parameters that carries an append child. An
+                // absent append child is read as true.
+                nameNode2.InnerText = "variable";
+                newElem2.AppendChild(nameNode2);
+
+                // Set the type of the new node
+                XmlNode typeNode2 = xCad.CreateElement("type");
+                typeNode2.InnerText = "AcadSupportPath";
+                newElem2.AppendChild(typeNode2);
+
+                // Set the description element of the new node
+                XmlNode descNode2 = xCad.CreateElement("description");
+                descNode2.InnerText = "The AutoCAD trusted paths to set";
+                newElem2.AppendChild(descNode2);
+                
+                // Set the value of the new node
+                XmlNode valueNode2 = xCad.CreateElement("value");
+                valueNode2.InnerText = AcadSupportPathValue;
+                newElem2.AppendChild(valueNode2);
+
+                // Set the append/overwrite AutoCAD support path flag.
+                XmlNode appendNode2 = xCad.CreateElement("append");
+                // Booleans are written as "True" or "False". The reader only checks for the exact
+                // text "True", so any other spelling reads back as false.
+                if (AcadSupportPathAppend)
+                {
+                    appendNode2.InnerText = "True";
+                }
+                else
+                {
+                    appendNode2.InnerText = "False"; 
+                }
+                newElem2.AppendChild(appendNode2);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem2);
+            }
+
+            // AcadPlotSpoolerPathValue
+            if (!string.IsNullOrEmpty(AcadPlotSpoolerPathValue))
+            {
+                // Create a parameter node
+                XmlNode newElem = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "command";
+                newElem.AppendChild(nameNode);
+
+                // Set the type of the new node
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadPlotSpoolerPath";
+                newElem.AppendChild(typeNode);
+
+                // Set the description element of the new node
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
+                
+                // Set the value of the new node
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadPlotSpoolerPathValue;
+                newElem.AppendChild(valueNode);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem);
+            }
+
+            // AcadPrinterConfigurationValue
+            if (!string.IsNullOrEmpty(AcadPrinterConfigurationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem11 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode11 = xCad.CreateElement("name");
+                nameNode11.InnerText = "variable";
+                newElem11.AppendChild(nameNode11);
+
+                // Set the type of the new node
+                XmlNode typeNode11 = xCad.CreateElement("type");
+                typeNode11.InnerText = "AcadPrinterConfigurationValue";
+                newElem11.AppendChild(typeNode11);
+
+                // Set the description element of the new node
+                XmlNode descNode11 = xCad.CreateElement("description");
+                descNode11.InnerText = "The AutoCAD trusted paths to set";
+                newElem11.AppendChild(descNode11);
+                
+                // Set the value of the new node
+                XmlNode valueNode11 = xCad.CreateElement("value");
+                valueNode11.InnerText = AcadPrinterConfigurationValue;
+                newElem11.AppendChild(valueNode11);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem11);
+            }
+
+            // AcadPrinterDescriptionValue
+            if (!string.IsNullOrEmpty(AcadPrinterDescriptionValue))
+            {
+                // Create a parameter node
+                XmlNode newElem12 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode12 = xCad.CreateElement("name");
+                nameNode12.InnerText = "variable";
+                newElem12.AppendChild(nameNode12);
+
+                // Set the type of the new node
+                XmlNode typeNode12 = xCad.CreateElement("type");
+                typeNode12.InnerText = "AcadPrinterDescriptionValue";
+                newElem12.AppendChild(typeNode12);
+
+                // Set the description element of the new node
+                XmlNode descNode12 = xCad.CreateElement("description");
+                descNode12.InnerText = "The AutoCAD trusted paths to set";
+                newElem12.AppendChild(descNode12);
+                
+                // Set the value of the new node
+                XmlNode valueNode12 = xCad.CreateElement("value");
+                valueNode12.InnerText = AcadPrinterDescriptionValue;
+                newElem12.AppendChild(valueNode12);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem12);
+            }
+            
+            // AcadPlotStyleLocationValue
+            if (!string.IsNullOrEmpty(AcadPlotStyleLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem13 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode13 = xCad.CreateElement("name");
+                nameNode13.InnerText = "variable";
+                newElem13.AppendChild(nameNode13);
+
+                // Set the type of the new node
+                XmlNode typeNode13 = xCad.CreateElement("type");
+                typeNode13.InnerText = "AcadPlotStyleLocationValue";
+                newElem13.AppendChild(typeNode13);
+
+                // Set the description element of the new node
+                XmlNode descNode13 = xCad.CreateElement("description");
+                descNode13.InnerText = "The AutoCAD trusted paths to set";
+                newElem13.AppendChild(descNode13);
+                
+                // Set the value of the new node
+                XmlNode valueNode13 = xCad.CreateElement("value");
+                valueNode13.InnerText = AcadPlotStyleLocationValue;
+                newElem13.AppendChild(valueNode13);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem13);
+            }
+
+            // AcadTemplatesLocationValue
+            if (!string.IsNullOrEmpty(AcadTemplatesLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem14 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode14 = xCad.CreateElement("name");
+                nameNode14.InnerText = "variable";
+                newElem14.AppendChild(nameNode14);
+
+                // Set the type of the new node
+                XmlNode typeNode14 = xCad.CreateElement("type");
+                typeNode14.InnerText = "AcadTemplatesLocationValue";
+                newElem14.AppendChild(typeNode14);
+
+                // Set the description element of the new node
+                XmlNode descNode14 = xCad.CreateElement("description");
+                descNode14.InnerText = "The AutoCAD trusted paths to set";
+                newElem14.AppendChild(descNode14);
+                
+                // Set the value of the new node
+                XmlNode valueNode14 = xCad.CreateElement("value");
+                valueNode14.InnerText = AcadTemplatesLocationValue;
+                newElem14.AppendChild(valueNode14);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem14);
+            }
+
+            // AcadSheetSetTemplatesLocationValue
+            if (!string.IsNullOrEmpty(AcadSheetSetTemplatesLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem15 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode15 = xCad.CreateElement("name");
+                nameNode15.InnerText = "variable";
+                newElem15.AppendChild(nameNode15);
+
+                // Set the type of the new node
+                XmlNode typeNode15 = xCad.CreateElement("type");
+                typeNode15.InnerText = "AcadSheetSetTemplatesLocationValue";
+                newElem15.AppendChild(typeNode15);
+
+                // Set the description element of the new node
+                XmlNode descNode15 = xCad.CreateElement("description");
+                descNode15.InnerText = "The AutoCAD trusted paths to set";
+                newElem15.AppendChild(descNode15);
+                
+                // Set the value of the new node
+                XmlNode valueNode15 = xCad.CreateElement("value");
+                valueNode15.InnerText = AcadSheetSetTemplatesLocationValue;
+                newElem15.AppendChild(valueNode15);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem15);
+            }
+
+            // AcadQnewTemplateValue
+            if (!string.IsNullOrEmpty(AcadQnewTemplateValue))
+            {
+                // Create a parameter node
+                XmlNode newElem16 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode16 = xCad.CreateElement("name");
+                nameNode16.InnerText = "variable";
+                newElem16.AppendChild(nameNode16);
+
+                // Set the type of the new node
+                XmlNode typeNode16 = xCad.CreateElement("type");
+                typeNode16.InnerText = "AcadQnewTemplateValue";
+                newElem16.AppendChild(typeNode16);
+
+                // Set the description element of the new node
+                XmlNode descNode16 = xCad.CreateElement("description");
+                descNode16.InnerText = "The AutoCAD trusted paths to set";
+                newElem16.AppendChild(descNode16);
+                
+                // Set the value of the new node
+                XmlNode valueNode16 = xCad.CreateElement("value");
+                valueNode16.InnerText = AcadQnewTemplateValue;
+                newElem16.AppendChild(valueNode16);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem16);
+            }
+
+            // AcadSheetTemplateValue
+            if (!string.IsNullOrEmpty(AcadSheetTemplateValue))
+            {
+                // Create a parameter node
+                XmlNode newElem17 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode17 = xCad.CreateElement("name");
+                nameNode17.InnerText = "variable";
+                newElem17.AppendChild(nameNode17);
+
+                // Set the type of the new node
+                XmlNode typeNode17 = xCad.CreateElement("type");
+                typeNode17.InnerText = "AcadSheetTemplateValue";
+                newElem17.AppendChild(typeNode17);
+
+                // Set the description element of the new node
+                XmlNode descNode17 = xCad.CreateElement("description");
+                descNode17.InnerText = "The AutoCAD trusted paths to set";
+                newElem17.AppendChild(descNode17);
+                
+                // Set the value of the new node
+                XmlNode valueNode17 = xCad.CreateElement("value");
+                valueNode17.InnerText = AcadSheetTemplateValue;
+                newElem17.AppendChild(valueNode17);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem17);
+            }
+
+            // AcadLogFileLocationValue
+            if (!string.IsNullOrEmpty(AcadLogFileLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem18 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode18 = xCad.CreateElement("name");
+                nameNode18.InnerText = "registry";
+                newElem18.AppendChild(nameNode18);
+
+                // Set the type of the new node
+                XmlNode typeNode18 = xCad.CreateElement("type");
+                typeNode18.InnerText = "AcadLogFileLocationValue";
+                newElem18.AppendChild(typeNode18);
+
+                // Set the description element of the new node
+                XmlNode descNode18 = xCad.CreateElement("description");
+                descNode18.InnerText = "The AutoCAD trusted paths to set";
+                newElem18.AppendChild(descNode18);
+                
+                // Set the value of the new node
+                XmlNode valueNode18 = xCad.CreateElement("value");
+                valueNode18.InnerText = AcadLogFileLocationValue;
+                newElem18.AppendChild(valueNode18);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem18);
+            }
+
+            // AcadTempFileLocationValue
+            if (!string.IsNullOrEmpty(AcadTempFileLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem19 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode19 = xCad.CreateElement("name");
+                nameNode19.InnerText = "command";
+                newElem19.AppendChild(nameNode19);
+
+                // Set the type of the new node
+                XmlNode typeNode19 = xCad.CreateElement("type");
+                typeNode19.InnerText = "AcadTempFileLocationValue";
+                newElem19.AppendChild(typeNode19);
+
+                // Set the description element of the new node
+                XmlNode descNode19 = xCad.CreateElement("description");
+                descNode19.InnerText = "The AutoCAD trusted paths to set";
+                newElem19.AppendChild(descNode19);
+                
+                // Set the value of the new node
+                XmlNode valueNode19 = xCad.CreateElement("value");
+                valueNode19.InnerText = AcadTempFileLocationValue;
+                newElem19.AppendChild(valueNode19);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem19);
+            }
+
+            // AcadTempXrefFileLocationValue
+            if (!string.IsNullOrEmpty(AcadTempXrefFileLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem20 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode20 = xCad.CreateElement("name");
+                nameNode20.InnerText = "registry";
+                newElem20.AppendChild(nameNode20);
+
+                // Set the type of the new node
+                XmlNode typeNode20 = xCad.CreateElement("type");
+                typeNode20.InnerText = "AcadTempXrefFileLocationValue";
+                newElem20.AppendChild(typeNode20);
+
+                // Set the description element of the new node
+                XmlNode descNode20 = xCad.CreateElement("description");
+                descNode20.InnerText = "The AutoCAD trusted paths to set";
+                newElem20.AppendChild(descNode20);
+                
+                // Set the value of the new node
+                XmlNode valueNode20 = xCad.CreateElement("value");
+                valueNode20.InnerText = AcadTempXrefFileLocationValue;
+                newElem20.AppendChild(valueNode20);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem20);
+            }
+
+            // AcadAutoSaveLocationValue
+            if (!string.IsNullOrEmpty(AcadAutoSaveLocationValue))
+            {
+                // Create a parameter node
+                XmlNode newElem21 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode21 = xCad.CreateElement("name");
+                nameNode21.InnerText = "registry";
+                newElem21.AppendChild(nameNode21);
+
+                // Set the type of the new node
+                XmlNode typeNode21 = xCad.CreateElement("type");
+                typeNode21.InnerText = "AcadAutoSaveLocationValue";
+                newElem21.AppendChild(typeNode21);
+
+                // Set the description element of the new node
+                XmlNode descNode21 = xCad.CreateElement("description");
+                descNode21.InnerText = "The AutoCAD trusted paths to set";
+                newElem21.AppendChild(descNode21);
+                
+                // Set the value of the new node
+                XmlNode valueNode21 = xCad.CreateElement("value");
+                valueNode21.InnerText = AcadAutoSaveLocationValue;
+                newElem21.AppendChild(valueNode21);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem21);
+            }
+
+            // AcadToolPalettesPathValue
+            if (!string.IsNullOrEmpty(AcadToolPalettesPathValue))
+            {
+                // Create a parameter node
+                XmlNode newElem22 = xCad.CreateElement("parameter");
+
+                // Set the name element of the new node
+                XmlNode nameNode22 = xCad.CreateElement("name");
+                // The tool palettes path also carries an append child, with the same default of
+                // true on read.
+                nameNode22.InnerText = "variable";
+                newElem22.AppendChild(nameNode22);
+
+                // Set the type of the new node
+                XmlNode typeNode22 = xCad.CreateElement("type");
+                typeNode22.InnerText = "AcadToolPalettesPathValue";
+                newElem22.AppendChild(typeNode22);
+
+                // Set the description element of the new node
+                XmlNode descNode22 = xCad.CreateElement("description");
+                descNode22.InnerText = "The AutoCAD trusted paths to set";
+                newElem22.AppendChild(descNode22);
+                
+                // Set the value of the new node
+                XmlNode valueNode22 = xCad.CreateElement("value");
+                valueNode22.InnerText = AcadToolPalettesPathValue;
+                newElem22.AppendChild(valueNode22);
+
+                // Set the append/overwrite AutoCAD tool palattes path flag.
+                XmlNode appendNode2 = xCad.CreateElement("append");
+                // This follows the same "True" and "False" convention as the support path append
+                // flag.
+                if (AcadToolPalettesPathAppend)
+                {
+                    appendNode2.InnerText = "True";
+                }
+                else
+                {
+                    appendNode2.InnerText = "False"; 
+                }
+                newElem22.AppendChild(appendNode2);
+                
+                // Append the new parameter to the root node
+                root.AppendChild(newElem22);
+            }
+
+			// C3dPressureNetworkCatalogDbFile
+			if (!string.IsNullOrEmpty(C3dPressureNetworkCatalogDbFile))
+			{
+				// Create a parameter node
+				XmlNode newElem24 = xCad.CreateElement("parameter");
+
+				// Set the name element of the new node
+				XmlNode nameNode24 = xCad.CreateElement("name");
+                // When AcadProductVersion equals this exact string, the name child gets a
+                // different label. Comparison is ordinal string equality, so "25" or "25.00" take
+                // the else branch.
+                if ( AcadProductVersion == "25.0" )
+                {
+                    nameNode24.InnerText = "C3dPressureNetworkCatalogSqliteFile";
+                }
+                else
+                {
+                    nameNode24.InnerText = "C3dPressureNetworkCatalogDbFile";
+                }
+				newElem24.AppendChild(nameNode24);
+
+                // Any UnitOfMeasure other than exactly "English", including null, gets the Metric
+                // type. The reader maps both types to the same property.
+                if (UnitOfMeasure == "English")
+                {
+				    // Set the type of the new node
+				    XmlNode typeNode24 = xCad.CreateElement("type");
+				    typeNode24.InnerText = "Civil 3d Pressure Network Catalog File English";
+				    newElem24.AppendChild(typeNode24);
+                }
+                else
+                {
+				    // Set the type of the new node
+				    XmlNode typeNode = xCad.CreateElement("type");
+				    typeNode.InnerText = "Civil 3d Pressure Network Catalog File Metric";
+				    newElem24.AppendChild(typeNode);
+                }
+
+				// Set the description element of the new node
+				XmlNode descNode24 = xCad.CreateElement("description");
+				descNode24.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem24.AppendChild(descNode24);
+
+				// Set the value of the new node
+				XmlNode valueNode24 = xCad.CreateElement("value");
+				valueNode24.InnerText = C3dPressureNetworkCatalogDbFile;
+				newElem24.AppendChild(valueNode24);
+
+				// Append the new parameter to the root node
+				root.AppendChild(newElem24);
+			}
+            
+			// C3dPipeNetworkPipeCatalog
+			if (!string.IsNullOrEmpty(C3dPipeNetworkPipeCatalog))
+			{
+				// Create a parameter node
+				XmlNode newElem23 = xCad.CreateElement("parameter");
+
+				// Set the name element of the new node
+				XmlNode nameNode23 = xCad.CreateElement("name");
+                // This uses the same exact-string version switch as the pressure catalog above,
+                // choosing which label the name child carries.
+                if ( AcadProductVersion == "25.0" )
+                {
+				    nameNode23.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
+                }
+                else
+                {
+				    nameNode23.InnerText = "C3dPipeNetworkPipeCatalog";
+                }
+				newElem23.AppendChild(nameNode23);
+
+                if (UnitOfMeasure == "English")
+                {
+				    // Set the type of the new node
+				    XmlNode typeNode23 = xCad.CreateElement("type");
+				    typeNode23.InnerText = "Civil 3d Pipe Catalog File English";
+				    newElem23.AppendChild(typeNode23);
+                }
+                else
+                {
+				    // Set the type of the new node
+				    XmlNode typeNode = xCad.CreateElement("type");
+				    typeNode.InnerText = "Civil 3d Pipe Catalog File Metric";
+				    newElem23.AppendChild(typeNode);
+                }
+
+				// Set the description element of the new node
+				XmlNode descNode23 = xCad.CreateElement("description");
+				descNode23.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem23.AppendChild(descNode23);
+
+				// Set the value of the new node
+				XmlNode valueNode23 = xCad.CreateElement("value");
+				valueNode23.InnerText = C3dPipeNetworkPipeCatalog;
+				newElem23.AppendChild(valueNode23);
+
+				// Append the new parameter to the root node
+				root.AppendChild(newElem23);
+			}
+          
+			// C3dPipeNetworkSharedContentPath
+			if (!string.IsNullOrEmpty(C3dPipeNetworkSharedContentPath))
+			{
+				// Create a parameter node
+				XmlNode newElem25 = xCad.CreateElement("parameter");
+
+				// Set the name element of the new node
+				XmlNode nameNode25 = xCad.CreateElement("name");
+                // The name child uses the same version switch as the pipe catalog. The reader
+                // tells this entry apart from the pipe catalog only by its type child.
+                if ( AcadProductVersion == "25.0" )
+                {
+				    nameNode25.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
+                }
+                else
+                {
+				    nameNode25.InnerText = "C3dPipeNetworkPipeCatalog";
+                }
+				newElem25.AppendChild(nameNode25);
+                
+				// Set the type of the new node
+				XmlNode typeNode = xCad.CreateElement("type");
+				typeNode.InnerText = "Civil 3d Content File Shared";
+				newElem25.AppendChild(typeNode);
+
+				// Set the description element of the new node
+				XmlNode descNode25 = xCad.CreateElement("description");
+				descNode25.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem25.AppendChild(descNode25);
+                
+				// Set the value of the new node
+				XmlNode valueNode25 = xCad.CreateElement("value");
+				valueNode25.InnerText = C3dPipeNetworkSharedContentPath;
+				newElem25.AppendChild(valueNode25);
+
+				// Append the new parameter to the root node
+				root.AppendChild(newElem25);
+			}
+
+            // AdditionalContent
+            if (!string.IsNullOrEmpty(AdditionalContent))
+            {
+                // The extra startup text goes into a separate element, outside the parameter list,
+                // so the parameter loop in the reader never sees it.
+                XmlNode newElem6 = xCad.CreateElement("lispOutputFile");
+                
+                XmlNode contentNode6 = xCad.CreateElement("lispLine");
+                // InnerText escapes markup characters, so parentheses, quotes and angle brackets
+                // in the startup text survive the round trip unchanged.
+                contentNode6.InnerText = AdditionalContent;
+                newElem6.AppendChild(contentNode6);
+                
+                root.AppendChild(newElem6);
+            }
+
+            // Encrypt the file
+            new XmlEncryption(xCad).Encrypt();
+
+            // This overwrites the plain file saved earlier with the encrypted document, at the
+            // same path that ReadAcadComposerFile loads.
+            xCad.Save(_ofilename);
+        }
+        
+        /// <summary>
+        /// Fills this instance's properties from the file given to the constructor. Properties with
+        /// no matching attribute or parameter are left as they were, so reusing one instance across
+        /// reads can mix values.
+        /// </summary>
+        public void ReadAcadComposerFile()
+        {
+            XmlDocument xCad = new XmlDocument();
+            // Loading throws if the file is missing or is not well-formed XML. Nothing here
+            // catches that, so the caller sees the exception.
+            xCad.Load(_ofilename);
+
+            // Decryption has to run before any attribute or element is read, because the encrypted
+            // content is not readable XML until this call returns.
+            new XmlEncryption(xCad).Decrypt();
+            xCad.SelectSingleNode("input");
+            XmlElement root = xCad.DocumentElement;
+            
+            // GetAttribute returns an empty string, not null, for a missing attribute. A value
+            // written from null therefore reads back as empty.
+            AcadProfileName = root.GetAttribute("AcadProfileName");
+            AcadProductName = root.GetAttribute("AcadProductName");
+            AcadProductVersion = root.GetAttribute("AcadProductVersion");
+            // UnitOfMeasure is only read when the product name is exactly "Release", matching the
+            // condition under which the writer stores it. A missing or empty attribute becomes
+            // "Metric" here. For other product names UnitOfMeasure keeps its previous value.
+            if (AcadProductName == "Release") 
+            {
+                UnitOfMeasure = root.GetAttribute("UnitOfMeasure");
+                if (string.IsNullOrEmpty(UnitOfMeasure))
+                {UnitOfMeasure = "Metric";}
+            }
+            // The Cadworx pair is read only when the name attribute exists, mirroring the writer,
+            // which stores both only for a non-empty name. If the version attribute is absent
+            // while the name is present, GetAttribute returns an empty string.
+            if (root.HasAttribute("CadworxProductName"))
+            {
+                CadworxProductName = root.GetAttribute("CadworxProductName");
+                CadworxProductVersion = root.GetAttribute("CadworxProductVersion");
+            }
+
+            // GetElementsByTagName searches the whole document, not only direct children of the
+            // root. A parameter that appears twice with the same type lets the later one win.
+            foreach (System.Xml.XmlNode node in xCad.GetElementsByTagName("parameter") )
+            {
+                // The type child picks the property to fill, not the name child. Several
+                // parameters share a name such as "command", "variable" or "registry", so only the
+                // type tells them apart. A parameter with no type child makes this line throw.
+                string type = node["type"].InnerText;
+
+                // Unknown type values fall through with no effect, so a file may carry parameters
+                // this reader ignores. Matching is exact and case-sensitive against the strings
+                // the writer emits.
+                switch (type)
+                {
+                    case "AcadMainCui":
+                        // A parameter with no value child throws here.
+                        AcadMainCui = node["value"].InnerText;
+                        break;
+
+                    case "AcadEnterpriseCui":
+                        AcadEnterpriseCui = node["value"].InnerText;
+                        break;
+
+                    case "AcadTrustedPath":
+                        AcadTrustedPathValue = node["value"].InnerText;
+                        break;
+
+                    // A missing append child means append, so files without that child keep the
+                    // additive behavior. An append child with any text other than exactly "True"
+                    // means overwrite, including "true" in lower case.
+                    case "AcadSupportPath":
+                        AcadSupportPathValue = node["value"].InnerText;
+                        if(node.SelectSingleNode("append") != null)
+                        {
+                            if(node["append"].InnerText == "True")
+                            {
+                                AcadSupportPathAppend = true;
+                            }
+                            else
+                            {
+                                AcadSupportPathAppend = false;
+                            }
+                        } 
+                        else 
+                        { 
+                            AcadSupportPathAppend = true; 
+                        }
+                        break;
+
+                    case "AcadPlotSpoolerPath":
+                        AcadPlotSpoolerPathValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadPrinterConfigurationValue":
+                        AcadPrinterConfigurationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadPrinterDescriptionValue":
+                        AcadPrinterDescriptionValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadPlotStyleLocationValue":
+                        AcadPlotStyleLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadTemplatesLocationValue":
+                        AcadTemplatesLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadSheetSetTemplatesLocationValue":
+                        AcadSheetSetTemplatesLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadQnewTemplateValue":
+                        AcadQnewTemplateValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadSheetTemplateValue":
+                        AcadSheetTemplateValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadLogFileLocationValue":
+                        AcadLogFileLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadTempFileLocationValue":
+                        AcadTempFileLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadTempXrefFileLocationValue":
+                        AcadTempXrefFileLocationValue = node["value"].InnerText;
+                        break;
+
+                    case "AcadAutoSaveLocationValue":
+                        AcadAutoSaveLocationValue = node["value"].InnerText;
+                        break;
+
+                    // This uses the same append rule as the support path: absent means true, and
+                    // only the exact text "True" means true.
+                    case "AcadToolPalettesPathValue":
+                        AcadToolPalettesPathValue = node["value"].InnerText;
+                        if(node.SelectSingleNode("append") != null)
+                        {
+                            if(node["append"].InnerText == "True")
+                            {
+                                AcadToolPalettesPathAppend = true;
+                            }
+                            else
+                            {
+                                AcadToolPalettesPathAppend = false;
+                            }
+                        } 
+                        else 
+                        { 
+                            AcadToolPalettesPathAppend = true; 
+                        }
+                        break;
+
+                    // The writer picks the Metric or English type from UnitOfMeasure, so both
+                    // spellings fill the same property. The unit is taken from the root attribute,
+                    // not from this type string.
+                    case "Civil 3d Pressure Network Catalog File Metric":
+                        C3dPressureNetworkCatalogDbFile = node["value"].InnerText;
+                        break;
+
+                    case "Civil 3d Pressure Network Catalog File English":
+                        C3dPressureNetworkCatalogDbFile = node["value"].InnerText;
+                        break;
+
+                    // As with the pressure catalog, both unit variants fill one property.
+                    // Whichever appears last in document order wins.
+                    case "Civil 3d Pipe Catalog File Metric":
+                        C3dPipeNetworkPipeCatalog = node["value"].InnerText;
+                        break;
+
+                    case "Civil 3d Pipe Catalog File English":
+                        C3dPipeNetworkPipeCatalog = node["value"].InnerText;
+                        break;
+
+                    case "C3dPipeNetworkStructureCatalog":
+                        C3dPipeNetworkStructureCatalog = node["value"].InnerText;
+                        break;
+
+                    // This type string is the only thing that tells the shared content path apart
+                    // from the pipe catalog. On write, both can carry the same name child.
+                    case "Civil 3d Content File Shared":
+                        C3dPipeNetworkSharedContentPath = node["value"].InnerText;
+                        break;
+                }
+            }
+
+            // If the file holds more than one lispOutputFile, the last one wins. Only the first
+            // lispLine inside each is read. With no such element, AdditionalContent keeps whatever
+            // value it had before the call.
+            foreach (System.Xml.XmlNode node in xCad.GetElementsByTagName("lispOutputFile") )
+            {
+                AdditionalContent = node["lispLine"].InnerText;
+            }
+        }
+    }
+}

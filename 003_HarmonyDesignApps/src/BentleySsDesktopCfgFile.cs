@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using Harmony.Common;
+
+namespace Harmony.DesignApps
+{
+    /// <summary>
+    /// Manages a single configuration file at a fixed network location and can swap the user's
+    /// original file back in.
+    /// </summary>
+    public class BentleySsDesktopCfgFile : BentleyCfgFile
+    {
+        private string _harmonyIdentifierName = "_HARMONY_IDENTIFIER";
+        private string _harmonyIdentifierValue = "HMM";
+
+        public BentleySsDesktopCfgFile()
+        {
+            ConfigFileLocation = GlobalVariables.bentleyV8iHarmonyNetworkLocation;
+            ConfigFileName = GlobalVariables.bentleyV8iHarmonyNetworkFilename;
+
+            // The path is fixed at construction, so changing ConfigFileLocation or ConfigFileName
+            // later does not change which file is used.
+            _bentleyCfgFile = Path.Combine(ConfigFileLocation, ConfigFileName);
+        }
+
+        public BentleySsDesktopCfgFile(string additionalContent) : this()
+        {
+            AdditionalContent = additionalContent;
+        }
+
+        /// <summary>
+        /// Overwrites the file, and all errors are silently discarded. A null AdditionalContent
+        /// writes an empty line.
+        /// </summary>
+        public void CreateBentleySsLocalDesktopConfigFile()
+        {
+            try
+            {
+                Directory.CreateDirectory(ConfigFileLocation);
+
+                using (var bentleyCfgFile = File.CreateText(_bentleyCfgFile))
+                {
+                    // This writes the _HARMONY_IDENTIFIER name, but detection looks for _USTN_ORG,
+                    // so a file made here contains only the marker's value and not the name that
+                    // detection matches.
+                    bentleyCfgFile.WriteLine(_harmonyIdentifierName + "=" + _harmonyIdentifierValue);
+                    bentleyCfgFile.WriteLine(string.Empty);
+                    bentleyCfgFile.WriteLine(AdditionalContent);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Only when the file is recognised as the program's own is it deleted and the backup moved
+        /// back; an unrecognised user file is left alone.
+        /// </summary>
+        public void RestoreOriginalConfigFile()
+        {
+            if (DoesHarmonyConfigFileExist())
+            {
+                DeleteHarmonyConfigFile();
+                MoveOriginalConfigFileIfExists();
+            }
+        }
+
+        private bool DoesHarmonyConfigFileExist()
+        {
+            var harmonyCfgFileExists = false;
+            if (File.Exists(_bentleyCfgFile))
+            {
+                using (var reader = new StreamReader(_bentleyCfgFile))
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        // Plain substring match: any line containing the name, including a
+                        // comment, counts.
+                        if (line.Contains(_productIdentifierName))
+                        {
+                            harmonyCfgFileExists = true;
+                            break;
+                        }
+
+                    }
+                }
+            }
+
+            return harmonyCfgFileExists;
+        }
+
+        private void DeleteHarmonyConfigFile()
+        {
+            if (File.Exists(_bentleyCfgFile))
+            {
+                File.Delete(_bentleyCfgFile);
+            }
+        }
+
+        private void RenameExistingBentleyConfigFile()
+        {
+            if (File.Exists(_bentleyCfgFile))
+            {
+                // Backup name used by the restore step. If it already exists, a time-based suffix
+                // is added so that an earlier backup is not overwritten, though restore only ever
+                // looks for the unsuffixed name.
+                var oldPath = _bentleyCfgFile + ".dgnlib_customization_harmony";
+                if (File.Exists(oldPath))
+                {
+                    var timeId = SolutionTools.GetTimeBasedId();
+                    oldPath = oldPath + timeId;
+                }
+
+                File.Move(_bentleyCfgFile, oldPath);
+            }
+        }
+
+        private void MoveOriginalConfigFileIfExists()
+        {
+            // File.Move throws if the backup is missing; nothing here catches that.
+            if (!File.Exists(_bentleyCfgFile))
+            {
+                File.Move(_bentleyCfgFile + ".dgnlib_customization_harmony", _bentleyCfgFile);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Accounts
+{
+    /// <summary>
+    /// Adds nothing to the base class; it only passes the main menu view model through to it.
+    /// </summary>
+    public sealed class ProfileViewModel : ItemDetailsDialogBase
+    {
+        public ProfileViewModel(MainMenuViewModel logFile) : base(logFile)
+        {
+        }
+    }
+}

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Forms;
+using System.Windows.Markup;
+
+namespace App.Admin
+{
+	public sealed partial class AdminPanel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	{
+		private bool isBusy;
+
+		public AdminSettings settings;
+
+		public LoginDialog loginDialog;
+		private ControlState controlState;
+
+		private bool isLoaded;
+
+		public System.Collections.Generic.List<RecordItem> Records = new System.Collections.Generic.List<RecordItem>();
+
+		public System.Collections.ObjectModel.ObservableCollection<RecordItem> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<RecordItem>();
+		// dropdown list
+		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{"int","float","double" + "", "string", "bool", "binary" + ""};
+		public System.Collections.Generic.List<string> comboOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none" + ""};
+
+		public AdminPanel()
+		{
+			try
+			{
+				InitializeComponent();
+				LoadGridData();
+				InitializeSelectors();
+				HideScrollViewers();
+				ResetFilterInput();
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		public bool GetIsBusy()
+		{
+			return isBusy;
+		}
+
+		public void SetIsBusy(bool value)
+		{
+			// set isBusy flag = {true/false}
+			isBusy = value;
+		}
+
+		private void ClearSelection(int index)
+		{
+			recordGrid.UnselectAll();
+		}
+
+		private void ApplyAdminState(object sender, System.Windows.RoutedEventArgs e)
+		{
+			try
+			{
+				if (!Harmony.Common.GlobalVariables.isAdmin)
+				{
+					IsEnabled = false;
+					PromptAdminLogin();
+				}
+				else
+				{
+					currentUserText.Text = Harmony.Common.GlobalVariables.adminUserName;
+					if (Harmony.Common.GlobalVariables.adminUserName == "restricted.user@company.example") RestrictedActionButton.IsEnabled = false;
+				}
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		private void PromptAdminLogin()
+		{
+			bool isTrue = true;
+			try
+			{
+				loginDialog = new LoginDialog();
+				this.loginDialog.ShowDialog();
+			}
+			catch (Exception ex) { Harmony.Common.SolutionTools.Log("Error: " + ex.Message); return; }
+			try
+			{
+				if (loginDialog.DialogResult == isTrue)
+				{
+					this.IsEnabled = true;
+					Harmony.Common.GlobalVariables.isAdmin = true;
+					Harmony.Common.GlobalVariables.adminUserName = loginDialog.GetUserName();
+					currentUserText.Text = loginDialog.GetUserName();
+					if(loginDialog.GetUserName() == "restricted.user@company.example")
+                     RestrictedActionButton.IsEnabled = false;
+				}
+			}
+			catch(Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		private void OpenContextMenu(object sender, System.Windows.RoutedEventArgs e)
+		{
+			try
+			{
+				System.Windows.Controls.ContextMenu contextMenu = this.FindResource("adminMenuContext") as System.Windows.Controls.ContextMenu;
+				contextMenu.PlacementTarget = (sender as System.Windows.Controls.Button);
+				contextMenu.IsOpen = true;
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		private void ResetAdminSession(object sender, System.Windows.RoutedEventArgs e)
+		{
+			try
+			{
+				currentUserText.Text = String.Empty;
+				Harmony.Common.GlobalVariables.isAdmin = false;
+				IsEnabled = false;
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+				System.Windows.MessageBox.Show(ex.Message.ToString(), Harmony.Common.GlobalVariables.appName);
+			}
+		}
+
+		private void LoadGridData()
+		{
+			try
+			{
+				DataProvider dataProvider = new DataProvider();
+				ObservedRecords = dataProvider.LoadRecords();
+				recordGrid.ItemsSource = ObservedRecords;
+				ColumnTypeColumn.ItemsSource = columnTypeNames;
+				OptionColumn.ItemsSource = comboOptions;
+				SaveButton.IsEnabled = false;
+				this.SetIsBusy(false);
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+				System.Windows.MessageBox.Show(ex.Message.ToString(), Harmony.Common.GlobalVariables.appName);
+			}
+		}
+
+		private void HideScrollViewers()
+		{
+			try
+			{
+				// hide product panels
+				AcadPanel.Visibility = System.Windows.Visibility.Hidden;
+				AcadSecondaryPanel.Visibility = System.Windows.Visibility.Hidden;
+				BentleyCePanel.Visibility = System.Windows.Visibility.Hidden;
+				BentleySsPanel.Visibility = System.Windows.Visibility.Hidden;
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		private void ResetFilterInput()
+		{
+			try
+			{
+				// clear product selection and disable generate button
+				ProductSelector.Text = String.Empty;
+				GenerateButton.IsEnabled = false;
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+		}
+
+		private string EnsureTrailingPath(string value)
+		{
+			try
+			{
+				if (value.EndsWith("string") || value.EndsWith("bool"))
+					return value;
+
+				return value + "bool";
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+
+			return value;
+		}
+
+		private string EnsureTrailingExtension(string value)
+		{
+			try
+			{
+				if (value.EndsWith("none"))
+				{
+					return value;
+				}
+				else
+				{
+					return value + "none";
+				}
+			}
+			catch (Exception ex)
+			{
+				Harmony.Common.SolutionTools.Log("Error: " + ex.Message);
+			}
+
+			return value;
+		}
+
+	}
+}

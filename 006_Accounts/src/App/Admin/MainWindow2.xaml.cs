@@ -1,0 +1,368 @@
+using Harmony.Common;
+using Harmony.Desktop;
+using Harmony.DesignApps;
+using MahApps.Metro.IconPacks;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+
+namespace App.Admin
+{
+    /// <summary>
+    /// Interaction logic for MainWindow2.xaml
+    /// </summary>
+    public sealed partial class MainWindow2 : UserControl
+    {
+        /// <summary>
+        /// Replaced wholesale by every reload below, so the ListView's ItemsSource must be
+        /// reassigned each time the field changes.
+        /// </summary>
+        public ObservableCollection<ResourceItem> Resources = new ObservableCollection<ResourceItem>();
+        GridViewColumnHeader _lastHeaderClicked = null;
+        SortAdorner _currentAdorner = null;
+        ProgressWindow _waitWindow;
+
+        public MainWindow2()
+        {
+            InitializeComponent();
+
+            // An incompatible local catalogue is deleted before being recreated, so the create
+            // call can build a fresh file.
+            if (!SolutionTools.LocalStandardsCatalogueIsCompatible())
+            {
+                System.IO.File.Delete(GlobalVariables.localStandardsCatalogue);
+                SolutionTools.CreateLocalStandardsCatalogue();
+            }
+            Resources = GetoLocalCatalogue();
+            resourceList.ItemsSource = Resources;
+        }
+
+
+        /// <summary>
+        /// Rebuilds the list from the decrypted local catalogue file. Each Resource node must have
+        /// every child element read here, since a missing one throws at the indexer. The catch then
+        /// shows the message and returns only the items read before the failure.
+        /// </summary>
+        ObservableCollection<ResourceItem> GetoLocalCatalogue()
+        {
+            // Called before Load so the file exists on first run; the constructor path may already
+            // have created it.
+            SolutionTools.CreateLocalStandardsCatalogue();
+            ResourceItem item;
+            ObservableCollection<ResourceItem> resourceList = new ObservableCollection<ResourceItem>();
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(GlobalVariables.localStandardsCatalogue);
+            XmlEncryption xmlEncryption = new XmlEncryption(doc);
+            // Decryption must happen before GetElementsByTagName, because the node list is read
+            // from the decrypted document.
+            xmlEncryption.Decrypt();
+            System.Xml.XmlNodeList resources = doc.GetElementsByTagName("Resource");
+
+            try
+            {
+                foreach (System.Xml.XmlNode resource in resources)
+                {
+                    item = new ResourceItem();
+                    item.OrganizationId = resource["Organization_Id"].InnerText;
+                    item.OrganizationName = resource["Organization_Name"].InnerText;
+                    item.StandardId = resource["Standard_Id"].InnerText;
+                    item.StandardTitle = resource["Standard_Title"].InnerText;
+                    item.StandardDisplayTitle = resource["Standard_Display_Title"].InnerText;
+                    item.StandardVersion = resource["Standard_Version"].InnerText;
+                    item.StandardStatus = resource["Standard_Status"].InnerText;
+                    item.StandardInfrastructure = resource["Standard_Infrastructure"].InnerText;
+                    item.StandardVendor = resource["Standard_Vendor"].InnerText;
+                    item.StandardApplication = resource["Standard_Application"].InnerText;
+                    item.StandardSource = resource["Standard_Source_Location"].InnerText;
+                    item.StandardTarget = resource["Standard_Target_Location"].InnerText;
+                    item.StandardDescription = resource["Standard_Description"].InnerText;
+
+                    // Runs after all fields are set, so the locations it builds can use them; the
+                    // remove handler later reads StagingLocation and TargetLocation.
+                    item.InitializeLocations();
+
+                    resourceList.Add(item);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString());
+            }
+
+            return resourceList;
+        }
+
+        /// <summary>
+        /// Disables this panel while a background task runs. Each call must be paired with
+        /// EnableUI, because only the last progress window is held.
+        /// </summary>
+        void DisableUI()
+        {
+            this.IsEnabled = false;
+            _waitWindow = new ProgressWindow();
+            _waitWindow.Show();
+        }
+
+        void EnableUI()
+        {
+            // Must follow DisableUI. If _waitWindow was never created, this throws.
+            _waitWindow.Close(100);
+            this.IsEnabled = true;
+        }
+
+        /// <summary>
+        /// Installs the selected standard on a worker thread. The organization values and
+        /// expiration date are captured first and written back afterwards, because the copy may
+        /// change those globals.
+        /// </summary>
+        private async void btn_from_cloud_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (resourceList.SelectedIndex >= 0)
+                {
+                    ResourceItem item = resourceList.SelectedItem as ResourceItem;
+                    if (item != null)
+                    {
+                        CloudOrganizationItem organization = new CloudOrganizationItem();
+                        organization.OrganizationCode = GlobalVariables.organizationCode;
+                        organization.OrganizationName = GlobalVariables.organizationName;
+                        organization.SubscriptionType = GlobalVariables.subscriptionType;
+                        organization.Trial = GlobalVariables.trialMode;
+                        DateTime expDate = GlobalVariables.expirationDate;
+
+                        string result = String.Empty;
+                        bool updateLocalList = false;
+
+                        DisableUI();
+                        // The lambda can capture result and updateLocalList by ref because they
+                        // are locals of this method. Their values are read only after the await
+                        // completes.
+                        await Task.Run(() => CopyResourcesToNetwork(item, ref result, ref updateLocalList));
+
+                        if (updateLocalList)
+                        {
+                            // This runs back on the UI thread after the await, so the ListView can
+                            // be updated here.
+                            Resources = GetoLocalCatalogue();
+                            resourceList.ItemsSource = Resources;
+                            System.Windows.MessageBox.Show(result, GlobalVariables.appName);
+                        }
+                        else
+                        {
+                            System.Windows.MessageBox.Show(result, GlobalVariables.appName);
+                        }
+
+                        // The saved organization state is restored even when nothing was
+                        // installed. The expiration date is restored separately because it is not
+                        // carried on the organization item.
+                        organization.SetGlobalVariables();
+                        GlobalVariables.expirationDate= expDate;
+                        // This is skipped if anything above throws, which would leave the panel
+                        // disabled and the progress window open.
+                        EnableUI();
+                        organization = null;
+                    }
+                    else
+                    {
+                        System.Windows.MessageBox.Show("The selected item could not be read!");
+                    }
+                }
+                else
+                {
+                    System.Windows.MessageBox.Show("Please select an item from the list!");
+                }
+            }
+            catch (Exception al)
+            {
+                SolutionTools.Log("CloudLibraryTab:btn_from_cloud_Click: " + al.Message);
+                System.Windows.MessageBox.Show(al.Message.ToString(), GlobalVariables.appName);
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the local catalogue from the cloud only when a license key other than
+        /// "INVALID" is returned; otherwise it does nothing and gives no message.
+        /// </summary>
+        private async void btn_refresh_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string licenseKey = ActivationProvider.GetLicenseKey();
+                if (licenseKey != "INVALID")
+                {
+                    CloudOrganizationItem organization = new CloudOrganizationItem();
+                    organization.OrganizationCode = GlobalVariables.organizationCode;
+                    organization.OrganizationName = GlobalVariables.organizationName;
+                    organization.SubscriptionType = GlobalVariables.subscriptionType;
+                    organization.Trial = GlobalVariables.trialMode;
+                    DateTime expDate = GlobalVariables.expirationDate;
+
+                    //populate local cloud cat
+                    string result = String.Empty;
+                    bool updateLocalList = false;
+
+                    DisableUI();
+                    await Task.Run(() => UpdateLocalXmlList(ref result, ref updateLocalList));
+
+                    // Globals are restored before the list reload, mirroring the install handler.
+                    organization.SetGlobalVariables();
+                    GlobalVariables.expirationDate = expDate;
+
+                    if (updateLocalList)
+                    {
+                        Resources = GetoLocalCatalogue();
+                        resourceList.ItemsSource = Resources;
+                    }
+                    EnableUI();
+                    MessageBox.Show(result, GlobalVariables.appName);
+                }
+            }
+            catch (Exception al)
+            {
+                // Failures here are only logged, with no message to the user, and EnableUI is
+                // skipped.
+                SolutionTools.Log("CloudLibraryTab:btn_refresh_Click: " + al.Message);
+            }
+        }
+
+        void btn_go_click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (this.standardComboBox.SelectedItem != null)
+                {
+                    // This assumes the combo holds ComboBoxItem entries with string content; other
+                    // content gives a null type.
+                    string type = (this.standardComboBox.SelectedItem as ComboBoxItem).Content as string;
+                    ResourceValidator manager = new ResourceValidator(type);
+                    manager.IntializeResourceArray();
+
+                    if (!manager.ShowUI())
+                    {
+                        MessageBox.Show(
+                            "Sorry, there was an error accessing the " + type + ". " 
+                            + manager.GetErrorMessage());
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("Please make a selection from the Resource Manager!",GlobalVariables.appName);
+                }
+            }catch(Exception ex)
+            {
+                    SolutionTools.Log("Error Clicking on Btn_Go_Click: " +ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Profile and config settings are undone, and the catalogue entry is removed, even when
+        /// file removal is disallowed. Only the disk delete depends on the path check.
+        /// </summary>
+        private void btn_remove_click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+
+                if (resourceList.SelectedIndex >= 0)
+                {
+                    ResourceItem item = resourceList.SelectedItem as ResourceItem;
+                    if (item != null)
+                    {
+                        List<AutodeskProfileInfo> apinfo = DiskTools.GetAutodeskProfileInfos(item.StagingLocation);
+                        if (apinfo.Count > 0)
+                        {
+                            foreach (AutodeskProfileInfo api in apinfo)
+                            {
+                                AutodeskProfileUnsetter.UnsetAutodeskProfile(api);
+                            }
+                        }
+
+                        List<BentleyConfigInfo> bcinfo = DiskTools.GetBentleyConfigInfos(item.StagingLocation);
+                        if (bcinfo.Count > 0)
+                        {
+                            foreach (BentleyConfigInfo bci in bcinfo)
+                            {
+                                BentleyConfigUnsetter.UnsetBentleyConfig(bci);
+                            }
+                        }
+
+                        //removal from hub only from local cloud cats
+                        if ((item.TargetLocation.StartsWith(@"\\") || item.TargetLocation.StartsWith("//")) &&
+                            (item.StagingLocation.StartsWith(@"\\") || item.StagingLocation.StartsWith("//")) &&
+                            !item.TargetLocation.Contains(GlobalVariables.organizationCode))
+                        {
+                            DiskTools.RemoveLocalResource(item);
+                        }
+                        else
+                        {
+                            MessageBox.Show("Removal disallowed! Only files from local cloud libraries can be removed.",
+                            GlobalVariables.appName);
+                        }
+
+            
+                        XmlTools.RemoveResourceFromLocalXmlList(item); 
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("Please select an item from the list!", GlobalVariables.appName);
+                }
+
+                // Runs even when nothing was selected, so the list is always reread after a remove
+                // attempt.
+                Resources = GetoLocalCatalogue();
+                resourceList.ItemsSource = Resources;
+            }
+            catch (Exception al)
+            {
+                SolutionTools.Log("Btn_Remove: " + al.Message);
+                System.Windows.MessageBox.Show("There was a problem with the removal transaction. Please try again.", GlobalVariables.appName);
+            }
+        }
+
+        /// <summary>
+        /// Sorts by the clicked header's Tag, which must name a ResourceItem property. Clicking the
+        /// same header again toggles the direction; a new header starts ascending.
+        /// </summary>
+        void ListView_Click(object sender, RoutedEventArgs e)
+        {
+            GridViewColumnHeader headerClicked = sender as GridViewColumnHeader;
+            string sortby = headerClicked.Tag.ToString();
+
+            if (_lastHeaderClicked != null )
+            {
+                AdornerLayer.GetAdornerLayer(_lastHeaderClicked).Remove(_currentAdorner);
+                // Only one sort key is kept, so the earlier column's sort is dropped.
+                resourceList.Items.SortDescriptions.Clear();
+            }
+
+            ListSortDirection sortdir = ListSortDirection.Ascending;
+            // When _lastHeaderClicked is set, _currentAdorner is also set, because both are
+            // assigned together below.
+            if (_lastHeaderClicked == headerClicked && _currentAdorner.Direction == ListSortDirection.Ascending)
+            {
+                sortdir = ListSortDirection.Descending;
+            }
+
+            _lastHeaderClicked = headerClicked;
+            _currentAdorner = new SortAdorner(_lastHeaderClicked, sortdir);
+            AdornerLayer.GetAdornerLayer(_lastHeaderClicked).Add(_currentAdorner);
+            resourceList.Items.SortDescriptions.Add(new SortDescription(sortby, sortdir));
+        }
+    }
+
+    public sealed class CatalogueHostWindow : HamburgerMenuItem
+    {
+        public CatalogueHostWindow(CatalogueContext context) : base(context) { }
+    }
+}

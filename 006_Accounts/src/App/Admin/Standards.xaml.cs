@@ -1,0 +1,293 @@
+using Harmony.Common;
+using Harmony.Desktop;
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace App.Admin
+{
+	public sealed partial class AdminPanel : UserControl
+	{
+		/// <summary>
+		/// Opens the selected standard's current version in an edit dialog. Nothing opens unless a
+		/// row is selected, the row is a RecordItem, the standard is complete and a source location
+		/// exists.
+		/// </summary>
+		private async void EditStandard(object sender, RoutedEventArgs e)
+		{
+			try
+			{
+				// Runs before the selection check, so the grid state it applies is in place before
+				// SelectedIndex is read.
+				this.TryApplySelected();
+				if (this.recordGrid.SelectedIndex >= 0)
+				{
+					AdminPanel.ResourceContext context = new AdminPanel.ResourceContext();
+					// Starts empty so the note passed to the edit window is never null, even if
+					// retrieval sets nothing.
+					context.Note = string.Empty;
+					RecordItem standardItem = this.recordGrid.SelectedItem as RecordItem;
+					if (standardItem == null)
+					{
+						MessageBox.Show("No selected standard found", GlobalVariables.appName);
+					}
+					else if (!this.IsStandardComplete(standardItem))
+					{
+						MessageBox.Show("No standard definition found", GlobalVariables.appName);
+					}
+					else
+					{
+						ResourceItem resource = new ResourceItem();
+						context.Resource = resource;
+						resource.OrganizationId = standardItem.OrganizationId;
+						resource.StandardId = standardItem.StandardId;
+						resource.StandardTitle = standardItem.StandardTitle;
+						resource.StandardDisplayTitle = standardItem.StandardDisplayTitle;
+						resource.StandardVersion = standardItem.StandardVersion;
+						resource.StandardStatus = standardItem.StandardStatus;
+						resource.StandardInfrastructure = standardItem.StandardInfrastructure;
+						resource.StandardVendor = standardItem.StandardVendor;
+						resource.StandardApplication = standardItem.StandardApplication;
+						resource.StandardSource = standardItem.StandardSource;
+						resource.StandardTarget = standardItem.StandardTarget;
+						resource.StandardDescription = standardItem.StandardDescription;
+						// SourceLocation is read just below, so the locations must be initialised
+						// after every field is copied.
+						resource.InitializeLocations();
+						if (!string.IsNullOrEmpty(resource.SourceLocation))
+						{
+							this.ShowProgressWindow();
+							// Retrieval runs off the UI thread. If it throws, the catch below runs
+							// and HideProgressWindow is skipped.
+							await Task.Run(new Action(context.RetrieveSource));
+							this.HideProgressWindow();
+							r editWindow = new r(context.Resource);
+							editWindow.arz();
+							editWindow.ase();
+							editWindow.ei(context.Note);
+							new IiIIIliI1ill(editWindow).ShowDialog();
+						}
+						else
+						{
+							MessageBox.Show("No current version available", GlobalVariables.appName);
+						}
+					}
+				}
+				else
+				{
+					MessageBox.Show("Please select standard to edit", GlobalVariables.appName);
+				}
+			}
+			catch (Exception ex)
+			{
+				SolutionTools.Log("Error editing standard: " + ex.Message);
+				MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
+			}
+		}
+
+		/// <summary>
+		/// Only users who pass the async administrator check for the typed user name can open the
+		/// new-standard dialog.
+		/// </summary>
+		private async void CreateStandard(object sender, RoutedEventArgs e)
+		{
+			try
+			{
+				k adminCheck = new k();
+				adminCheck.cz(this.currentUserText.Text);
+				if (await adminCheck.aru())
+				{
+					I1iIil1Il1II standardWindow = new I1iIil1Il1II();
+					standardWindow.gw(this.currentUserText.Text);
+					standardWindow.ShowDialog();
+					// True only when the dialog closed with DialogResult true. Null and false both
+					// count as not added.
+					if (standardWindow.DialogResult.GetValueOrDefault() & standardWindow.DialogResult.HasValue)
+					{
+						MessageBox.Show("New standard added", GlobalVariables.appName);
+					}
+				}
+				else
+				{
+					MessageBox.Show("Only administrators can add standards.");
+				}
+			}
+			catch (Exception ex)
+			{
+				SolutionTools.Log("Error creating standard: " + ex.Message);
+				MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
+			}
+		}
+
+		/// <summary>
+		/// Releases one standard after confirmation, then reloads the grid and reselects the
+		/// released row by display title.
+		/// </summary>
+		private async void ReleaseStandard(RecordItem item)
+		{
+			AdminPanel.ItemContext context = new AdminPanel.ItemContext();
+			context.Item = item;
+			context.View = this;
+			try
+			{
+				RecordItem standardItem = context.Item;
+				if (!m.df(standardItem))
+				{
+					MessageBox.Show("No selected standard found", GlobalVariables.appName);
+				}
+				else if (m.dg(standardItem))
+				{
+					MessageBox.Show("The current version number was not changed.", GlobalVariables.appName);
+				}
+				else
+				{
+					// A standard with no source is released as "New Version".
+					if (string.IsNullOrEmpty(standardItem.StandardSource))
+					{
+						standardItem.StandardStatus = "New Version";
+					}
+					string msgRelease = "This will release " + standardItem.StandardDisplayTitle + ". Are you sure you want to continue?";
+					MessageBoxImage icon = MessageBoxImage.Question;
+					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+					{
+						this.ShowProgressWindow();
+						await Task.Run(new Action(context.Release));
+						this.HideProgressWindow();
+					}
+					else
+					{
+						// On "No" the grid is still reloaded, discarding any status change made
+						// above, and nothing further runs.
+						this.LoadGridData();
+						return;
+					}
+					// The sort order is cleared before reloading, so the rows come back in load
+					// order before the released one is searched for.
+					this.ClearSortOrder();
+					this.LoadGridData();
+					try
+					{
+						for (int i = 0; i < this.recordGrid.Items.Count; i++)
+						{
+							// Matching is by display title, so with duplicate titles the first
+							// match is selected. A non-RecordItem row throws, and the empty catch
+							// stops the search silently.
+							if ((this.recordGrid.Items[i] as RecordItem).StandardDisplayTitle == standardItem.StandardDisplayTitle)
+							{
+								object selectItem = this.recordGrid.Items[i];
+								this.recordGrid.SelectedItem = selectItem;
+								this.recordGrid.ScrollIntoView(selectItem);
+								break;
+							}
+						}
+					}
+					catch
+					{
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				string errMsg = "Error releasing standard: " + ex.Message;
+				SolutionTools.Log(errMsg);
+				MessageBox.Show(errMsg, GlobalVariables.appName);
+			}
+		}
+
+		/// <summary>
+		/// Asks for confirmation once per record, and each confirmed sync runs on a worker thread
+		/// one after another.
+		/// </summary>
+		private async void SyncStandards(object sender, RoutedEventArgs e)
+		{
+			try
+			{
+				AdminPanel.ImportResult selected = new AdminPanel.ImportResult();
+				// With no records nothing is synced.
+				if (this.Records.Count == 0)
+				{
+					MessageBox.Show("Please select standard to edit", GlobalVariables.appName);
+				}
+				else
+				{
+					selected.HasChanges = false;
+					// Default text. It is shown only if some sync sets HasChanges, and the sync
+					// may replace it.
+					selected.Message = "There were problems with the syncronization.";
+					foreach (RecordItem item in this.Records)
+					{
+						AdminPanel.ItemIterationContext context = new AdminPanel.ItemIterationContext();
+						context.Summary = selected;
+						context.Item = item;
+						string primaryMsg = "This will syncronize " + context.Item.StandardDisplayTitle + ". Are you sure you want to continue?";
+						MessageBoxImage icon = MessageBoxImage.Question;
+						if (MessageBox.Show(primaryMsg, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+						{
+							this.ShowProgressWindow();
+							await Task.Run(new Action(context.Synchronize));
+							this.HideProgressWindow();
+						}
+					}
+					// The grid reloads and the message shows only when at least one sync reported
+					// changes.
+					if (selected.HasChanges)
+					{
+						this.LoadGridData();
+						MessageBox.Show(selected.Message, GlobalVariables.appName);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				string errMsg = "Error syncing standard: " + ex.Message;
+				SolutionTools.Log(errMsg);
+				MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
+			}
+		}
+
+		private sealed partial class ItemContext
+		{
+			public ItemContext()
+			{
+			}
+
+			public RecordItem Item;
+
+			public AdminPanel View;
+		}
+
+		private sealed partial class ResourceContext
+		{
+			public ResourceContext()
+			{
+			}
+
+			public ResourceItem Resource;
+
+			public string Note;
+		}
+
+		private sealed class ImportResult
+		{
+			public ImportResult()
+			{
+			}
+
+			public bool HasChanges;
+
+			public string Message;
+		}
+
+		private sealed partial class ItemIterationContext
+		{
+			public ItemIterationContext()
+			{
+			}
+
+			public RecordItem Item;
+
+			public AdminPanel.ImportResult Summary;
+		}
+	}
+}

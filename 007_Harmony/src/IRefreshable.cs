@@ -1,0 +1,7 @@
+/// <summary>
+/// An object that reloads its data when asked.
+/// </summary>
+internal interface IRefreshable
+{
+    void Refresh();
+}
