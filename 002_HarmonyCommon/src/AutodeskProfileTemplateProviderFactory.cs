@@ -16,10 +16,12 @@ namespace Harmony.Common
             AwsCredentialsConfig credentials = AwsCredentialsLoader.Load();
             // Region must be a valid system name such as "us-east-1"; the bucket is shared with
             // the shortcut provider.
+            // The setting holds the bucket and a key prefix: split at the first slash.
+            string[] bucket = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
             return new S3AutodeskProfileTemplateProvider(
                 new AmazonS3Client(new BasicAWSCredentials(credentials.AccessKeyId, credentials.SecretAccessKey), RegionEndpoint.GetBySystemName(credentials.Region)),
-                GlobalVariables.autodeskProfileTemplateBucket,
-                StringResources.GetString(-1207099054));
+                bucket[0],
+                bucket[1] + "/" + StringResources.GetString(-1207099054));
         }
     }
 }

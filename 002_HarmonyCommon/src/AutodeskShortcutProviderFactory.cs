@@ -14,10 +14,12 @@ namespace Harmony.Common
         {
             // Throws if the credentials file lacks an access key, before any client is built.
             AwsCredentialsConfig credentials = AwsCredentialsLoader.Load();
+            // The setting holds the bucket and a key prefix: split at the first slash.
+            string[] bucket = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
             return new S3AutodeskShortcutProvider(
                 new AmazonS3Client(new BasicAWSCredentials(credentials.AccessKeyId, credentials.SecretAccessKey), RegionEndpoint.GetBySystemName(credentials.Region)),
-                GlobalVariables.autodeskProfileTemplateBucket,
-                StringResources.GetString(-1207099009));
+                bucket[0],
+                bucket[1] + "/" + StringResources.GetString(-1207099009));
         }
     }
 }

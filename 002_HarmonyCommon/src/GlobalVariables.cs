@@ -72,6 +72,15 @@ namespace Harmony.Common
         public const string ustnTab2 = "      ";
         public const string ustnTab3 = "         ";
 
+        // Registry: every key lives under HKCU\baseKey. A standard's values are kept under
+        // standardsSubKeyPath + its id, the children of standardsKey.
+        public static string baseKey = @"SOFTWARE\Harmony\";
+        public static string standardsKey = STANDARDS_KEY_NAME;
+        public static string standardsSubKeyPath = STANDARDS_KEY_NAME + @"\";
+        public static string standardProcessRequestKeyValue = "ProcessRequest";
+        public static string standardProcessRequestValue = "True";
+        public static string updateResultsPath = @"\UpdateResults\";
+
         public static string pwSessionUserName;
         public static string pwSessionPassword;
         public static bool trialMode;
