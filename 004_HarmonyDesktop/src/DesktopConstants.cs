@@ -1,0 +1,72 @@
+using Harmony.Common;
+
+namespace Harmony.Desktop
+{
+    /// <summary>
+    /// Registry value names and values that record a standard's last check, under
+    /// XmlPath.ROOT + its id.
+    /// </summary>
+    public static class RegMsg
+    {
+        public const string STATUS = "Status";
+        public const string STARTED = "Started";
+        public const string LAST_CHECK_FAILED = "LastCheckFailed";
+        public const string LAST_CHECK_SUCCEEDED = "LastCheckSucceeded";
+        public const string RESULT = "Result";
+        public const string FAILURE = "Failure";
+        public const string SUCCESS = "Success";
+        public const string TIMESTAMP = "TimeStamp";
+    }
+
+    /// <summary>
+    /// The registry key under which each standard's values are kept: the key that
+    /// RegistryHandler.ClearStandardsSubKeys clears.
+    /// </summary>
+    public static class XmlPath
+    {
+        public static readonly string ROOT = GlobalVariables.standardsSubKeyPath;
+    }
+
+    /// <summary>
+    /// Messages shown to the user for the outcome of a check.
+    /// </summary>
+    public static class MessageStrings
+    {
+        public const string NETWORK_SOURCE_UNAVAILABLE = "The source folder of this standard is not available.";
+        public const string LOCAL_RUNTIME_OF = "The local copy of ";
+        public const string IS_CURRENT = " is current.";
+        public const string CLOUD_RESOURCE_DOWNOAD_FAILED = "The standard could not be downloaded from its cloud source.";
+        public const string AZURE_DOWNLOAD_BLANK = "The cloud source of this standard holds no files.";
+        public const string AZURE_DOWNLOAD_FAILED = "The standard could not be staged from its cloud source.";
+        public const string AMAZON_DOWNLOAD_BLANK = "The Amazon S3 source of this standard holds no files.";
+        public const string AZURE_STAGING_FAILED = "The staging folder of this standard does not exist.";
+    }
+
+    public static class UserMessageFrags
+    {
+        public const string APP_ERR = "Application error: ";
+    }
+
+    /// <summary>
+    /// Search patterns for staged files: all files, and the packed application data (zips) whose
+    /// change forces the compare folder to be rebuilt.
+    /// </summary>
+    public static class FileMask
+    {
+        public const string ALL_FILES = "*.*";
+        public const string APPLICATION_DATA = "*.zip";
+    }
+
+    /// <summary>
+    /// The infrastructure names that the composer pages store for a standard's source.
+    /// </summary>
+    public static class StandardInfrastructure
+    {
+        public const string NETWORK = "Standards Source Directory";
+        public static readonly string BIM360CLOUD = StringTable.Get(607444592);
+        public static readonly string PROJECTWISE = StringTable.Get(607445407);
+        public static readonly string AZURE = StringTable.Get(607443319);
+        public static readonly string AWS = StringTable.Get(607443111);
+        public static readonly string GCP = StringTable.Get(607443277);
+    }
+}
