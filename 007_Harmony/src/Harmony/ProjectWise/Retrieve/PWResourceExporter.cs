@@ -238,9 +238,7 @@ namespace Harmony.ProjectWise.Retrieve
 
 							// Invoke PW Dialog for the login
 							System.Text.StringBuilder activeDataSource = new StringBuilder(string.Empty, 255);
-                            // Here the dialog gets an empty builder and a length of zero even
-                            // though capacity is 255.
-                            var result = PWWrapper.aaApi_LoginDlg(PWWrapper.DataSourceType.Unknown, activeDataSource, 0, string.Empty, string.Empty, string.Empty);
+                            var result = PWWrapper.aaApi_LoginDlg(PWWrapper.DataSourceType.Unknown, activeDataSource, activeDataSource.Capacity, string.Empty, string.Empty, string.Empty);
                             if (result != 1)
                             {
                                 loginStatus = "Unable to login to a ProjectWise connection. Exiting during aaApi_LoginDlg() when using zero length parameters and PW ProjectWise DataSource name.";
