@@ -83,7 +83,7 @@ public static class AppBootstrap
     /// </summary>
     public static void WritePlaylistPause()
     {
-        Directory.CreateDirectory(GlobalVariables.playlistOutputPath);
+        SolutionTools.CreatePlaylistPath();
 
         XmlDocument xmlDoc = new XmlDocument();
         XmlNode masterNode;

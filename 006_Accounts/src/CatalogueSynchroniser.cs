@@ -410,7 +410,10 @@ public sealed class CatalogueSynchroniser : IResourceSource
 
             // create new node and attach
             xmlNode = xmlDoc.CreateElement(CallerValidator.cs(607446721));
-            // Unlike the full save, this row has no organisation child element.
+            XmlNode orgCode = xmlDoc.CreateElement(CallerValidator.cs(607446768));
+            orgCode.InnerText = resultItem.OrganizationId;
+            xmlNode.AppendChild(orgCode);
+
             XmlNode standardID = xmlDoc.CreateElement(CallerValidator.cs(607446685));
             standardID.InnerText = resultItem.StandardId;
             xmlNode.AppendChild(standardID);

@@ -6,7 +6,7 @@ using System.Windows.Media;
 /// <summary>
 /// "Arrowhead" that appears in column headers that support sorting.
 /// </summary>
-public sealed class SortIndicatorAdorner : Adorner
+public sealed class SortAdorner : Adorner
 {
     // store the direction of the sort
     private ListSortDirection _direction;
@@ -23,7 +23,7 @@ public sealed class SortIndicatorAdorner : Adorner
     /// </summary>
     /// <param name="adornedElement">The UIElement we are adorning</param>
     /// <param name="dir">Specific direction to apply to this "arrowhead"</param>
-    public SortIndicatorAdorner(UIElement adornedElement, ListSortDirection dir) : base(adornedElement)
+    public SortAdorner(UIElement adornedElement, ListSortDirection dir) : base(adornedElement)
     {
         // The setter is private, so the direction is fixed for the life of the adorner; a change
         // of sort direction needs a new adorner.
@@ -33,9 +33,17 @@ public sealed class SortIndicatorAdorner : Adorner
     /// <summary>
     /// Get the direction of the sort "arrowhead"
     /// </summary>
-    public ListSortDirection GetSortDirection()
+    public ListSortDirection GetDirection()
     {
         return _direction;
+    }
+
+    /// <summary>
+    /// The same direction as a property, the form the cloud library page reads.
+    /// </summary>
+    public ListSortDirection Direction
+    {
+        get { return _direction; }
     }
 
     /// <summary>
@@ -69,7 +77,7 @@ public sealed class SortIndicatorAdorner : Adorner
 
         // Create the geometry used to draw the arrowhead and render.
         Geometry stream = _ascGeometry;
-        if (GetSortDirection() == ListSortDirection.Descending)
+        if (GetDirection() == ListSortDirection.Descending)
         {
             stream = _descGeometry;
         }

@@ -23,7 +23,7 @@ public static class UiHelper
     /// </summary>
     public static bool? ShowConfirmDialog(string caption, string message)
     {
-        ConfirmDialog confirmDialog = new ConfirmDialog(caption, message);
+        ConfirmDialog confirmDialog = new ConfirmDialog(message, caption);
         confirmDialog.ShowDialog();
         // This can be null as well as true or false, so callers must handle all three values.
         return confirmDialog.GetResult();

@@ -34,18 +34,16 @@ namespace Accounts {
             // shows "5 days left".
             TimeSpan timeSpan = GlobalVariables.expirationDate.Subtract(today);
             if (GlobalVariables.trialMode) {
-                return "Trial" + " - " + timeSpan.ToString("%d") + " days left.";
+                return "Trial" + " - " + timeSpan.Days.ToString() + " days left.";
             }
 
-            return GlobalVariables.subscriptionType + " - " + timeSpan.ToString("%d") + " days left.";
+            return GlobalVariables.subscriptionType + " - " + timeSpan.Days.ToString() + " days left.";
         }
 
         private void deleteOrgFile(object sender, RoutedEventArgs e) {
-            ConfirmDeactivationWindow win = new ConfirmDeactivationWindow();
-            win.ShowDialog();
             // Deactivates only when the confirmation returns true; a null result, as when the
             // dialog is closed without a choice, counts as cancel.
-            if (win.DialogResult.GetValueOrDefault()) {
+            if (UiHelper.ShowConfirmDialog("Deactivate", "Deactivate this organisation on this computer?").GetValueOrDefault()) {
                 // The organization code is removed before shutdown is requested, so the app exits
                 // already deactivated.
                 SolutionTools.DeleteOrganizationCode();

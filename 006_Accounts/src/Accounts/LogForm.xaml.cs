@@ -3,7 +3,7 @@ namespace Accounts
     /// <summary>
     /// Adds nothing to the base class; it only passes the main menu view model through to it.
     /// </summary>
-    public sealed class ProfileViewModel : ItemDetailsDialogBase
+    public sealed class ProfileViewModel : App.Admin.HamburgerMenuItem
     {
         public ProfileViewModel(MainMenuViewModel logFile) : base(logFile)
         {

@@ -1,3 +1,4 @@
+using App.Admin;
 using Harmony.Common;
 using MahApps.Metro.IconPacks;
 using System;
@@ -81,7 +82,7 @@ namespace Accounts
         {
 			if (GlobalVariables.guestOrganizationMode)
 			{
-                MenuItems = new ObservableCollection<ItemDetailsDialogBase>
+                MenuItems = new ObservableCollection<HamburgerMenuItem>
                 {
                     new AboutMenuItem(this)
                     {
@@ -93,7 +94,7 @@ namespace Accounts
             }
 			else
 			{
-                MenuItems = new ObservableCollection<ItemDetailsDialogBase>
+                MenuItems = new ObservableCollection<HamburgerMenuItem>
                 {
                     new ProfileViewModel(this)
                     {
@@ -117,7 +118,7 @@ namespace Accounts
             }
 
             // The help entry uses the same text for its label and its tooltip.
-            MenuOptionItems = new ObservableCollection<ItemDetailsDialogBase>
+            MenuOptionItems = new ObservableCollection<HamburgerMenuItem>
             {
                 new HelpMenuItem(this)
                 {
@@ -128,8 +129,8 @@ namespace Accounts
             };
         }
 
-        private ObservableCollection<ItemDetailsDialogBase> menuItems;
-        public ObservableCollection<ItemDetailsDialogBase> MenuItems 
+        private ObservableCollection<HamburgerMenuItem> menuItems;
+        public ObservableCollection<HamburgerMenuItem> MenuItems 
         {
             get { return menuItems; }
             set
@@ -140,8 +141,8 @@ namespace Accounts
             }
         }
 
-        private ObservableCollection<ItemDetailsDialogBase> menuOptionItems;
-        public ObservableCollection<ItemDetailsDialogBase> MenuOptionItems 
+        private ObservableCollection<HamburgerMenuItem> menuOptionItems;
+        public ObservableCollection<HamburgerMenuItem> MenuOptionItems 
         {
             get { return menuOptionItems; }
             set

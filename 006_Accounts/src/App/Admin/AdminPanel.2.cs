@@ -778,14 +778,13 @@ namespace App.Admin
             // Disables the whole panel while the progress window is open, so no further grid input
             // can start competing work.
             this.IsEnabled = false;
-            controlState = new ControlState();
+            controlState = new ProgressWindow();
             controlState.Show();
         }
         private void HideProgressWindow()
         {
-            // Sets the bar to 100 and re-enables the panel. Closing the window is left to
-            // ControlState.
-            controlState.UpdateProgressBarValue(100);
+            // Sets the bar to 100, which closes the progress window, and re-enables the panel.
+            controlState.UpdateProgress(100);
             this.IsEnabled = true;
         }
         private void ExportPlaylist(object sender, RoutedEventArgs e)

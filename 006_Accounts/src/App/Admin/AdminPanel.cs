@@ -17,7 +17,7 @@ namespace App.Admin
 		public AdminSettings settings;
 
 		public LoginDialog loginDialog;
-		private ControlState controlState;
+		private ProgressWindow controlState;
 
 		private bool isLoaded;
 

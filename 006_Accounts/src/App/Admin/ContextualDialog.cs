@@ -1,3 +1,5 @@
+using Accounts;
+
 namespace App.Admin
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace App.Admin
     /// </summary>
     public sealed class ContextualDialog : HamburgerMenuItem
     {
-        public ContextualDialog(CatalogueContext t)
+        public ContextualDialog(MainMenuViewModel t)
         : base(t)
         {
         }

@@ -1,16 +1,17 @@
+using Accounts;
 using MahApps.Metro.Controls;
 
 namespace App.Admin {
     /// <summary>
-    /// Side-menu entry for the MahApps hamburger menu. Every setter goes through fo with a
+    /// Side-menu entry for the MahApps hamburger menu. Every setter goes through SetField with a
     /// looked-up property name, so bindings are notified on change.
     /// </summary>
-    public class HamburgerMenuItem : ac, IHamburgerMenuItemBase {
-        public HamburgerMenuItem(CatalogueContext mainViewModel) {
+    public class HamburgerMenuItem : NotifyingModel, IHamburgerMenuItemBase {
+        public HamburgerMenuItem(MainMenuViewModel mainViewModel) {
             this.mainViewModel = mainViewModel;
         }
 
-        public CatalogueContext MainViewModel {
+        public MainMenuViewModel MainViewModel {
             get {
                 return mainViewModel;
             }
@@ -21,7 +22,7 @@ namespace App.Admin {
                 return icon;
             }
             set {
-                this.fo<object>(ref icon, value, StringLookup.bw(1220807900));
+                this.SetField<object>(ref icon, value, StringLookup.bw(1220807900));
             }
         }
 
@@ -30,7 +31,7 @@ namespace App.Admin {
                 return label;
             }
             set {
-                this.fo<object>(ref label, value, StringLookup.bw(1220807889));
+                this.SetField<object>(ref label, value, StringLookup.bw(1220807889));
             }
         }
 
@@ -39,7 +40,7 @@ namespace App.Admin {
                 return toolTip;
             }
             set {
-                this.fo<object>(ref toolTip, value, StringLookup.bw(1220807717));
+                this.SetField<object>(ref toolTip, value, StringLookup.bw(1220807717));
             }
         }
 
@@ -48,7 +49,7 @@ namespace App.Admin {
                 return isVisible;
             }
             set {
-                this.fo<bool>(ref isVisible, value, StringLookup.bw(1220807739));
+                this.SetField<bool>(ref isVisible, value, StringLookup.bw(1220807739));
             }
         }
 
@@ -63,6 +64,6 @@ namespace App.Admin {
         /// </summary>
         private bool isVisible = true;
 
-        private readonly CatalogueContext mainViewModel;
+        private readonly MainMenuViewModel mainViewModel;
     }
 }

@@ -363,6 +363,6 @@ namespace App.Admin
 
     public sealed class CatalogueHostWindow : HamburgerMenuItem
     {
-        public CatalogueHostWindow(CatalogueContext context) : base(context) { }
+        public CatalogueHostWindow(Accounts.MainMenuViewModel context) : base(context) { }
     }
 }

@@ -1,0 +1,20 @@
+using Harmony.Desktop;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+/// <summary>
+/// The standards catalogue as CatalogueSynchroniser keeps it: the cloud account and the encrypted
+/// local copy.
+/// </summary>
+public interface IResourceSource
+{
+    bool GetSyncSucceeded();
+    void SetSyncSucceeded(bool LocalSyncResponse);
+    bool RegisterTrial(string orgName, string email, string phone);
+    void SaveStandardsToCatalogue(List<ResourceItem> items);
+    void RefreshFromCloud();
+    List<ResourceItem> LoadLocalStandards();
+    ObservableCollection<StandardInfoModel> Resources();
+    void Resources(StandardInfoModel item);
+    void Remove(StandardInfoModel item);
+}
