@@ -28,6 +28,10 @@ namespace Harmony.Tests
             GlobalVariables.playlistOutput = GlobalVariables.playlistOutputPath + "_instructions.xml";
             GlobalVariables.playlistPauseOutput = GlobalVariables.playlistOutputPath + "Resume_Playlist/_instructions.xml";
             GlobalVariables.localAppInstructionsPath = root + "user/Program_Instructions/";
+            GlobalVariables.harmonyNetworkFilePath = root + "Saved_Files/";
+            GlobalVariables.harmonyNetworkFile = GlobalVariables.harmonyNetworkFilePath + "Harmony_Network.cfg";
+            GlobalVariables.bentleyV8iHarmonyNetworkLocation = root + "Configuration_Setup/Saved_Files/";
+            GlobalVariables.bentleyMicrostationCeConfigLocation = root + "Bentley/Microstation CEConfig File Location.cfg";
         }
 
         public string Sub(string name)

@@ -681,6 +681,62 @@ namespace Harmony.Common
         /// </summary>
         public static string trialOrganizationInitialCode = "000T";
 
+        // Design applications: the keys BentleyCeDesktopCfgFile is built with (each the same text
+        // as the display name callers pass, e.g. bentleyMicrostationCe), and the vocabulary of the
+        // instruction files. Root attributes the instruction-file readers look up by a literal
+        // name carry that name; values compared with a hidden string come from the same lookup.
+        public const string microstationCivilCeApplicationName = "Microstation";
+        public const string openBridgeCeApplicationName = "Open Bridge Modeler";
+        public const string openBuildingsCeApplicationName = "OpenBuildings";
+        public const string openPlantCeApplicationName = "OpenPlant Modeler";
+        public const string openSiteCeApplicationName = "OpenSite Designer";
+        public const string openPowerCeApplicationName = "OpenPlant PID";
+        public const string openRailCeApplicationName = "OpenRail Designer";
+        public const string bentleyCivilCeApplicationName = "Ord Coordinate Manager CE";
+        public const string Extension = ".xml";
+        public const string InstructionsRootName = "BentleyInstructions";
+        public const string Setting = "Setting";
+        public const string Name = "Name";
+        public const string Value = "Value";
+        public const string Islocked = "IsLocked";
+        public const string AdditionalSettings = "AdditionalSettings";
+        public const string PwCfgLoc = "ProjectWiseCfgLocation";
+        public const string VersionEa = "platformSpecifier";
+        public const string VersionId = "mstncompprodname";
+        public const string Especc = "configurationName";
+        public const string Ea = "Microstation";
+        public const string Stnecca = "OpenBridgeModeler";
+        public const string Epoc = "OpenBuildings";
+        public const string Snoitanullatsni = "OpenPlantModeler";
+        public const string Lortnoc = "OpenPlantPID";
+        public const string Liar = "OpenRail";
+        public const string Sdaor = "OpenRoads";
+        public const string Etis = "OpenSite";
+        public const string Epyt = "ProjectWise";
+        public const string TrueOrd = "True";
+        public const string FalseOrd = "False";
+        public const string UstnConfiguration = ustnConfigurationName;
+        public const string UstnOrganization = ustnOrganizationName;
+        public const string CivilOrganizationRoot = civilOrganizationRootName;
+        public const string UstnWorkspacesRoot = ustnWorkspacesRootName;
+        public const string UstnWorkspaceName = ustnWorkspaceName;
+        public const string UstnWorkspaceRoot = ustnWorkspaceRootName;
+        public const string UstnWorkspaceStandards = ustnWorkspaceStandardsName;
+        public const string UstnWorkspacesList = ustnWorkspacesListName;
+        public const string UstnWorksetsRoot = ustnWorksetsRootName;
+        public const string UstnWorksetName = ustnWorksetName;
+        public const string UstnWorksetRootOrig = ustnWorksetRootName;
+        public const string UstnWorksetsStandards = ustnWorksetStandardsName;
+        public const string UstnWorksetsList = ustnWorksetsListName;
+        public const string UstnWorksetDgns = ustnWorksetDgnsName;
+        public const string UstnWorkesetOut = ustnWorksetOutName;
+        public const string UstnWorksetsDgnsWsRoot = ustnWorksetsDgnWsRootName;
+        public const string UstnWorksetsDgnWs = ustnWorksetDgnWsName;
+        public const string UstnUserConfiguration = ustnUserConfigurationName;
+        public static string Windows64 = StringLookup.Get(1220811365);
+        public static string PlatformId = StringLookup.Get(1220819100);
+        public static string SelectInstructionsBentleyOrd = StringLookup.Get(1220819095);
+
         // URLs
         public static string baseUrl = "https://api.example/default/api";
         public static string lambdaAuthKey = "<LAMBDA_AUTH_KEY>";

@@ -50,9 +50,6 @@ namespace Harmony.DesignApps
         /// This holds the startup text stored in the file's single lispLine element.
         /// </summary>
         private string _AdditionalContent;
-        /// <summary>
-        /// This is written and read only when the product name is exactly "Release".
-        /// </summary>
         private string _UnitOfMeasure;
         private string _C3dPressureNetworkCatalogDbFile;
         private string _C3dPipeNetworkPipeCatalog;
@@ -274,7 +271,7 @@ namespace Harmony.DesignApps
 
 		/// <summary>
 		/// Valid values are "English" or anything else, which is treated as Metric. When the read
-		/// finds no attribute it sets "Metric", but only for the "Release" product.
+		/// finds an empty attribute it sets "Metric".
 		/// </summary>
 		public string UnitOfMeasure
 		{
@@ -373,11 +370,13 @@ namespace Harmony.DesignApps
             element = root as XmlElement;
             // SetAttribute with a null value stores an empty attribute, so unset profile, product
             // or version properties read back as empty strings.
-            element.SetAttribute("Platform", Platform);
+            // The platform, product, profile name and version go under the names the readers of
+            // instruction files look up (XmlTools).
+            element.SetAttribute("platformSpecifier", Platform);
 
-			element.SetAttribute("AcadProfileName", AcadProfileName);
-            element.SetAttribute("AcadProductName", AcadProductName);
-			element.SetAttribute("AcadProductVersion",  AcadProductVersion);
+			element.SetAttribute("name", AcadProfileName);
+            element.SetAttribute("product", AcadProductName);
+			element.SetAttribute("mstncompprodname",  AcadProductVersion);
             // Both Cadworx attributes are written together and only when the name is non-empty.
             // The reader uses the presence of the name attribute to decide whether to read the
             // version.
@@ -386,10 +385,9 @@ namespace Harmony.DesignApps
                 element.SetAttribute("CadworxProductName", CadworxProductName);
                 element.SetAttribute("CadworxProductVersion",  CadworxProductVersion);
             }
-            // UnitOfMeasure is stored only when the product name is exactly "Release". The reader
-            // defaults it to "Metric" when it is absent. A null value here leaves an empty
-            // attribute.
-            if (AcadProductName == "Release")
+            // UnitOfMeasure is stored whenever it is set; the reader defaults an empty one to
+            // "Metric".
+            if (!string.IsNullOrEmpty(UnitOfMeasure))
             { 
                 element.SetAttribute("UnitOfMeasure",  UnitOfMeasure);
             }
@@ -1039,6 +1037,36 @@ namespace Harmony.DesignApps
 				root.AppendChild(newElem23);
 			}
           
+			// C3dPipeNetworkStructureCatalog
+			if (!string.IsNullOrEmpty(C3dPipeNetworkStructureCatalog))
+			{
+				// Create a parameter node
+				XmlNode newElem26 = xCad.CreateElement("parameter");
+
+				// Set the name element of the new node
+				XmlNode nameNode26 = xCad.CreateElement("name");
+				nameNode26.InnerText = "C3dPipeNetworkStructureCatalog";
+				newElem26.AppendChild(nameNode26);
+
+				// Set the type of the new node
+				XmlNode typeNode26 = xCad.CreateElement("type");
+				typeNode26.InnerText = "C3dPipeNetworkStructureCatalog";
+				newElem26.AppendChild(typeNode26);
+
+				// Set the description element of the new node
+				XmlNode descNode26 = xCad.CreateElement("description");
+				descNode26.InnerText = "The Civil 3d structure catalog to set";
+				newElem26.AppendChild(descNode26);
+
+				// Set the value of the new node
+				XmlNode valueNode26 = xCad.CreateElement("value");
+				valueNode26.InnerText = C3dPipeNetworkStructureCatalog;
+				newElem26.AppendChild(valueNode26);
+
+				// Append the new parameter to the root node
+				root.AppendChild(newElem26);
+			}
+
 			// C3dPipeNetworkSharedContentPath
 			if (!string.IsNullOrEmpty(C3dPipeNetworkSharedContentPath))
 			{
@@ -1122,13 +1150,12 @@ namespace Harmony.DesignApps
             
             // GetAttribute returns an empty string, not null, for a missing attribute. A value
             // written from null therefore reads back as empty.
-            AcadProfileName = root.GetAttribute("AcadProfileName");
-            AcadProductName = root.GetAttribute("AcadProductName");
-            AcadProductVersion = root.GetAttribute("AcadProductVersion");
-            // UnitOfMeasure is only read when the product name is exactly "Release", matching the
-            // condition under which the writer stores it. A missing or empty attribute becomes
-            // "Metric" here. For other product names UnitOfMeasure keeps its previous value.
-            if (AcadProductName == "Release") 
+            AcadProfileName = root.GetAttribute("name");
+            AcadProductName = root.GetAttribute("product");
+            AcadProductVersion = root.GetAttribute("mstncompprodname");
+            // UnitOfMeasure is read when the writer stored it; an empty attribute becomes
+            // "Metric" here. Without the attribute UnitOfMeasure keeps its previous value.
+            if (root.HasAttribute("UnitOfMeasure")) 
             {
                 UnitOfMeasure = root.GetAttribute("UnitOfMeasure");
                 if (string.IsNullOrEmpty(UnitOfMeasure))

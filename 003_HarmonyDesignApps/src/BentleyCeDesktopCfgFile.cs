@@ -23,6 +23,11 @@ namespace Harmony.DesignApps
         private string _bentleyCfgFileOriginal;
         private bool _appInstalled;
 
+        // The left-hand sides of the lines this class writes into configuration files.
+        private const string HarmonyConfigFileVariable = "HARMONY_NETWORK_CONFIGURATION";
+        private const string ConfigFileIncludeLable = "HARMONY_NETWORK_INCLUDE";
+        private const string OriginalConfigNameLabel = "#/ HARMONY_CONFIGURATION_NAME";
+
         #endregion Private Fields
 
         #region Public Constructors
@@ -39,45 +44,45 @@ namespace Harmony.DesignApps
             {
                 case GlobalVariables.microstationCivilCeApplicationName:
 
-                    FindConfigLocation(GlobalVariables.bentleyMicrostationCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyMicrostationCeConfigLocation, GlobalVariables.bentleyMicrostationCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 // This application has two product folders, so both lookups run and AppInstalled
                 // is true if either one matches.
                 case GlobalVariables.openBridgeCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenBridgeModelerCeConfigLocationLookupKey);
-                    FindConfigLocation(GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenBridgeModelerCeConfigLocation, GlobalVariables.bentleyOpenBridgeModelerCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocation, GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.openBuildingsCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenBuildingsCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenBuildingsCeConfigLocation, GlobalVariables.bentleyOpenBuildingsCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.openPlantCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenPlantModelerCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenPlantModelerCeConfigLocation, GlobalVariables.bentleyOpenPlantModelerCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.openSiteCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenSiteDesignerCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenSiteDesignerCeConfigLocation, GlobalVariables.bentleyOpenSiteDesignerCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.openPowerCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenPlantPIDCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenPlantPIDCeConfigLocation, GlobalVariables.bentleyOpenPlantPIDCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.openRailCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOpenRailCeConfigLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOpenRailCeConfigLocation, GlobalVariables.bentleyOpenRailCeConfigLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
 
                 case GlobalVariables.bentleyCivilCeApplicationName:
-                    FindConfigLocation(GlobalVariables.bentleyOrdCeConfigFileLocationLookupKey);
+                    FindConfigLocation(GlobalVariables.bentleyOrdCeConfigFileLocation, GlobalVariables.bentleyOrdCeConfigFileLocationLookupKey);
                     AppInstalled = ConfigFileLocations.Count > 0;
                     break;
             };
@@ -88,8 +93,8 @@ namespace Harmony.DesignApps
         #region Public Properties
 
         /// <summary>
-        /// Set only by the constructor: true when at least one matching folder was found under the
-        /// configuration root. The folder itself may still be absent on disk.
+        /// Set only by the constructor: true when the product's configuration-location file names
+        /// at least one folder. The folder itself may still be absent on disk.
         /// </summary>
         public bool AppInstalled
         {
@@ -133,20 +138,7 @@ namespace Harmony.DesignApps
                             // not append a duplicate include.
                             if (!ExistingHarmonyCfgDesktopFileExists())
                             {
-                                using (StreamWriter sw = File.AppendText(_bentleyCfgFile))
-                                {
-                                    sw.WriteLine();
-                                    sw.WriteLine();
-                                    sw.WriteLine("#/--------------------------------------------------/#");
-                                    // The lines written here must keep the layout that
-                                    // ExistingHarmonyCfgDesktopFileExists looks for. If the
-                                    // separator or variable line changes, that check stops
-                                    // matching and every run appends another block.
-                                    sw.WriteLine(HarmonyConfigFileVariable + "={0}", GlobalVariables.harmonyNetworkVariable);
-                                    sw.WriteLine(ConfigFileIncludeLable + "={0}{1}", "\"", GlobalVariables.harmonyNetworkFile);
-                                    sw.WriteLine("#/--------------------------------------------------/#");
-                                    sw.WriteLine();
-                                }
+                                File.AppendAllText(_bentleyCfgFile, HarmonyIncludeBlock);
                             }
                         }
                     }
@@ -159,68 +151,41 @@ namespace Harmony.DesignApps
         }
 
         /// <summary>
-        /// Detects an include block by a short separator line, then the "$(harmonyConfigRoot)"
-        /// line, then a full separator line. Blank lines between them are skipped. The first short
-        /// separator decides the result: any mismatch there ends the search with false and does not
-        /// scan further.
+        /// The include block appended to a desktop file: blank lines, a separator, the network
+        /// file variable and include lines, a separator. The detector and the remover look for
+        /// exactly this text.
         /// </summary>
+        private string HarmonyIncludeBlock
+        {
+            get
+            {
+                string separator = "#/--------------------------------------------------/#";
+                return String.Join(Environment.NewLine, "", "", separator,
+                    HarmonyConfigFileVariable + "=" + GlobalVariables.harmonyNetworkVariable,
+                    ConfigFileIncludeLable + "=\"" + GlobalVariables.harmonyNetworkFile,
+                    separator, "", "");
+            }
+        }
+
         private bool ExistingHarmonyCfgDesktopFileExists()
         {
-            // This is matched against the whole trimmed line, ignoring case. A full-length
-            // separator line is not equal to it, so only a line of exactly this text starts a
-            // match.
-            const string HARMONY_INCLUDE_LABEL = "#/-----------------";
-            const string HARMONY_INCLUDE_LABEL_1 = "$(harmonyConfigRoot)";
-            const string HARMONY_INCLUDE_LABEL_2 = "#/--------------------------------------------------/#";
-            string line;
-            bool includeFound = false;
+            return File.Exists(_bentleyCfgFile) && File.ReadAllText(_bentleyCfgFile).Contains(HarmonyIncludeBlock);
+        }
 
-            if (File.Exists(_bentleyCfgFile))
+        /// <summary>
+        /// Takes the appended include block out of each desktop file again, leaving the rest of
+        /// the file as it was.
+        /// </summary>
+        public void RemoveHarmonyIncludeBlock()
+        {
+            foreach (String location in ConfigFileLocations)
             {
-                using (StreamReader sr = new StreamReader(_bentleyCfgFile))
+                _bentleyCfgFile = Path.Combine(location, GlobalVariables.ceConfigFileName);
+                if (ExistingHarmonyCfgDesktopFileExists())
                 {
-                    while ((line = sr.ReadLine()) != null)
-                    {
-                        if (String.Compare(line.Trim(), HARMONY_INCLUDE_LABEL, true) == 0)
-                        {
-                            line = sr.ReadLine();
-                            // A blank line from ReadLine is String.Empty, so blank lines are
-                            // skipped. At end of file ReadLine returns null, which leaves this
-                            // loop and is handled next.
-                            while (line == String.Empty)
-                            {
-                                line = sr.ReadLine();
-                            }
-                            if (line == null)
-                            {
-                                break;
-                            }
-
-                            if (String.Compare(line.Trim(), HARMONY_INCLUDE_LABEL_1, true) != 0)
-                            {
-                                break;
-                            }
-                            line = sr.ReadLine();
-                            while (line == String.Empty)
-                            {
-                                line = sr.ReadLine();
-                            }
-                            if (line == null)
-                            {
-                                break;
-                            }
-                            if (String.Compare(line.Trim(), HARMONY_INCLUDE_LABEL_2, true) != 0)
-                            {
-                                break;
-                            }
-                            includeFound = true;
-                            break;
-                        }
-                    }
+                    File.WriteAllText(_bentleyCfgFile, File.ReadAllText(_bentleyCfgFile).Replace(HarmonyIncludeBlock, String.Empty));
                 }
             }
-
-            return includeFound;
         }
 
         /// <summary>
@@ -767,19 +732,28 @@ namespace Harmony.DesignApps
         }
 
         /// <summary>
-        /// Adds one path to ConfigFileLocations for every top-level folder under the configuration
-        /// root whose name matches lookupKey as a search pattern. A pattern that matches several
-        /// folders adds several paths. The paths are not checked for existence here.
+        /// Reads the configuration-location file paired with lookupKey. Each of its lines of the
+        /// form "lookupKey=folder" adds that folder's configuration location, so a key found on
+        /// several lines adds several paths. A missing file adds none. The paths are not checked
+        /// for existence here.
         /// </summary>
-        private void FindConfigLocation(string lookupKey)
+        private void FindConfigLocation(string locationFile, string lookupKey)
         {
-            // Directory.GetDirectories throws if the configuration root does not exist. That
-            // exception is not caught here, so it reaches the constructor's caller.
-            String[] directories = Directory.GetDirectories(GlobalVariables.bentleyConfigRoot, lookupKey, SearchOption.TopDirectoryOnly);
-            foreach (String matchinDirect in directories)
+            if (!File.Exists(locationFile))
             {
+                return;
+            }
+            foreach (String line in File.ReadAllLines(locationFile))
+            {
+                int equals = line.IndexOf('=');
+                if (equals < 0 || line.Substring(0, equals).Trim() != lookupKey)
+                {
+                    continue;
+                }
+                String matchinDirect = line.Substring(equals + 1).Trim();
                 String configLocation = String.Empty;
-                if (lookupKey == GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocationLookupKey)
+                // The Designer shares its key text with the Modeler; its file tells it apart.
+                if (locationFile == GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocation)
                 {
                     // Designer installs keep their configuration one level deeper, under
                     // Civil\PowerCivil.

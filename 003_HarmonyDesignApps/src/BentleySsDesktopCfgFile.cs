@@ -29,7 +29,8 @@ namespace Harmony.DesignApps
         }
 
         /// <summary>
-        /// Overwrites the file, and all errors are silently discarded. A null AdditionalContent
+        /// Overwrites the file, and all errors are silently discarded. A user's own file is first
+        /// kept as the backup that RestoreOriginalConfigFile puts back. A null AdditionalContent
         /// writes an empty line.
         /// </summary>
         public void CreateBentleySsLocalDesktopConfigFile()
@@ -37,12 +38,14 @@ namespace Harmony.DesignApps
             try
             {
                 Directory.CreateDirectory(ConfigFileLocation);
+                if (!DoesHarmonyConfigFileExist())
+                {
+                    RenameExistingBentleyConfigFile();
+                }
 
                 using (var bentleyCfgFile = File.CreateText(_bentleyCfgFile))
                 {
-                    // This writes the _HARMONY_IDENTIFIER name, but detection looks for _USTN_ORG,
-                    // so a file made here contains only the marker's value and not the name that
-                    // detection matches.
+                    // The identifier line is what DoesHarmonyConfigFileExist recognises.
                     bentleyCfgFile.WriteLine(_harmonyIdentifierName + "=" + _harmonyIdentifierValue);
                     bentleyCfgFile.WriteLine(string.Empty);
                     bentleyCfgFile.WriteLine(AdditionalContent);
@@ -78,7 +81,7 @@ namespace Harmony.DesignApps
                     {
                         // Plain substring match: any line containing the name, including a
                         // comment, counts.
-                        if (line.Contains(_productIdentifierName))
+                        if (line.Contains(_harmonyIdentifierName))
                         {
                             harmonyCfgFileExists = true;
                             break;
