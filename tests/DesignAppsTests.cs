@@ -53,7 +53,7 @@ namespace Harmony.Tests
                 Assert.Equal(written.Platform, root.GetAttribute("platformSpecifier"));
                 Assert.Equal(written.AcadProductName, root.GetAttribute("product"));
                 Assert.Equal(written.AcadProfileName, root.GetAttribute("name"));
-                Assert.Equal(written.AcadProductVersion, root.GetAttribute("mstncompprodname"));
+                Assert.Equal(written.AcadProductVersion, root.GetAttribute("AcadProductVersion"));
             }
         }
 

@@ -83,6 +83,10 @@ namespace Harmony.Common
 
         public static string pwSessionUserName;
         public static string pwSessionPassword;
+        // The environment variables that hand the ProjectWise session credentials to
+        // PlaylistAutomation.exe.
+        public const string pwSessionUserNameVariable = "HARMONY_PW_SESSION_USER";
+        public const string pwSessionPasswordVariable = "HARMONY_PW_SESSION_PASSWORD";
         public static bool trialMode;
 
         // Microsoft

@@ -370,13 +370,13 @@ namespace Harmony.DesignApps
             element = root as XmlElement;
             // SetAttribute with a null value stores an empty attribute, so unset profile, product
             // or version properties read back as empty strings.
-            // The platform, product, profile name and version go under the names the readers of
+            // The platform, product and profile name go under the names the readers of
             // instruction files look up (XmlTools).
             element.SetAttribute("platformSpecifier", Platform);
 
 			element.SetAttribute("name", AcadProfileName);
             element.SetAttribute("product", AcadProductName);
-			element.SetAttribute("mstncompprodname",  AcadProductVersion);
+			element.SetAttribute("AcadProductVersion",  AcadProductVersion);
             // Both Cadworx attributes are written together and only when the name is non-empty.
             // The reader uses the presence of the name attribute to decide whether to read the
             // version.
@@ -1152,7 +1152,7 @@ namespace Harmony.DesignApps
             // written from null therefore reads back as empty.
             AcadProfileName = root.GetAttribute("name");
             AcadProductName = root.GetAttribute("product");
-            AcadProductVersion = root.GetAttribute("mstncompprodname");
+            AcadProductVersion = root.GetAttribute("AcadProductVersion");
             // UnitOfMeasure is read when the writer stored it; an empty attribute becomes
             // "Metric" here. Without the attribute UnitOfMeasure keeps its previous value.
             if (root.HasAttribute("UnitOfMeasure")) 

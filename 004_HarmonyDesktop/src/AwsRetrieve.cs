@@ -78,11 +78,11 @@ namespace Harmony.Desktop
             s3Client = new AmazonS3Client(awsCredentials, bucketRegion);
 
             bucketName = pathParts[1];
-            // Keys are matched against this prefix with a trailing backslash, so "designs" and
-            // "designs\" both become "designs\"; a third path segment is required, otherwise
-            // pathParts[2] throws.
-            bucketPrefix = pathParts[2].EndsWith("\\") ? pathParts[2] : pathParts[2] + "\\";
-            localStagingRoot = GlobalVariables.localStagingPath;
+            // Keys are matched against this prefix in S3's own form, with forward slashes and a
+            // trailing slash, so "a\b" and "a\b\" both become "a/b/"; a third path segment is
+            // required, otherwise pathParts[2] throws.
+            bucketPrefix = pathParts[2].Replace('\\', '/').TrimEnd('/') + "/";
+            localStagingRoot = stagingLocation;
             Directory.CreateDirectory(localStagingRoot); // Ensure local path exists
 
             // Get the list of objects in the bucket

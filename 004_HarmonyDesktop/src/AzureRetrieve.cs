@@ -46,7 +46,7 @@ namespace Harmony.Desktop
             if (containerAndBlobPattern.Length > 1)
             {
                 // normalize pattern to use forward-slashes for prefix semantics and ensure trailing slash
-                blobEndswith = containerAndBlobPattern[1].Replace('\\', '/') + @"\";
+                blobEndswith = containerAndBlobPattern[1].Replace('\\', '/') + "/";
             }
             else
             {
@@ -93,7 +93,7 @@ namespace Harmony.Desktop
         {
             try
             {
-                var serviceClient = new BlobServiceClient(serviceUrl);
+                var serviceClient = new BlobServiceClient(new Uri(serviceUrl));
                 var containerClient = serviceClient.GetBlobContainerClient(containerName);
 
                 await ListBlobAsync(containerClient);
@@ -111,7 +111,7 @@ namespace Harmony.Desktop
                 string sStagedFile = string.Empty;
                 // The listing is flat, so every blob name is a full path and "folders" only exist
                 // as the '/' segments inside names.
-                await foreach (var blobItem in containerClient.GetBlobsAsync(prefix: blobEndswith))
+                await foreach (var blobItem in containerClient.GetBlobsAsync(BlobTraits.None, BlobStates.None, blobEndswith, CancellationToken.None))
                 {
                     //ensure the prefix isn't accidentally included in local path
                     string relative = blobItem.Name;

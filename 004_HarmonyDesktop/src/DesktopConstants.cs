@@ -69,4 +69,15 @@ namespace Harmony.Desktop
         public static readonly string AWS = StringTable.Get(607443111);
         public static readonly string GCP = StringTable.Get(607443277);
     }
+
+    /// <summary>
+    /// The name fragments that mark a staged instruction file for each kind of design
+    /// application: the same fragments DiskTools looks for when it removes a standard.
+    /// </summary>
+    public static class DesignApps
+    {
+        public const string AUTODESK = "Autodesk ";
+        public const string BENTLEY_CE = "OpenRoads";
+        public const string BENTLEY_ORD_SS = "OpenSite-Designer-cfg";
+    }
 }

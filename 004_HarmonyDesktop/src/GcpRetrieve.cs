@@ -71,7 +71,7 @@ namespace Harmony.Desktop
         {
             try
             {
-                StorageClient storageClient = StorageClient.CreateUnauthenticated();
+                StorageClient storageClient = CreateStorageClient();
                 // With "/" as the delimiter the listing is not recursive, so objects in deeper
                 // folders are neither downloaded nor kept by CleanupStaging.
                 ListObjectsOptions listOptions = new ListObjectsOptions() { Delimiter = _directoryStructureDelimiter };
@@ -133,11 +133,23 @@ namespace Harmony.Desktop
             }
         }
 
+        /// <summary>
+        /// An unauthenticated client; STORAGE_EMULATOR_HOST, when set, points it at an emulator.
+        /// </summary>
+        private static StorageClient CreateStorageClient()
+        {
+            return new StorageClientBuilder
+            {
+                UnauthenticatedAccess = true,
+                EmulatorDetection = Google.Api.Gax.EmulatorDetection.EmulatorOrProduction
+            }.Build();
+        }
+
         private void DownloadFile(string saveToPath, string gcpKey)
         {
             try
             {
-                StorageClient storageClient = StorageClient.CreateUnauthenticated();
+                StorageClient storageClient = CreateStorageClient();
                 // File.Create truncates any existing local file before the download starts, so a
                 // failed download leaves a partial or empty file behind.
                 using (FileStream fileStream = File.Create(saveToPath))

@@ -65,7 +65,8 @@ namespace Harmony.Desktop
             XmlEncryption xmlEncryptor = new XmlEncryption(doc);
             xmlEncryptor.Decrypt();
 
-            XmlNodeList nodelistOrgId = doc.GetElementsByTagName("OrganizationId");
+            // The element names are those of the playlist the program writes (AppBootstrap.WritePlaylist).
+            XmlNodeList nodelistOrgId = doc.GetElementsByTagName(CallerValidator.cs(607446768));
             string org = string.Empty;
             foreach (XmlNode node in nodelistOrgId)
             {
@@ -80,7 +81,7 @@ namespace Harmony.Desktop
                 StatusOK = false;
             }
 
-            XmlNodeList nodelist = doc.GetElementsByTagName("Standard");
+            XmlNodeList nodelist = doc.GetElementsByTagName(CallerValidator.cs(607446721));
 
             if (nodelist.Count == 0)
             {
@@ -100,7 +101,7 @@ namespace Harmony.Desktop
                 string LocalStandard;
                 // A Standard element without StandardId throws a NullReferenceException here,
                 // outside the per-standard try block, which ends the whole run.
-                LocalStandard = node["StandardId"].InnerText;
+                LocalStandard = node[CallerValidator.cs(607446685)].InnerText;
 
                 LastStandardProcessed = LocalStandard;
                 try

@@ -80,8 +80,8 @@ namespace Harmony.Desktop
                 bool isNewApplicationData = false;
 
                 // Network and BIM 360 both resolve to a local folder path, so they share the
-                // folder-sync path. The string "Network" is compared as a literal here.
-                if (Standard.StandardInfrastructure == "Network" || Standard.StandardInfrastructure == StandardInfrastructure.BIM360CLOUD)
+                // folder-sync path.
+                if (Standard.StandardInfrastructure == StandardInfrastructure.NETWORK || Standard.StandardInfrastructure == StandardInfrastructure.BIM360CLOUD)
                 {
                     string source = string.Empty;
                     // A BIM 360 source starts with the BIM360CLOUD token, which is swapped for the
@@ -196,7 +196,7 @@ namespace Harmony.Desktop
                     ProcessDesignAppFiles();
                     if (Success)
                     {
-                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
+                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_SUCCEEDED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.SUCCESS, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
                     }
@@ -220,7 +220,7 @@ namespace Harmony.Desktop
                     Success = result.success;
                     if (Success)
                     {
-                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
+                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_SUCCEEDED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.SUCCESS, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
                     }
@@ -248,18 +248,10 @@ namespace Harmony.Desktop
                         isNewApplicationData = true;
                     }
 
-                    // The cloud branches follow the same order: take the snapshot, clean up
-                    // staging, check the download, confirm staging exists, reject an empty staging
+                    // The cloud branches follow the same order: take the snapshot, check the
+                    // download, clean up staging, confirm staging exists, reject an empty staging
                     // folder, then compare.
                     GcpRetrieve gcpRetrieve = new GcpRetrieve(Standard.StandardSource, Standard.StagingLocation);
-                    // Any deletion during cleanup counts as a change, because file comparison
-                    // alone would miss files that were removed on the source.
-                    gcpRetrieve.CleanupStaging();
-                    if (gcpRetrieve.FilesDeleted)
-                    {
-                        isNewStaging = true;
-                        isNewApplicationData = true;
-                    }
 
                     // A failed download returns before the comparison step, so the runtime copy is
                     // not rebuilt from a partial staging folder.
@@ -271,6 +263,15 @@ namespace Harmony.Desktop
                         Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
                         Success = false;
                         return;
+                    }
+
+                    // Any deletion during cleanup counts as a change, because file comparison
+                    // alone would miss files that were removed on the source.
+                    gcpRetrieve.CleanupStaging();
+                    if (gcpRetrieve.FilesDeleted)
+                    {
+                        isNewStaging = true;
+                        isNewApplicationData = true;
                     }
 
                     if (!Directory.Exists(Standard.StagingLocation))
@@ -349,7 +350,7 @@ namespace Harmony.Desktop
 
                     if (Success)
                     {
-                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
+                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_SUCCEEDED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.SUCCESS, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
                     }
@@ -380,12 +381,6 @@ namespace Harmony.Desktop
                     // The Azure retriever is built asynchronously. This is the only await in the
                     // selector.
                     AzureRetrieve azureRetrieve = await AzureRetrieve.CreateAsync(Standard.StandardSource, Standard.StagingLocation);
-                    azureRetrieve.CleanupStaging();
-                    if (azureRetrieve.FilesDeleted)
-                    {
-                        isNewStaging = true;
-                        isNewApplicationData = true;
-                    }
 
                     if (!azureRetrieve.DownloadStatusOK)
                     {
@@ -395,6 +390,13 @@ namespace Harmony.Desktop
                         Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
                         Success = false;
                         return;
+                    }
+
+                    azureRetrieve.CleanupStaging();
+                    if (azureRetrieve.FilesDeleted)
+                    {
+                        isNewStaging = true;
+                        isNewApplicationData = true;
                     }
 
                     if (!Directory.Exists(Standard.StagingLocation))
@@ -468,7 +470,7 @@ namespace Harmony.Desktop
                     ProcessDesignAppFiles();
                     if (Success)
                     {
-                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
+                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_SUCCEEDED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.SUCCESS, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
                     }
@@ -501,13 +503,6 @@ namespace Harmony.Desktop
                     // The AWS branch follows the same sequence as GCP and Azure, and its
                     // blank-download cases use the AMAZON message.
                     AwsRetrieve awsRetrieve = new AwsRetrieve(Standard.StandardSource, Standard.StagingLocation);
-                    awsRetrieve.CleanupStaging();
-
-                    if (awsRetrieve.FilesDeleted)
-                    {
-                        isNewStaging = true;
-                        isNewApplicationData = true;
-                    }
 
                     if (!awsRetrieve.DownloadStatusOK)
                     {
@@ -517,6 +512,13 @@ namespace Harmony.Desktop
                         Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
                         Success = false;
                         return;
+                    }
+
+                    awsRetrieve.CleanupStaging();
+                    if (awsRetrieve.FilesDeleted)
+                    {
+                        isNewStaging = true;
+                        isNewApplicationData = true;
                     }
 
                     if (!Directory.Exists(Standard.StagingLocation))
@@ -591,7 +593,7 @@ namespace Harmony.Desktop
                     ProcessDesignAppFiles();
                     if (Success)
                     {
-                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
+                        registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_SUCCEEDED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.SUCCESS, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
                     }

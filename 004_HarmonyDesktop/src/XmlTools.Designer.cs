@@ -306,7 +306,7 @@ namespace Harmony.Desktop
 
             info.ProfileName = root.GetAttribute("name");
             info.Product = root.GetAttribute("product");
-            info.Version = root.GetAttribute("mstncompprodname");
+            info.Version = root.GetAttribute("AcadProductVersion");
 
 
             return info;
@@ -325,7 +325,7 @@ namespace Harmony.Desktop
 
             info.Platform = root.GetAttribute("platformSpecifier");
             info.Product = root.GetAttribute("product");
-            info.Version = root.GetAttribute("mstncompprodname");
+            info.Version = root.GetAttribute("AcadProductVersion");
             info.ConfigurationName = root.GetAttribute("configurationName");
 
             return info;

@@ -30,8 +30,8 @@ namespace HarmonyProjectWise
         {
             try
             {
-                // Credentials go into shared static fields, so a later call overwrites them for
-                // everyone reading GlobalVariables.
+                // The credentials are kept here and handed to the automation process through its
+                // environment, where it puts them back into GlobalVariables.
                 GlobalVariables.pwSessionUserName = userName;
                 GlobalVariables.pwSessionPassword = password;
                 // Launch the playlist automation
@@ -45,6 +45,8 @@ namespace HarmonyProjectWise
                     UseShellExecute = false,
                     CreateNoWindow = true
                 };
+                startInfo.EnvironmentVariables[GlobalVariables.pwSessionUserNameVariable] = userName;
+                startInfo.EnvironmentVariables[GlobalVariables.pwSessionPasswordVariable] = password;
                 Process process = new Process
                 {
                     StartInfo = startInfo
