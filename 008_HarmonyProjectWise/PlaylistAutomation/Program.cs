@@ -10,9 +10,9 @@ namespace PlaylistAutomation
     /// workstation, with the ProjectWise session credentials that OpenHook hands on through the
     /// environment. Exits with 1 when the run reports failure.
     /// </summary>
-    internal static class Program
+    public static class Program
     {
-        private static int Main()
+        public static int Main()
         {
             string baseUrl = ConfigurationManager.AppSettings["baseUrl"];
             if (!string.IsNullOrEmpty(baseUrl))
