@@ -150,8 +150,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
             var withBlock = new CloudApiCaller();
             List<CloudStandardItem> cloudItems = withBlock.Get();
             // On this specific failure message the stored organisation code is reset and the
-            // sign-in flow runs again. Items are still taken from the first call's result
-            // afterwards.
+            // sign-in flow runs again, which refreshes the catalogue for the new organisation.
             if (!withBlock.ResultOk && withBlock.StatusMessage == CallerValidator.cs(607445044))
             {
                 // new request to establish an org code
@@ -159,6 +158,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
                 SolutionTools.SetOrganizationCode(CallerValidator.cs(607445206));
                 UiHelper.ShowOnUiThread(CallerValidator.cs(607445198), GlobalVariables.appName);
                 AppBootstrap.InitialiseOrganization();
+                return;
             }
 
             _items = new List<ResourceItem>();
