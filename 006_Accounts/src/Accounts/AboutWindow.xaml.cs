@@ -31,13 +31,14 @@ namespace Accounts {
         public string GetLicenseStatus() {
             DateTime today = DateTime.Today;
             // Whole days from today to the expiration date; an expiration five days after today
-            // shows "5 days left".
+            // shows "5 days left", one before today "expired".
             TimeSpan timeSpan = GlobalVariables.expirationDate.Subtract(today);
+            string left = timeSpan < TimeSpan.Zero ? "expired." : timeSpan.Days.ToString() + " days left.";
             if (GlobalVariables.trialMode) {
-                return "Trial" + " - " + timeSpan.Days.ToString() + " days left.";
+                return "Trial" + " - " + left;
             }
 
-            return GlobalVariables.subscriptionType + " - " + timeSpan.Days.ToString() + " days left.";
+            return GlobalVariables.subscriptionType + " - " + left;
         }
 
         private void deleteOrgFile(object sender, RoutedEventArgs e) {
