@@ -32,6 +32,8 @@ namespace Harmony.Tests
             GlobalVariables.harmonyNetworkFile = GlobalVariables.harmonyNetworkFilePath + "Harmony_Network.cfg";
             GlobalVariables.bentleyV8iHarmonyNetworkLocation = root + "Configuration_Setup/Saved_Files/";
             GlobalVariables.bentleyMicrostationCeConfigLocation = root + "Bentley/Microstation CEConfig File Location.cfg";
+            GlobalVariables.localStagingPath = root + "Script_Staging/";
+            GlobalVariables.localComparePath = root + "Org_Projects/";
         }
 
         public string Sub(string name)

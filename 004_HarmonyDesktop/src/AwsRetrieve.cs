@@ -142,10 +142,10 @@ namespace Harmony.Desktop
                     }
                     keyName = keyName.Replace('/', '\\');
 
-                    // stagingPath keeps the prefix as a leading folder, e.g. root "C:\stage",
-                    // prefix "a\", key "a\x.dwg" gives "C:\stage\a\x.dwg".
-                    var stagingPath = bucketPrefix.TrimEnd('/').Replace('/', '\\');
-                    var localFilePath = Path.Combine(localStagingRoot, stagingPath, keyName);
+                    // The staging root is the standard's own folder, so the key lands there
+                    // without the prefix, e.g. root "C:\stage", prefix "a/", key "a/x.dwg" gives
+                    // "C:\stage\x.dwg".
+                    var localFilePath = Path.Combine(localStagingRoot, keyName);
 
                     // A key containing ".." could resolve outside the staging root; such objects
                     // are skipped and are not added to the remote list.
@@ -161,10 +161,9 @@ namespace Harmony.Desktop
                     {
                         if (Path.HasExtension(keyName))
                         {
-                            string remoteFile = Path.Combine(stagingPath, keyName);
                             // Stored relative to the staging root so CleanupStaging can compare it
                             // with paths it derives from local files.
-                            RemoteFileNames.Add(remoteFile);
+                            RemoteFileNames.Add(keyName);
                         }
                         // Check if the file needs to be updated.
                         bool bIsUpToDate = false;
@@ -255,8 +254,7 @@ namespace Harmony.Desktop
             {
                 using (var response = await s3Client.GetObjectAsync(request))
                 {
-                    var stagingPath = bucketPrefix.TrimEnd('/').Replace('/', '\\');
-                    var localFull = Path.Combine(localStagingRoot, stagingPath, destinationFile);
+                    var localFull = Path.Combine(localStagingRoot, destinationFile);
                     if (!IsWithinStaging(localFull))
                     {
                         SolutionTools.Log("Problem Downloading S3 Object: path outside the local staging folder " + request.Key);

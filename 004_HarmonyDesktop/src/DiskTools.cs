@@ -231,9 +231,7 @@ namespace Harmony.Desktop
                     if (!Harmony.Common.SolutionTools.SafeReplaceDirectory(resource.TargetLocation, resource.CompareLocation, out string err))
                     {
                         string m2 = "Access to target folder is denied. It might be opened in an Explorer window from earlier. Please close it.";
-                        // A failed swap here still reports status true, unlike
-                        // ProcessNetworkResource, which reports false for the same failure.
-                        return (message: m2, status: true);
+                        return (message: m2, status: false);
                     }
                 }
                 string m = "The local copy of " + resource.StandardTitle + " is now up to date.";

@@ -325,7 +325,7 @@ namespace Harmony.Desktop
 
             info.Platform = root.GetAttribute("platformSpecifier");
             info.Product = root.GetAttribute("product");
-            info.Version = root.GetAttribute("AcadProductVersion");
+            info.Version = root.GetAttribute("mstncompprodname");
             info.ConfigurationName = root.GetAttribute("configurationName");
 
             return info;

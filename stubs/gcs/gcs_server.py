@@ -38,7 +38,7 @@ class Handler(BaseHTTPRequestHandler):
         url = urlparse(self.path)
         query = parse_qs(url.query)
         parts = [unquote(p) for p in url.path.split("/") if p]
-        # .../storage/v1/b/BUCKET/o[/OBJECT]
+        # [/storage/v1]/b/BUCKET/o[/OBJECT]; the emulator client asks without /storage/v1
         if "b" not in parts or parts.index("b") + 2 >= len(parts) or parts[parts.index("b") + 2] != "o":
             return self.answer(404, {"error": {"code": 404, "message": "not found"}})
         i = parts.index("b")
