@@ -47,7 +47,7 @@ namespace App.Admin
 
 
         /// <summary>
-        /// Rebuilds the list from the decrypted local catalogue file. Each Resource node must have
+        /// Rebuilds the list from the decrypted local catalogue file. Each Standard node must have
         /// every child element read here, since a missing one throws at the indexer. The catch then
         /// shows the message and returns only the items read before the failure.
         /// </summary>
@@ -64,26 +64,26 @@ namespace App.Admin
             // Decryption must happen before GetElementsByTagName, because the node list is read
             // from the decrypted document.
             xmlEncryption.Decrypt();
-            System.Xml.XmlNodeList resources = doc.GetElementsByTagName("Resource");
+            System.Xml.XmlNodeList resources = doc.GetElementsByTagName("Standard");
 
             try
             {
                 foreach (System.Xml.XmlNode resource in resources)
                 {
                     item = new ResourceItem();
-                    item.OrganizationId = resource["Organization_Id"].InnerText;
-                    item.OrganizationName = resource["Organization_Name"].InnerText;
-                    item.StandardId = resource["Standard_Id"].InnerText;
-                    item.StandardTitle = resource["Standard_Title"].InnerText;
-                    item.StandardDisplayTitle = resource["Standard_Display_Title"].InnerText;
-                    item.StandardVersion = resource["Standard_Version"].InnerText;
-                    item.StandardStatus = resource["Standard_Status"].InnerText;
-                    item.StandardInfrastructure = resource["Standard_Infrastructure"].InnerText;
-                    item.StandardVendor = resource["Standard_Vendor"].InnerText;
-                    item.StandardApplication = resource["Standard_Application"].InnerText;
-                    item.StandardSource = resource["Standard_Source_Location"].InnerText;
-                    item.StandardTarget = resource["Standard_Target_Location"].InnerText;
-                    item.StandardDescription = resource["Standard_Description"].InnerText;
+                    item.OrganizationId = resource["OrganizationId"].InnerText;
+                    item.OrganizationName = resource["OrganizationName"].InnerText;
+                    item.StandardId = resource["StandardId"].InnerText;
+                    item.StandardTitle = resource["StandardTitle"].InnerText;
+                    item.StandardDisplayTitle = resource["StandardDisplayTitle"].InnerText;
+                    item.StandardVersion = resource["StandardVersion"].InnerText;
+                    item.StandardStatus = resource["StandardStatus"].InnerText;
+                    item.StandardInfrastructure = resource["StandardInfrastructure"].InnerText;
+                    item.StandardVendor = resource["StandardVendor"].InnerText;
+                    item.StandardApplication = resource["StandardApplication"].InnerText;
+                    item.StandardSource = resource["StandardSource"].InnerText;
+                    item.StandardTarget = resource["StandardTarget"].InnerText;
+                    item.StandardDescription = resource["StandardDescription"].InnerText;
 
                     // Runs after all fields are set, so the locations it builds can use them; the
                     // remove handler later reads StagingLocation and TargetLocation.
@@ -298,7 +298,7 @@ namespace App.Admin
 
                         //removal from hub only from local cloud cats
                         if ((item.TargetLocation.StartsWith(@"\\") || item.TargetLocation.StartsWith("//")) &&
-                            (item.StagingLocation.StartsWith(@"\\") || item.StagingLocation.StartsWith("//")) &&
+                            (item.SourceLocation.StartsWith(@"\\") || item.SourceLocation.StartsWith("//")) &&
                             !item.TargetLocation.Contains(GlobalVariables.organizationCode))
                         {
                             DiskTools.RemoveLocalResource(item);
