@@ -302,6 +302,17 @@ namespace Accounts
 			public string NewPassword;
 
 			public UserContext User;
+
+			/// <summary>
+			/// Shows PasswordDialog for the user and takes the password it stored; a dialog closed
+			/// without a valid password leaves it empty.
+			/// </summary>
+			public void PromptForNewPassword()
+			{
+				PasswordDialog passwordDialog = new PasswordDialog(User.UserName);
+				passwordDialog.ShowDialog();
+				NewPassword = passwordDialog.GetStoredValue();
+			}
 		}
 
 		[Serializable]
@@ -310,6 +321,14 @@ namespace Accounts
 			public static Func<AttributeType, bool> UserAttributeFilter;
 
 			public static readonly DelegateCache Instance = new DelegateCache();
+
+			/// <summary>
+			/// The user attribute that carries the organisation code.
+			/// </summary>
+			public bool MatchesUserAttribute(AttributeType attribute)
+			{
+				return attribute.Name == "custom:OrganizationId";
+			}
 		}
 
 		private sealed class UserContext

@@ -82,14 +82,14 @@ namespace Accounts
             StatusText.Text = string.Empty;
             if (string.IsNullOrEmpty(DomainTextBox.Text))
             {
-                StatusText.Text = "Please enter username";
+                StatusText.Text = "Please enter domain";
                 StatusText.Foreground = Brushes.Red;
                 return;
             }
 
             if (string.IsNullOrEmpty(UserTextBox.Text))
             {
-                StatusText.Text = "Please enter password";
+                StatusText.Text = "Please enter username";
                 StatusText.Foreground = Brushes.Red;
                 return;
             }

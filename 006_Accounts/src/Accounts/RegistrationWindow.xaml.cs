@@ -14,6 +14,14 @@ namespace Accounts
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Fills the Entra/AKS ID box with the user name given at sign-in.
+        /// </summary>
+        public void ahj(string name)
+        {
+            NameBox.Text = name;
+        }
+
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             var parent = Application.Current.MainWindow;

@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Accounts;
+using Xunit;
+
+namespace Harmony.Tests
+{
+    /// <summary>
+    /// The parts of the directory sign-in that name no WPF type: the new-password rules
+    /// PasswordDialog applies and the directory lookup behind LoginWindow's Register link.
+    /// </summary>
+    public class AccountsTests
+    {
+        [Fact]
+        public void PasswordValidatorAcceptsOnlyAPasswordThatMeetsEveryRule()
+        {
+            Assert.True(PasswordValidator.hl("Roads#2024"));
+            Assert.False(PasswordValidator.hl("Road#24"));     // 7 characters
+            Assert.False(PasswordValidator.hl("ROADS#2024"));  // no lowercase letter
+            Assert.False(PasswordValidator.hl("roads#2024"));  // no uppercase letter
+            Assert.False(PasswordValidator.hl("Roads#road"));  // no number
+            Assert.False(PasswordValidator.hl("Roads02024"));  // no special character
+        }
+
+        [Fact]
+        public async Task AccountLookupFindsOnlyAUserOfTheDirectory()
+        {
+            using (TempFolder folder = new TempFolder())
+            {
+                string users = Path.Combine(folder.Path, "users.txt");
+                File.WriteAllText(users, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1\n");
+                Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", users);
+                try
+                {
+                    AccountLookup lookup = new AccountLookup();
+                    lookup.hr("alice");
+                    Assert.True(await lookup.ayh());
+                    lookup.hr("bob");
+                    Assert.False(await lookup.ayh());
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", null);
+                }
+            }
+        }
+    }
+}
