@@ -20,6 +20,7 @@ namespace App.Admin
     using System.Windows.Data;
     using System.Collections.Generic;
     using System.Windows.Media.Animation;
+    using Accounts;
 
     public sealed partial class AdminPanel : UserControl, IComponentConnector, IStyleConnector
     {
@@ -31,29 +32,30 @@ namespace App.Admin
                 // non-empty. Without the clear, values from a previously loaded file would stay on
                 // screen.
                 ClearComposerFields();
-                string composerFile = ComposerFileLocator.SelectComposerFile();
-                // The file is read only when the selector result differs from this resource
-                // string. Otherwise the handler leaves the fields cleared and does nothing more.
-                if (composerFile != Resources.GetString(1220805700))
+                string composerFile = FileDialogHelper.PickFilePath();
+                // The file is read only when the selector result differs from the marker it
+                // returns for a cancelled pick. Otherwise the handler leaves the fields cleared and
+                // does nothing more.
+                if (composerFile != CallerValidator.cs(607444072))
                 {
                     string platform = XmlTools.GetDesignAppPlatform(composerFile);
                     // A file whose platform cannot be read stops after the message. The fields
                     // stay cleared.
                     if (string.IsNullOrEmpty(platform))
                     {
-                        MessageBox.Show(Resources.GetString(1220819735), GlobalVariables.appName);
+                        MessageBox.Show(StringLookup.Get(1220819735), GlobalVariables.appName);
                         return;
                     }
-                    if (platform == Resources.GetString(1220811394))
+                    if (platform == StringLookup.Get(1220811394))
                     {
                         string productType = XmlTools.GetAutodeskProductType(composerFile);
                         // Product types matching neither branch fall through with no fields filled
                         // and no message.
-                        if (productType == Resources.GetString(1220811455))
+                        if (productType == StringLookup.Get(1220811455))
                         {
                             AcadComposerFile primaryComposer = new AcadComposerFile(composerFile);
                             primaryComposer.ReadAcadComposerFile();
-                            ProductSelector.Text = Resources.GetString(1220811455);
+                            ProductSelector.Text = StringLookup.Get(1220811455);
                             if (!string.IsNullOrEmpty(primaryComposer.AcadProfileName))
                             {
                                 AcadProfileNameBox.Text = primaryComposer.AcadProfileName;
@@ -148,17 +150,17 @@ namespace App.Admin
                             {
                                 // The stored product name is decoded for display. The version is
                                 // copied only when a name is present.
-                                CadworxProductSelector.Text = ProductNameMapper.DecodeCadworxProductName(primaryComposer.CadworxProductName);
+                                CadworxProductSelector.Text = CodeTranslator.TranslateCode(primaryComposer.CadworxProductName);
                                 CadworxVersionSelector.Text = primaryComposer.CadworxProductVersion;
                             }
                         }
-                        else if (productType == Resources.GetString(1220811405))
+                        else if (productType == StringLookup.Get(1220811405))
                         {
                             AcadComposerFile secondaryComposer = new AcadComposerFile(composerFile);
                             secondaryComposer.ReadAcadComposerFile();
                             // The selector shows a different resource string from the one the
                             // product type was matched against.
-                            ProductSelector.Text = Resources.GetString(1220818036);
+                            ProductSelector.Text = StringLookup.Get(1220818036);
                             if (!string.IsNullOrEmpty(secondaryComposer.AcadProfileName))
                             {
                                 AcadSecondaryProfileBox.Text = secondaryComposer.AcadProfileName;
@@ -169,7 +171,7 @@ namespace App.Admin
                             }
                             // Any unit value other than this one, including an empty value,
                             // selects metric.
-                            if (secondaryComposer.UnitOfMeasure == Resources.GetString(1220819641))
+                            if (secondaryComposer.UnitOfMeasure == StringLookup.Get(1220819641))
                             {
                                 ImperialUnitsRadio.IsChecked = true;
                             }
@@ -275,24 +277,24 @@ namespace App.Admin
                             }
                             if (!string.IsNullOrEmpty(secondaryComposer.CadworxProductName))
                             {
-                                CadworxSecondarySelector.Text = ProductNameMapper.DecodeCadworxProductName(secondaryComposer.CadworxProductName);
+                                CadworxSecondarySelector.Text = CodeTranslator.TranslateCode(secondaryComposer.CadworxProductName);
                                 CadworxSecondaryVersionSelector.Text = secondaryComposer.CadworxProductVersion;
                             }
                         }
                     }
-                    else if (platform == Resources.GetString(1220811365))
+                    else if (platform == StringLookup.Get(1220811365))
                     {
                         string bentleyProductType = XmlTools.GetBentleyProductType(composerFile);
                         // Any Bentley product type other than this one is read as the other
                         // instruction format.
-                        if (bentleyProductType == Resources.GetString(1220819100))
+                        if (bentleyProductType == StringLookup.Get(1220819100))
                         {
                             BentleyCeInstructions ceInstructions = new BentleyCeInstructions(composerFile);
                             ceInstructions.ReadOrdComposerFile();
-                            // Sets the selector to the ConnectEdition name from GlobalVariables,
-                            // not to a value read from the file.
-                            ProductSelector.Text = GlobalVariables.bentleyConnectEdition;
-                            if (ceInstructions.HarmonyInstructionName.StartsWith(Resources.GetString(1220819095)))
+                            // Sets the selector to the product whose panel and Generate branch
+                            // handle ConnectEdition files, not to a value read from the file.
+                            ProductSelector.Text = "MicroStation";
+                            if (ceInstructions.HarmonyInstructionName.StartsWith(StringLookup.Get(1220819095)))
                             {
                                 // Drops the first eight characters whenever the name starts with
                                 // the prefix resource. The cut is fixed at eight and does not use
@@ -475,7 +477,7 @@ namespace App.Admin
                             ssInstructions.ReadSsComposerFile();
                             // The selector takes the product name stored in the file.
                             ProductSelector.Text = ssInstructions.ProductName;
-                            if (ssInstructions.HarmonyInstructionName.StartsWith(Resources.GetString(1220819095)))
+                            if (ssInstructions.HarmonyInstructionName.StartsWith(StringLookup.Get(1220819095)))
                             {
                                 // Same fixed eight-character cut as in the ConnectEdition branch,
                                 // so both editions show the name the same way.
@@ -496,7 +498,7 @@ namespace App.Admin
             {
                 // Any failure while reading or filling fields is logged and shown. Fields filled
                 // before the failure keep their values.
-                SolutionTools.Log(Resources.GetString(1220819172) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819172) + ex.Message);
                 MessageBox.Show(ex.Message, GlobalVariables.appName);
             }
         }
@@ -514,7 +516,7 @@ namespace App.Admin
                 {
                     // Assumes every DataGridBoundColumn here has a Binding. A null binding would
                     // throw here, and the outer catch would log it.
-                    if ((column.Binding as Binding).Path.Path == Resources.GetString(1220804715))
+                    if ((column.Binding as Binding).Path.Path == StringLookup.Get(1220804715))
                     {
                         // Uses the grid's selected item as the edited row. This is not taken from
                         // the event args.
@@ -524,16 +526,16 @@ namespace App.Admin
                         {
                             // Prefix and marker stripping apply to only one infrastructure type.
                             // The subscription check below applies to every type.
-                            if (record.StandardInfrastructure == Resources.GetString(1220806226))
+                            if (record.StandardInfrastructure == StringLookup.Get(1220806226))
                             {
-                                if (record.StandardSource.StartsWith(Resources.GetString(1220806588)))
+                                if (record.StandardSource.StartsWith(StringLookup.Get(1220806588)))
                                 {
                                     // Removes exactly three leading characters when the source
                                     // starts with the prefix resource, before the marker and trim
                                     // steps run.
                                     record.StandardSource = record.StandardSource.Remove(0, 3);
                                 }
-                                string marker = Resources.GetString(1220806582);
+                                string marker = StringLookup.Get(1220806582);
                                 if (record.StandardSource.Contains(marker))
                                 {
                                     // Only the first occurrence of the marker is cut out. Any
@@ -553,17 +555,17 @@ namespace App.Admin
                             // The match ignores case. Sources of this kind need the subscription
                             // type checked just below. Otherwise they only have their trailing id
                             // removed before the title is taken.
-                            if (record.StandardSource.IndexOf(Resources.GetString(1220819155), System.StringComparison.OrdinalIgnoreCase) >= 0)
+                            if (record.StandardSource.IndexOf(StringLookup.Get(1220819155), System.StringComparison.OrdinalIgnoreCase) >= 0)
                             {
-                                if (GlobalVariables.subscriptionType != Resources.GetString(1220818977))
+                                if (GlobalVariables.subscriptionType != StringLookup.Get(1220818977))
                                 {
-                                    MessageBox.Show(Resources.GetString(1220818999), GlobalVariables.appName);
+                                    MessageBox.Show(StringLookup.Get(1220818999), GlobalVariables.appName);
                                     // Clearing the source and returning early means the title and
                                     // display title keep their earlier values for this row.
                                     record.StandardSource = string.Empty;
                                     return;
                                 }
-                                record.StandardSource = PlaylistExporter.RemoveBrcTrailingId(record.StandardSource);
+                                record.StandardSource = AppBootstrap.ExtractSegment(record.StandardSource);
                             }
                             // The title is the text after the last backslash. For example, "A\B\C"
                             // gives "C", and a source with no backslash becomes its own title. A
@@ -576,7 +578,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220819333) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819333) + ex.Message);
             }
         }
         private void TryApplySelected()
@@ -596,7 +598,7 @@ namespace App.Admin
                 }
                 catch (Exception ex)
                 {
-                    SolutionTools.Log(Resources.GetString(1220819426) + ex.Message);
+                    SolutionTools.Log(StringLookup.Get(1220819426) + ex.Message);
                 }
             }
         }
@@ -654,13 +656,13 @@ namespace App.Admin
                 // Pending edits of the selected row are applied before the standards are refreshed
                 // and the grid is reloaded. Otherwise the reload could discard them.
                 TryApplySelected();
-                DataProvider dataProvider = new DataProvider();
-                dataProvider.RefreshStandards();
+                CatalogueSynchroniser dataProvider = new CatalogueSynchroniser();
+                dataProvider.RefreshFromCloud();
                 LoadGridData();
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220819245) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819245) + ex.Message);
                 MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
@@ -675,7 +677,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220819229) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819229) + ex.Message);
             }
         }
         private void TrackSelectedStandards(object sender, SelectionChangedEventArgs e)
@@ -701,7 +703,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220819314) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819314) + ex.Message);
             }
         }
         private void WarnOnRestrictedSelection(object sender, SelectionChangedEventArgs e)
@@ -718,11 +720,11 @@ namespace App.Admin
                 // Only the two infrastructure types compared here are restricted. When the
                 // subscription type differs, the row's infrastructure is reset to empty after the
                 // message.
-                if (selected.StandardInfrastructure == Resources.GetString(1220807244) || selected.StandardInfrastructure == Resources.GetString(1220806226))
+                if (selected.StandardInfrastructure == StringLookup.Get(1220807244) || selected.StandardInfrastructure == StringLookup.Get(1220806226))
                 {
-                    if (GlobalVariables.subscriptionType != Resources.GetString(1220818977))
+                    if (GlobalVariables.subscriptionType != StringLookup.Get(1220818977))
                     {
-                        MessageBox.Show(selected.StandardInfrastructure + Resources.GetString(1220820642), GlobalVariables.appName);
+                        MessageBox.Show(selected.StandardInfrastructure + StringLookup.Get(1220820642), GlobalVariables.appName);
                         ClearInfrastructure(selected);
                     }
                 }
@@ -743,7 +745,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220820729) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220820729) + ex.Message);
             }
         }
         private void AddStandard(object sender, RoutedEventArgs e)
@@ -798,21 +800,21 @@ namespace App.Admin
                 // exported.
                 if (Records.Count == 0)
                 {
-                    MessageBox.Show(Resources.GetString(1220817914), GlobalVariables.appName);
+                    MessageBox.Show(StringLookup.Get(1220817914), GlobalVariables.appName);
                     return;
                 }
                 // This overload exports only the selected standards. The licensed export below
                 // calls the parameterless overload instead.
-                PlaylistExporter.SaveFile(Records);
-                MessageBox.Show(Resources.GetString(1220820543) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
+                AppBootstrap.WritePlaylist(Records);
+                MessageBox.Show(StringLookup.Get(1220820543) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
                 // Opens the output path with the shell's default handler. A missing path throws,
                 // and the catch shows the generic failure message.
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220820501) + ex.Message);
-                MessageBox.Show(Resources.GetString(1220820552), GlobalVariables.appName);
+                SolutionTools.Log(StringLookup.Get(1220820501) + ex.Message);
+                MessageBox.Show(StringLookup.Get(1220820552), GlobalVariables.appName);
             }
         }
         private void ExportLicensedPlaylist(object sender, RoutedEventArgs e)
@@ -822,19 +824,19 @@ namespace App.Admin
                 TryApplySelected();
                 // The licensed export runs only for the subscription type compared here. The check
                 // comes after pending edits are applied, so those edits still go through.
-                if (GlobalVariables.subscriptionType != Resources.GetString(1220818977))
+                if (GlobalVariables.subscriptionType != StringLookup.Get(1220818977))
                 {
-                    MessageBox.Show(Resources.GetString(1220820924), GlobalVariables.appName);
+                    MessageBox.Show(StringLookup.Get(1220820924), GlobalVariables.appName);
                     return;
                 }
-                PlaylistExporter.SaveFile();
-                MessageBox.Show(Resources.GetString(1220820988) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
+                AppBootstrap.WritePlaylistPause();
+                MessageBox.Show(StringLookup.Get(1220820988) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220820944) + ex.Message);
-                MessageBox.Show(Resources.GetString(1220820760), GlobalVariables.appName);
+                SolutionTools.Log(StringLookup.Get(1220820944) + ex.Message);
+                MessageBox.Show(StringLookup.Get(1220820760), GlobalVariables.appName);
             }
         }
         private void BrowseStandardSource(object sender, RoutedEventArgs e)
@@ -847,9 +849,9 @@ namespace App.Admin
                 // Puts the row into edit mode so that RowEditEnding fires and applies the changed
                 // source later.
                 recordGrid.BeginEdit();
-                if (selected.StandardInfrastructure == Resources.GetString(1220806974))
+                if (selected.StandardInfrastructure == StringLookup.Get(1220806974))
                 {
-                    DatasourcePathDialog datasourceDialog = new DatasourcePathDialog(selected.StandardSource);
+                    CredentialDialog datasourceDialog = new CredentialDialog(selected.StandardSource);
                     bool? dialogResult = datasourceDialog.ShowDialog();
                     bool accepted = true;
                     // True only when the dialog returned true. A false or null result leaves the
@@ -858,7 +860,7 @@ namespace App.Admin
                     {
                         // Builds the source as datasource, separator resource, then path. Other
                         // code that splits the source depends on this order.
-                        selected.StandardSource = datasourceDialog.GetDatasource() + Resources.GetString(1220818162) + datasourceDialog.GetPath();
+                        selected.StandardSource = datasourceDialog.GetDomain() + StringLookup.Get(1220818162) + datasourceDialog.GetUser();
                         SaveChangesButton.IsEnabled = true;
                         SetIsBusy(true);
                     }
@@ -866,35 +868,37 @@ namespace App.Admin
                     // This skips the folder and datasource checks below.
                     return;
                 }
-                if (selected.StandardInfrastructure == Resources.GetString(1220807118))
+#if SEGMENT_DIALOGS
+                if (selected.StandardInfrastructure == StringLookup.Get(1220807118))
                 {
-                    ThreePartPathDialog threePartDialog = new ThreePartPathDialog(selected.StandardSource);
+                    TripleSegmentDialog threePartDialog = new TripleSegmentDialog(selected.StandardSource);
                     bool? dialogResult = threePartDialog.ShowDialog();
                     bool accepted = true;
                     if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
                     {
                         // Joins three parts with the same separator resource, in dialog order.
-                        selected.StandardSource = threePartDialog.GetFirstPart() + Resources.GetString(1220818162) + threePartDialog.GetSecondPart() + Resources.GetString(1220818162) + threePartDialog.GetThirdPart();
+                        selected.StandardSource = threePartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + threePartDialog.GetSecondSegment() + StringLookup.Get(1220818162) + threePartDialog.GetThirdSegment();
                         SaveChangesButton.IsEnabled = true;
                         SetIsBusy(true);
                     }
                     return;
                 }
-                if (selected.StandardInfrastructure == Resources.GetString(1220807120))
+                if (selected.StandardInfrastructure == StringLookup.Get(1220807120))
                 {
-                    TwoPartPathDialog twoPartDialog = new TwoPartPathDialog(selected.StandardSource);
+                    PairSegmentDialog twoPartDialog = new PairSegmentDialog(selected.StandardSource);
                     bool? dialogResult = twoPartDialog.ShowDialog();
                     bool accepted = true;
                     if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
                     {
                         // Joins two parts with the same separator resource.
-                        selected.StandardSource = twoPartDialog.GetFirstPart() + Resources.GetString(1220818162) + twoPartDialog.GetSecondPart();
+                        selected.StandardSource = twoPartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + twoPartDialog.GetSecondSegment();
                         SaveChangesButton.IsEnabled = true;
                         SetIsBusy(true);
                     }
                     return;
                 }
-                if (selected.StandardInfrastructure == Resources.GetString(1220807244))
+#endif
+                if (selected.StandardInfrastructure == StringLookup.Get(1220807244))
                 {
                     System.Windows.Forms.FolderBrowserDialog workspaceBrowser = new System.Windows.Forms.FolderBrowserDialog();
                     // Starts the folder browser in the workspace location only if that folder
@@ -908,7 +912,7 @@ namespace App.Admin
                         string selectedPath = workspaceBrowser.SelectedPath;
                         // Removes the trailing id from the chosen folder before it is stored and
                         // before the title is taken from its last segment.
-                        selectedPath = PlaylistExporter.RemoveBrcTrailingId(selectedPath);
+                        selectedPath = AppBootstrap.ExtractSegment(selectedPath);
                         selected.StandardSource = selectedPath;
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
@@ -923,11 +927,11 @@ namespace App.Admin
                 }
                 // The infrastructure strings compared in this method differ, so at most one of
                 // these later branches matches a row.
-                if (selected.StandardInfrastructure == Resources.GetString(1220806226))
+                if (selected.StandardInfrastructure == StringLookup.Get(1220806226))
                 {
-                    SolutionTools.Log(Resources.GetString(1220820801));
+                    SolutionTools.Log(StringLookup.Get(1220820801));
                     DatasourceBrowser datasourceBrowser = new DatasourceBrowser();
-                    SolutionTools.Log(Resources.GetString(1220820098));
+                    SolutionTools.Log(StringLookup.Get(1220820098));
                     datasourceBrowser.GetProjectFromUser();
                     // The row is updated only if both the datasource and the project selection
                     // succeeded.
@@ -936,7 +940,7 @@ namespace App.Admin
                         // The source joins datasource name and project full name with the
                         // separator resource. The title is the project name, not the last path
                         // segment.
-                        selected.StandardSource = datasourceBrowser.DatasourceName + Resources.GetString(1220818162) + datasourceBrowser.ProjectFullName;
+                        selected.StandardSource = datasourceBrowser.DatasourceName + StringLookup.Get(1220818162) + datasourceBrowser.ProjectFullName;
                         selected.StandardTitle = datasourceBrowser.ProjectName;
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
@@ -947,7 +951,7 @@ namespace App.Admin
                         return;
                     }
                 }
-                if (selected.StandardInfrastructure == Resources.GetString(1220807160))
+                if (selected.StandardInfrastructure == StringLookup.Get(1220807160))
                 {
                     // A plain folder choice is stored as chosen, with no id stripping.
                     System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
@@ -964,7 +968,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220820160) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220820160) + ex.Message);
                 MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
@@ -988,7 +992,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220819981) + ex.Message);
+                SolutionTools.Log(StringLookup.Get(1220819981) + ex.Message);
                 MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
@@ -1003,8 +1007,8 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log(Resources.GetString(1220820071) + ex.Message);
-                MessageBox.Show(Resources.GetString(1220820397), GlobalVariables.appName);
+                SolutionTools.Log(StringLookup.Get(1220820071) + ex.Message);
+                MessageBox.Show(StringLookup.Get(1220820397), GlobalVariables.appName);
             }
         }
         private void ShowHelpPopup(object sender, RoutedEventArgs e)
@@ -1030,6 +1034,77 @@ namespace App.Admin
         private void ShowWarningPopup(object sender, RoutedEventArgs e)
         {
             WarningPopup.IsOpen = true;
+        }
+        /// <summary>
+        /// Fills the selectors: the AutoCAD releases by the version number DesignAppComposer looks
+        /// up (Software\Autodesk\AutoCAD\R&lt;version&gt;), and the related apps by the names
+        /// CodeTranslator gives them. The version selectors are editable, so other values can be typed.
+        /// </summary>
+        private void InitializeSelectors()
+        {
+            string[] acadVersions = { "24.0", "24.1", "24.2", "24.3", "25.0", "25.1" };
+            string[] relatedApps = { CallerValidator.cs(607434123), CallerValidator.cs(607434175), CallerValidator.cs(607434159), CallerValidator.cs(607434335), CallerValidator.cs(607434325) };
+            AcadVersionSelector.ItemsSource = acadVersions;
+            AcadSecondaryVersionSelector.ItemsSource = acadVersions;
+            CadworxProductSelector.ItemsSource = relatedApps;
+            CadworxSecondarySelector.ItemsSource = relatedApps;
+        }
+        /// <summary>
+        /// Empties every box and selector of the four product panels and unchecks the product
+        /// checks. The append and lock checks are left checked, because loading a file only ever
+        /// unchecks them.
+        /// </summary>
+        private void ClearComposerFields()
+        {
+            foreach (ScrollViewer panel in new[] { AcadPanel, AcadSecondaryPanel, BentleyCePanel, BentleySsPanel })
+            {
+                ClearFields(panel);
+            }
+        }
+        private static void ClearFields(DependencyObject element)
+        {
+            foreach (object child in LogicalTreeHelper.GetChildren(element))
+            {
+                if (child is TextBox box)
+                {
+                    box.Clear();
+                }
+                else if (child is ComboBox selector)
+                {
+                    selector.Text = string.Empty;
+                }
+                else if (child is CheckBox check)
+                {
+                    check.IsChecked = check.Name.EndsWith("AppendCheck") || check.Name.EndsWith("LockCheck");
+                }
+                if (child is DependencyObject inner)
+                {
+                    ClearFields(inner);
+                }
+            }
+        }
+        /// <summary>
+        /// Saves the row as ApplicationPanel saves its standards: through the catalogue (the cloud,
+        /// then the local master catalogue) off the UI thread, then reloads the grid. A save the
+        /// catalogue refuses is reported.
+        /// </summary>
+        private async void ApplyStandardAsync(RecordItem standard)
+        {
+            try
+            {
+                CatalogueSynchroniser catalogue = new CatalogueSynchroniser();
+                await System.Threading.Tasks.Task.Run(() => catalogue.Resources(standard));
+                if (!catalogue.GetSyncSucceeded())
+                {
+                    MessageBox.Show("The standard could not be saved.", GlobalVariables.appName);
+                }
+                LoadGridData();
+            }
+            catch (Exception ex)
+            {
+                SolutionTools.Log("Error saving standard: " + ex.Message);
+                MessageBox.Show(ex.Message, GlobalVariables.appName);
+            }
         }
     }
 }

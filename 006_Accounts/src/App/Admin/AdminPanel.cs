@@ -1,3 +1,6 @@
+// The page's grid rows are the program's StandardInfoModel, and its sign-in dialog is LoginWindow.
+global using RecordItem = StandardInfoModel;
+using LoginDialog = Accounts.LoginWindow;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -14,8 +17,6 @@ namespace App.Admin
 	{
 		private bool isBusy;
 
-		public AdminSettings settings;
-
 		public LoginDialog loginDialog;
 		private ProgressWindow controlState;
 
@@ -24,8 +25,8 @@ namespace App.Admin
 		public System.Collections.Generic.List<RecordItem> Records = new System.Collections.Generic.List<RecordItem>();
 
 		public System.Collections.ObjectModel.ObservableCollection<RecordItem> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<RecordItem>();
-		// dropdown list
-		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{"int","float","double" + "", "string", "bool", "binary" + ""};
+		// dropdown list: the infrastructures that BrowseStandardSource, OnCellEditEnding and WarnOnRestrictedSelection tell apart
+		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
 		public System.Collections.Generic.List<string> comboOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none" + ""};
 
 		public AdminPanel()
@@ -141,12 +142,12 @@ namespace App.Admin
 		{
 			try
 			{
-				DataProvider dataProvider = new DataProvider();
-				ObservedRecords = dataProvider.LoadRecords();
+				CatalogueSynchroniser dataProvider = new CatalogueSynchroniser();
+				ObservedRecords = dataProvider.Resources();
 				recordGrid.ItemsSource = ObservedRecords;
 				ColumnTypeColumn.ItemsSource = columnTypeNames;
 				OptionColumn.ItemsSource = comboOptions;
-				SaveButton.IsEnabled = false;
+				SaveChangesButton.IsEnabled = false;
 				this.SetIsBusy(false);
 			}
 			catch (Exception ex)
@@ -190,10 +191,10 @@ namespace App.Admin
 		{
 			try
 			{
-				if (value.EndsWith("string") || value.EndsWith("bool"))
+				if (value.EndsWith("/") || value.EndsWith("\\"))
 					return value;
 
-				return value + "bool";
+				return value + "\\";
 			}
 			catch (Exception ex)
 			{
@@ -207,13 +208,13 @@ namespace App.Admin
 		{
 			try
 			{
-				if (value.EndsWith("none"))
+				if (value.EndsWith("\\"))
 				{
 					return value;
 				}
 				else
 				{
-					return value + "none";
+					return value + "\\";
 				}
 			}
 			catch (Exception ex)

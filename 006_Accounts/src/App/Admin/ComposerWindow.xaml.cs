@@ -860,7 +860,7 @@ namespace App.Admin
             {
                 // All panels are cleared first, so a product not listed below leaves every panel
                 // hidden.
-                this.DeactivateAllPanels();
+                this.HideScrollViewers();
 
                 var appComboBox = sender as ComboBox;
                 // Both casts assume the selector holds ComboBoxItems with string content. A null
@@ -869,7 +869,7 @@ namespace App.Admin
                 var appComboBoxItem = appComboBox.SelectedItem as ComboBoxItem;
                 var appComboBoxString = appComboBoxItem.Content as string;
 
-                // Each case repeats the hiding of the other panels after DeactivateAllPanels, so
+                // Each case repeats the hiding of the other panels after HideScrollViewers, so
                 // exactly one panel ends up visible.
                 switch (appComboBoxString)
                 {

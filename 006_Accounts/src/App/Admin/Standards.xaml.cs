@@ -1,6 +1,8 @@
 using Harmony.Common;
 using Harmony.Desktop;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -196,6 +198,14 @@ namespace App.Admin
 		}
 
 		/// <summary>
+		/// The release button: releases the standard selected in the grid.
+		/// </summary>
+		private void ReleaseSelectedStandard(object sender, RoutedEventArgs e)
+		{
+			this.ReleaseStandard(this.recordGrid.SelectedItem as RecordItem);
+		}
+
+		/// <summary>
 		/// Asks for confirmation once per record, and each confirmed sync runs on a worker thread
 		/// one after another.
 		/// </summary>
@@ -288,6 +298,75 @@ namespace App.Admin
 			public RecordItem Item;
 
 			public AdminPanel.ImportResult Summary;
+		}
+
+		private sealed partial class ItemContext
+		{
+			/// <summary>
+			/// Publishes the standard: one with a source gets the published status (one without
+			/// keeps "New Version"), and the catalogue posts it to the cloud and writes it to the
+			/// local master catalogue. A refused release is shown on the page.
+			/// </summary>
+			public void Release()
+			{
+				if (!string.IsNullOrEmpty(this.Item.StandardSource))
+				{
+					this.Item.StandardStatus = CallerValidator.cs(607445351);
+				}
+				CatalogueSynchroniser catalogue = new CatalogueSynchroniser();
+				catalogue.Resources(this.Item);
+				if (!catalogue.GetSyncSucceeded())
+				{
+					this.View.Dispatcher.Invoke(() => MessageBox.Show("The standard could not be released.", GlobalVariables.appName));
+				}
+			}
+		}
+
+		private sealed partial class ResourceContext
+		{
+			/// <summary>
+			/// Brings the standard's current version from its source into its staging folder as a
+			/// workstation does (StandardProcessor), and keeps the outcome's message as the note.
+			/// </summary>
+			public void RetrieveSource()
+			{
+				StandardProcessor processor = new StandardProcessor(this.Resource);
+				processor.CheckAndSetStandard();
+				this.Note = processor.Message ?? string.Empty;
+			}
+		}
+
+		private sealed partial class ItemIterationContext
+		{
+			/// <summary>
+			/// Compares the standard with its copy in the cloud. When they differ (or the cloud no
+			/// longer has it) the local master catalogue is refreshed from the cloud and the summary
+			/// says so; a failed request is reported with the summary's default message.
+			/// </summary>
+			public void Synchronize()
+			{
+				CloudApiCaller cloud = new CloudApiCaller(GlobalVariables.organizationCode, this.Item.StandardId);
+				List<CloudStandardItem> found = cloud.Get();
+				if (!cloud.ResultOk)
+				{
+					this.Summary.HasChanges = true;
+					return;
+				}
+				CloudStandardItem stored = found.Find(s => s.StandardId == this.Item.StandardId);
+				if (stored != null && Fields(stored.StandardTitle, stored.StandardDisplayTitle, stored.StandardVersion, stored.StandardStatus, stored.StandardInfrastructure, stored.StandardVendor, stored.StandardApplication, stored.StandardSource, stored.StandardTarget, stored.StandardDescription)
+					.SequenceEqual(Fields(this.Item.StandardTitle, this.Item.StandardDisplayTitle, this.Item.StandardVersion, this.Item.StandardStatus, this.Item.StandardInfrastructure, this.Item.StandardVendor, this.Item.StandardApplication, this.Item.StandardSource, this.Item.StandardTarget, this.Item.StandardDescription)))
+				{
+					return;
+				}
+				new CatalogueSynchroniser().RefreshFromCloud();
+				this.Summary.HasChanges = true;
+				this.Summary.Message = this.Item.StandardDisplayTitle + " was synchronized with the cloud.";
+			}
+
+			private static IEnumerable<string> Fields(params string[] values)
+			{
+				return values.Select(value => value ?? string.Empty);
+			}
 		}
 	}
 }

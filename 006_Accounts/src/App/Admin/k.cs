@@ -1,0 +1,32 @@
+using System.Threading.Tasks;
+using Accounts;
+using Harmony.Common;
+
+namespace App.Admin
+{
+	/// <summary>
+	/// The administrator check AdminPanel runs before a standard is created: the user named must be
+	/// the administrator signed in on the page (LoginWindow), and the directory must still know
+	/// them. With nobody signed in it refuses.
+	/// </summary>
+	public sealed class k
+	{
+		private string userName;
+
+		public void cz(string value)
+		{
+			userName = value;
+		}
+
+		public async Task<bool> aru()
+		{
+			if (!GlobalVariables.isAdmin || string.IsNullOrEmpty(userName) || userName != GlobalVariables.adminUserName)
+			{
+				return false;
+			}
+			AccountLookup lookup = new AccountLookup();
+			lookup.hr(userName);
+			return await lookup.ayh();
+		}
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using App.Admin;
+using Harmony.Common;
+using Harmony.Desktop;
+using Xunit;
+
+namespace Harmony.Tests
+{
+    /// <summary>
+    /// The rules of AdminPanel's standard jobs that name no WPF type: the administrator check
+    /// before a standard is created (k), the release checks (m) and the standard editor's model (r).
+    /// </summary>
+    public class AdminPanelTests
+    {
+        [Fact]
+        public async Task OnlyTheSignedInAdministratorKnownToTheDirectoryMayCreateStandards()
+        {
+            using (TempFolder folder = new TempFolder())
+            {
+                string users = Path.Combine(folder.Path, "users.txt");
+                File.WriteAllText(users, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1\n");
+                Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", users);
+                try
+                {
+                    k check = new k();
+                    check.cz("alice");
+                    // Nobody signed in on the page.
+                    GlobalVariables.isAdmin = false;
+                    GlobalVariables.adminUserName = "alice";
+                    Assert.False(await check.aru());
+
+                    GlobalVariables.isAdmin = true;
+                    Assert.True(await check.aru());
+
+                    // Another name than the one signed in.
+                    check.cz("bob");
+                    Assert.False(await check.aru());
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", null);
+                    GlobalVariables.isAdmin = false;
+                    GlobalVariables.adminUserName = string.Empty;
+                }
+            }
+        }
+
+        [Fact]
+        public void AStandardIsReleasedOnlyWhenStoredAndItsVersionNumberChanged()
+        {
+            using (TempFolder folder = new TempFolder())
+            using (new CloudApiStandIn(folder, "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme Roads\"," +
+                "\"SubscriptionType\":\"Public Domain\",\"ExpirationDate\":\"2099-01-31T00:00:00\",\"Trial\":false,\"Standards\":[" +
+                "{\"OrganizationId\":\"ORG1\",\"StandardId\":\"7\",\"StandardTitle\":\"Roads\",\"StandardDisplayTitle\":\"Roads\"," +
+                "\"StandardStatus\":\"draft\",\"StandardVersion\":\"1\"}]}]}"))
+            {
+                GlobalVariables.organizationCode = "ORG1";
+                new CatalogueSynchroniser().RefreshFromCloud();
+
+                Assert.False(m.df(null));
+                Assert.False(m.df(new StandardInfoModel()));
+                StandardInfoModel roads = new StandardInfoModel { StandardId = "7", StandardVersion = "1" };
+                Assert.True(m.df(roads));
+                Assert.True(m.dg(roads));
+                roads.StandardVersion = "2";
+                Assert.False(m.dg(roads));
+            }
+        }
+
+        [Fact]
+        public void TheEditorListsTheCurrentVersionsFilesAndItsInstructionFiles()
+        {
+            using (TempFolder folder = new TempFolder())
+            {
+                ResourceItem resource = new ResourceItem { StandardTitle = "Roads", StandardSource = @"\\server\Roads", StandardTarget = folder.Path };
+                resource.InitializeLocations();
+                Directory.CreateDirectory(Path.Combine(resource.StagingLocation, "Blocks"));
+                File.WriteAllText(Path.Combine(resource.StagingLocation, "Autodesk Civil.xml"), "x");
+                File.WriteAllText(Path.Combine(resource.StagingLocation, "Blocks", "Autodesk Sign.dwg"), "x");
+
+                r editor = new r(resource);
+                editor.arz();
+                editor.ase();
+
+                Assert.Equal(2, editor.Files.Count);
+                Assert.Contains(Path.Combine("Blocks", "Autodesk Sign.dwg"), editor.Files);
+                // Only top-level files are applied, so only they count as instruction files.
+                Assert.Equal(new[] { "Autodesk Civil.xml" }, editor.InstructionFiles);
+            }
+        }
+    }
+}
