@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -19,6 +22,52 @@ namespace Accounts
 {
     public sealed partial class ApplicationPanel : UserControl
     {
+        // The standards of the local catalogue that the grid shows.
+        private ObservableCollection<StandardInfoModel> allStandards = new ObservableCollection<StandardInfoModel>();
+
+        // The standards selected in the grid, which make the playlist.
+        private readonly List<StandardInfoModel> hlPlaylist = new List<StandardInfoModel>();
+
+        // Shown while a standard is saved.
+        private ProgressWindow _loadingWindow;
+
+        // Set by an edit of the selected standard that is not saved yet.
+        private bool _standardModified;
+
+        /// <summary>
+        /// The product choices and the toolset names are the texts the composer switches on and
+        /// writes, so they come from the same lookup. A catalogue that cannot be read leaves the
+        /// grid empty; the error is logged.
+        /// </summary>
+        public ApplicationPanel()
+        {
+            InitializeComponent();
+
+            foreach (int product in new[] { 607450136, 607440414, 607440390, 607440424 })
+            {
+                ProductComboBox.Items.Add(new ComboBoxItem { Content = CallerValidator.cs(product) });
+            }
+
+            AcadVariantOneRadio.Content = CallerValidator.cs(607450460);
+            AcadVariantTwoRadio.Content = CallerValidator.cs(607440716);
+            AcadVariantThreeRadio.Content = CallerValidator.cs(607440755);
+            AcadVariantFourRadio.Content = CallerValidator.cs(607440664);
+            AcadVariantFiveRadio.Content = CallerValidator.cs(607450582);
+            AcadVariantSixRadio.Content = CallerValidator.cs(607450598);
+
+            // The infrastructure types OnBrowseSourceClick has a picker for.
+            InfrastructureColumn.ItemsSource = new[] { StringTable.Get(607443319), StringTable.Get(607443111), StringTable.Get(607443277), StringTable.Get(607444592), StringTable.Get(607445407), @"Standards Source Directory" };
+
+            try
+            {
+                ReloadStandards();
+            }
+            catch (Exception ex)
+            {
+                SolutionTools.Log(@"Problem While Attempting to Load the Standards Catalogue " + ex.Message);
+            }
+        }
+
         #region Methods
 
         #region Event Methods
@@ -39,7 +88,7 @@ namespace Accounts
                 // in fields the new file leaves empty. Most assignments below are guarded by
                 // IsNullOrEmpty, so a field the file omits keeps whatever was in it before this
                 // call.
-                InterfaceReset();
+                ResetInputs();
 
                 #endregion
 
@@ -703,18 +752,16 @@ namespace Accounts
                             #region MicroStation
 
                             // Bentley CE Header Tab
-                            ProductComboBox.Text = GlobalVariables.bentleyConnectEdition;
+                            ProductComboBox.Text = StringTable.Get(607440390);
 
                             #endregion
 
                             #region Enable User Profile Modifications
 
-                            // The markup prefix is removed by a fixed count of 8 characters, not
-                            // by the prefix's own length. If cStringOrdInstMarkup ever changes
-                            // length, this Remove must change with it. StartsWith here also uses
-                            // the current culture.
+                            // The markup prefix the writer adds is removed by its own length.
+                            // StartsWith here uses the current culture.
                             if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, 8);
+                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
                                 BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
 
@@ -944,9 +991,9 @@ namespace Accounts
 
                             #region Enable User Profile Modifications
 
-                            // This is the same fixed 8-character prefix strip as in the CE branch.
+                            // This is the same prefix strip as in the CE branch.
                             if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, 8);
+                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
                                 SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
 
@@ -1229,16 +1276,16 @@ namespace Accounts
 
         /// <summary>
         /// Two infrastructure types need a Commercial subscription. Choosing one of them under
-        /// another licence shows the message and clears the choice again. A null selection throws,
-        /// and the exception is shown to the user.
+        /// another licence shows the message and clears the choice again. With no selected
+        /// standard there is nothing to check.
         /// </summary>
         private void OnStandardSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
-                StandardInfoModel standard = (StandardInfoModel)UxDgMain.SelectedItem;
+                StandardInfoModel standard = UxDgMain.SelectedItem as StandardInfoModel;
 
-                if (standard.StandardInfrastructure == StringTable.Get(607444592) || standard.StandardInfrastructure == StringTable.Get(607445407))
+                if (standard != null && (standard.StandardInfrastructure == StringTable.Get(607444592) || standard.StandardInfrastructure == StringTable.Get(607445407)))
                 {
                     if (GlobalVariables.subscriptionType != "Commercial")
                     {
@@ -1319,6 +1366,131 @@ namespace Accounts
 
         #region Methods
 
+        /// <summary>
+        /// Publishes the standard through the catalogue synchroniser off the UI thread, behind the
+        /// progress window, then reloads the grid from the catalogue it rewrote. Callers do not
+        /// await it, so its failures are logged and shown here. A standard that is not saved
+        /// keeps its edits in the grid.
+        /// </summary>
+        private async Task SaveStandardAsync(StandardInfoModel standard)
+        {
+            try
+            {
+                CatalogueSynchroniser catalogueSynchroniser = new CatalogueSynchroniser();
+
+                ShowBusyIndicator();
+                try
+                {
+                    await Task.Run(() => catalogueSynchroniser.Resources(standard));
+                }
+                finally
+                {
+                    HideBusyIndicator();
+                }
+
+                if (!catalogueSynchroniser.GetSyncSucceeded())
+                {
+                    UiHelper.ShowOnUiThread(@"The standard was not saved. A published standard needs its title, source, target, infrastructure and status.", GlobalVariables.appName);
+
+                    return;
+                }
+
+                ReloadStandards();
+            }
+            catch (Exception ex)
+            {
+                SolutionTools.Log(Common.Resources.cmErrorCellEditingModification + ex.Message);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
+            }
+        }
+
+        /// <summary>
+        /// Shows the standards of the local catalogue, every status, with nothing left to save.
+        /// </summary>
+        private void ReloadStandards()
+        {
+            allStandards = new CatalogueSynchroniser().Resources();
+            UxDgMain.ItemsSource = allStandards;
+
+            BtnInfrastructureApply.IsEnabled = false;
+            CheckInfrastructureBackgrounds(false);
+        }
+
+        /// <summary>
+        /// True while the selected standard holds an edit that is not saved yet.
+        /// </summary>
+        private bool StartApplyValidation()
+        {
+            return _standardModified;
+        }
+
+        private void CheckInfrastructureBackgrounds(bool modified)
+        {
+            _standardModified = modified;
+        }
+
+        /// <summary>
+        /// Clears every box of the four product panels. The append and lock checks are checked
+        /// again, because loading a file only ever clears them; the application checks and the
+        /// radios are cleared. The product choice and the panels shown stay as they are.
+        /// </summary>
+        private void ResetInputs()
+        {
+            foreach (UIElement panel in new UIElement[] { FirstProductPanel, SecondProductPanel, ThirdProductPanel, FourthProductPanel })
+            {
+                ResetInputs(panel);
+            }
+        }
+
+        private static void ResetInputs(object element)
+        {
+            if (element is TextBox textBox)
+            {
+                textBox.Clear();
+            }
+            else if (element is ComboBox comboBox)
+            {
+                comboBox.Text = string.Empty;
+            }
+            else if (element is CheckBox checkBox)
+            {
+                checkBox.IsChecked = checkBox.Name.EndsWith("AppendCheck") || checkBox.Name.EndsWith("LockCheck");
+            }
+            else if (element is RadioButton radioButton)
+            {
+                radioButton.IsChecked = false;
+            }
+            else if (element is DependencyObject dependencyObject)
+            {
+                foreach (object child in LogicalTreeHelper.GetChildren(dependencyObject))
+                {
+                    ResetInputs(child);
+                }
+            }
+        }
+
+        private void BlankLabelText()
+        {
+            StatusText.Text = string.Empty;
+        }
+
+        /// <summary>
+        /// A trusted location is stored with a trailing separator.
+        /// </summary>
+        private string FormatTrustedPath(string path)
+        {
+            return path.EndsWith(Common.Resources.cStringBackslash) ? path : path + Common.Resources.cStringBackslash;
+        }
+
+        /// <summary>
+        /// A configuration path keeps a trailing separator, either kind, so the paths the
+        /// configuration joins to it stay separated.
+        /// </summary>
+        private string FormatConfigValue(string path)
+        {
+            return path.EndsWith(Common.Resources.cStringBackslash) || path.EndsWith(@"/") ? path : path + Common.Resources.cStringBackslash;
+        }
+
         private void ShowBusyIndicator()
         {
             IsEnabled = false;
@@ -1384,7 +1556,7 @@ namespace Accounts
 
                 if (GlobalVariables.subscriptionType != "Commercial")
                 {
-                    UiHelper.ShowOnUiThread($@"File Autodesk Drive Standards Retrieval is Not Supported for Non-Commercial Licenses;{Environment.NewLine}The Operation has been Canceled.", GlobalVariables.appName);
+                    UiHelper.ShowOnUiThread($@"Full Standards Playlist Export {Common.Resources.licensedError}{Environment.NewLine}The Operation has been Canceled.", GlobalVariables.appName);
 
                     return;
                 }

@@ -30,7 +30,7 @@ namespace Accounts
                     if (!string.IsNullOrEmpty(fbd.SelectedPath))
                     {
                         var selectedPath = fbd.SelectedPath;
-                        AcadSheetSetTemplatesBox.Focusable = true;
+                        SecondSheetSetTemplatesBox.Focusable = true;
                         // Keyboard.Focus has no effect on an element that is not focusable, so
                         // Focusable must be true before focus is moved.
                         Keyboard.Focus(SecondSheetSetTemplatesBox);

@@ -38,20 +38,21 @@ namespace Accounts
                         StandardInfoModel standard = row.Item as StandardInfoModel;
                         if (standard != null)
                         {
-                            // Applications build up as a comma-separated list. An empty or null
-                            // value takes the choice as it is, so the list never starts with a
-                            // comma. Picking "A" then "B" gives "A,B". Picking the same entry
-                            // twice adds it twice.
+                            // Applications build up as a list separated by ';', the separator the
+                            // run that applies the standard splits on. An empty or null value takes
+                            // the choice as it is, so the list never starts with a separator.
+                            // Picking "A" then "B" gives "A;B". Picking the same entry twice adds
+                            // it twice.
                             if (string.IsNullOrEmpty(standard.StandardApplication))
                                 standard.StandardApplication = application;
                             else
-                                standard.StandardApplication += "," + application;
+                                standard.StandardApplication += ";" + application;
 
                             // Only a completed change enables saving and flags the panel. A
                             // cleared selection, a non-string item or a row with no
                             // StandardInfoModel changes nothing.
-                            SaveButton.IsEnabled = true;
-                            MarkModified(true);
+                            BtnInfrastructureApply.IsEnabled = true;
+                            CheckInfrastructureBackgrounds(true);
                         }
                     }
                 }
@@ -65,18 +66,18 @@ namespace Accounts
             {
                 // This is a direct cast, so a selected item of another type throws here. The catch
                 // below logs that and shows the message.
-                StandardInfoModel standard = (StandardInfoModel)StandardsGrid.SelectedItem;
+                StandardInfoModel standard = (StandardInfoModel)UxDgMain.SelectedItem;
                 // The grid is put into edit mode before the dialog opens, so the new target is
                 // written while the row is editing.
-                StandardsGrid.BeginEdit();
+                UxDgMain.BeginEdit();
                 System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     String selectedPath = dialog.SelectedPath;
                     // Whatever was in the output folder before is replaced, not appended to.
                     standard.StandardTarget = selectedPath;
-                    SaveButton.IsEnabled = true;
-                    MarkModified(true);
+                    BtnInfrastructureApply.IsEnabled = true;
+                    CheckInfrastructureBackgrounds(true);
                 }
             }
             catch (Exception ex)
@@ -91,7 +92,7 @@ namespace Accounts
         {
             try
             {
-                StandardInfoModel standard = StandardsGrid.SelectedItem as StandardInfoModel;
+                StandardInfoModel standard = UxDgMain.SelectedItem as StandardInfoModel;
                 // Exceptions from the call that surface before it returns are reported with a
                 // fixed message. The raw text is sent only to the log.
                 SaveStandardAsync(standard);
@@ -468,8 +469,8 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                // The filter matches both lower and upper case extensions.
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                // The customization file filter, the one the other version's pickers use.
+                dialog.Filter = StringLookup.Get(1220820354);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -496,7 +497,7 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                dialog.Filter = StringLookup.Get(1220820354);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -813,7 +814,7 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                dialog.Filter = StringLookup.Get(1220820459);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -834,7 +835,7 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                dialog.Filter = StringLookup.Get(1220820459);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -938,7 +939,7 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                dialog.Filter = StringLookup.Get(1220820354);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -959,7 +960,7 @@ namespace Accounts
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             try
             {
-                dialog.Filter = "EXE File|*.exe;*.EXE";
+                dialog.Filter = StringLookup.Get(1220820354);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
@@ -1015,7 +1016,7 @@ namespace Accounts
             }
         }
 
-        private void PickFolderReplace10(object sender, RoutedEventArgs e)
+        private void PickFolderReplace09(object sender, RoutedEventArgs e)
         {
             System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
             try
@@ -1075,7 +1076,7 @@ namespace Accounts
             }
         }
 
-        private void PickFolderReplace09(object sender, RoutedEventArgs e)
+        private void PickFolderReplace10(object sender, RoutedEventArgs e)
         {
             System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
             try
