@@ -868,7 +868,6 @@ namespace App.Admin
                     // This skips the folder and datasource checks below.
                     return;
                 }
-#if SEGMENT_DIALOGS
                 if (selected.StandardInfrastructure == StringLookup.Get(1220807118))
                 {
                     TripleSegmentDialog threePartDialog = new TripleSegmentDialog(selected.StandardSource);
@@ -897,7 +896,6 @@ namespace App.Admin
                     }
                     return;
                 }
-#endif
                 if (selected.StandardInfrastructure == StringLookup.Get(1220807244))
                 {
                     System.Windows.Forms.FolderBrowserDialog workspaceBrowser = new System.Windows.Forms.FolderBrowserDialog();
@@ -1050,43 +1048,22 @@ namespace App.Admin
             CadworxSecondarySelector.ItemsSource = relatedApps;
         }
         /// <summary>
-        /// Empties every box and selector of the four product panels and unchecks the product
-        /// checks. The append and lock checks are left checked, because loading a file only ever
-        /// unchecks them.
+        /// Empties the four product panels as ApplicationPanel's ResetInputs does: every box and
+        /// selector is cleared and the product checks and radios unchecked, while the append and
+        /// lock checks are left checked, because loading a file only ever unchecks them.
         /// </summary>
         private void ClearComposerFields()
         {
             foreach (ScrollViewer panel in new[] { AcadPanel, AcadSecondaryPanel, BentleyCePanel, BentleySsPanel })
             {
-                ClearFields(panel);
-            }
-        }
-        private static void ClearFields(DependencyObject element)
-        {
-            foreach (object child in LogicalTreeHelper.GetChildren(element))
-            {
-                if (child is TextBox box)
-                {
-                    box.Clear();
-                }
-                else if (child is ComboBox selector)
-                {
-                    selector.Text = string.Empty;
-                }
-                else if (child is CheckBox check)
-                {
-                    check.IsChecked = check.Name.EndsWith("AppendCheck") || check.Name.EndsWith("LockCheck");
-                }
-                if (child is DependencyObject inner)
-                {
-                    ClearFields(inner);
-                }
+                ApplicationPanel.ResetInputs(panel);
             }
         }
         /// <summary>
-        /// Saves the row as ApplicationPanel saves its standards: through the catalogue (the cloud,
-        /// then the local master catalogue) off the UI thread, then reloads the grid. A save the
-        /// catalogue refuses is reported.
+        /// Saves the row as ApplicationPanel's SaveStandardAsync does: through the catalogue (the
+        /// cloud, then the local master catalogue) off the UI thread, then reloads the grid from
+        /// it. A standard that is not saved is reported and keeps its edits in the grid. It opens
+        /// no progress window, because EditStandard opens its own right after it.
         /// </summary>
         private async void ApplyStandardAsync(RecordItem standard)
         {
@@ -1096,7 +1073,8 @@ namespace App.Admin
                 await System.Threading.Tasks.Task.Run(() => catalogue.Resources(standard));
                 if (!catalogue.GetSyncSucceeded())
                 {
-                    MessageBox.Show("The standard could not be saved.", GlobalVariables.appName);
+                    MessageBox.Show("The standard was not saved. A published standard needs its title, source, target, infrastructure and status.", GlobalVariables.appName);
+                    return;
                 }
                 LoadGridData();
             }
