@@ -173,12 +173,12 @@ namespace Harmony.Common
                 Log("Error replacing " + target + ": " + ex.Message);
                 try
                 {
+                    if (Directory.Exists(trimmedTarget))
+                    {
+                        Directory.Delete(trimmedTarget, true);
+                    }
                     if (Directory.Exists(backup))
                     {
-                        if (Directory.Exists(trimmedTarget))
-                        {
-                            Directory.Delete(trimmedTarget, true);
-                        }
                         Directory.Move(backup, trimmedTarget);
                     }
                 }
