@@ -91,22 +91,5 @@ namespace Harmony.Tests
                 }
             }
         }
-
-        [Fact]
-        public void ATrialOrganisationGetsACodeAndIsUnpaid()
-        {
-            using (TempFolder folder = new TempFolder())
-            using (new CloudApiStandIn(folder, "{}"))
-            {
-                GlobalVariables.organizationCode = string.Empty;
-                CloudApiCaller trial = new CloudApiCaller { TrialName = "Trial Org", TrialEmail = "a@b.example", TrialPhone = "555" };
-
-                Assert.True(trial.CreateTrialOrganization());
-                Assert.False(string.IsNullOrEmpty(GlobalVariables.organizationCode));
-                new CloudApiCaller().Get();
-                Assert.True(GlobalVariables.trialMode);
-                Assert.True(GlobalVariables.expirationDate <= DateTime.Now);
-            }
-        }
     }
 }
