@@ -17,7 +17,7 @@ namespace Harmony.Common
     public class XmlEncryption
     {
         private const string Marker = "enc:";
-        private const string KeySeed = "Harmony.Common.XmlEncryption.v1";
+        private static readonly byte[] Key = LambdaEncryptionHelper.GenerateKey("Harmony.Common.XmlEncryption.v1");
 
         private readonly XmlDocument _document;
         private readonly string _elementName;
@@ -116,19 +116,11 @@ namespace Harmony.Common
             }
         }
 
-        private static byte[] Key()
-        {
-            using (SHA256 sha256 = SHA256.Create())
-            {
-                return sha256.ComputeHash(Encoding.UTF8.GetBytes(KeySeed));
-            }
-        }
-
         private static string EncryptValue(string value)
         {
             using (Aes aes = Aes.Create())
             {
-                aes.Key = Key();
+                aes.Key = Key;
                 aes.GenerateIV();
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -148,7 +140,7 @@ namespace Harmony.Common
             byte[] data = Convert.FromBase64String(value);
             using (Aes aes = Aes.Create())
             {
-                aes.Key = Key();
+                aes.Key = Key;
                 byte[] iv = new byte[16];
                 Array.Copy(data, iv, iv.Length);
                 aes.IV = iv;
