@@ -47,58 +47,13 @@ namespace App.Admin
 
 
         /// <summary>
-        /// Rebuilds the list from the decrypted local catalogue file. Each Standard node must have
-        /// every child element read here, since a missing one throws at the indexer. The catch then
-        /// shows the message and returns only the items read before the failure.
+        /// Rebuilds the list from the local catalogue, read by ResourceLoader, the playlist page's
+        /// list source: a row missing an element stops the read, the user is told, and the rows
+        /// read before it are shown.
         /// </summary>
         ObservableCollection<ResourceItem> GetoLocalCatalogue()
         {
-            // Called before Load so the file exists on first run; the constructor path may already
-            // have created it.
-            SolutionTools.CreateLocalStandardsCatalogue();
-            ResourceItem item;
-            ObservableCollection<ResourceItem> resourceList = new ObservableCollection<ResourceItem>();
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.Load(GlobalVariables.localStandardsCatalogue);
-            XmlEncryption xmlEncryption = new XmlEncryption(doc);
-            // Decryption must happen before GetElementsByTagName, because the node list is read
-            // from the decrypted document.
-            xmlEncryption.Decrypt();
-            System.Xml.XmlNodeList resources = doc.GetElementsByTagName("Standard");
-
-            try
-            {
-                foreach (System.Xml.XmlNode resource in resources)
-                {
-                    item = new ResourceItem();
-                    item.OrganizationId = resource["OrganizationId"].InnerText;
-                    item.OrganizationName = resource["OrganizationName"].InnerText;
-                    item.StandardId = resource["StandardId"].InnerText;
-                    item.StandardTitle = resource["StandardTitle"].InnerText;
-                    item.StandardDisplayTitle = resource["StandardDisplayTitle"].InnerText;
-                    item.StandardVersion = resource["StandardVersion"].InnerText;
-                    item.StandardStatus = resource["StandardStatus"].InnerText;
-                    item.StandardInfrastructure = resource["StandardInfrastructure"].InnerText;
-                    item.StandardVendor = resource["StandardVendor"].InnerText;
-                    item.StandardApplication = resource["StandardApplication"].InnerText;
-                    item.StandardSource = resource["StandardSource"].InnerText;
-                    item.StandardTarget = resource["StandardTarget"].InnerText;
-                    item.StandardDescription = resource["StandardDescription"].InnerText;
-
-                    // Runs after all fields are set, so the locations it builds can use them; the
-                    // remove handler later reads StagingLocation and TargetLocation.
-                    item.InitializeLocations();
-
-                    resourceList.Add(item);
-
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message.ToString());
-            }
-
-            return resourceList;
+            return new ObservableCollection<ResourceItem>(new ResourceLoader().Retrieve());
         }
 
         /// <summary>
