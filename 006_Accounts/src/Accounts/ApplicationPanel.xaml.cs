@@ -1479,7 +1479,7 @@ namespace Accounts
         /// </summary>
         private string FormatTrustedPath(string path)
         {
-            return path.EndsWith(Common.Resources.cStringBackslash) ? path : path + Common.Resources.cStringBackslash;
+            return SolutionTools.EnsurePathEndsWithBackSlash(path);
         }
 
         /// <summary>
