@@ -22,12 +22,14 @@ namespace Harmony.DesignApps
         internal const string ShortcutValue = "HarmonyShortcut";
 
         private readonly string _instructionFile;
-        private readonly bool _workingInProjectWise;
 
+        /// <summary>
+        /// Neither kind of file applies differently inside ProjectWise, so workingInProjectWise is
+        /// not kept.
+        /// </summary>
         public DesignAppComposer(string instructionFile, bool workingInProjectWise)
         {
             _instructionFile = instructionFile;
-            _workingInProjectWise = workingInProjectWise;
         }
 
         /// <summary>
