@@ -27,23 +27,33 @@ namespace Harmony.Tests
         public async Task AccountLookupFindsOnlyAUserOfTheDirectory()
         {
             using (TempFolder folder = new TempFolder())
+            using (new DirectoryUsers(folder, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1"))
             {
-                string users = Path.Combine(folder.Path, "users.txt");
-                File.WriteAllText(users, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1\n");
-                Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", users);
-                try
-                {
-                    AccountLookup lookup = new AccountLookup();
-                    lookup.hr("alice");
-                    Assert.True(await lookup.ayh());
-                    lookup.hr("bob");
-                    Assert.False(await lookup.ayh());
-                }
-                finally
-                {
-                    Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", null);
-                }
+                AccountLookup lookup = new AccountLookup();
+                lookup.hr("alice");
+                Assert.True(await lookup.ayh());
+                lookup.hr("bob");
+                Assert.False(await lookup.ayh());
             }
+        }
+    }
+
+    /// <summary>
+    /// The users file of the directory stand-in (stubs/Cognito), written in the test's folder for
+    /// the test's span.
+    /// </summary>
+    public sealed class DirectoryUsers : IDisposable
+    {
+        public DirectoryUsers(TempFolder folder, string users)
+        {
+            string file = Path.Combine(folder.Path, "users.txt");
+            File.WriteAllText(file, users + "\n");
+            Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", file);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", null);
         }
     }
 }

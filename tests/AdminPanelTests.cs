@@ -18,10 +18,8 @@ namespace Harmony.Tests
         public async Task OnlyTheSignedInAdministratorKnownToTheDirectoryMayCreateStandards()
         {
             using (TempFolder folder = new TempFolder())
+            using (new DirectoryUsers(folder, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1"))
             {
-                string users = Path.Combine(folder.Path, "users.txt");
-                File.WriteAllText(users, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1\n");
-                Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", users);
                 try
                 {
                     k check = new k();
@@ -40,7 +38,6 @@ namespace Harmony.Tests
                 }
                 finally
                 {
-                    Environment.SetEnvironmentVariable("HARMONY_COGNITO_USERS", null);
                     GlobalVariables.isAdmin = false;
                     GlobalVariables.adminUserName = string.Empty;
                 }

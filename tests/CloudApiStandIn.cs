@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Harmony.Common;
 
 namespace Harmony.Tests
@@ -13,7 +10,7 @@ namespace Harmony.Tests
     /// </summary>
     public sealed class CloudApiStandIn : IDisposable
     {
-        private readonly Process _server;
+        private readonly LocalServer _server;
         private readonly string _savedBaseUrl = GlobalVariables.baseUrl;
 
         public string DataFile { get; }
@@ -23,32 +20,16 @@ namespace Harmony.Tests
             DataFile = Path.Combine(folder.Path, "cloud-api.json");
             File.WriteAllText(DataFile, data);
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cloud-api.exe");
             bool onMono = Type.GetType("Mono.Runtime") != null;
-            string args = port + " \"" + DataFile + "\"";
-            _server = Process.Start(new ProcessStartInfo(onMono ? "mono" : exe, onMono ? "\"" + exe + "\" " + args : args)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            // The server writes its first line once it listens.
-            if (_server.StandardOutput.ReadLine() == null)
-            {
-                throw new InvalidOperationException("stubs/cloud-api did not start: " + exe);
-            }
-            GlobalVariables.baseUrl = "http://127.0.0.1:" + port + "/api";
+            string args = "{0} \"" + DataFile + "\"";
+            _server = new LocalServer(onMono ? "mono" : exe, onMono ? "\"" + exe + "\" " + args : args);
+            GlobalVariables.baseUrl = _server.Url + "/api";
         }
 
         public void Dispose()
         {
             GlobalVariables.baseUrl = _savedBaseUrl;
-            _server.Kill();
-            _server.WaitForExit();
             _server.Dispose();
         }
     }
