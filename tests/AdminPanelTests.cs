@@ -49,7 +49,7 @@ namespace Harmony.Tests
         {
             using (TempFolder folder = new TempFolder())
             using (new CloudApiStandIn(folder, "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme Roads\"," +
-                "\"SubscriptionType\":\"Public Domain\",\"ExpirationDate\":\"2099-01-31T00:00:00\",\"Trial\":false,\"Standards\":[" +
+                "\"Standards\":[" +
                 "{\"OrganizationId\":\"ORG1\",\"StandardId\":\"7\",\"StandardTitle\":\"Roads\",\"StandardDisplayTitle\":\"Roads\"," +
                 "\"StandardStatus\":\"draft\",\"StandardVersion\":\"1\"}]}]}"))
             {

@@ -8,15 +8,14 @@ namespace Harmony.Tests
 {
     public class CloudApiTests
     {
-        private const string PaidOrganization =
-            "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme Roads\"," +
-            "\"SubscriptionType\":\"Public Domain\",\"ExpirationDate\":\"2099-01-31T00:00:00\",\"Trial\":false}]}";
+        private const string Organization =
+            "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme Roads\"}]}";
 
         [Fact]
         public void PostedStandardComesBackThroughGetTakesMetricsAndDeleteRemovesIt()
         {
             using (TempFolder folder = new TempFolder())
-            using (CloudApiStandIn server = new CloudApiStandIn(folder, PaidOrganization))
+            using (CloudApiStandIn server = new CloudApiStandIn(folder, Organization))
             {
                 GlobalVariables.organizationCode = "ORG1";
                 CloudStandardItem stored = new CloudApiCaller().Post(new CloudStandardItem { StandardId = "", StandardTitle = "Roads", StandardSource = @"\\server\roads" });
@@ -41,8 +40,9 @@ namespace Harmony.Tests
         public void GetSetsTheOrganisationStateFromTheServer()
         {
             using (TempFolder folder = new TempFolder())
-            using (new CloudApiStandIn(folder, PaidOrganization))
+            using (CloudApiStandIn server = new CloudApiStandIn(folder, Organization))
             {
+                server.Server.SetSubscription("ORG1", "Public Domain", new DateTime(2099, 1, 31));
                 GlobalVariables.trialMode = true;
                 CloudApiCaller caller = new CloudApiCaller("ORG1", "");
                 caller.Get();
@@ -59,7 +59,7 @@ namespace Harmony.Tests
         public void GetOfAnUnknownOrganisationIsRefusedWithItsMessage()
         {
             using (TempFolder folder = new TempFolder())
-            using (new CloudApiStandIn(folder, PaidOrganization))
+            using (new CloudApiStandIn(folder, Organization))
             {
                 CloudApiCaller caller = new CloudApiCaller("NOPE", "");
 
@@ -74,7 +74,7 @@ namespace Harmony.Tests
         {
             string key = GlobalVariables.lambdaAuthKey;
             using (TempFolder folder = new TempFolder())
-            using (new CloudApiStandIn(folder, PaidOrganization))
+            using (new CloudApiStandIn(folder, Organization))
             {
                 try
                 {

@@ -20,11 +20,7 @@ namespace Harmony.Tests
 
         public LocalServer(string program, string arguments)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
+            Port = FreePort();
             _process = Process.Start(new ProcessStartInfo(program, string.Format(arguments, Port))
             {
                 UseShellExecute = false,
@@ -45,6 +41,15 @@ namespace Harmony.Tests
             }
             Dispose();
             throw new InvalidOperationException(program + " did not start listening on port " + Port);
+        }
+
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         /// <summary>The folder of the repository, where stubs/ is.</summary>

@@ -9,8 +9,8 @@ namespace Harmony.Tests
     public class PlaylistAutomationTests
     {
         // A network-folder standard and a ProjectWise standard of one organisation, both served by
-        // the cloud API stand-in with the given subscription.
-        static string CloudData(TempFolder temp, string subscription, string expiration)
+        // the cloud API stand-in.
+        static string CloudData(TempFolder temp)
         {
             string standards =
                 "{\"OrganizationId\":\"ORG1\",\"StandardId\":\"NET1\",\"StandardTitle\":\"Roads\",\"StandardDisplayTitle\":\"Roads\"," +
@@ -19,8 +19,7 @@ namespace Harmony.Tests
                 "{\"OrganizationId\":\"ORG1\",\"StandardId\":\"PW1\",\"StandardTitle\":\"Civil\",\"StandardDisplayTitle\":\"Civil\"," +
                 "\"StandardStatus\":\"Published\",\"StandardInfrastructure\":" + Json(StringTable.Get(607445407)) + ",\"StandardApplication\":\"Microstation\"," +
                 "\"StandardSource\":\"Design\\\\Standards\\\\Civil\",\"StandardTarget\":" + Json(temp.Sub("target")) + "}";
-            return "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme\",\"SubscriptionType\":\"" + subscription +
-                "\",\"ExpirationDate\":\"" + expiration + "\",\"Trial\":false,\"Standards\":[" + standards + "]}]}";
+            return "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme\",\"Standards\":[" + standards + "]}]}";
         }
 
         static string Json(string text) => "\"" + text.Replace("\\", "\\\\") + "\"";
@@ -76,8 +75,9 @@ namespace Harmony.Tests
         public void BringsBothStandardsInAndWritesTheApplications()
         {
             using (TempFolder temp = new TempFolder())
-            using (new CloudApiStandIn(temp, CloudData(temp, "Public Domain", "2099-01-31T00:00:00")))
+            using (CloudApiStandIn server = new CloudApiStandIn(temp, CloudData(temp)))
             {
+                server.Server.SetSubscription("ORG1", "Public Domain", new DateTime(2099, 1, 31));
                 MakeSourcesAndPlaylist(temp);
 
                 Assert.Equal(0, RunWithHandedOnCredentials());
@@ -95,7 +95,7 @@ namespace Harmony.Tests
         public void UnpaidOrganisationStopsAtTheLicenceCheck()
         {
             using (TempFolder temp = new TempFolder())
-            using (new CloudApiStandIn(temp, CloudData(temp, "Trial", "2020-01-01T00:00:00")))
+            using (new CloudApiStandIn(temp, CloudData(temp)))
             {
                 MakeSourcesAndPlaylist(temp);
 

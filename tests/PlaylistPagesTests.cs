@@ -53,7 +53,6 @@ namespace Harmony.Tests
         public void RefreshRewritesRowsFromTheCloudAndKeepsTheSignedInOrganisation()
         {
             string data = "{\"Organizations\":[{\"OrganizationId\":\"ORG2\",\"OrganizationName\":\"Other\"," +
-                "\"SubscriptionType\":\"Commercial\",\"ExpirationDate\":\"2099-01-31T00:00:00\",\"Trial\":false," +
                 "\"Standards\":[{\"StandardId\":\"7\",\"StandardTitle\":\"Roads\",\"StandardDisplayTitle\":\"Roads v2\"," +
                 "\"StandardVersion\":\"2\",\"StandardStatus\":\"published\",\"StandardSource\":\"\\\\\\\\server\\\\Roads\"," +
                 "\"StandardTarget\":\"C:\\\\Standards\",\"StandardInfrastructure\":\"Standards Source Directory\"}]}]}";

@@ -19,7 +19,6 @@ namespace Harmony.Tests
         private static string Organisation(params string[] standards)
         {
             return "{\"Organizations\":[{\"OrganizationId\":\"ORG1\",\"OrganizationName\":\"Acme Roads\"," +
-                "\"SubscriptionType\":\"Public Domain\",\"ExpirationDate\":\"2099-01-31T00:00:00\",\"Trial\":false," +
                 "\"Standards\":[" + string.Join(",", standards) + "]}]}";
         }
 

@@ -2,11 +2,13 @@
 // calls). It binds to 127.0.0.1 on the port it is given and keeps organisations, their standards
 // and metrics in the JSON data file it is given:
 //     mono cloud-api.exe PORT DATAFILE
-// It checks each request's token (LambdaEncryptionHelper's AES with GlobalVariables.lambdaAuthKey)
-// and serves CloudApiCaller's requests: GET, POST and DELETE standards, POST organizations (a trial,
-// unpaid: no paid subscription, expiring at once) and POST metrics. Only a data file written by a
-// test or a run may hold a paid subscription or a later expiration date.
+// It checks each request's token (LambdaEncryptionHelper's AES with GlobalVariables.lambdaAuthKey as
+// it is when the server starts) and serves CloudApiCaller's requests: GET, POST and DELETE
+// standards, POST organizations (a trial) and POST metrics. It answers every organisation unpaid,
+// a trial whose expiration date has passed; only a test hosting it in its own process can make it
+// answer one as paid (SetSubscription).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -29,9 +31,6 @@ namespace CloudApiStandIn
     {
         public string OrganizationId { get; set; }
         public string OrganizationName { get; set; }
-        public string SubscriptionType { get; set; }
-        public string ExpirationDate { get; set; }
-        public bool Trial { get; set; }
         public string Email { get; set; }
         public string Phone { get; set; }
         public List<CloudStandardItem> Standards { get; set; } = new List<CloudStandardItem>();
@@ -43,23 +42,55 @@ namespace CloudApiStandIn
         public List<Organization> Organizations { get; set; } = new List<Organization>();
     }
 
-    public static class CloudApiServer
+    public sealed class CloudApiServer : IDisposable
     {
         private static readonly TimeSpan allowedClockSkew = TimeSpan.FromMinutes(5);
         private static readonly JavaScriptSerializer json = new JavaScriptSerializer();
-        private static string dataFile;
+        private readonly string dataFile;
+        private readonly string authKey = GlobalVariables.lambdaAuthKey;
+        private readonly HttpListener listener = new HttpListener();
+        private readonly ConcurrentDictionary<string, Tuple<string, DateTime>> paid = new ConcurrentDictionary<string, Tuple<string, DateTime>>();
+
+        public CloudApiServer(int port, string dataFile)
+        {
+            this.dataFile = dataFile;
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+        }
 
         public static void Main(string[] args)
         {
             int port = int.Parse(args[0], CultureInfo.InvariantCulture);
-            dataFile = args[1];
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            Console.WriteLine("cloud-api listening on http://127.0.0.1:" + port + "/");
+            using (CloudApiServer server = new CloudApiServer(port, args[1]))
+            {
+                Console.WriteLine("cloud-api listening on http://127.0.0.1:" + port + "/");
+                server.Serve();
+            }
+        }
+
+        /// <summary>
+        /// Makes the server answer the organisation with this subscription and expiration date
+        /// instead of as an expired trial, for as long as this process runs.
+        /// </summary>
+        public void SetSubscription(string organizationId, string subscriptionType, DateTime expirationDate)
+        {
+            paid[organizationId] = Tuple.Create(subscriptionType, expirationDate);
+        }
+
+        /// <summary>Answers requests until the server is disposed.</summary>
+        public void Serve()
+        {
             while (true)
             {
-                HttpListenerContext context = listener.GetContext();
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    return;
+                }
                 int status;
                 string answer;
                 try
@@ -79,7 +110,12 @@ namespace CloudApiStandIn
             }
         }
 
-        private static int Handle(HttpListenerRequest request, out string answer)
+        public void Dispose()
+        {
+            listener.Close();
+        }
+
+        private int Handle(HttpListenerRequest request, out string answer)
         {
             string orgId = request.QueryString["organizationId"] ?? string.Empty;
             string standardId = request.QueryString["standardId"] ?? string.Empty;
@@ -101,10 +137,7 @@ namespace CloudApiStandIn
                     OrganizationId = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(),
                     OrganizationName = trial["OrganizationName"],
                     Email = trial["Email"],
-                    Phone = trial["Phone"],
-                    SubscriptionType = "Trial",
-                    Trial = true,
-                    ExpirationDate = DateTime.Now.ToString("s", CultureInfo.InvariantCulture)
+                    Phone = trial["Phone"]
                 };
                 data.Organizations.Add(created);
                 Save(data);
@@ -128,7 +161,17 @@ namespace CloudApiStandIn
                     s.OrganizationId = org.OrganizationId;
                     s.OrganizationName = org.OrganizationName;
                 }
-                answer = json.Serialize(new { org.OrganizationId, org.OrganizationName, org.SubscriptionType, org.ExpirationDate, org.Trial, Standards = standards });
+                Tuple<string, DateTime> subscription;
+                bool isPaid = paid.TryGetValue(org.OrganizationId, out subscription);
+                answer = json.Serialize(new
+                {
+                    org.OrganizationId,
+                    org.OrganizationName,
+                    SubscriptionType = isPaid ? subscription.Item1 : "Trial",
+                    ExpirationDate = (isPaid ? subscription.Item2 : DateTime.Now.AddDays(-1)).ToString("s", CultureInfo.InvariantCulture),
+                    Trial = !isPaid,
+                    Standards = standards
+                });
                 return 200;
             }
             if (resource == "standards" && request.HttpMethod == "POST")
@@ -171,11 +214,11 @@ namespace CloudApiStandIn
         /// The token is "organisation|yyyyMMddHHmmss" (UTC) encrypted with the shared key; it must
         /// name the organisation of the request and a time within a few minutes of now.
         /// </summary>
-        private static bool TokenIsValid(string token, string orgId)
+        private bool TokenIsValid(string token, string orgId)
         {
             try
             {
-                string[] parts = LambdaEncryptionHelper.Decrypt(token, GlobalVariables.lambdaAuthKey).Split('|');
+                string[] parts = LambdaEncryptionHelper.Decrypt(token, authKey).Split('|');
                 DateTime sent = DateTime.ParseExact(parts[1], "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 return parts[0] == orgId && (DateTime.UtcNow - sent).Duration() <= allowedClockSkew;
             }
@@ -185,12 +228,12 @@ namespace CloudApiStandIn
             }
         }
 
-        private static DataFile Load()
+        private DataFile Load()
         {
             return File.Exists(dataFile) ? json.Deserialize<DataFile>(File.ReadAllText(dataFile)) : new DataFile();
         }
 
-        private static void Save(DataFile data)
+        private void Save(DataFile data)
         {
             File.WriteAllText(dataFile, json.Serialize(data));
         }
