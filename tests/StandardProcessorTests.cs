@@ -72,7 +72,7 @@ namespace Harmony.Tests
             string path = GlobalVariables.baseKey + XmlPath.ROOT + item.StandardId;
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
             {
-                var values = (key.GetValue(RegMsg.STATUS), key.GetValue(RegMsg.RESULT), key.GetValue(RegMsg.TIMESTAMP));
+                var values = (key.GetValue(GlobalVariables.STATUS), key.GetValue(GlobalVariables.OUTCOME), key.GetValue(GlobalVariables.TIME_PROCESSED));
                 Registry.CurrentUser.DeleteSubKeyTree(path, false);
                 return values;
             }
@@ -91,15 +91,15 @@ namespace Harmony.Tests
             Assert.Equal(Installed, Listing(item.TargetLocation));
             Assert.Equal("seed drawing", File.ReadAllText(Path.Combine(item.TargetLocation, "seed.dgn")));
             var registry = TakeRegistry(item);
-            Assert.Equal(RegMsg.LAST_CHECK_SUCCEEDED, registry.status);
-            Assert.Equal(RegMsg.SUCCESS, registry.result);
+            Assert.Equal(GlobalVariables.COMPLETE, registry.status);
+            Assert.Equal(GlobalVariables.SUCCESS, registry.result);
             DateTime.ParseExact((string)registry.timestamp, "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
             var second = Run(item);
             Assert.True(second.Success, second.Message);
             Assert.Equal(current, second.Message);
             Assert.Equal(Installed, Listing(item.TargetLocation));
-            Assert.Equal(RegMsg.SUCCESS, TakeRegistry(item).result);
+            Assert.Equal(GlobalVariables.SUCCESS, TakeRegistry(item).result);
         }
 
         static string IsCurrent(ResourceItem item)
@@ -128,8 +128,8 @@ namespace Harmony.Tests
                 Assert.False(run.Success);
                 Assert.Equal(MessageStrings.NETWORK_SOURCE_UNAVAILABLE, run.Message);
                 var registry = TakeRegistry(item);
-                Assert.Equal(RegMsg.LAST_CHECK_FAILED, registry.status);
-                Assert.Equal(RegMsg.FAILURE, registry.result);
+                Assert.Equal(GlobalVariables.COMPLETE, registry.status);
+                Assert.Equal(GlobalVariables.FAIL, registry.result);
                 Assert.False(Directory.Exists(item.StagingLocation));
             }
         }
@@ -218,8 +218,8 @@ namespace Harmony.Tests
                 Assert.Equal(MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED, run.Message);
                 Assert.Equal(Staged, Listing(item.StagingLocation));
                 var registry = TakeRegistry(item);
-                Assert.Equal(RegMsg.LAST_CHECK_FAILED, registry.status);
-                Assert.Equal(RegMsg.FAILURE, registry.result);
+                Assert.Equal(GlobalVariables.COMPLETE, registry.status);
+                Assert.Equal(GlobalVariables.FAIL, registry.result);
             }
             Environment.SetEnvironmentVariable("STORAGE_EMULATOR_HOST", null);
         }
@@ -267,7 +267,7 @@ namespace Harmony.Tests
                 var run = Run(item);
                 Assert.False(run.Success);
                 Assert.StartsWith("Access to target folder is denied.", run.Message);
-                Assert.Equal(RegMsg.FAILURE, TakeRegistry(item).result);
+                Assert.Equal(GlobalVariables.FAIL, TakeRegistry(item).result);
             }
         }
 

@@ -4,18 +4,19 @@ namespace Harmony.Desktop
 {
     /// <summary>
     /// Registry value names and values that record a standard's last check, under
-    /// XmlPath.ROOT + its id.
+    /// XmlPath.ROOT + its id: the persisted names and values GlobalVariables holds. A check that
+    /// ended is complete; its outcome says whether it succeeded.
     /// </summary>
     public static class RegMsg
     {
-        public const string STATUS = "Status";
-        public const string STARTED = "Started";
-        public const string LAST_CHECK_FAILED = "LastCheckFailed";
-        public const string LAST_CHECK_SUCCEEDED = "LastCheckSucceeded";
-        public const string RESULT = "Result";
-        public const string FAILURE = "Failure";
-        public const string SUCCESS = "Success";
-        public const string TIMESTAMP = "TimeStamp";
+        public const string STATUS = GlobalVariables.STATUS;
+        public const string STARTED = GlobalVariables.PROCESSING;
+        public const string LAST_CHECK_FAILED = GlobalVariables.COMPLETE;
+        public const string LAST_CHECK_SUCCEEDED = GlobalVariables.COMPLETE;
+        public const string RESULT = GlobalVariables.OUTCOME;
+        public const string FAILURE = GlobalVariables.FAIL;
+        public const string SUCCESS = GlobalVariables.SUCCESS;
+        public const string TIMESTAMP = GlobalVariables.TIME_PROCESSED;
     }
 
     /// <summary>

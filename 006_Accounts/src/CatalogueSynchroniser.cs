@@ -22,8 +22,8 @@ public sealed class CatalogueSynchroniser : IResourceSource
         _localSyncResponse = LocalSyncResponse;
     }
     /// <summary>
-    /// Reports only whether the cloud call to create the trial organisation succeeded; no local
-    /// state is changed.
+    /// Reports whether the cloud call to create the trial organisation succeeded; on success
+    /// GlobalVariables.organizationCode holds the new organisation's code.
     /// </summary>
     public bool RegisterTrial(string orgName, string email, string phone)
     {
@@ -43,7 +43,8 @@ public sealed class CatalogueSynchroniser : IResourceSource
     public void SaveStandardsToCatalogue(List<ResourceItem> items)
     {
         // The catalogue is rebuilt from scratch, so every existing local row is discarded before
-        // the new list is written.
+        // the new list is written; its folder may not exist yet on a new workstation.
+        Directory.CreateDirectory(Path.GetDirectoryName(GlobalVariables.masterStandardsCatalogue));
         File.Delete(GlobalVariables.masterStandardsCatalogue);
         SolutionTools.CreateLocalMasterStandardsCatalogue();
 
