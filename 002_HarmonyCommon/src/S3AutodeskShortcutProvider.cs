@@ -71,11 +71,20 @@ namespace Harmony.Common
                 Key = key
             };
 
-            using (var response = _s3Client.GetObject(request))
-            using (var stream = response.ResponseStream)
-            using (var fs = File.Create(localPath))
+            try
             {
-                stream.CopyTo(fs);
+                using (var response = _s3Client.GetObject(request))
+                using (var stream = response.ResponseStream)
+                using (var fs = File.Create(localPath))
+                {
+                    stream.CopyTo(fs);
+                }
+            }
+            catch
+            {
+                // A partial file would pass for the cached shortcut on every later call.
+                File.Delete(localPath);
+                throw;
             }
         }
 
