@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Harmony.Common
 {
@@ -62,7 +63,7 @@ namespace Harmony.Common
         /// <param name="timestamp">The timestamp to write.</param>
         public void WriteLocalTimeStamp(string subKey, string valueName, DateTime timestamp)
         {
-            string formattedDate = timestamp.ToString("MM/dd/yyyy HH:mm:ss");
+            string formattedDate = timestamp.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             Write(subKey, valueName, formattedDate, RegistryValueKind.String);
         }
 
