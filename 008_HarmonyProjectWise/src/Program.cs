@@ -47,14 +47,16 @@ namespace HarmonyProjectWise
                 };
                 startInfo.EnvironmentVariables[GlobalVariables.pwSessionUserNameVariable] = userName;
                 startInfo.EnvironmentVariables[GlobalVariables.pwSessionPasswordVariable] = password;
-                Process process = new Process
+                using (Process process = new Process
                 {
                     StartInfo = startInfo
-                };
-                process.Start();
-                // Blocks the COM caller until the tool exits, with no timeout; a tool that hangs
-                // leaves the caller hung too.
-                process.WaitForExit();
+                })
+                {
+                    process.Start();
+                    // Blocks the COM caller until the tool exits, with no timeout; a tool that hangs
+                    // leaves the caller hung too.
+                    process.WaitForExit();
+                }
             }
             catch (Exception e)
             {
