@@ -60,10 +60,16 @@ namespace App.Admin
 						if (!string.IsNullOrEmpty(resource.SourceLocation))
 						{
 							this.ShowProgressWindow();
-							// Retrieval runs off the UI thread. If it throws, the catch below runs
-							// and HideProgressWindow is skipped.
-							await Task.Run(new Action(context.RetrieveSource));
-							this.HideProgressWindow();
+							// Retrieval runs off the UI thread. If it throws, the progress window is
+							// still hidden before the catch below shows the error.
+							try
+							{
+								await Task.Run(new Action(context.RetrieveSource));
+							}
+							finally
+							{
+								this.HideProgressWindow();
+							}
 							r editWindow = new r(context.Resource);
 							editWindow.arz();
 							editWindow.ase();
@@ -154,8 +160,14 @@ namespace App.Admin
 					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
 					{
 						this.ShowProgressWindow();
-						await Task.Run(new Action(context.Release));
-						this.HideProgressWindow();
+						try
+						{
+							await Task.Run(new Action(context.Release));
+						}
+						finally
+						{
+							this.HideProgressWindow();
+						}
 					}
 					else
 					{
@@ -235,8 +247,14 @@ namespace App.Admin
 						if (MessageBox.Show(primaryMsg, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
 						{
 							this.ShowProgressWindow();
-							await Task.Run(new Action(context.Synchronize));
-							this.HideProgressWindow();
+							try
+							{
+								await Task.Run(new Action(context.Synchronize));
+							}
+							finally
+							{
+								this.HideProgressWindow();
+							}
 						}
 					}
 					// The grid reloads and the message shows only when at least one sync reported
