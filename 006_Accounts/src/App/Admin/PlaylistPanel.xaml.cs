@@ -125,9 +125,10 @@ namespace App.Admin
             {
                 ResourceLoader reader = new ResourceLoader();
                 reader.RetrieveSharedDataToArray();
-                // Replacing ItemsSource discards the old items without raising RemovedItems here,
-                // so SelectedResources can still hold entries from the previous list.
+                // The reread list holds new items, so nothing selected in the previous list is
+                // kept for processing.
                 resourceList.ItemsSource = reader.Retrieve();
+                SelectedResources.Clear();
                 UpdateStackOrList();
             }
             catch (Exception ex)
@@ -176,20 +177,29 @@ namespace App.Admin
 
             string resultNote = String.Empty;
             bool success = false;
-            // Only items that pass the check are saved to the local list; each item overwrites
-            // resultNote and success, so the outcome of the last item is what gets reported.
-            foreach (ResourceItem resourceItem in SelectedResources)
+            // Only items that pass the check are saved to the local list; each item's message is
+            // added to resultNote, so every outcome is reported. An error stops the run and is
+            // reported with them.
+            try
             {
-                StandardProcessor standardProcessor = new StandardProcessor(resourceItem);
-                standardProcessor.CheckAndSetStandard();
-                if (standardProcessor.Success)
+                foreach (ResourceItem resourceItem in SelectedResources)
                 {
-                    // Save the updated resource to the local list.
-                    XmlTools.AddResourceToLocalXmlList(resourceItem);
+                    StandardProcessor standardProcessor = new StandardProcessor(resourceItem);
+                    standardProcessor.CheckAndSetStandard();
+                    if (standardProcessor.Success)
+                    {
+                        // Save the updated resource to the local list.
+                        XmlTools.AddResourceToLocalXmlList(resourceItem);
+                    }
+                    resultNote += standardProcessor.Message + Environment.NewLine;
+                    success = standardProcessor.Success;
+                    
                 }
-                resultNote = standardProcessor.Message;
-                success = standardProcessor.Success;
-                
+            }
+            catch (Exception ex)
+            {
+                SolutionTools.Log("Error with ProcessStandards: " + ex.Message);
+                resultNote += ex.Message;
             }
             (sender as System.ComponentModel.BackgroundWorker).ReportProgress(100);
 
@@ -233,6 +243,7 @@ namespace App.Admin
             catch(Exception ex)
             {
                 SolutionTools.Log("Error in btnCreatePlaylist_Click: " + ex.Message);
+                MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
 
