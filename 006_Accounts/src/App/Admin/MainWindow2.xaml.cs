@@ -101,8 +101,15 @@ namespace App.Admin
                         DisableUI();
                         // The lambda can capture result and updateLocalList by ref because they
                         // are locals of this method. Their values are read only after the await
-                        // completes.
-                        await Task.Run(() => CopyResourcesToNetwork(item, ref result, ref updateLocalList));
+                        // completes. The panel is enabled again however the install ends.
+                        try
+                        {
+                            await Task.Run(() => CopyResourcesToNetwork(item, ref result, ref updateLocalList));
+                        }
+                        finally
+                        {
+                            EnableUI();
+                        }
 
                         if (updateLocalList)
                         {
@@ -122,9 +129,6 @@ namespace App.Admin
                         // carried on the organization item.
                         organization.SetGlobalVariables();
                         GlobalVariables.expirationDate= expDate;
-                        // This is skipped if anything above throws, which would leave the panel
-                        // disabled and the progress window open.
-                        EnableUI();
                         organization = null;
                     }
                     else
@@ -167,7 +171,14 @@ namespace App.Admin
                     bool updateLocalList = false;
 
                     DisableUI();
-                    await Task.Run(() => UpdateLocalXmlList(ref result, ref updateLocalList));
+                    try
+                    {
+                        await Task.Run(() => UpdateLocalXmlList(ref result, ref updateLocalList));
+                    }
+                    finally
+                    {
+                        EnableUI();
+                    }
 
                     // Globals are restored before the list reload, mirroring the install handler.
                     organization.SetGlobalVariables();
@@ -178,15 +189,13 @@ namespace App.Admin
                         Resources = GetoLocalCatalogue();
                         resourceList.ItemsSource = Resources;
                     }
-                    EnableUI();
                     MessageBox.Show(result, GlobalVariables.appName);
                 }
             }
             catch (Exception al)
             {
-                // Failures here are only logged, with no message to the user, and EnableUI is
-                // skipped.
                 SolutionTools.Log("CloudLibraryTab:btn_refresh_Click: " + al.Message);
+                MessageBox.Show(al.Message.ToString(), GlobalVariables.appName);
             }
         }
 
