@@ -63,10 +63,13 @@ namespace Accounts
         {
             RegistrationWindow	registrationWindow = new RegistrationWindow();
             registrationWindow.ShowDialog();
-            // The code is read back from GlobalVariables.organizationCode once the registration
-            // dialog closes, however it was closed, and this dialog then closes as confirmed.
-            OrganizationLoginWindow.SelectedOrganizationCode = GlobalVariables.organizationCode;
-            DialogResult = true;
+            // Only when the registration dialog closes as registered is the code read back from
+            // GlobalVariables.organizationCode and this dialog closed as confirmed; else it stays open.
+            if (registrationWindow.DialogResult.GetValueOrDefault())
+            {
+                OrganizationLoginWindow.SelectedOrganizationCode = GlobalVariables.organizationCode;
+                DialogResult = true;
+            }
         }
 
         private	void OpenLink_RequestNavigate(object sender,	RequestNavigateEventArgs e)

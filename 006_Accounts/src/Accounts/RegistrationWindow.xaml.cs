@@ -62,6 +62,7 @@ namespace Accounts
                     // the dialog closes.
                     ws.RefreshFromCloud();
                     DialogResult = true;
+                    return;
                 }
 
                 StatusText.Text = "User unrecognized, please request access from the Librarian.";
