@@ -41,14 +41,18 @@ namespace App.Admin {
                         return new ValidationResult(false, "Invalid directory format");
                     }
 
-                    // Creates the directory only to prove it can be made, then deletes it so the
-                    // check leaves nothing behind.
+                    // Creates the directory only to prove it can be made, then deletes it with every
+                    // missing parent it created, so the check leaves nothing behind.
+                    var created = new DirectoryInfo(path);
+                    while (created.Parent != null && !created.Parent.Exists) {
+                        created = created.Parent;
+                    }
                     var dirInfo = Directory.CreateDirectory(path);
                     if (!dirInfo.Exists) {
                         return new ValidationResult(false, "New directory could not be created");
                     }
 
-                    dirInfo.Delete();
+                    created.Delete(true);
                 } catch (Exception error) {
                     return new ValidationResult(false, "System path error: " + error.Message);
                 }
