@@ -1121,11 +1121,11 @@ namespace Accounts
         }
 
         /// <summary>
-        /// Runs only after StartApplyValidation passes. The save is started without being awaited,
-        /// so the Apply state is reset before the save finishes, and save failures do not reach
-        /// this catch.
+        /// Runs only after StartApplyValidation passes. The Apply state is reset once the save has
+        /// started, and the returned task ends when the save has finished; save failures do not
+        /// reach this catch.
         /// </summary>
-        private void SaveCurrentStandard()
+        private async Task SaveCurrentStandard()
         {
             if (StartApplyValidation())
             {
@@ -1135,10 +1135,11 @@ namespace Accounts
                     StandardInfoModel standard = UxDgMain.SelectedItem as StandardInfoModel;
 
                     // Start Validation process for Infrastructure Item
-                    SaveStandardAsync(standard);
+                    Task save = SaveStandardAsync(standard);
 
                     // Disable Apply
                     CheckInfrastructureBackgrounds(false);
+                    await save;
                 }
                 catch (Exception ex)
                 {
@@ -1207,13 +1208,13 @@ namespace Accounts
 
         /// <summary>
         /// The current row is saved before the cloud refresh, so the reload afterwards does not
-        /// drop unsaved edits. The save itself is not awaited.
+        /// drop unsaved edits. The refresh waits until the save has finished.
         /// </summary>
-        private void OnLaunchTool(object sender, RoutedEventArgs e)
+        private async void OnLaunchTool(object sender, RoutedEventArgs e)
         {
             try
             {
-                SaveCurrentStandard();
+                await SaveCurrentStandard();
 
                 CatalogueSynchroniser catalogueSynchroniser = new CatalogueSynchroniser();
                 catalogueSynchroniser.RefreshFromCloud();
@@ -1368,8 +1369,8 @@ namespace Accounts
 
         /// <summary>
         /// Publishes the standard through the catalogue synchroniser off the UI thread, behind the
-        /// progress window, then reloads the grid from the catalogue it rewrote. Callers do not
-        /// await it, so its failures are logged and shown here. A standard that is not saved
+        /// progress window, then reloads the grid from the catalogue it rewrote. Not every caller
+        /// awaits it, so its failures are logged and shown here. A standard that is not saved
         /// keeps its edits in the grid.
         /// </summary>
         private async Task SaveStandardAsync(StandardInfoModel standard)
