@@ -70,14 +70,16 @@ namespace Accounts
                 // The grid is put into edit mode before the dialog opens, so the new target is
                 // written while the row is editing.
                 UxDgMain.BeginEdit();
-                System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
                 {
-                    String selectedPath = dialog.SelectedPath;
-                    // Whatever was in the output folder before is replaced, not appended to.
-                    standard.StandardTarget = selectedPath;
-                    BtnInfrastructureApply.IsEnabled = true;
-                    CheckInfrastructureBackgrounds(true);
+                    if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    {
+                        String selectedPath = dialog.SelectedPath;
+                        // Whatever was in the output folder before is replaced, not appended to.
+                        standard.StandardTarget = selectedPath;
+                        BtnInfrastructureApply.IsEnabled = true;
+                        CheckInfrastructureBackgrounds(true);
+                    }
                 }
             }
             catch (Exception ex)

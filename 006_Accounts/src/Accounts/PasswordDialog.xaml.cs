@@ -106,16 +106,15 @@ namespace Accounts
 
         private void newPasswordCopy_KeyUp(object sender, KeyEventArgs e)
         {
-            // The message text stays the same in both cases; only its colour shows whether the two
-            // boxes match.
-            StatusText.Text = "Passwords don't match.";
-
+            // The message and its colour show whether the two boxes match.
             if (ConfirmPasswordBox.Password == PasswordBox.Password)
             {
+                StatusText.Text = "Passwords match.";
                 StatusText.Foreground = Brushes.Green;
                 return;
             }
 
+            StatusText.Text = "Passwords don't match.";
             StatusText.Foreground = Brushes.Red;
 
         }

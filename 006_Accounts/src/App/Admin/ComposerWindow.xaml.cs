@@ -798,8 +798,14 @@ namespace App.Admin
                     // ********************* SS Products ********************************************
                     if (this.ProductSelector.Text == "OpenRail Designer")
                     {
-                        // This branch checks none of its fields, so an empty name still gives the
-                        // file name "OrdInstructions-" plus the extension.
+                        // As in the MicroStation branch, the workspace name is checked before the
+                        // file name "OrdInstructions-<name>" is built.
+                        if (string.IsNullOrEmpty(this.BentleySsHarmonyNameBox.Text))
+                        {
+                            MessageBox.Show("Please include a name for this Workspace Configuration", GlobalVariables.appName);
+                            return;
+                        }
+
                         var instructionPart1 = $"OrdInstructions-" + this.BentleySsHarmonyNameBox.Text;
 
                         var ordPathPart3 = instructionPart1 + $"" + GlobalVariables.Extension;
