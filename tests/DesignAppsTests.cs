@@ -162,6 +162,20 @@ namespace Harmony.Tests
             }
         }
 
+        [Fact]
+        public void SsFileWithNoUsersFileIsRemovedOnRestore()
+        {
+            using (var temp = new TempFolder())
+            {
+                string network = Path.Combine(GlobalVariables.bentleyV8iHarmonyNetworkLocation, GlobalVariables.bentleyV8iHarmonyNetworkFilename);
+                new BentleySsDesktopCfgFile("MS_X = 1").CreateBentleySsLocalDesktopConfigFile();
+                Assert.True(File.Exists(network));
+
+                new BentleySsDesktopCfgFile().RestoreOriginalConfigFile();
+                Assert.False(File.Exists(network));
+            }
+        }
+
         private const string Release = @"Software\Autodesk\AutoCAD\R99.0";
 
         private static string Snapshot(RegistryKey key)

@@ -122,8 +122,8 @@ namespace Harmony.DesignApps
 
         private void MoveOriginalConfigFileIfExists()
         {
-            // File.Move throws if the backup is missing; nothing here catches that.
-            if (!File.Exists(_bentleyCfgFile))
+            // With no backup (no user file was there to keep) there is nothing to move back.
+            if (!File.Exists(_bentleyCfgFile) && File.Exists(_bentleyCfgFile + ".dgnlib_customization_harmony"))
             {
                 File.Move(_bentleyCfgFile + ".dgnlib_customization_harmony", _bentleyCfgFile);
             }
