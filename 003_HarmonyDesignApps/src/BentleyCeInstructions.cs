@@ -1332,6 +1332,8 @@ namespace Harmony.DesignApps
             cfg2.UstnWorksetRootLock = UstnWorksetRootLock;
             cfg2.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
             cfg2.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
+            cfg2.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
+            cfg2.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
             cfg2.UstnWorksetsListValue = UstnWorksetsListValue;
             cfg2.UstnWorksetsListLock = UstnWorksetsListLock;
             cfg2.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
