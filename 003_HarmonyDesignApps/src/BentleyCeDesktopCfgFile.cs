@@ -379,8 +379,9 @@ namespace Harmony.DesignApps
                     sw.WriteLine();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SolutionTools.Log("CreateHarmonyNetworkOrdConfigFile " + ex.Message);
             }
         }
 
@@ -594,9 +595,9 @@ namespace Harmony.DesignApps
                             sw.WriteLine();
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        return;
+                        SolutionTools.Log("CreateBentleyOrdCeLocalDesktopConfigFile " + ex.Message);
                     }
                 }
             }

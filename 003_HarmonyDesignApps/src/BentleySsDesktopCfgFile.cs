@@ -29,7 +29,7 @@ namespace Harmony.DesignApps
         }
 
         /// <summary>
-        /// Overwrites the file, and all errors are silently discarded. A user's own file is first
+        /// Overwrites the file; an error is logged, not thrown. A user's own file is first
         /// kept as the backup that RestoreOriginalConfigFile puts back. A null AdditionalContent
         /// writes an empty line.
         /// </summary>
@@ -51,8 +51,9 @@ namespace Harmony.DesignApps
                     bentleyCfgFile.WriteLine(AdditionalContent);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SolutionTools.Log("CreateBentleySsLocalDesktopConfigFile " + ex.Message);
             }
         }
 
