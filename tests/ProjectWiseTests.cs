@@ -83,5 +83,19 @@ namespace Harmony.Tests
                 Assert.Contains("aaApi_LoginDlg", File.ReadAllText(GlobalVariables.harmonyLogFile));
             }
         }
+
+        [Fact]
+        public void DocumentThatCannotBeFetchedFailsTheExport()
+        {
+            using (var temp = new TempFolder())
+            {
+                string staging = MakeDatasource(temp);
+                // seed.dgn is held open, unshared, while the export runs.
+                using (File.Open(Path.Combine(temp.Path, "datasources", "Design", "Standards", "Civil", "seed.dgn"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.False(Export(@"Design\Standards\Civil", staging, "cad", "s3cret").Status);
+                }
+            }
+        }
     }
 }

@@ -135,7 +135,7 @@ public static class PWWrapper
         return index >= 0 && index < documents.Count ? IdOf(documents[index]) : -1;
     }
 
-    /// <summary>Copies the project's document into the working folder and writes its local path.</summary>
+    /// <summary>Copies the project's document into the working folder and writes its local path; a copy that fails is reported, as every failure, by the result and the last error.</summary>
     public static bool aaApi_FetchDocumentFromServer(FetchDocumentFlags flags, int projectId, int documentId, string workingFolder, StringBuilder fileName, int fileNameLength)
     {
         string project = PathOf(projectId), document = PathOf(documentId);
@@ -144,7 +144,14 @@ public static class PWWrapper
             return Fail(ErrorDocument, "Document not found.", "Project " + projectId + " holds no document " + documentId + ".");
         }
         string local = Path.Combine(workingFolder, Path.GetFileName(document));
-        File.Copy(document, local, true);
+        try
+        {
+            File.Copy(document, local, true);
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+        {
+            return Fail(ErrorDocument, "Document could not be fetched.", e.Message);
+        }
         fileName.Clear().Append(local.Substring(0, Math.Min(local.Length, Math.Max(0, fileNameLength - 1))));
         return true;
     }

@@ -318,6 +318,7 @@ namespace Harmony.ProjectWise.Retrieve
                 }
 
                 // Loop through documents
+                bool allFetched = true;
                 for (i = 0; i < lngDocCount; i++)
                 {
                     // Only documents whose OriginalNumber property is zero are fetched; all others
@@ -329,11 +330,12 @@ namespace Harmony.ProjectWise.Retrieve
                         if (!PWWrapper.aaApi_FetchDocumentFromServer(PWWrapper.FetchDocumentFlags.GiveOut, ProjectId, lngDocId, ExportLocation, documentData, documentData.Capacity))
                         {
                             ShowPWError();
+                            allFetched = false;
                         }
                     }
                 }
-                // Declare a successful export
-                Status = true;
+                // Declare a successful export only when every document was fetched
+                Status = allFetched;
 
                 // Close the connection
                 PWWrapper.aaApi_Uninitialize();
