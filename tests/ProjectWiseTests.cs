@@ -97,5 +97,19 @@ namespace Harmony.Tests
                 }
             }
         }
+
+        [Fact]
+        public void MissingProjectFailsAndLeavesStagingAlone()
+        {
+            using (var temp = new TempFolder())
+            {
+                string staging = MakeDatasource(temp);
+                var exporter = Export(@"Design\Standards\Roads", staging, "cad", "s3cret");
+
+                Assert.False(exporter.Status);
+                Assert.Equal(new[] { "removed.dgn" }, Directory.GetFiles(staging).Select(Path.GetFileName));
+                Assert.Single(Directory.GetDirectories(staging));
+            }
+        }
     }
 }

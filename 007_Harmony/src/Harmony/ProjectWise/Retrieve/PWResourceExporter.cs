@@ -275,6 +275,14 @@ namespace Harmony.ProjectWise.Retrieve
 
                 // Get the number of documents in the project
                 lngDocCount = PWWrapper.aaApi_SelectDocumentsByProjectId(ProjectId);
+                if (lngDocCount < 0)
+                {
+                    // The project could not be read, so the export folder is left as it is
+                    ShowPWError();
+                    Status = false;
+                    PWWrapper.aaApi_Uninitialize();
+                    return;
+                }
 
                 // Create the export folder if it doesnt exist
                 Directory.CreateDirectory(ExportLocation);
