@@ -349,8 +349,10 @@ namespace Harmony.ProjectWise.Retrieve
                 PWWrapper.aaApi_Uninitialize();
                 return;
             }
-            catch (Exception)
+            catch (Exception anyException)
             {
+                SolutionTools.Log(anyException.Message);
+
                 // Update the status
                 Status = false;
 
