@@ -338,9 +338,11 @@ namespace TALRORIX.ProjectWise.Retrieve
         #region "IDisposable Methods"
         public void Dispose()
         {
-            // This logs out whichever datasource is active at the time of disposal, which is not
-            // checked against Datasource.
-            PWWrapper.aaApi_LogoutByHandle(PWWrapper.aaApi_GetActiveDatasource());
+            // Only a session that logged in logs out, and only from its own datasource.
+            if (LoggedInOK)
+            {
+                PWWrapper.aaApi_Logout(Datasource);
+            }
 
             //Force dispose of any LRO objects
             System.GC.Collect();
