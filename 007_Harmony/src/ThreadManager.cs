@@ -118,6 +118,11 @@ public class ThreadManager
         {
             lock (threadList)
             {
+                // Shutdown may have run while this call waited for the lock.
+                if (Shutdown)
+                {
+                    return ret;
+                }
                 int lLimit = ThreadLimit;
                 if (threadList.Count >= lLimit)
                 {
