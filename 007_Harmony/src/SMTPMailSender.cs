@@ -36,8 +36,8 @@ public class SMTPMailSender
             return false;
         }
         
-        // Created before the try block so it is still in scope for the Dispose call after the
-        // try/catch.
+        // Created before the try block so it is still in scope for the Dispose call in the
+        // finally block.
         MailMessage objMailMessage = new MailMessage();
 
         try
@@ -62,9 +62,7 @@ public class SMTPMailSender
             objMailMessage.From = new MailAddress(sFromEMail);
             objMailMessage.Subject = sMailSubject;
             objMailMessage.SubjectEncoding = System.Text.Encoding.UTF8;
-            // The body is sent as ASCII although the subject is UTF-8, so any non-ASCII characters
-            // in the HTML body will not survive unchanged.
-            objMailMessage.BodyEncoding = System.Text.Encoding.ASCII;
+            objMailMessage.BodyEncoding = System.Text.Encoding.UTF8;
             objMailMessage.IsBodyHtml = true;
             objMailMessage.Body = sMailBody;
             objMailMessage.Priority = MailPriority.Normal;
@@ -106,6 +104,10 @@ public class SMTPMailSender
                 }                
                 return false;
             }                 
+            finally
+            {
+                objSMTPClient.Dispose();
+            }
         }
         catch (Exception ex)
         {
@@ -119,10 +121,11 @@ public class SMTPMailSender
             }
             return false;
         }
-
-        // Reached only after a successful send; every return false above skips this Dispose,
-        // leaving the message and any attachment file handle to the finalizer.
-        objMailMessage.Dispose();
+        finally
+        {
+            // Disposing the message also closes any attachment's file, on every return.
+            objMailMessage.Dispose();
+        }
 
         return true;
     }
@@ -193,7 +196,7 @@ public class SMTPMailSender
             objMailMessage.From = new MailAddress(sFromEMail);
             objMailMessage.Subject = sMailSubject;
             objMailMessage.SubjectEncoding = System.Text.Encoding.UTF8;
-            objMailMessage.BodyEncoding = System.Text.Encoding.ASCII;
+            objMailMessage.BodyEncoding = System.Text.Encoding.UTF8;
             objMailMessage.IsBodyHtml = true;
             objMailMessage.Body = sMailBody;
             objMailMessage.Priority = MailPriority.Normal;
@@ -243,6 +246,10 @@ public class SMTPMailSender
                 
                 return false;
             }
+            finally
+            {
+                objSMTPClient.Dispose();
+            }
         }
         catch (Exception ex)
         {
@@ -256,8 +263,10 @@ public class SMTPMailSender
             }
             return false;
         }
-
-        objMailMessage.Dispose();
+        finally
+        {
+            objMailMessage.Dispose();
+        }
         return true;
     }
 }
