@@ -134,33 +134,67 @@ namespace Harmony.Tests
             }
         }
 
+        /// <summary>Starts moto_server with the public bucket the anonymous client needs and points the S3 client at it.</summary>
+        static LocalServer StartS3(WebClient web)
+        {
+            var s3 = new LocalServer("moto_server", "-H 127.0.0.1 -p {0}");
+            web.Headers["x-amz-acl"] = "public-read";
+            web.UploadData(s3.Url + "/harmony-standards", "PUT", new byte[0]);
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", s3.Url);
+            return s3;
+        }
+
+        /// <summary>Puts a public object under the standard's prefix Standards/Civil/.</summary>
+        static void PutS3(WebClient web, LocalServer s3, string name, byte[] content)
+        {
+            web.Headers["x-amz-acl"] = "public-read";
+            web.UploadData(s3.Url + "/harmony-standards/Standards/Civil/" + name, "PUT", content);
+        }
+
+        /// <summary>Puts the standard's files and returns the standard "Civil" over them.</summary>
+        static ResourceItem PutS3Standard(TempFolder temp, WebClient web, LocalServer s3)
+        {
+            string source = WriteStandard(temp.Sub("upload"));
+            foreach (string name in Staged)
+            {
+                PutS3(web, s3, name, File.ReadAllBytes(Path.Combine(source, name)));
+            }
+            return Standard(temp, StandardInfrastructure.AWS, S3Source);
+        }
+
+        const string S3Source = @"us-east-1\harmony-standards\Standards\Civil";
+
         [Fact]
         public void S3StandardIsInstalledThenCurrent()
         {
             using (var temp = new TempFolder())
-            using (var s3 = new LocalServer("moto_server", "-H 127.0.0.1 -p {0}"))
             using (var web = new WebClient())
+            using (var s3 = StartS3(web))
             {
-                // A public bucket, as the anonymous client needs.
-                web.Headers["x-amz-acl"] = "public-read";
-                web.UploadData(s3.Url + "/harmony-standards", "PUT", new byte[0]);
-                string source = WriteStandard(temp.Sub("upload"));
-                foreach (string name in Staged)
-                {
-                    web.Headers["x-amz-acl"] = "public-read";
-                    web.UploadFile(s3.Url + "/harmony-standards/Standards/Civil/" + name, "PUT", Path.Combine(source, name));
-                }
-                Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", s3.Url);
-                try
-                {
-                    var item = Standard(temp, StandardInfrastructure.AWS, @"us-east-1\harmony-standards\Standards\Civil");
-                    AssertInstalledThenCurrent(item, IsCurrent(item));
-                }
-                finally
-                {
-                    Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", null);
-                }
+                var item = PutS3Standard(temp, web, s3);
+                AssertInstalledThenCurrent(item, IsCurrent(item));
             }
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", null);
+        }
+
+        /// <summary>A listing page holds at most a thousand keys; the standard has one more.</summary>
+        [Fact]
+        public void S3StandardOfMoreThanAThousandFilesIsInstalledWhole()
+        {
+            using (var temp = new TempFolder())
+            using (var web = new WebClient())
+            using (var s3 = StartS3(web))
+            {
+                for (int i = 0; i <= 1000; i++)
+                {
+                    PutS3(web, s3, "cell" + i.ToString("D4") + ".cel", new byte[] { 1 });
+                }
+                var item = Standard(temp, StandardInfrastructure.AWS, S3Source);
+                var run = Run(item);
+                Assert.True(run.Success, run.Message);
+                Assert.Equal(1001, Directory.GetFiles(item.TargetLocation).Length);
+            }
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", null);
         }
 
         [Fact]

@@ -110,10 +110,6 @@ namespace Harmony.Desktop
             set { bFilesDeleted = value; }
         }
 
-        /// <summary>
-        /// A single ListObjectsV2 call is made with no continuation, so only the first page of
-        /// results is processed.
-        /// </summary>
         private void LoadBucketObjects()
         {
             var request = new ListObjectsV2Request
@@ -226,6 +222,15 @@ namespace Harmony.Desktop
             try
             {
                 response = s3Client.ListObjectsV2(request);
+                // A listing comes in pages of at most a thousand keys; later pages are added to
+                // the first, so every key under the prefix is recorded.
+                var page = response;
+                while (page.IsTruncated)
+                {
+                    request.ContinuationToken = page.NextContinuationToken;
+                    page = s3Client.ListObjectsV2(request);
+                    response.S3Objects.AddRange(page.S3Objects);
+                }
             }
             catch (AmazonS3Exception ex)
             {
