@@ -24,8 +24,9 @@ namespace Harmony.Tests
 
         static string Json(string text) => "\"" + text.Replace("\\", "\\\\") + "\"";
 
-        // The sources, and the playlist of both standards in the form the program writes it.
-        static void MakeSourcesAndPlaylist(TempFolder temp)
+        // The sources, and the playlist of the standards in the form the program writes it (a null
+        // id gives a Standard element without StandardId).
+        static void MakeSourcesAndPlaylist(TempFolder temp, params string[] ids)
         {
             string share = Directory.CreateDirectory(Path.Combine(temp.Path, "share", "Roads")).FullName;
             File.WriteAllText(Path.Combine(share, "roads.dwt"), "template");
@@ -44,10 +45,13 @@ namespace Harmony.Tests
             XmlDocument playlist = new XmlDocument();
             XmlElement root = playlist.CreateElement(CallerValidator.cs(607446737));
             playlist.AppendChild(root);
-            foreach (string id in new[] { "NET1", "PW1" })
+            foreach (string id in ids)
             {
                 XmlElement row = playlist.CreateElement(CallerValidator.cs(607446721));
-                row.AppendChild(playlist.CreateElement(CallerValidator.cs(607446685))).InnerText = id;
+                if (id != null)
+                {
+                    row.AppendChild(playlist.CreateElement(CallerValidator.cs(607446685))).InnerText = id;
+                }
                 row.AppendChild(playlist.CreateElement(CallerValidator.cs(607446768))).InnerText = "ORG1";
                 root.AppendChild(row);
             }
@@ -74,11 +78,22 @@ namespace Harmony.Tests
         [Fact]
         public void BringsBothStandardsInAndWritesTheApplications()
         {
+            AssertBothStandardsBroughtIn("NET1", "PW1");
+        }
+
+        [Fact]
+        public void AStandardWithoutItsIdLeavesTheOthersToRun()
+        {
+            AssertBothStandardsBroughtIn(null, "NET1", "PW1");
+        }
+
+        static void AssertBothStandardsBroughtIn(params string[] ids)
+        {
             using (TempFolder temp = new TempFolder())
             using (CloudApiStandIn server = new CloudApiStandIn(temp, CloudData(temp)))
             {
                 server.Server.SetSubscription("ORG1", "Public Domain", new DateTime(2099, 1, 31));
-                MakeSourcesAndPlaylist(temp);
+                MakeSourcesAndPlaylist(temp, ids);
 
                 Assert.Equal(0, RunWithHandedOnCredentials());
 
@@ -97,7 +112,7 @@ namespace Harmony.Tests
             using (TempFolder temp = new TempFolder())
             using (new CloudApiStandIn(temp, CloudData(temp)))
             {
-                MakeSourcesAndPlaylist(temp);
+                MakeSourcesAndPlaylist(temp, "NET1", "PW1");
 
                 Assert.Equal(1, RunWithHandedOnCredentials());
 

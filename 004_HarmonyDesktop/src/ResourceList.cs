@@ -98,14 +98,14 @@ namespace Harmony.Desktop
 
             foreach (XmlNode node in nodelist)
             {
-                string LocalStandard;
-                // A Standard element without StandardId throws a NullReferenceException here,
-                // outside the per-standard try block, which ends the whole run.
-                LocalStandard = node[CallerValidator.cs(607446685)].InnerText;
-
-                LastStandardProcessed = LocalStandard;
+                string LocalStandard = null;
                 try
                 {
+                    // A Standard element without StandardId throws here and is logged below; the
+                    // remaining standards are still processed.
+                    LocalStandard = node[CallerValidator.cs(607446685)].InnerText;
+
+                    LastStandardProcessed = LocalStandard;
                     CloudApiCaller cac = new CloudApiCaller(org, LocalStandard);
                     cac.Caller = Caller;
 
