@@ -198,6 +198,24 @@ namespace Harmony.Tests
         }
 
         [Fact]
+        public void S3FileAddedInANewSubfolderReachesTheTarget()
+        {
+            using (var temp = new TempFolder())
+            using (var web = new WebClient())
+            using (var s3 = StartS3(web))
+            {
+                var item = PutS3Standard(temp, web, s3);
+                Assert.True(Run(item).Success);
+                PutS3(web, s3, "cells/road.cel", new byte[] { 1 });
+
+                var run = Run(item);
+                Assert.True(run.Success, run.Message);
+                Assert.True(File.Exists(Path.Combine(item.TargetLocation, "cells", "road.cel")));
+            }
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", null);
+        }
+
+        [Fact]
         public void AzureBlobStandardIsInstalledThenCurrent()
         {
             using (var temp = new TempFolder())

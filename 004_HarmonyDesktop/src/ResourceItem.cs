@@ -214,8 +214,7 @@ namespace Harmony.Desktop
 
         /// <summary>
         /// This copies over the existing compare folder without extracting zips, for refreshes
-        /// where only non-zip files changed. The destination folders must already exist, since
-        /// nothing here creates them.
+        /// where only non-zip files changed. A subfolder that compare lacks yet is created.
         /// </summary>
         private static void CompareCopy(string sourceContentLocation, string destDirName, bool copySubDirs)
         {
@@ -227,6 +226,7 @@ namespace Harmony.Desktop
             }
 
             DirectoryInfo[] dirs = dir.GetDirectories();
+            Directory.CreateDirectory(destDirName);
 
             foreach (FileInfo file in dir.GetFiles())
             {
