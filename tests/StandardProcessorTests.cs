@@ -119,6 +119,21 @@ namespace Harmony.Tests
         }
 
         [Fact]
+        public void FailedRefreshOfTheCompareFolderIsReported()
+        {
+            using (var temp = new TempFolder())
+            {
+                var item = Standard(temp, StandardInfrastructure.NETWORK, Path.Combine(temp.Path, "share"));
+                WriteStandard(item.StagingLocation);
+                Directory.CreateDirectory(Path.Combine(item.StagingLocation, "cells"));
+                File.WriteAllText(Path.Combine(item.StagingLocation, "cells", "road.cel"), "cell");
+                Directory.CreateDirectory(item.CompareLocation);
+                File.WriteAllText(Path.Combine(item.CompareLocation, "cells"), "a file where staging has a folder");
+                Assert.False(item.CreateTempLocation(false, true));
+            }
+        }
+
+        [Fact]
         public void MissingNetworkFolderFailsAndTheRegistrySaysSo()
         {
             using (var temp = new TempFolder())

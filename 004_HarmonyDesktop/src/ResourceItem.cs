@@ -336,9 +336,8 @@ namespace Harmony.Desktop
                 catch (Exception ex)
                 {
                     SolutionTools.Log("Copy to Compare Location failed : " + ex.Message);
+                    return false;
                 }
-                // Copy failures in this branch are only logged and still return true, unlike the
-                // rebuild branch above.
                 return true;
             }
         }
