@@ -119,6 +119,22 @@ namespace Harmony.Tests
         }
 
         [Fact]
+        public void FileRemovedFromTheNetworkFolderIsRemovedFromTheTarget()
+        {
+            using (var temp = new TempFolder())
+            {
+                string share = WriteStandard(Path.Combine(temp.Path, "share", "Civil"));
+                var item = Standard(temp, StandardInfrastructure.NETWORK, Path.Combine(temp.Path, "share"));
+                Assert.True(Run(item).Success);
+                File.Delete(Path.Combine(share, "seed.dgn"));
+
+                var run = Run(item);
+                Assert.True(run.Success, run.Message);
+                Assert.Equal(new[] { "civil.cfg", "fonts/civil.rsc" }, Listing(item.TargetLocation));
+            }
+        }
+
+        [Fact]
         public void FailedRefreshOfTheCompareFolderIsReported()
         {
             using (var temp = new TempFolder())

@@ -151,12 +151,12 @@ namespace Harmony.Desktop
                             FileCompare fileCompareAppData = new FileCompare();
 
                             // The full listings differ, but the application-data subset matches.
-                            // Only non-application-data files changed, so the staging rebuild is
-                            // skipped and application data is still flagged as new.
+                            // Nothing new was copied, so the sync deleted files that are not
+                            // application data; staging changed and the compare folder is rebuilt.
                             if (applicationDataFiles.SequenceEqual(applicationDataCompareList, fileCompareAppData))
                             {
-                                isNewStaging = false;
-                                isNewApplicationData = true;
+                                isNewStaging = true;
+                                isNewApplicationData = false;
                             }
                             else
                             {
