@@ -134,6 +134,34 @@ namespace Harmony.Tests
             }
         }
 
+        /// <summary>
+        /// The BIM 360 entry of the registry's desktop namespace names the workspace folder under
+        /// the user's profile, where the standard's source is.
+        /// </summary>
+        [Fact]
+        public void Bim360StandardIsInstalledFromTheWorkspaceTheRegistryNames()
+        {
+            const string workspace = "{3da3a4ce-0a3b-11dc-9fb2-000c29e5f06d}";
+            const string nameSpace = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Desktop\NameSpace";
+            using (var temp = new TempFolder())
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(nameSpace))
+            {
+                key.SetValue("Skip", new[] { workspace }, RegistryValueKind.MultiString);
+                Environment.SetEnvironmentVariable("USERPROFILE", temp.Path);
+                try
+                {
+                    WriteStandard(Path.Combine(temp.Path, workspace, "Hub", "Civil"));
+                    var item = Standard(temp, StandardInfrastructure.BIM360CLOUD, StandardInfrastructure.BIM360CLOUD + @"\Hub");
+                    AssertInstalledThenCurrent(item, IsCurrent(item));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("USERPROFILE", null);
+                    Registry.CurrentUser.DeleteSubKeyTree(nameSpace, false);
+                }
+            }
+        }
+
         [Fact]
         public void FailedRefreshOfTheCompareFolderIsReported()
         {

@@ -27,8 +27,9 @@ namespace Harmony.Desktop
                         {
                             if (skipper.ToUpper().Contains("3da3a4ce".ToUpper()))
                             {
-                                // Reminder: the keys are static and do not update
-                                targetLocation = skipper;
+                                // Reminder: the keys are static and do not update. The entry is
+                                // the workspace folder's name under the user's profile.
+                                targetLocation = System.Environment.ExpandEnvironmentVariables(@"%USERPROFILE%\" + skipper);
                                 break; // look no further
                             }
                         }
