@@ -13,7 +13,8 @@ namespace Harmony.Desktop
             try
             {
                 string uninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Desktop\NameSpace";
-                var key = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.CurrentUser, Microsoft.Win32.RegistryView.Registry64).OpenSubKey(uninstallKey);
+                using var hive = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.CurrentUser, Microsoft.Win32.RegistryView.Registry64);
+                using var key = hive.OpenSubKey(uninstallKey);
 
                 if (key != null)
                 {
@@ -34,7 +35,6 @@ namespace Harmony.Desktop
                             }
                         }
                     }
-                    key.Close();
                 }
             }
             catch (Exception hr)
