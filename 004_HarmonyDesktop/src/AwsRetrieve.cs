@@ -87,6 +87,8 @@ namespace Harmony.Desktop
 
             // Get the list of objects in the bucket
             LoadBucketObjects();
+            // Only the listing and the downloads above use the client.
+            s3Client.Dispose();
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace Harmony.Desktop
         {
             try
             {
-                StorageClient storageClient = CreateStorageClient();
+                using StorageClient storageClient = CreateStorageClient();
                 // With "/" as the delimiter the listing is not recursive, so objects in deeper
                 // folders are neither downloaded nor kept by CleanupStaging.
                 ListObjectsOptions listOptions = new ListObjectsOptions() { Delimiter = _directoryStructureDelimiter };
@@ -119,7 +119,7 @@ namespace Harmony.Desktop
 
                         if (localDownloadNeeded)
                         {
-                            DownloadFile(localFilePath, gcpFile.Name);
+                            DownloadFile(storageClient, localFilePath, gcpFile.Name);
                         }
                     }
                 }
@@ -145,11 +145,10 @@ namespace Harmony.Desktop
             }.Build();
         }
 
-        private void DownloadFile(string saveToPath, string gcpKey)
+        private void DownloadFile(StorageClient storageClient, string saveToPath, string gcpKey)
         {
             try
             {
-                StorageClient storageClient = CreateStorageClient();
                 // File.Create truncates any existing local file before the download starts, so a
                 // failed download leaves a partial or empty file behind.
                 using (FileStream fileStream = File.Create(saveToPath))
