@@ -1,7 +1,0 @@
-internal interface IRefreshable
-{
-	/// <summary>
-	/// Takes no arguments and returns nothing, so callers get no result.
-	/// </summary>
-	void Refresh();
-}
