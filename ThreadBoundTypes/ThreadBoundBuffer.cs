@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 
 internal static partial class ThreadBoundTypes
 {
-	internal sealed partial class ThreadBoundBuffer : SequenceBase<int>, IThreadBound, IProvider<int>, IRefreshable, ISequenceCursor
+	internal sealed partial class ThreadBoundBuffer : IEnumerable<int>, IEnumerable, IEnumerator<int>, IDisposable, IEnumerator
 	{
 		private int state;
 
@@ -19,7 +21,7 @@ internal static partial class ThreadBoundTypes
 
 		private int count;
 
-		private IProvider<int> source;
+		private IEnumerator<int> source;
 
 		private int position;
 

@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 
 internal static partial class ThreadBoundTypes
 {
-	internal sealed partial class ThreadBoundSequence : SequenceBase<int>, IThreadBound, IProvider<int>, IRefreshable, ISequenceCursor
+	internal sealed partial class ThreadBoundSequence : IEnumerable<int>, IEnumerable, IEnumerator<int>, IDisposable, IEnumerator
 	{
 		private int state;
 
@@ -17,7 +19,7 @@ internal static partial class ThreadBoundTypes
 
 		private int index;
 
-		private IProvider<int> source;
+		private IEnumerator<int> source;
 
 		[DebuggerHidden]
 		public ThreadBoundSequence(int state)

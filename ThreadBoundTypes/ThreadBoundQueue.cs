@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 
 internal static partial class ThreadBoundTypes
 {
-	internal sealed partial class ThreadBoundQueue : SequenceBase<int>, IThreadBound, IProvider<int>, IRefreshable, ISequenceCursor
+	internal sealed partial class ThreadBoundQueue : IEnumerable<int>, IEnumerable, IEnumerator<int>, IDisposable, IEnumerator
 	{
 		private int state;
 
