@@ -35,7 +35,7 @@ namespace HarmonyProjectWise
                 GlobalVariables.pwSessionUserName = userName;
                 GlobalVariables.pwSessionPassword = password;
                 // Launch the playlist automation
-                string path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "PlaylistAutomation.exe");
+                string path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "PlaylistAutomation.exe");
                 // UseShellExecute must stay false for CreateNoWindow to take effect; the tool runs
                 // from its own folder so relative paths resolve there.
                 ProcessStartInfo startInfo = new ProcessStartInfo
