@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+
+namespace Dialogs
+{
+	public sealed partial class ItemPickerDialog : Window
+	{
+		public ItemPickerDialog(string selectedModId, IEnumerable<string> loadedMods)
+		{
+			InitializeComponent();
+			PromptText.Text = StringCache.ap(-1810981170) + selectedModId + StringCache.ap(-1810981269);
+			OkButton.IsDefault = true;
+			CancelButton.IsCancel = true;
+			foreach (string selectedMod in loadedMods.OrderBy((string n) => n))
+			{
+				ItemList.Items.Add(selectedMod);
+			}
+			if (ItemList.Items.Count > 0)
+			{
+				ItemList.SelectedIndex = 0;
+			}
+			ItemList.Focus();
+			Keyboard.Focus(ItemList);
+		}
+
+		public string GetSelectedItem()
+		{
+			return ItemList.SelectedItem as string;
+		}
+
+		private void OkButton_Click(object sender, RoutedEventArgs e)
+		{
+			if (ItemList.SelectedItem != null)
+			{
+				base.DialogResult = true;
+			}
+		}
+
+		private void CancelButton_Click(object sender, RoutedEventArgs e)
+		{
+			base.DialogResult = false;
+		}
+
+		private void ItemList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+		{
+			if (ItemList.SelectedItem != null)
+			{
+				base.DialogResult = true;
+			}
+		}
+	}
+}
