@@ -7,19 +7,19 @@ namespace Dialogs
 		public InputDialog(string prompt, string title = "Harmony", string label = null)
 		{
 			InitializeComponent();
-			base.Title = title;
+			Title = title;
 			MessageText.Text = label ?? title;
 			InputText.Text = prompt;
 		}
 
 		private void OkButton_Click(object sender, RoutedEventArgs e)
 		{
-			base.DialogResult = true;
+			DialogResult = true;
 		}
 
 		private void CancelButton_Click(object sender, RoutedEventArgs e)
 		{
-			base.DialogResult = false;
+			DialogResult = false;
 		}
 	}
 }

@@ -34,20 +34,20 @@ namespace Dialogs
 		{
 			if (ItemList.SelectedItem != null)
 			{
-				base.DialogResult = true;
+				DialogResult = true;
 			}
 		}
 
 		private void CancelButton_Click(object sender, RoutedEventArgs e)
 		{
-			base.DialogResult = false;
+			DialogResult = false;
 		}
 
 		private void ItemList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
 		{
 			if (ItemList.SelectedItem != null)
 			{
-				base.DialogResult = true;
+				DialogResult = true;
 			}
 		}
 	}
