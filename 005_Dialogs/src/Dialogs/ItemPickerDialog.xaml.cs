@@ -7,15 +7,15 @@ namespace Dialogs
 {
 	public sealed partial class ItemPickerDialog : Window
 	{
-		public ItemPickerDialog(string selectedModId, IEnumerable<string> loadedMods)
+		public ItemPickerDialog(string selectedItemId, IEnumerable<string> items)
 		{
 			InitializeComponent();
-			PromptText.Text = StringCache.ap(-1810981170) + selectedModId + StringCache.ap(-1810981269);
+			PromptText.Text = StringCache.ap(-1810981170) + selectedItemId + StringCache.ap(-1810981269);
 			OkButton.IsDefault = true;
 			CancelButton.IsCancel = true;
-			foreach (string selectedMod in loadedMods.OrderBy((string n) => n))
+			foreach (string item in items.OrderBy(n => n))
 			{
-				ItemList.Items.Add(selectedMod);
+				ItemList.Items.Add(item);
 			}
 			if (ItemList.Items.Count > 0)
 			{
