@@ -159,7 +159,7 @@ namespace Harmony.ProjectWise.Retrieve
 					bool OK = aaApi_LoginWithSecurityToken(DatasourceName, pwSessionLoginToken, false, null, null);
 					if (OK == false)
 					{
-						loginStatus = "Failure to log-in with Security Token " + (DatasourceName) + " Please login..." + ((char)(32 /* SPACE */)) + "";
+						loginStatus = "Failure to log-in with Security Token " + DatasourceName + " Please login... ";
 
 						loginSuccess = false;
 					}
