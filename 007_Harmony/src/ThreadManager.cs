@@ -31,7 +31,6 @@ public class ThreadManager
     public static int ActiveThreadCount()
     {
         int deadThreads;
-        int remainingThreads;
 
         try
         {
@@ -45,13 +44,12 @@ public class ThreadManager
                         deadThreads++;
                     }
                 }
-                remainingThreads = threadList.Count - deadThreads;
-                return remainingThreads;
+                return threadList.Count - deadThreads;
             }
         }
-        catch (Exception expnLIbrary)
+        catch (Exception e)
         {
-            BPSUtilities.WriteLog("Exception in retrieving Thread count: {0}\nStack Trace: {1}", new object[] { expnLIbrary.Message, expnLIbrary.StackTrace });
+            BPSUtilities.WriteLog("Exception in retrieving Thread count: {0}\nStack Trace: {1}", new object[] { e.Message, e.StackTrace });
         }
         return 0;
     }
@@ -123,8 +121,7 @@ public class ThreadManager
                 {
                     return ret;
                 }
-                int lLimit = ThreadLimit;
-                if (threadList.Count >= lLimit)
+                if (threadList.Count >= ThreadLimit)
                 {
                     BPSUtilities.WriteLog("Thread Limit reached. Current Thread Count is: {0}", new object[] { threadList.Count });
                     try
