@@ -10,6 +10,6 @@ public static class NodeExtensions
 	/// </summary>
 	public static IEnumerable<T> Values<T>(this IEnumerable<Node<T>> nodes)
 	{
-		return nodes.Select(a => a.Value);
+		return nodes.Select(node => node.Value);
 	}		
 }
