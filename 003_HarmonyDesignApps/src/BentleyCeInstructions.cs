@@ -176,7 +176,7 @@ namespace Harmony.DesignApps
             ordFile.Load(_ordFile);
             XmlNode rootElement = ordFile.SelectSingleNode(GlobalVariables.InstructionsRootName);
             XmlElement rootXNode = rootElement as XmlElement;
-            rootXNode.SetAttribute(GlobalVariables.VersionEa, Platform);
+            rootXNode.SetAttribute(GlobalVariables.PlatformSpecifier, Platform);
             // The root attributes carry the platform, the platform id, the instruction name and
             // one true/false flag for each application. Only the setting elements below are
             // conditional.
@@ -187,77 +187,77 @@ namespace Harmony.DesignApps
                 // The prefix is added only when it is missing, so it never doubles. With a name of
                 // "X" the attribute becomes the prefix followed by "X"; a name that already starts
                 // with the prefix is stored as it is.
-                rootXNode.SetAttribute(GlobalVariables.Especc, GlobalVariables.SelectInstructionsBentleyOrd + HarmonyInstructionName);
+                rootXNode.SetAttribute(GlobalVariables.ConfigurationName, GlobalVariables.SelectInstructionsBentleyOrd + HarmonyInstructionName);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Especc, HarmonyInstructionName);
+                rootXNode.SetAttribute(GlobalVariables.ConfigurationName, HarmonyInstructionName);
             }
             // Every application flag is always written as TrueOrd or FalseOrd. SetDgnAppSettings
             // reads anything other than TrueOrd back as false.
             if (Microstation)
             {
-                rootXNode.SetAttribute(GlobalVariables.Ea, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.Microstation, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Ea, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.Microstation, GlobalVariables.FalseOrd);
             }
             if (OpenBridgeModeler)
             {
-                rootXNode.SetAttribute(GlobalVariables.Stnecca, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenBridgeModeler, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Stnecca, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenBridgeModeler, GlobalVariables.FalseOrd);
             }
             if (OpenBuildings)
             {
-                rootXNode.SetAttribute(GlobalVariables.Epoc, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenBuildings, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Epoc, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenBuildings, GlobalVariables.FalseOrd);
             }
             if (OpenPlantModeler)
             {
-                rootXNode.SetAttribute(GlobalVariables.Snoitanullatsni, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenPlantModeler, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Snoitanullatsni, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenPlantModeler, GlobalVariables.FalseOrd);
             }
             if (OpenPlantPID)
             {
-                rootXNode.SetAttribute(GlobalVariables.Lortnoc, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenPlantPID, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Lortnoc, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenPlantPID, GlobalVariables.FalseOrd);
             }
             if (OpenRail)
             {
-                rootXNode.SetAttribute(GlobalVariables.Liar, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenRail, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Liar, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenRail, GlobalVariables.FalseOrd);
             }
             if (OpenRoads)
             {
-                rootXNode.SetAttribute(GlobalVariables.Sdaor, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenRoads, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Sdaor, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenRoads, GlobalVariables.FalseOrd);
             }
             if (OpenSite)
             {
-                rootXNode.SetAttribute(GlobalVariables.Etis, GlobalVariables.TrueOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenSite, GlobalVariables.TrueOrd);
             }
             else
             {
-                rootXNode.SetAttribute(GlobalVariables.Etis, GlobalVariables.FalseOrd);
+                rootXNode.SetAttribute(GlobalVariables.OpenSite, GlobalVariables.FalseOrd);
             }
             //USTN_CONFIGURATION
             if (!string.IsNullOrEmpty(UstnConfigurationValue))
@@ -443,13 +443,13 @@ namespace Harmony.DesignApps
             {
                 XmlNode setting9 = ordFile.CreateElement(GlobalVariables.Setting);
                 XmlElement sUstnZSR = ordFile.CreateElement(GlobalVariables.Name);
-                // The Pw and NoPw forms of a setting share the same name text. Only the Epyt
+                // The Pw and NoPw forms of a setting share the same name text. Only the ProjectWise
                 // attribute on the name element, TrueOrd or FalseOrd, tells them apart when the
                 // file is read, so the attribute must stay on both forms.
                 sUstnZSR.InnerText = GlobalVariables.UstnWorksetsRoot;
                 setting9.AppendChild(sUstnZSR);
                 XmlElement sUstnZSRE = sUstnZSR as XmlElement;
-                sUstnZSRE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                sUstnZSRE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
                 XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSO.InnerText = UstnWorksetsRootPwValue;
                 setting9.AppendChild(sUstnZSO);
@@ -473,7 +473,7 @@ namespace Harmony.DesignApps
                 sUstnZSRN.InnerText = GlobalVariables.UstnWorksetsRoot;
                 setting10.AppendChild(sUstnZSRN);
                 XmlElement sUstnZSRNE = sUstnZSRN as XmlElement;
-                sUstnZSRNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                sUstnZSRNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
                 XmlElement sUstnZSON = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSON.InnerText = UstnWorksetsRootNoPwValue;
                 setting10.AppendChild(sUstnZSON);
@@ -497,7 +497,7 @@ namespace Harmony.DesignApps
                 sUstnZJS.InnerText = GlobalVariables.UstnWorksetName;
                 setting11.AppendChild(sUstnZJS);
                 XmlElement sUstnZJSE = sUstnZJS as XmlElement;
-                sUstnZJSE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                sUstnZJSE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
                 XmlElement sUstnZSWN = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSWN.InnerText = UstnWorksetNamePwValue;
                 setting11.AppendChild(sUstnZSWN);
@@ -521,7 +521,7 @@ namespace Harmony.DesignApps
                 sUstnZJSN.InnerText = GlobalVariables.UstnWorksetName;
                 setting12.AppendChild(sUstnZJSN);
                 XmlElement sUstnZJSNE = sUstnZJSN as XmlElement;
-                sUstnZJSNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                sUstnZJSNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
                 XmlElement sUstnZSWNN = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSWNN.InnerText = UstnWorksetNameNoPwValue;
                 setting12.AppendChild(sUstnZSWNN);
@@ -541,13 +541,13 @@ namespace Harmony.DesignApps
             if (!string.IsNullOrEmpty(UstnWorksetRootValue))
             {
                 // Pw form of the original workset root. The name is the same as the NoPw block
-                // below; the Epyt attribute is TrueOrd here.
+                // below; the ProjectWise attribute is TrueOrd here.
                 XmlNode setting13 = ordFile.CreateElement(GlobalVariables.Setting);
                 XmlElement sUstnZSRO = ordFile.CreateElement(GlobalVariables.Name);
                 sUstnZSRO.InnerText = GlobalVariables.UstnWorksetRootOrig;
                 setting13.AppendChild(sUstnZSRO);
                 XmlElement sUstnZSROE = sUstnZSRO as XmlElement;
-                sUstnZSROE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                sUstnZSROE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
                 XmlElement sUstnZSCO = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSCO.InnerText = UstnWorksetRootValue;
                 setting13.AppendChild(sUstnZSCO);
@@ -571,7 +571,7 @@ namespace Harmony.DesignApps
                 sUstnZSRON.InnerText = GlobalVariables.UstnWorksetRootOrig;
                 setting14.AppendChild(sUstnZSRON);
                 XmlElement sUstnZSRONE = sUstnZSRON as XmlElement;
-                sUstnZSRONE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                sUstnZSRONE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
                 XmlElement sUstnZSCON = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSCON.InnerText = UstnWorksetRootNoPwValue;
                 setting14.AppendChild(sUstnZSCON);
@@ -595,7 +595,7 @@ namespace Harmony.DesignApps
                 sUstnZSES.InnerText = GlobalVariables.UstnWorksetsStandards;
                 setting15.AppendChild(sUstnZSES);
                 XmlElement sUstnZSESE = sUstnZSES as XmlElement;
-                sUstnZSESE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                sUstnZSESE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
                 XmlElement sUstnZS2N = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZS2N.InnerText = UstnWorksetStandardsValue;
                 setting15.AppendChild(sUstnZS2N);
@@ -619,7 +619,7 @@ namespace Harmony.DesignApps
                 sUstnZSESN.InnerText = GlobalVariables.UstnWorksetsStandards;
                 setting16.AppendChild(sUstnZSESN);
                 XmlElement sUstnZSESNE = sUstnZSESN as XmlElement;
-                sUstnZSESNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                sUstnZSESNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
                 XmlElement sUstnZS2NN = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZS2NN.InnerText = UstnWorksetStandardsNoPwValue;
                 setting16.AppendChild(sUstnZS2NN);
@@ -795,7 +795,7 @@ namespace Harmony.DesignApps
         void SetDgnAppSettings(XmlElement rootXNode)
         {
             // MICROSTATION
-            if (rootXNode.GetAttribute(GlobalVariables.Ea) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.Microstation) == GlobalVariables.TrueOrd)
             {
                 Microstation = true;
             }
@@ -804,7 +804,7 @@ namespace Harmony.DesignApps
                 Microstation = false;
             }
             //OPENBRIDGEMODELER
-            if (rootXNode.GetAttribute(GlobalVariables.Stnecca) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenBridgeModeler) == GlobalVariables.TrueOrd)
             {
                 OpenBridgeModeler = true;
             }
@@ -813,7 +813,7 @@ namespace Harmony.DesignApps
                 OpenBridgeModeler = false;
             }
             //OPENBUILDINGS
-            if (rootXNode.GetAttribute(GlobalVariables.Epoc) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenBuildings) == GlobalVariables.TrueOrd)
             {
                 OpenBuildings = true;
             }
@@ -822,7 +822,7 @@ namespace Harmony.DesignApps
                 OpenBuildings = false;
             }
             //OPENPLANTMODELER
-            if (rootXNode.GetAttribute(GlobalVariables.Snoitanullatsni) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenPlantModeler) == GlobalVariables.TrueOrd)
             {
                 OpenPlantModeler = true;
             }
@@ -831,7 +831,7 @@ namespace Harmony.DesignApps
                 OpenPlantModeler = false;
             }
             //OPENPLANTPID
-            if (rootXNode.GetAttribute(GlobalVariables.Lortnoc) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenPlantPID) == GlobalVariables.TrueOrd)
             {
                 OpenPlantPID = true;
             }
@@ -840,7 +840,7 @@ namespace Harmony.DesignApps
                 OpenPlantPID = false;
             }
             //OPENRAIL
-            if (rootXNode.GetAttribute(GlobalVariables.Liar) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenRail) == GlobalVariables.TrueOrd)
             {
                 OpenRail = true;
             }
@@ -849,7 +849,7 @@ namespace Harmony.DesignApps
                 OpenRail = false;
             }
             //OPENROADS
-            if (rootXNode.GetAttribute(GlobalVariables.Sdaor) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenRoads) == GlobalVariables.TrueOrd)
             {
                 OpenRoads = true;
             }
@@ -858,7 +858,7 @@ namespace Harmony.DesignApps
                 OpenRoads = false;
             }
             //OPENSITE
-            if (rootXNode.GetAttribute(GlobalVariables.Etis) == GlobalVariables.TrueOrd)
+            if (rootXNode.GetAttribute(GlobalVariables.OpenSite) == GlobalVariables.TrueOrd)
             {
                 OpenSite = true;
 
@@ -907,7 +907,7 @@ namespace Harmony.DesignApps
             // The instruction name is read back with the prefix that
             // CreateEncryptedOrdComposerFile may have added. Writing the file again does not
             // double the prefix, because of the StartsWith check.
-            HarmonyInstructionName = rootXNode.GetAttribute(GlobalVariables.Especc);
+            HarmonyInstructionName = rootXNode.GetAttribute(GlobalVariables.ConfigurationName);
             SetDgnAppSettings(rootXNode);
             // Settings are matched on the text of their Name child. Names not listed in the switch
             // are ignored. If a name occurs more than once, the last one in the document wins.
@@ -1006,14 +1006,14 @@ namespace Harmony.DesignApps
                             UstnWorkspacesListLock = false;
                         }
                         break;
-                    // A workset root with no Epyt attribute is treated as the Pw form. Only an
+                    // A workset root with no ProjectWise attribute is treated as the Pw form. Only an
                     // explicit FalseOrd sends the value to the NoPw properties.
                     case GlobalVariables.UstnWorksetsRoot:
                         XmlElement instanceXnode1 = node1[GlobalVariables.Name] as XmlElement;
                         string instance = string.Empty;
-                        if (instanceXnode1 != null && instanceXnode1.HasAttribute(GlobalVariables.Epyt))
+                        if (instanceXnode1 != null && instanceXnode1.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance = instanceXnode1.GetAttribute(GlobalVariables.Epyt);
+                            instance = instanceXnode1.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
@@ -1048,9 +1048,9 @@ namespace Harmony.DesignApps
                     case GlobalVariables.UstnWorksetName:
                         XmlElement instanceXnode2 = node1[GlobalVariables.Name] as XmlElement;
                         string instance2 = string.Empty;
-                        if (instanceXnode2 != null && instanceXnode2.HasAttribute(GlobalVariables.Epyt))
+                        if (instanceXnode2 != null && instanceXnode2.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance2 = instanceXnode2.GetAttribute(GlobalVariables.Epyt);
+                            instance2 = instanceXnode2.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
@@ -1084,9 +1084,9 @@ namespace Harmony.DesignApps
                     case GlobalVariables.UstnWorksetRootOrig:
                         XmlElement instanceXnode3 = node1[GlobalVariables.Name] as XmlElement;
                         string instance3 = string.Empty;
-                        if (instanceXnode3 != null && instanceXnode3.HasAttribute(GlobalVariables.Epyt))
+                        if (instanceXnode3 != null && instanceXnode3.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance3 = instanceXnode3.GetAttribute(GlobalVariables.Epyt);
+                            instance3 = instanceXnode3.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
@@ -1119,9 +1119,9 @@ namespace Harmony.DesignApps
                     case GlobalVariables.UstnWorksetsStandards:
                         XmlElement instanceXnode4 = node1[GlobalVariables.Name] as XmlElement;
                         string instance4 = string.Empty;
-                        if (instanceXnode4 != null && instanceXnode4.HasAttribute(GlobalVariables.Epyt))
+                        if (instanceXnode4 != null && instanceXnode4.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance4 = instanceXnode4.GetAttribute(GlobalVariables.Epyt);
+                            instance4 = instanceXnode4.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {

@@ -43,16 +43,16 @@ namespace Harmony.DesignApps
             XmlDocument ssFile = new XmlDocument();
             XmlElement root = ssFile.CreateElement(GlobalVariables.InstructionsRootName);
             ssFile.AppendChild(root);
-            root.SetAttribute(GlobalVariables.VersionEa, Platform);
+            root.SetAttribute(GlobalVariables.PlatformSpecifier, Platform);
             root.SetAttribute(GlobalVariables.VersionId, ProductName);
             // The instruction name gets the same prefix as a CE instruction name, once.
             if (HarmonyInstructionName.StartsWith(GlobalVariables.SelectInstructionsBentleyOrd))
             {
-                root.SetAttribute(GlobalVariables.Especc, HarmonyInstructionName);
+                root.SetAttribute(GlobalVariables.ConfigurationName, HarmonyInstructionName);
             }
             else
             {
-                root.SetAttribute(GlobalVariables.Especc, GlobalVariables.SelectInstructionsBentleyOrd + HarmonyInstructionName);
+                root.SetAttribute(GlobalVariables.ConfigurationName, GlobalVariables.SelectInstructionsBentleyOrd + HarmonyInstructionName);
             }
             AppendValue(root, IncludeSetting, IncludeValue);
             AppendValue(root, GlobalVariables.AdditionalSettings, AdditionalContent);
@@ -71,7 +71,7 @@ namespace Harmony.DesignApps
             doc.Load(_ssFile);
             new XmlEncryption(doc).Decrypt();
             XmlElement root = doc.DocumentElement;
-            HarmonyInstructionName = root.GetAttribute(GlobalVariables.Especc);
+            HarmonyInstructionName = root.GetAttribute(GlobalVariables.ConfigurationName);
             ProductName = root.GetAttribute(GlobalVariables.VersionId);
             IncludeValue = root[IncludeSetting]?[GlobalVariables.Value].InnerText;
             AdditionalContent = root[GlobalVariables.AdditionalSettings]?[GlobalVariables.Value].InnerText;
