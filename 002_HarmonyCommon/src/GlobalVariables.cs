@@ -733,7 +733,7 @@ namespace Harmony.Common
         public const string UstnWorksetsStandards = ustnWorksetStandardsName;
         public const string UstnWorksetsList = ustnWorksetsListName;
         public const string UstnWorksetDgns = ustnWorksetDgnsName;
-        public const string UstnWorkesetOut = ustnWorksetOutName;
+        public const string UstnWorksetOut = ustnWorksetOutName;
         public const string UstnWorksetsDgnsWsRoot = ustnWorksetsDgnWsRootName;
         public const string UstnWorksetsDgnWs = ustnWorksetDgnWsName;
         public const string UstnUserConfiguration = ustnUserConfigurationName;

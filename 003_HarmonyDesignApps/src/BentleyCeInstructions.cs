@@ -684,7 +684,7 @@ namespace Harmony.DesignApps
             {
                 XmlNode setting19 = ordFile.CreateElement(GlobalVariables.Setting);
                 XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSO.InnerText = GlobalVariables.UstnWorkesetOut;
+                sUstnZSO.InnerText = GlobalVariables.UstnWorksetOut;
                 setting19.AppendChild(sUstnZSO);
                 XmlElement sUstnZSOV = ordFile.CreateElement(GlobalVariables.Value);
                 sUstnZSOV.InnerText = UstnWorksetOutValue;
@@ -1172,7 +1172,7 @@ namespace Harmony.DesignApps
                             UstnWorksetDgnsLock = false;
                         }
                         break;
-                    case GlobalVariables.UstnWorkesetOut:
+                    case GlobalVariables.UstnWorksetOut:
                         UstnWorksetOutValue = node1[GlobalVariables.Value].InnerText;
                         if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
