@@ -17,8 +17,8 @@ namespace Harmony.Common
         {
             using (SHA256 sha256 = SHA256.Create())
             {
-                byte[] hashBytes = Encoding.UTF8.GetBytes(input);
-                return sha256.ComputeHash(hashBytes); // SHA-256 gives a 32-byte key
+                byte[] inputBytes = Encoding.UTF8.GetBytes(input);
+                return sha256.ComputeHash(inputBytes); // SHA-256 gives a 32-byte key
             }
         }
 
