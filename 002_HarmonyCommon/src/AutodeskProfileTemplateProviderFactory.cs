@@ -17,11 +17,11 @@ namespace Harmony.Common
             // Region must be a valid system name such as "us-east-1"; the bucket is shared with
             // the shortcut provider.
             // The setting holds the bucket and a key prefix: split at the first slash.
-            string[] bucket = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
+            string[] bucketAndPrefix = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
             return new S3AutodeskProfileTemplateProvider(
                 new AmazonS3Client(new BasicAWSCredentials(credentials.AccessKeyId, credentials.SecretAccessKey), RegionEndpoint.GetBySystemName(credentials.Region)),
-                bucket[0],
-                bucket[1] + "/" + StringResources.GetString(-1207099054));
+                bucketAndPrefix[0],
+                bucketAndPrefix[1] + "/" + StringResources.GetString(-1207099054));
         }
     }
 }

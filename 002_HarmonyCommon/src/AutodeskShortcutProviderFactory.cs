@@ -15,11 +15,11 @@ namespace Harmony.Common
             // Throws if the credentials file lacks an access key, before any client is built.
             AwsCredentialsConfig credentials = AwsCredentialsLoader.Load();
             // The setting holds the bucket and a key prefix: split at the first slash.
-            string[] bucket = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
+            string[] bucketAndPrefix = GlobalVariables.autodeskProfileTemplateBucket.Split(new[] { '/' }, 2);
             return new S3AutodeskShortcutProvider(
                 new AmazonS3Client(new BasicAWSCredentials(credentials.AccessKeyId, credentials.SecretAccessKey), RegionEndpoint.GetBySystemName(credentials.Region)),
-                bucket[0],
-                bucket[1] + "/" + StringResources.GetString(-1207099009));
+                bucketAndPrefix[0],
+                bucketAndPrefix[1] + "/" + StringResources.GetString(-1207099009));
         }
     }
 }
