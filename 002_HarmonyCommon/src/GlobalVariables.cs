@@ -1,10 +1,4 @@
 using System;
-using System.Configuration;
-using System.Security.Principal;
-using Amazon;
-using Amazon.S3;
-using Amazon.S3.Model;
-using Harmony.Common;
 
 namespace Harmony.Common
 {
