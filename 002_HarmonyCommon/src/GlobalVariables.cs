@@ -1,10 +1,4 @@
 using System;
-using System.Configuration;
-using System.Security.Principal;
-using Amazon;
-using Amazon.S3;
-using Amazon.S3.Model;
-using Harmony.Common;
 
 namespace Harmony.Common
 {
@@ -705,18 +699,18 @@ namespace Harmony.Common
         public const string Islocked = "IsLocked";
         public const string AdditionalSettings = "AdditionalSettings";
         public const string PwCfgLoc = "ProjectWiseCfgLocation";
-        public const string VersionEa = "platformSpecifier";
+        public const string PlatformSpecifier = "platformSpecifier";
         public const string VersionId = "mstncompprodname";
-        public const string Especc = "configurationName";
-        public const string Ea = "Microstation";
-        public const string Stnecca = "OpenBridgeModeler";
-        public const string Epoc = "OpenBuildings";
-        public const string Snoitanullatsni = "OpenPlantModeler";
-        public const string Lortnoc = "OpenPlantPID";
-        public const string Liar = "OpenRail";
-        public const string Sdaor = "OpenRoads";
-        public const string Etis = "OpenSite";
-        public const string Epyt = "ProjectWise";
+        public const string ConfigurationName = "configurationName";
+        public const string Microstation = "Microstation";
+        public const string OpenBridgeModeler = "OpenBridgeModeler";
+        public const string OpenBuildings = "OpenBuildings";
+        public const string OpenPlantModeler = "OpenPlantModeler";
+        public const string OpenPlantPID = "OpenPlantPID";
+        public const string OpenRail = "OpenRail";
+        public const string OpenRoads = "OpenRoads";
+        public const string OpenSite = "OpenSite";
+        public const string ProjectWise = "ProjectWise";
         public const string TrueOrd = "True";
         public const string FalseOrd = "False";
         public const string UstnConfiguration = ustnConfigurationName;
@@ -733,7 +727,7 @@ namespace Harmony.Common
         public const string UstnWorksetsStandards = ustnWorksetStandardsName;
         public const string UstnWorksetsList = ustnWorksetsListName;
         public const string UstnWorksetDgns = ustnWorksetDgnsName;
-        public const string UstnWorkesetOut = ustnWorksetOutName;
+        public const string UstnWorksetOut = ustnWorksetOutName;
         public const string UstnWorksetsDgnsWsRoot = ustnWorksetsDgnWsRootName;
         public const string UstnWorksetsDgnWs = ustnWorksetDgnWsName;
         public const string UstnUserConfiguration = ustnUserConfigurationName;

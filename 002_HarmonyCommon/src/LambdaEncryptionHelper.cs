@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using System.IO;
-using Harmony.Common;
 
 namespace Harmony.Common
 {
@@ -17,8 +16,8 @@ namespace Harmony.Common
         {
             using (SHA256 sha256 = SHA256.Create())
             {
-                byte[] hashBytes = Encoding.UTF8.GetBytes(input);
-                return sha256.ComputeHash(hashBytes); // SHA-256 gives a 32-byte key
+                byte[] inputBytes = Encoding.UTF8.GetBytes(input);
+                return sha256.ComputeHash(inputBytes); // SHA-256 gives a 32-byte key
             }
         }
 
