@@ -6,7 +6,7 @@ using System.Windows.Media;
 namespace Accounts
 {
     /// <summary>
-    ///     Interaction logic for LoginWindow.xaml
+    ///     Interaction logic for CredentialDialog.xaml
     /// </summary>
     public sealed partial class CredentialDialog : Window
     {
