@@ -3,7 +3,7 @@ using System.Windows;
 namespace Accounts
 {
     /// <summary>
-    ///     Interaction logic for MessageOnlyWindow.xaml
+    ///     Interaction logic for ConfirmDialog.xaml
     /// </summary>
     public sealed partial class ConfirmDialog : Window
     {
