@@ -301,7 +301,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
     public void Resources(StandardInfoModel item)
     {
         // A standard marked as published must pass validation first; otherwise nothing is posted.
-        if (item.StandardStatus == CallerValidator.cs(607445351) && StandardValidator.hw(item) == false)
+        if (item.StandardStatus == CallerValidator.cs(607445351) && StandardValidator.IsValid(item) == false)
         {
             SetSyncSucceeded(false);
             return;

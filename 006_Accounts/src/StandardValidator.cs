@@ -4,7 +4,7 @@
 /// </summary>
 public static class StandardValidator
 {
-    public static bool hw(StandardInfoModel item)
+    public static bool IsValid(StandardInfoModel item)
     {
         return !(string.IsNullOrEmpty(item.StandardSource) || string.IsNullOrEmpty(item.StandardDisplayTitle) || string.IsNullOrEmpty(item.StandardTarget) || string.IsNullOrEmpty(item.StandardInfrastructure) || string.IsNullOrEmpty(item.StandardStatus));
     }
