@@ -15,12 +15,12 @@ namespace Harmony.Tests
         [Fact]
         public void PasswordValidatorAcceptsOnlyAPasswordThatMeetsEveryRule()
         {
-            Assert.True(PasswordValidator.hl("Roads#2024"));
-            Assert.False(PasswordValidator.hl("Road#24"));     // 7 characters
-            Assert.False(PasswordValidator.hl("ROADS#2024"));  // no lowercase letter
-            Assert.False(PasswordValidator.hl("roads#2024"));  // no uppercase letter
-            Assert.False(PasswordValidator.hl("Roads#road"));  // no number
-            Assert.False(PasswordValidator.hl("Roads02024"));  // no special character
+            Assert.True(PasswordValidator.IsValid("Roads#2024"));
+            Assert.False(PasswordValidator.IsValid("Road#24"));     // 7 characters
+            Assert.False(PasswordValidator.IsValid("ROADS#2024"));  // no lowercase letter
+            Assert.False(PasswordValidator.IsValid("roads#2024"));  // no uppercase letter
+            Assert.False(PasswordValidator.IsValid("Roads#road"));  // no number
+            Assert.False(PasswordValidator.IsValid("Roads02024"));  // no special character
         }
 
         [Fact]

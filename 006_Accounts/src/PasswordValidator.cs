@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 public static class PasswordValidator
 {
-    public static bool hl(string password)
+    public static bool IsValid(string password)
     {
         return Regex.IsMatch(password, "^.{8,}$")
             && Regex.IsMatch(password, "(?=.*[a-z])")

@@ -135,8 +135,8 @@ namespace Accounts
                 }
 
                 // The password is stored and the dialog closed with DialogResult true only when
-                // PasswordValidator.hl accepts it.
-                if (PasswordValidator.hl(PasswordBox.Password))
+                // PasswordValidator.IsValid accepts it.
+                if (PasswordValidator.IsValid(PasswordBox.Password))
                 {
                     SetStoredValue(PasswordBox.Password);
                     DialogResult = true;
