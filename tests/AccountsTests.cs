@@ -30,10 +30,10 @@ namespace Harmony.Tests
             using (new DirectoryUsers(folder, "alice\tRoads#2024\tfalse\tcustom:OrganizationId=ORG1"))
             {
                 AccountLookup lookup = new AccountLookup();
-                lookup.hr("alice");
-                Assert.True(await lookup.ayh());
-                lookup.hr("bob");
-                Assert.False(await lookup.ayh());
+                lookup.SetUserName("alice");
+                Assert.True(await lookup.UserExistsAsync());
+                lookup.SetUserName("bob");
+                Assert.False(await lookup.UserExistsAsync());
             }
         }
     }

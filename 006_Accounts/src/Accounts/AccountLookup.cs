@@ -19,7 +19,7 @@ namespace Accounts
     {
         private string userName;
 
-        public void hr(string value)
+        public void SetUserName(string value)
         {
             userName = value;
         }
@@ -27,7 +27,7 @@ namespace Accounts
         /// <summary>
         /// True when the directory has the user. Every failure is logged and reported as false.
         /// </summary>
-        public async Task<bool> ayh()
+        public async Task<bool> UserExistsAsync()
         {
             try
             {
@@ -40,7 +40,7 @@ namespace Accounts
             }
             catch (Exception ex)
             {
-                SolutionTools.Log("AccountLookup.ayh(): " + ex.Message);
+                SolutionTools.Log("AccountLookup.UserExistsAsync(): " + ex.Message);
                 return false;
             }
         }

@@ -271,10 +271,10 @@ namespace Accounts
 				return;
 			}
 			AccountLookup accountLookup = new AccountLookup();
-			accountLookup.hr(UserNameInput.Text);
+			accountLookup.SetUserName(UserNameInput.Text);
 			// The registration window opens only when the lookup returns true. Any other result
 			// shows an error instead.
-			if (await accountLookup.ayh())
+			if (await accountLookup.UserExistsAsync())
 			{
 				RegistrationWindow registrationWindow = new RegistrationWindow();
 				registrationWindow.ahj(UserNameInput.Text);

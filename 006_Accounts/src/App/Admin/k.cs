@@ -25,8 +25,8 @@ namespace App.Admin
 				return false;
 			}
 			AccountLookup lookup = new AccountLookup();
-			lookup.hr(userName);
-			return await lookup.ayh();
+			lookup.SetUserName(userName);
+			return await lookup.UserExistsAsync();
 		}
 	}
 }
