@@ -277,7 +277,7 @@ namespace Accounts
 			if (await accountLookup.UserExistsAsync())
 			{
 				RegistrationWindow registrationWindow = new RegistrationWindow();
-				registrationWindow.ahj(UserNameInput.Text);
+				registrationWindow.SetUserName(UserNameInput.Text);
 				registrationWindow.ShowDialog();
 				// DialogResult is null if the window was closed without setting it, and that
 				// counts as not registered.

@@ -17,7 +17,7 @@ namespace Accounts
         /// <summary>
         /// Fills the Entra/AKS ID box with the user name given at sign-in.
         /// </summary>
-        public void ahj(string name)
+        public void SetUserName(string name)
         {
             NameBox.Text = name;
         }
