@@ -213,25 +213,22 @@ public sealed class CatalogueSynchroniser : IResourceSource
                 {
                     _item = new ResourceItem();
 
-                    {
-                        var withBlock = _item;
-                        withBlock.OrganizationId = node[CallerValidator.cs(607446768)].InnerText;
-                        withBlock.StandardId = node[CallerValidator.cs(607446685)].InnerText;
-                        withBlock.StandardTitle = node[CallerValidator.cs(607446666)].InnerText;
-                        withBlock.StandardDisplayTitle = node[CallerValidator.cs(607446710)].InnerText;
-                        withBlock.StandardVersion = node[CallerValidator.cs(607446877)].InnerText;
-                        withBlock.StandardStatus = node[CallerValidator.cs(607446855)].InnerText;
-                        withBlock.StandardInfrastructure = node[CallerValidator.cs(607446896)].InnerText;
-                        withBlock.StandardVendor = node[CallerValidator.cs(607446805)].InnerText;
-                        withBlock.StandardApplication = node[CallerValidator.cs(607446846)].InnerText;
-                        withBlock.StandardSource = node[CallerValidator.cs(607446820)].InnerText;
-                        withBlock.StandardTarget = node[CallerValidator.cs(607446993)].InnerText;
-                        withBlock.StandardDescription = node[CallerValidator.cs(607447034)].InnerText;
+                    _item.OrganizationId = node[CallerValidator.cs(607446768)].InnerText;
+                    _item.StandardId = node[CallerValidator.cs(607446685)].InnerText;
+                    _item.StandardTitle = node[CallerValidator.cs(607446666)].InnerText;
+                    _item.StandardDisplayTitle = node[CallerValidator.cs(607446710)].InnerText;
+                    _item.StandardVersion = node[CallerValidator.cs(607446877)].InnerText;
+                    _item.StandardStatus = node[CallerValidator.cs(607446855)].InnerText;
+                    _item.StandardInfrastructure = node[CallerValidator.cs(607446896)].InnerText;
+                    _item.StandardVendor = node[CallerValidator.cs(607446805)].InnerText;
+                    _item.StandardApplication = node[CallerValidator.cs(607446846)].InnerText;
+                    _item.StandardSource = node[CallerValidator.cs(607446820)].InnerText;
+                    _item.StandardTarget = node[CallerValidator.cs(607446993)].InnerText;
+                    _item.StandardDescription = node[CallerValidator.cs(607447034)].InnerText;
 
-                        // Locations are filled in only for items returned from here, not for those
-                        // built by Resources().
-                        withBlock.InitializeLocations();
-                    }
+                    // Locations are filled in only for items returned from here, not for those
+                    // built by Resources().
+                    _item.InitializeLocations();
 
                     _items.Add(_item);
                 }
@@ -265,21 +262,18 @@ public sealed class CatalogueSynchroniser : IResourceSource
             {
                 _item = new StandardInfoModel();
 
-                {
-                    var withBlock = _item;
-                    withBlock.OrganizationId = row[CallerValidator.cs(607446768)].InnerText;
-                    withBlock.StandardId = row[CallerValidator.cs(607446685)].InnerText;
-                    withBlock.StandardTitle = row[CallerValidator.cs(607446666)].InnerText;
-                    withBlock.StandardDisplayTitle = row[CallerValidator.cs(607446710)].InnerText;
-                    withBlock.StandardVersion = row[CallerValidator.cs(607446877)].InnerText;
-                    withBlock.StandardStatus = row[CallerValidator.cs(607446855)].InnerText;
-                    withBlock.StandardInfrastructure = row[CallerValidator.cs(607446896)].InnerText;
-                    withBlock.StandardVendor = row[CallerValidator.cs(607446805)].InnerText;
-                    withBlock.StandardApplication = row[CallerValidator.cs(607446846)].InnerText;
-                    withBlock.StandardSource = row[CallerValidator.cs(607446820)].InnerText;
-                    withBlock.StandardTarget = row[CallerValidator.cs(607446993)].InnerText;
-                    withBlock.StandardDescription = row[CallerValidator.cs(607447034)].InnerText;
-                }
+                _item.OrganizationId = row[CallerValidator.cs(607446768)].InnerText;
+                _item.StandardId = row[CallerValidator.cs(607446685)].InnerText;
+                _item.StandardTitle = row[CallerValidator.cs(607446666)].InnerText;
+                _item.StandardDisplayTitle = row[CallerValidator.cs(607446710)].InnerText;
+                _item.StandardVersion = row[CallerValidator.cs(607446877)].InnerText;
+                _item.StandardStatus = row[CallerValidator.cs(607446855)].InnerText;
+                _item.StandardInfrastructure = row[CallerValidator.cs(607446896)].InnerText;
+                _item.StandardVendor = row[CallerValidator.cs(607446805)].InnerText;
+                _item.StandardApplication = row[CallerValidator.cs(607446846)].InnerText;
+                _item.StandardSource = row[CallerValidator.cs(607446820)].InnerText;
+                _item.StandardTarget = row[CallerValidator.cs(607446993)].InnerText;
+                _item.StandardDescription = row[CallerValidator.cs(607447034)].InnerText;
 
                 _items.Add(_item);
             }
