@@ -70,57 +70,57 @@ public sealed class CatalogueSynchroniser : IResourceSource
         // order that the readers below look up by name.
         XmlNode root = xmlDoc.SelectSingleNode(CallerValidator.cs(607446737));
 
-        foreach (ResourceItem i in items)
+        foreach (ResourceItem item in items)
         {
             try
             {
                 xmlNode = xmlDoc.CreateElement(CallerValidator.cs(607446721));
                 orgCode = xmlDoc.CreateElement(CallerValidator.cs(607446768));
-                orgCode.InnerText = i.OrganizationId;
+                orgCode.InnerText = item.OrganizationId;
                 xmlNode.AppendChild(orgCode);
 
                 standardID = xmlDoc.CreateElement(CallerValidator.cs(607446685));
-                standardID.InnerText = i.StandardId;
+                standardID.InnerText = item.StandardId;
                 xmlNode.AppendChild(standardID);
 
                 standardTitle = xmlDoc.CreateElement(CallerValidator.cs(607446666));
-                standardTitle.InnerText = i.StandardTitle;
+                standardTitle.InnerText = item.StandardTitle;
                 xmlNode.AppendChild(standardTitle);
 
                 standardDisplayTitle = xmlDoc.CreateElement(CallerValidator.cs(607446710));
-                standardDisplayTitle.InnerText = i.StandardDisplayTitle;
+                standardDisplayTitle.InnerText = item.StandardDisplayTitle;
                 xmlNode.AppendChild(standardDisplayTitle);
 
                 standardVersion = xmlDoc.CreateElement(CallerValidator.cs(607446877));
-                standardVersion.InnerText = i.StandardVersion;
+                standardVersion.InnerText = item.StandardVersion;
                 xmlNode.AppendChild(standardVersion);
 
                 standardStatus = xmlDoc.CreateElement(CallerValidator.cs(607446855));
-                standardStatus.InnerText = i.StandardStatus;
+                standardStatus.InnerText = item.StandardStatus;
                 xmlNode.AppendChild(standardStatus);
 
                 infrastructure = xmlDoc.CreateElement(CallerValidator.cs(607446896));
-                infrastructure.InnerText = i.StandardInfrastructure;
+                infrastructure.InnerText = item.StandardInfrastructure;
                 xmlNode.AppendChild(infrastructure);
 
                 vendor = xmlDoc.CreateElement(CallerValidator.cs(607446805));
-                vendor.InnerText = i.StandardVendor;
+                vendor.InnerText = item.StandardVendor;
                 xmlNode.AppendChild(vendor);
 
                 application = xmlDoc.CreateElement(CallerValidator.cs(607446846));
-                application.InnerText = i.StandardApplication;
+                application.InnerText = item.StandardApplication;
                 xmlNode.AppendChild(application);
 
                 source = xmlDoc.CreateElement(CallerValidator.cs(607446820));
-                source.InnerText = i.StandardSource;
+                source.InnerText = item.StandardSource;
                 xmlNode.AppendChild(source);
 
                 target = xmlDoc.CreateElement(CallerValidator.cs(607446993));
-                target.InnerText = i.StandardTarget;
+                target.InnerText = item.StandardTarget;
                 xmlNode.AppendChild(target);
 
                 description = xmlDoc.CreateElement(CallerValidator.cs(607447034));
-                description.InnerText = i.StandardDescription;
+                description.InnerText = item.StandardDescription;
                 xmlNode.AppendChild(description);
 
                 root.AppendChild(xmlNode);
@@ -201,13 +201,13 @@ public sealed class CatalogueSynchroniser : IResourceSource
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.Load(GlobalVariables.masterStandardsCatalogue);
         new XmlEncryption(xmlDoc).Decrypt();
-        XmlNodeList row = xmlDoc.GetElementsByTagName(CallerValidator.cs(607446721));
+        XmlNodeList rows = xmlDoc.GetElementsByTagName(CallerValidator.cs(607446721));
 
         // A row missing any expected child element throws here. Rows read before it are kept and
         // returned, and the rest are skipped after the user is told.
         try
         {
-            foreach (XmlNode node in row)
+            foreach (XmlNode node in rows)
             {
                 if (node[CallerValidator.cs(607446855)].InnerText == CallerValidator.cs(607445351)) // only standard status == published            
                 {
