@@ -237,7 +237,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
         catch (Exception e)
         {
             SolutionTools.Log(CallerValidator.cs(607445270) + e.Message);
-            UiHelper.ShowOnUiThread(e.Message.ToString(), CallerValidator.cs(607445290));
+            UiHelper.ShowOnUiThread(e.Message, CallerValidator.cs(607445290));
         }
 
         return _items;
@@ -281,7 +281,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
         catch (Exception e)
         {
             SolutionTools.Log(CallerValidator.cs(607445468) + e.Message);
-            UiHelper.ShowOnUiThread(e.Message.ToString(), CallerValidator.cs(607445290));
+            UiHelper.ShowOnUiThread(e.Message, CallerValidator.cs(607445290));
         }
 
         return _items;
