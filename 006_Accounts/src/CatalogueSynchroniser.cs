@@ -12,14 +12,14 @@ using System.Xml;
 /// </summary>
 public sealed class CatalogueSynchroniser : IResourceSource
 {
-    private bool _localSyncResponse;
+    private bool _syncSucceeded;
     public bool GetSyncSucceeded()
     {
-        return _localSyncResponse;
+        return _syncSucceeded;
     }
-    public void SetSyncSucceeded(bool LocalSyncResponse)
+    public void SetSyncSucceeded(bool syncSucceeded)
     {
-        _localSyncResponse = LocalSyncResponse;
+        _syncSucceeded = syncSucceeded;
     }
     /// <summary>
     /// Reports whether the cloud call to create the trial organisation succeeded; on success

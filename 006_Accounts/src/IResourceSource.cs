@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 public interface IResourceSource
 {
     bool GetSyncSucceeded();
-    void SetSyncSucceeded(bool LocalSyncResponse);
+    void SetSyncSucceeded(bool syncSucceeded);
     bool RegisterTrial(string orgName, string email, string phone);
     void SaveStandardsToCatalogue(List<ResourceItem> items);
     void RefreshFromCloud();
