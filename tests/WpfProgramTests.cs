@@ -73,9 +73,9 @@ namespace Harmony.Tests
                 catalogue.RefreshFromCloud();
 
                 StandardInfoModel bridges = NewStandard("Bridges");
-                catalogue.Resources(bridges);
+                catalogue.SaveStandard(bridges);
                 Assert.True(catalogue.GetSyncSucceeded());
-                catalogue.Resources(NewStandard("Tunnels"));
+                catalogue.SaveStandard(NewStandard("Tunnels"));
 
                 // Every row is still read after the publishes, and the cloud has them too.
                 Assert.Equal(new[] { "Roads", "Bridges", "Tunnels" }, catalogue.LoadLocalStandards().Select(s => s.StandardTitle));
@@ -101,7 +101,7 @@ namespace Harmony.Tests
                 StandardInfoModel incomplete = NewStandard("Bridges");
                 incomplete.StandardTarget = "";
 
-                catalogue.Resources(incomplete);
+                catalogue.SaveStandard(incomplete);
 
                 Assert.False(catalogue.GetSyncSucceeded());
                 Assert.Empty(new CloudApiCaller().Get());

@@ -292,7 +292,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
     /// service returned. Success or failure is reported through SetSyncSucceeded, not by return
     /// value.
     /// </summary>
-    public void Resources(StandardInfoModel item)
+    public void SaveStandard(StandardInfoModel item)
     {
         // A standard marked as published must pass validation first; otherwise nothing is posted.
         if (item.StandardStatus == CallerValidator.cs(607445351) && StandardValidator.IsValid(item) == false)

@@ -15,6 +15,6 @@ public interface IResourceSource
     void RefreshFromCloud();
     List<ResourceItem> LoadLocalStandards();
     ObservableCollection<StandardInfoModel> Resources();
-    void Resources(StandardInfoModel item);
+    void SaveStandard(StandardInfoModel item);
     void Remove(StandardInfoModel item);
 }

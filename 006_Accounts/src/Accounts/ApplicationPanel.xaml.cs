@@ -1382,7 +1382,7 @@ namespace Accounts
                 ShowBusyIndicator();
                 try
                 {
-                    await Task.Run(() => catalogueSynchroniser.Resources(standard));
+                    await Task.Run(() => catalogueSynchroniser.SaveStandard(standard));
                 }
                 finally
                 {

@@ -1070,7 +1070,7 @@ namespace App.Admin
             try
             {
                 CatalogueSynchroniser catalogue = new CatalogueSynchroniser();
-                await System.Threading.Tasks.Task.Run(() => catalogue.Resources(standard));
+                await System.Threading.Tasks.Task.Run(() => catalogue.SaveStandard(standard));
                 if (!catalogue.GetSyncSucceeded())
                 {
                     MessageBox.Show("The standard was not saved. A published standard needs its title, source, target, infrastructure and status.", GlobalVariables.appName);

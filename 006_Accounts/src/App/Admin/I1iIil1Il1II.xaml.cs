@@ -39,7 +39,7 @@ namespace App.Admin
 				StandardDescription = DescriptionBox.Text
 			};
 			CatalogueSynchroniser catalogue = new CatalogueSynchroniser();
-			catalogue.Resources(standard);
+			catalogue.SaveStandard(standard);
 			if (catalogue.GetSyncSucceeded())
 			{
 				DialogResult = true;

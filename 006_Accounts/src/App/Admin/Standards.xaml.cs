@@ -332,7 +332,7 @@ namespace App.Admin
 					this.Item.StandardStatus = CallerValidator.cs(607445351);
 				}
 				CatalogueSynchroniser catalogue = new CatalogueSynchroniser();
-				catalogue.Resources(this.Item);
+				catalogue.SaveStandard(this.Item);
 				if (!catalogue.GetSyncSucceeded())
 				{
 					this.View.Dispatcher.Invoke(() => MessageBox.Show("The standard could not be released.", GlobalVariables.appName));
