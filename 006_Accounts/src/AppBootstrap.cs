@@ -109,7 +109,7 @@ public static class AppBootstrap
     {
         GlobalVariables.organizationCode = SolutionTools.GetOrganizationCode();
         bool _success;
-        CatalogueSynchroniser _s3Service = new CatalogueSynchroniser();
+        CatalogueSynchroniser synchroniser = new CatalogueSynchroniser();
 
         // Guest mode is set here but never cleared, so it persists for a later non-guest code in
         // the same run.
@@ -134,7 +134,7 @@ public static class AppBootstrap
                     GlobalVariables.guestOrganizationMode = true;
                 }
 
-                _s3Service.RefreshFromCloud();
+                synchroniser.RefreshFromCloud();
                 _success = true;
             }
             else
@@ -146,7 +146,7 @@ public static class AppBootstrap
         }
         else
         {
-            _s3Service.RefreshFromCloud();
+            synchroniser.RefreshFromCloud();
             _success = true;
         }
 
