@@ -5,7 +5,7 @@ namespace Accounts
     /// </summary>
     public sealed class AboutMenuItem : App.Admin.HamburgerMenuItem
     {
-        public AboutMenuItem(MainMenuViewModel logFile) : base(logFile)
+        public AboutMenuItem(MainMenuViewModel mainViewModel) : base(mainViewModel)
         {
         }
     }
@@ -15,7 +15,7 @@ namespace Accounts
     /// </summary>
     public sealed class CompactItemDetailsDialog : App.Admin.HamburgerMenuItem
     {
-        public CompactItemDetailsDialog(MainMenuViewModel logFile) : base(logFile)
+        public CompactItemDetailsDialog(MainMenuViewModel mainViewModel) : base(mainViewModel)
         {
         }
     }
@@ -25,7 +25,7 @@ namespace Accounts
     /// </summary>
     public sealed class HelpMenuItem : App.Admin.HamburgerMenuItem
     {
-        public HelpMenuItem(MainMenuViewModel logFile) : base(logFile)
+        public HelpMenuItem(MainMenuViewModel mainViewModel) : base(mainViewModel)
         {
         }
     }

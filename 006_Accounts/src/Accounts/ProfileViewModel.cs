@@ -5,7 +5,7 @@ namespace Accounts
     /// </summary>
     public sealed class ProfileViewModel : App.Admin.HamburgerMenuItem
     {
-        public ProfileViewModel(MainMenuViewModel logFile) : base(logFile)
+        public ProfileViewModel(MainMenuViewModel mainViewModel) : base(mainViewModel)
         {
         }
     }
