@@ -60,18 +60,18 @@ namespace Accounts
             InitializeMenus();
         }
 
-        private int idx;
+        private int menuIndex;
         public int MenuIndex
         {
-            get { return idx; }
-            set { idx = value; }
+            get { return menuIndex; }
+            set { menuIndex = value; }
         }
 
-        private string title;
+        private string menuTitle;
         public string MenuTitle
         {
-            get { return title; }
-            set { title = value; }
+            get { return menuTitle; }
+            set { menuTitle = value; }
         }
 
         /// <summary>
