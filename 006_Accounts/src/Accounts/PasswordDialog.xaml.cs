@@ -22,15 +22,15 @@ namespace Accounts
             UserNameBox.Text = username;
         }
 
-        private string script;
+        private string newPassword;
         public string GetStoredValue()
         {
-            return script;
+            return newPassword;
         }
 
-        public void SetStoredValue(string script)
+        public void SetStoredValue(string newPassword)
         {
-            this.script = script;
+            this.newPassword = newPassword;
         }
         private void lblVersion_Loaded(object sender, RoutedEventArgs e)
         {
