@@ -32,7 +32,7 @@ namespace Accounts
         {
             this.newPassword = newPassword;
         }
-        private void lblVersion_Loaded(object sender, RoutedEventArgs e)
+        private void OnLoaded(object sender, RoutedEventArgs e)
         {
             var owner = Application.Current.MainWindow;
             // Centres the dialog on the main window. For example, an 800-wide owner at Left 100
