@@ -65,10 +65,18 @@ namespace Accounts
                 LengthHint.Foreground = Brushes.Red;
             }
 
-            // A lowercase match colours UppercaseHint, whose text reads "One lowercase letter".
-            // The hint controls below are paired with rules the same way, by their text, not by
-            // their names.
+            // A lowercase match colours LowercaseHint, whose text reads "One lowercase letter".
+            // The hint controls below are paired with their rules the same way.
             if (lowercase.IsMatch(PasswordBox.Password))
+            {
+                LowercaseHint.Foreground = Brushes.Green;
+            }
+            else
+            {
+                LowercaseHint.Foreground = Brushes.Red;
+            }
+
+            if (uppercase.IsMatch(PasswordBox.Password))
             {
                 UppercaseHint.Foreground = Brushes.Green;
             }
@@ -77,22 +85,13 @@ namespace Accounts
                 UppercaseHint.Foreground = Brushes.Red;
             }
 
-            if (uppercase.IsMatch(PasswordBox.Password))
+            if (numeric.IsMatch(PasswordBox.Password))
             {
                 DigitHint.Foreground = Brushes.Green;
             }
             else
             {
                 DigitHint.Foreground = Brushes.Red;
-            }
-
-            if (numeric.IsMatch(PasswordBox.Password))
-            {
-                SymbolHint.Foreground = Brushes.Green;
-            }
-            else
-            {
-                SymbolHint.Foreground = Brushes.Red;
             }
 
             if (specialChar.IsMatch(PasswordBox.Password))
