@@ -54,9 +54,9 @@ namespace Accounts
             Regex numeric = new Regex("(?=.*[0-9])");
             Regex specialChar = new Regex("(?=.*[ !\"#$%&'()*+,-./:;<=>?@[\\]^_`_{|}~])");
             // Matches 8 or more characters. The dot does not match a newline.
-            Regex greaterThan8 = new Regex("^.{8,}$");
+            Regex minimumLength = new Regex("^.{8,}$");
 
-            if (greaterThan8.IsMatch(PasswordBox.Password))
+            if (minimumLength.IsMatch(PasswordBox.Password))
             {
                 LengthHint.Foreground = Brushes.Green;
             }
