@@ -10,13 +10,13 @@ namespace Accounts {
         /// Runs on grid Loaded, so ActualWidth and ActualHeight already reflect SizeToContent when
         /// centring over the main window.
         /// </summary>
-        void closeMe(object sender, RoutedEventArgs e) {
+        void CenterOnMainWindow(object sender, RoutedEventArgs e) {
             Window window = Application.Current.MainWindow;
             this.Left = window.Left + (window.Width - this.ActualWidth) / 2;
             this.Top = window.Top + (window.Height - this.ActualHeight) / 2;
         }
 
-        private void Cancel_Click(object sender, RoutedEventArgs e) {
+        private void OkButton_Click(object sender, RoutedEventArgs e) {
             this.DialogResult = true;
         }
     }
