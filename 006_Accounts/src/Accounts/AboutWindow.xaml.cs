@@ -68,7 +68,7 @@ namespace Accounts {
             Process.Start(e.Uri.ToString());
         }
 
-        private void VersionNav_2(object sender, RequestNavigateEventArgs e) {
+        private void ReleaseNotesNav(object sender, RequestNavigateEventArgs e) {
             Process.Start(e.Uri.AbsoluteUri);
             // Marks the navigation handled so no other handler processes it.
             e.Handled = true;
