@@ -76,13 +76,13 @@ public sealed class SortAdorner : Adorner
         drawingContext.PushTransform(transform);
 
         // Create the geometry used to draw the arrowhead and render.
-        Geometry stream = _ascGeometry;
+        Geometry geometry = _ascGeometry;
         if (GetDirection() == ListSortDirection.Descending)
         {
-            stream = _descGeometry;
+            geometry = _descGeometry;
         }
         // A null pen fills the triangle with no outline.
-        drawingContext.DrawGeometry(Brushes.Black, null, stream);
+        drawingContext.DrawGeometry(Brushes.Black, null, geometry);
 
         // Remove the transform.
         drawingContext.Pop();
