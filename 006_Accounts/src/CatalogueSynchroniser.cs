@@ -127,9 +127,9 @@ public sealed class CatalogueSynchroniser : IResourceSource
             }
             catch (Exception ex)
             {
-                string ln = CallerValidator.cs(607447008) + ex.Message + CallerValidator.cs(607445087);
-                SolutionTools.Log(ln);
-                throw new Exception(ln);
+                string message = CallerValidator.cs(607447008) + ex.Message + CallerValidator.cs(607445087);
+                SolutionTools.Log(message);
+                throw new Exception(message);
             }
         }
 
@@ -462,9 +462,9 @@ public sealed class CatalogueSynchroniser : IResourceSource
         }
         catch (Exception e)
         {
-            string ln = CallerValidator.cs(607447008) + e.Message + CallerValidator.cs(607445087);
-            SolutionTools.Log(ln);
-            throw new Exception(ln);
+            string message = CallerValidator.cs(607447008) + e.Message + CallerValidator.cs(607445087);
+            SolutionTools.Log(message);
+            throw new Exception(message);
         }
     }
 
