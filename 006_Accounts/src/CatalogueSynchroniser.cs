@@ -477,8 +477,8 @@ public sealed class CatalogueSynchroniser : IResourceSource
         bool _success;
         try
         {
-            var post = new CloudApiCaller() { StandardId = item.StandardId };
-            _success = post.Delete();
+            var request = new CloudApiCaller() { StandardId = item.StandardId };
+            _success = request.Delete();
         }
         catch (Exception ex)
         {
