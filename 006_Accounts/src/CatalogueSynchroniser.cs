@@ -12,14 +12,14 @@ using System.Xml;
 /// </summary>
 public sealed class CatalogueSynchroniser : IResourceSource
 {
-    private bool _localSyncResponse;
+    private bool _syncSucceeded;
     public bool GetSyncSucceeded()
     {
-        return _localSyncResponse;
+        return _syncSucceeded;
     }
-    public void SetSyncSucceeded(bool LocalSyncResponse)
+    public void SetSyncSucceeded(bool syncSucceeded)
     {
-        _localSyncResponse = LocalSyncResponse;
+        _syncSucceeded = syncSucceeded;
     }
     /// <summary>
     /// Reports whether the cloud call to create the trial organisation succeeded; on success
@@ -70,66 +70,66 @@ public sealed class CatalogueSynchroniser : IResourceSource
         // order that the readers below look up by name.
         XmlNode root = xmlDoc.SelectSingleNode(CallerValidator.cs(607446737));
 
-        foreach (ResourceItem i in items)
+        foreach (ResourceItem item in items)
         {
             try
             {
                 xmlNode = xmlDoc.CreateElement(CallerValidator.cs(607446721));
                 orgCode = xmlDoc.CreateElement(CallerValidator.cs(607446768));
-                orgCode.InnerText = i.OrganizationId;
+                orgCode.InnerText = item.OrganizationId;
                 xmlNode.AppendChild(orgCode);
 
                 standardID = xmlDoc.CreateElement(CallerValidator.cs(607446685));
-                standardID.InnerText = i.StandardId;
+                standardID.InnerText = item.StandardId;
                 xmlNode.AppendChild(standardID);
 
                 standardTitle = xmlDoc.CreateElement(CallerValidator.cs(607446666));
-                standardTitle.InnerText = i.StandardTitle;
+                standardTitle.InnerText = item.StandardTitle;
                 xmlNode.AppendChild(standardTitle);
 
                 standardDisplayTitle = xmlDoc.CreateElement(CallerValidator.cs(607446710));
-                standardDisplayTitle.InnerText = i.StandardDisplayTitle;
+                standardDisplayTitle.InnerText = item.StandardDisplayTitle;
                 xmlNode.AppendChild(standardDisplayTitle);
 
                 standardVersion = xmlDoc.CreateElement(CallerValidator.cs(607446877));
-                standardVersion.InnerText = i.StandardVersion;
+                standardVersion.InnerText = item.StandardVersion;
                 xmlNode.AppendChild(standardVersion);
 
                 standardStatus = xmlDoc.CreateElement(CallerValidator.cs(607446855));
-                standardStatus.InnerText = i.StandardStatus;
+                standardStatus.InnerText = item.StandardStatus;
                 xmlNode.AppendChild(standardStatus);
 
                 infrastructure = xmlDoc.CreateElement(CallerValidator.cs(607446896));
-                infrastructure.InnerText = i.StandardInfrastructure;
+                infrastructure.InnerText = item.StandardInfrastructure;
                 xmlNode.AppendChild(infrastructure);
 
                 vendor = xmlDoc.CreateElement(CallerValidator.cs(607446805));
-                vendor.InnerText = i.StandardVendor;
+                vendor.InnerText = item.StandardVendor;
                 xmlNode.AppendChild(vendor);
 
                 application = xmlDoc.CreateElement(CallerValidator.cs(607446846));
-                application.InnerText = i.StandardApplication;
+                application.InnerText = item.StandardApplication;
                 xmlNode.AppendChild(application);
 
                 source = xmlDoc.CreateElement(CallerValidator.cs(607446820));
-                source.InnerText = i.StandardSource;
+                source.InnerText = item.StandardSource;
                 xmlNode.AppendChild(source);
 
                 target = xmlDoc.CreateElement(CallerValidator.cs(607446993));
-                target.InnerText = i.StandardTarget;
+                target.InnerText = item.StandardTarget;
                 xmlNode.AppendChild(target);
 
                 description = xmlDoc.CreateElement(CallerValidator.cs(607447034));
-                description.InnerText = i.StandardDescription;
+                description.InnerText = item.StandardDescription;
                 xmlNode.AppendChild(description);
 
                 root.AppendChild(xmlNode);
             }
             catch (Exception ex)
             {
-                string ln = CallerValidator.cs(607447008) + ex.Message + CallerValidator.cs(607445087);
-                SolutionTools.Log(ln);
-                throw new Exception(ln);
+                string message = CallerValidator.cs(607447008) + ex.Message + CallerValidator.cs(607445087);
+                SolutionTools.Log(message);
+                throw new Exception(message);
             }
         }
 
@@ -201,37 +201,34 @@ public sealed class CatalogueSynchroniser : IResourceSource
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.Load(GlobalVariables.masterStandardsCatalogue);
         new XmlEncryption(xmlDoc).Decrypt();
-        XmlNodeList row = xmlDoc.GetElementsByTagName(CallerValidator.cs(607446721));
+        XmlNodeList rows = xmlDoc.GetElementsByTagName(CallerValidator.cs(607446721));
 
         // A row missing any expected child element throws here. Rows read before it are kept and
         // returned, and the rest are skipped after the user is told.
         try
         {
-            foreach (XmlNode node in row)
+            foreach (XmlNode node in rows)
             {
                 if (node[CallerValidator.cs(607446855)].InnerText == CallerValidator.cs(607445351)) // only standard status == published            
                 {
                     _item = new ResourceItem();
 
-                    {
-                        var withBlock = _item;
-                        withBlock.OrganizationId = node[CallerValidator.cs(607446768)].InnerText;
-                        withBlock.StandardId = node[CallerValidator.cs(607446685)].InnerText;
-                        withBlock.StandardTitle = node[CallerValidator.cs(607446666)].InnerText;
-                        withBlock.StandardDisplayTitle = node[CallerValidator.cs(607446710)].InnerText;
-                        withBlock.StandardVersion = node[CallerValidator.cs(607446877)].InnerText;
-                        withBlock.StandardStatus = node[CallerValidator.cs(607446855)].InnerText;
-                        withBlock.StandardInfrastructure = node[CallerValidator.cs(607446896)].InnerText;
-                        withBlock.StandardVendor = node[CallerValidator.cs(607446805)].InnerText;
-                        withBlock.StandardApplication = node[CallerValidator.cs(607446846)].InnerText;
-                        withBlock.StandardSource = node[CallerValidator.cs(607446820)].InnerText;
-                        withBlock.StandardTarget = node[CallerValidator.cs(607446993)].InnerText;
-                        withBlock.StandardDescription = node[CallerValidator.cs(607447034)].InnerText;
+                    _item.OrganizationId = node[CallerValidator.cs(607446768)].InnerText;
+                    _item.StandardId = node[CallerValidator.cs(607446685)].InnerText;
+                    _item.StandardTitle = node[CallerValidator.cs(607446666)].InnerText;
+                    _item.StandardDisplayTitle = node[CallerValidator.cs(607446710)].InnerText;
+                    _item.StandardVersion = node[CallerValidator.cs(607446877)].InnerText;
+                    _item.StandardStatus = node[CallerValidator.cs(607446855)].InnerText;
+                    _item.StandardInfrastructure = node[CallerValidator.cs(607446896)].InnerText;
+                    _item.StandardVendor = node[CallerValidator.cs(607446805)].InnerText;
+                    _item.StandardApplication = node[CallerValidator.cs(607446846)].InnerText;
+                    _item.StandardSource = node[CallerValidator.cs(607446820)].InnerText;
+                    _item.StandardTarget = node[CallerValidator.cs(607446993)].InnerText;
+                    _item.StandardDescription = node[CallerValidator.cs(607447034)].InnerText;
 
-                        // Locations are filled in only for items returned from here, not for those
-                        // built by Resources().
-                        withBlock.InitializeLocations();
-                    }
+                    // Locations are filled in only for items returned from here, not for those
+                    // built by Resources().
+                    _item.InitializeLocations();
 
                     _items.Add(_item);
                 }
@@ -240,7 +237,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
         catch (Exception e)
         {
             SolutionTools.Log(CallerValidator.cs(607445270) + e.Message);
-            UiHelper.ShowOnUiThread(e.Message.ToString(), CallerValidator.cs(607445290));
+            UiHelper.ShowOnUiThread(e.Message, CallerValidator.cs(607445290));
         }
 
         return _items;
@@ -265,21 +262,18 @@ public sealed class CatalogueSynchroniser : IResourceSource
             {
                 _item = new StandardInfoModel();
 
-                {
-                    var withBlock = _item;
-                    withBlock.OrganizationId = row[CallerValidator.cs(607446768)].InnerText;
-                    withBlock.StandardId = row[CallerValidator.cs(607446685)].InnerText;
-                    withBlock.StandardTitle = row[CallerValidator.cs(607446666)].InnerText;
-                    withBlock.StandardDisplayTitle = row[CallerValidator.cs(607446710)].InnerText;
-                    withBlock.StandardVersion = row[CallerValidator.cs(607446877)].InnerText;
-                    withBlock.StandardStatus = row[CallerValidator.cs(607446855)].InnerText;
-                    withBlock.StandardInfrastructure = row[CallerValidator.cs(607446896)].InnerText;
-                    withBlock.StandardVendor = row[CallerValidator.cs(607446805)].InnerText;
-                    withBlock.StandardApplication = row[CallerValidator.cs(607446846)].InnerText;
-                    withBlock.StandardSource = row[CallerValidator.cs(607446820)].InnerText;
-                    withBlock.StandardTarget = row[CallerValidator.cs(607446993)].InnerText;
-                    withBlock.StandardDescription = row[CallerValidator.cs(607447034)].InnerText;
-                }
+                _item.OrganizationId = row[CallerValidator.cs(607446768)].InnerText;
+                _item.StandardId = row[CallerValidator.cs(607446685)].InnerText;
+                _item.StandardTitle = row[CallerValidator.cs(607446666)].InnerText;
+                _item.StandardDisplayTitle = row[CallerValidator.cs(607446710)].InnerText;
+                _item.StandardVersion = row[CallerValidator.cs(607446877)].InnerText;
+                _item.StandardStatus = row[CallerValidator.cs(607446855)].InnerText;
+                _item.StandardInfrastructure = row[CallerValidator.cs(607446896)].InnerText;
+                _item.StandardVendor = row[CallerValidator.cs(607446805)].InnerText;
+                _item.StandardApplication = row[CallerValidator.cs(607446846)].InnerText;
+                _item.StandardSource = row[CallerValidator.cs(607446820)].InnerText;
+                _item.StandardTarget = row[CallerValidator.cs(607446993)].InnerText;
+                _item.StandardDescription = row[CallerValidator.cs(607447034)].InnerText;
 
                 _items.Add(_item);
             }
@@ -287,7 +281,7 @@ public sealed class CatalogueSynchroniser : IResourceSource
         catch (Exception e)
         {
             SolutionTools.Log(CallerValidator.cs(607445468) + e.Message);
-            UiHelper.ShowOnUiThread(e.Message.ToString(), CallerValidator.cs(607445290));
+            UiHelper.ShowOnUiThread(e.Message, CallerValidator.cs(607445290));
         }
 
         return _items;
@@ -298,10 +292,10 @@ public sealed class CatalogueSynchroniser : IResourceSource
     /// service returned. Success or failure is reported through SetSyncSucceeded, not by return
     /// value.
     /// </summary>
-    public void Resources(StandardInfoModel item)
+    public void SaveStandard(StandardInfoModel item)
     {
         // A standard marked as published must pass validation first; otherwise nothing is posted.
-        if (item.StandardStatus == CallerValidator.cs(607445351) && StandardValidator.hw(item) == false)
+        if (item.StandardStatus == CallerValidator.cs(607445351) && StandardValidator.IsValid(item) == false)
         {
             SetSyncSucceeded(false);
             return;
@@ -468,9 +462,9 @@ public sealed class CatalogueSynchroniser : IResourceSource
         }
         catch (Exception e)
         {
-            string ln = CallerValidator.cs(607447008) + e.Message + CallerValidator.cs(607445087);
-            SolutionTools.Log(ln);
-            throw new Exception(ln);
+            string message = CallerValidator.cs(607447008) + e.Message + CallerValidator.cs(607445087);
+            SolutionTools.Log(message);
+            throw new Exception(message);
         }
     }
 
@@ -483,8 +477,8 @@ public sealed class CatalogueSynchroniser : IResourceSource
         bool _success;
         try
         {
-            var post = new CloudApiCaller() { StandardId = item.StandardId };
-            _success = post.Delete();
+            var request = new CloudApiCaller() { StandardId = item.StandardId };
+            _success = request.Delete();
         }
         catch (Exception ex)
         {

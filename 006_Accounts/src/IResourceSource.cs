@@ -9,12 +9,12 @@ using System.Collections.ObjectModel;
 public interface IResourceSource
 {
     bool GetSyncSucceeded();
-    void SetSyncSucceeded(bool LocalSyncResponse);
+    void SetSyncSucceeded(bool syncSucceeded);
     bool RegisterTrial(string orgName, string email, string phone);
     void SaveStandardsToCatalogue(List<ResourceItem> items);
     void RefreshFromCloud();
     List<ResourceItem> LoadLocalStandards();
     ObservableCollection<StandardInfoModel> Resources();
-    void Resources(StandardInfoModel item);
+    void SaveStandard(StandardInfoModel item);
     void Remove(StandardInfoModel item);
 }

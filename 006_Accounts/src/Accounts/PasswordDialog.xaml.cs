@@ -22,17 +22,17 @@ namespace Accounts
             UserNameBox.Text = username;
         }
 
-        private string script;
+        private string newPassword;
         public string GetStoredValue()
         {
-            return script;
+            return newPassword;
         }
 
-        public void SetStoredValue(string script)
+        public void SetStoredValue(string newPassword)
         {
-            this.script = script;
+            this.newPassword = newPassword;
         }
-        private void lblVersion_Loaded(object sender, RoutedEventArgs e)
+        private void OnLoaded(object sender, RoutedEventArgs e)
         {
             var owner = Application.Current.MainWindow;
             // Centres the dialog on the main window. For example, an 800-wide owner at Left 100
@@ -54,9 +54,9 @@ namespace Accounts
             Regex numeric = new Regex("(?=.*[0-9])");
             Regex specialChar = new Regex("(?=.*[ !\"#$%&'()*+,-./:;<=>?@[\\]^_`_{|}~])");
             // Matches 8 or more characters. The dot does not match a newline.
-            Regex greaterThan8 = new Regex("^.{8,}$");
+            Regex minimumLength = new Regex("^.{8,}$");
 
-            if (greaterThan8.IsMatch(PasswordBox.Password))
+            if (minimumLength.IsMatch(PasswordBox.Password))
             {
                 LengthHint.Foreground = Brushes.Green;
             }
@@ -65,10 +65,18 @@ namespace Accounts
                 LengthHint.Foreground = Brushes.Red;
             }
 
-            // A lowercase match colours UppercaseHint, whose text reads "One lowercase letter".
-            // The hint controls below are paired with rules the same way, by their text, not by
-            // their names.
+            // A lowercase match colours LowercaseHint, whose text reads "One lowercase letter".
+            // The hint controls below are paired with their rules the same way.
             if (lowercase.IsMatch(PasswordBox.Password))
+            {
+                LowercaseHint.Foreground = Brushes.Green;
+            }
+            else
+            {
+                LowercaseHint.Foreground = Brushes.Red;
+            }
+
+            if (uppercase.IsMatch(PasswordBox.Password))
             {
                 UppercaseHint.Foreground = Brushes.Green;
             }
@@ -77,22 +85,13 @@ namespace Accounts
                 UppercaseHint.Foreground = Brushes.Red;
             }
 
-            if (uppercase.IsMatch(PasswordBox.Password))
+            if (numeric.IsMatch(PasswordBox.Password))
             {
                 DigitHint.Foreground = Brushes.Green;
             }
             else
             {
                 DigitHint.Foreground = Brushes.Red;
-            }
-
-            if (numeric.IsMatch(PasswordBox.Password))
-            {
-                SymbolHint.Foreground = Brushes.Green;
-            }
-            else
-            {
-                SymbolHint.Foreground = Brushes.Red;
             }
 
             if (specialChar.IsMatch(PasswordBox.Password))
@@ -135,8 +134,8 @@ namespace Accounts
                 }
 
                 // The password is stored and the dialog closed with DialogResult true only when
-                // PasswordValidator.hl accepts it.
-                if (PasswordValidator.hl(PasswordBox.Password))
+                // PasswordValidator.IsValid accepts it.
+                if (PasswordValidator.IsValid(PasswordBox.Password))
                 {
                     SetStoredValue(PasswordBox.Password);
                     DialogResult = true;
