@@ -37,9 +37,9 @@ namespace Harmony.Desktop
                     System.IO.Directory.Delete(resource.CompareLocation, true);
                 }
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log($"RemoveLocalResource threw an exception {hr.Message}");
+                Harmony.Common.SolutionTools.Log($"RemoveLocalResource threw an exception {ex.Message}");
             }
         }
         /// <summary>
@@ -92,14 +92,14 @@ namespace Harmony.Desktop
             }
         }
         /// <summary>
-        /// Swaps the compare folder into the target folder. oCompareDirectory is built but not
+        /// Swaps the compare folder into the target folder. targetDirectory is built but not
         /// used.
         /// </summary>
         public static (string message, bool status) ProcessNetworkResource(ResourceItem resource)
         {
             try
             {
-                var oCompareDirectory = new System.IO.DirectoryInfo(resource.TargetLocation);
+                var targetDirectory = new System.IO.DirectoryInfo(resource.TargetLocation);
 
                 // Safely swap backup
                 if (!Harmony.Common.SolutionTools.SafeReplaceDirectory(resource.TargetLocation, resource.CompareLocation, out string err))
@@ -111,9 +111,9 @@ namespace Harmony.Desktop
                 string msg = "The local copy of " + resource.StandardTitle + " is now up to date.";
                 return (message: msg, status: true);
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                string m3 = hr.Message;
+                string m3 = ex.Message;
                 return (message: m3, status: false);
             }
         }
@@ -129,12 +129,12 @@ namespace Harmony.Desktop
 
             try
             {
-                var stagingDirctory = new System.IO.DirectoryInfo(resource.StagingLocation);
+                var stagingDirectory = new System.IO.DirectoryInfo(resource.StagingLocation);
                 // Null here means the staging folder did not exist before the export. Setting both
                 // delete flags below makes sure the later comparisons never use these null arrays.
-                var stagingPwdrFiles = stagingDirctory.Exists ? stagingDirctory.GetFiles("*.*", System.IO.SearchOption.AllDirectories) : null;
-                var stagingPwfFolderFiles = stagingDirctory.Exists ? stagingDirctory.GetFiles("*.pwf", System.IO.SearchOption.AllDirectories) : null;
-                if (stagingPwdrFiles == null)
+                var stagingFiles = stagingDirectory.Exists ? stagingDirectory.GetFiles("*.*", System.IO.SearchOption.AllDirectories) : null;
+                var stagingPwfFolderFiles = stagingDirectory.Exists ? stagingDirectory.GetFiles("*.pwf", System.IO.SearchOption.AllDirectories) : null;
+                if (stagingFiles == null)
                 {
                     //means directory doesn't exist (because it never did)
                     deleteStaging = deleteCompare = true;
@@ -163,38 +163,38 @@ namespace Harmony.Desktop
                 }
                 if (deleteCompare == false && deleteStaging == false)
                 {
-                    var updatedStagingDirctory = new System.IO.DirectoryInfo(resource.StagingLocation);
-                    var updatedStagingPwdrFiles = updatedStagingDirctory.GetFiles("*.*", System.IO.SearchOption.AllDirectories);
+                    var updatedStagingDirectory = new System.IO.DirectoryInfo(resource.StagingLocation);
+                    var updatedStagingFiles = updatedStagingDirectory.GetFiles("*.*", System.IO.SearchOption.AllDirectories);
 
-                    FileCompare dirNameCompare = new FileCompare();
+                    FileCompare fileCompare = new FileCompare();
                     // Compares file by file in enumeration order with FileCompare, so the same
                     // files listed in a different order count as a change.
-                    if (stagingPwdrFiles.SequenceEqual(updatedStagingPwdrFiles, dirNameCompare))
+                    if (stagingFiles.SequenceEqual(updatedStagingFiles, fileCompare))
                     {
                         deleteStaging = false;
                         deleteCompare = false;
                     }
                     else
                     {
-                        var fileCountCurrentStagingFiles = stagingPwdrFiles.Count();
-                        var updatedStagingDirctoryFileCount = updatedStagingPwdrFiles.Count();
+                        var stagingFileCount = stagingFiles.Count();
+                        var updatedStagingFileCount = updatedStagingFiles.Count();
                         // Fewer files after the export means some were removed on the server, so
                         // staging is rebuilt.
-                        if (updatedStagingDirctoryFileCount < fileCountCurrentStagingFiles)
+                        if (updatedStagingFileCount < stagingFileCount)
                         {
                             deleteStaging = true;
                         }
                         else
                         {
-                            var updatedStagingPwfFolderFiles = updatedStagingDirctory.GetFiles("*.pwf", System.IO.SearchOption.AllDirectories);
-                            FileCompare dirCompare = new FileCompare();
+                            var updatedStagingPwfFolderFiles = updatedStagingDirectory.GetFiles("*.pwf", System.IO.SearchOption.AllDirectories);
+                            FileCompare pwfFileCompare = new FileCompare();
                             var updatedStagingPwfFolderFileCount = updatedStagingPwfFolderFiles.Count();
                             var stagingPwfFolderFileCount = stagingPwfFolderFiles.Count();
                             if (updatedStagingPwfFolderFileCount != stagingPwfFolderFileCount)
                             {
                                 deleteStaging = true;
                             }
-                            else if (stagingPwfFolderFiles.SequenceEqual(updatedStagingPwfFolderFiles, dirCompare))
+                            else if (stagingPwfFolderFiles.SequenceEqual(updatedStagingPwfFolderFiles, pwfFileCompare))
                             {
                                 // Some of what is on the server is actually on the local drive
                                 // Reason: Those pwf folder files are on BIM 360/ACC/PW local drives and always update
@@ -225,7 +225,7 @@ namespace Harmony.Desktop
                 }
                 else
                 {
-                    System.IO.DirectoryInfo targetCompareDirectory = new System.IO.DirectoryInfo(resource.TargetLocation); // has files - should be last saved
+                    System.IO.DirectoryInfo targetDirectory = new System.IO.DirectoryInfo(resource.TargetLocation); // has files - should be last saved
 
                     // Safely swap backup
                     if (!Harmony.Common.SolutionTools.SafeReplaceDirectory(resource.TargetLocation, resource.CompareLocation, out string err))
@@ -238,9 +238,9 @@ namespace Harmony.Desktop
                 return (message: m, status: true);
 
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                string m4 = hr.Message;
+                string m4 = ex.Message;
                 return (message: m4, status: false);
             }
         }
@@ -262,8 +262,8 @@ namespace Harmony.Desktop
                 // no staged copy and deletes the target copy again.
                 if (file.Name.Contains("Autodesk "))
                 {
-                    var targetCEFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
-                    if (System.IO.File.Exists(targetCEFile) == false)
+                    var stagedFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
+                    if (System.IO.File.Exists(stagedFile) == false)
                     {
                         // this is necessary because the renamed xml file causes the local harmony copy to not delete from the local hard drive
                         // nothing bad can actually happen but it will sit there forever as "still out of date" each time a user starts HarmonyCAD
@@ -276,15 +276,15 @@ namespace Harmony.Desktop
                     }
                     else
                     {
-                        Harmony.DesignApps.DesignAppComposer dshell = new Harmony.DesignApps.DesignAppComposer(targetCEFile, workingInProjectWise);
-                        dshell.ProcessAutodeskConfigurations();
+                        Harmony.DesignApps.DesignAppComposer mgr = new Harmony.DesignApps.DesignAppComposer(stagedFile, workingInProjectWise);
+                        mgr.ProcessAutodeskConfigurations();
                     }
                 }
 
                 if (file.Name.Contains("OpenRoads"))
                 {
-                    var targetCEFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
-                    if (System.IO.File.Exists(targetCEFile) == false)
+                    var stagedFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
+                    if (System.IO.File.Exists(stagedFile) == false)
                     {
                         // this is necessary because the renamed xml file causes the local harmony copy to not delete from the local hard drive
                         // nothing bad can actually happen but it will sit there forever as "still out of date" each time a user starts HarmonyCAD
@@ -297,17 +297,17 @@ namespace Harmony.Desktop
                     }
                     else
                     {
-                        Harmony.DesignApps.BentleyCeInstructions a = new Harmony.DesignApps.BentleyCeInstructions(targetCEFile)
+                        Harmony.DesignApps.BentleyCeInstructions mgr = new Harmony.DesignApps.BentleyCeInstructions(stagedFile)
                         {
                             ProjectWiseStatus = workingInProjectWise
                         };
-                        a.ProcessBentleyCeInstructions();
+                        mgr.ProcessBentleyCeInstructions();
                     }
                 }
                 if (file.Name.Contains("OpenSite-Designer-cfg"))
                 {
-                    var targetCEFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
-                    if (System.IO.File.Exists(targetCEFile) == false)
+                    var stagedFile = System.IO.Path.Combine(resource.StagingLocation, file.Name); // full path
+                    if (System.IO.File.Exists(stagedFile) == false)
                     {
                         // this is necessary because the renamed xml file causes the local harmony copy to not delete from the local hard drive
                         // nothing bad can actually happen but it will sit there forever as "still out of date" each time a user starts HarmonyCAD
@@ -320,8 +320,8 @@ namespace Harmony.Desktop
                     }
                     else
                     {
-                        Harmony.DesignApps.DesignAppComposer dshell = new Harmony.DesignApps.DesignAppComposer(targetCEFile, workingInProjectWise);
-                        dshell.ProcessBentleyOrdSs();
+                        Harmony.DesignApps.DesignAppComposer mgr = new Harmony.DesignApps.DesignAppComposer(stagedFile, workingInProjectWise);
+                        mgr.ProcessBentleyOrdSs();
                     }
                 }
             }
@@ -356,12 +356,12 @@ namespace Harmony.Desktop
         /// </summary>
         public static List<Harmony.DesignApps.BentleyConfigInfo> GetBentleyConfigInfos(string stagingLocation)
         {
-            List<Harmony.DesignApps.BentleyConfigInfo> apiList = new List<Harmony.DesignApps.BentleyConfigInfo> { };
+            List<Harmony.DesignApps.BentleyConfigInfo> configInfos = new List<Harmony.DesignApps.BentleyConfigInfo> { };
 
             var sourcedirectory = new System.IO.DirectoryInfo(stagingLocation);
             if (!sourcedirectory.Exists)
             {
-                return apiList;
+                return configInfos;
             }
 
             // Get the files in the source directory and copy to the destination directory
@@ -369,10 +369,10 @@ namespace Harmony.Desktop
             {
                 if (file.Name.Contains("OpenRoads") || file.Name.Contains("OpenSite-Designer-cfg"))
                 {
-                    apiList.Add(XmlTools.GetBentleyConfigInfo(file.FullName));
+                    configInfos.Add(XmlTools.GetBentleyConfigInfo(file.FullName));
                 }
             }
-            return apiList;
+            return configInfos;
         }
     }
 }
