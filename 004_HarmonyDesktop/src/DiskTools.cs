@@ -104,17 +104,14 @@ namespace Harmony.Desktop
                 // Safely swap backup
                 if (!Harmony.Common.SolutionTools.SafeReplaceDirectory(resource.TargetLocation, resource.CompareLocation, out string err))
                 {
-                    string m2 = "Access to target folder is denied. It might be opened in an Explorer window from earlier. Please close it.";
-                    return (message: m2, status: false);
+                    return (message: "Access to target folder is denied. It might be opened in an Explorer window from earlier. Please close it.", status: false);
                 }
 
-                string msg = "The local copy of " + resource.StandardTitle + " is now up to date.";
-                return (message: msg, status: true);
+                return (message: "The local copy of " + resource.StandardTitle + " is now up to date.", status: true);
             }
             catch (Exception ex)
             {
-                string m3 = ex.Message;
-                return (message: m3, status: false);
+                return (message: ex.Message, status: false);
             }
         }
         /// <summary>
@@ -220,8 +217,7 @@ namespace Harmony.Desktop
                 // success.
                 if (resource.LocalResourceIsCurrent())
                 {
-                    string m1 = "No changes to " + resource.StandardDisplayTitle + " and files were also removed from designated staging folder.";
-                    return (message: m1, status: true);
+                    return (message: "No changes to " + resource.StandardDisplayTitle + " and files were also removed from designated staging folder.", status: true);
                 }
                 else
                 {
@@ -230,18 +226,15 @@ namespace Harmony.Desktop
                     // Safely swap backup
                     if (!Harmony.Common.SolutionTools.SafeReplaceDirectory(resource.TargetLocation, resource.CompareLocation, out string err))
                     {
-                        string m2 = "Access to target folder is denied. It might be opened in an Explorer window from earlier. Please close it.";
-                        return (message: m2, status: false);
+                        return (message: "Access to target folder is denied. It might be opened in an Explorer window from earlier. Please close it.", status: false);
                     }
                 }
-                string m = "The local copy of " + resource.StandardTitle + " is now up to date.";
-                return (message: m, status: true);
+                return (message: "The local copy of " + resource.StandardTitle + " is now up to date.", status: true);
 
             }
             catch (Exception ex)
             {
-                string m4 = ex.Message;
-                return (message: m4, status: false);
+                return (message: ex.Message, status: false);
             }
         }
         /// <summary>The os-based directory XML file exists in each application resource file in ProjectWise</summary>
