@@ -260,11 +260,11 @@ namespace Harmony.Desktop
             var contentDir = new DirectoryInfo(contentLocation);
             var compareDir = new DirectoryInfo(compareLocation);
 
-            var c1 = contentDir.GetFiles("*.*", SearchOption.AllDirectories);
-            var c2 = compareDir.GetFiles("*.*", SearchOption.AllDirectories);
+            var contentFiles = contentDir.GetFiles("*.*", SearchOption.AllDirectories);
+            var compareFiles = compareDir.GetFiles("*.*", SearchOption.AllDirectories);
             var fileCompare = new FileCompare();
-            var filesEqual1 = c1.SequenceEqual(c2, fileCompare);
-            var filesEqual2 = c2.SequenceEqual(c1, fileCompare);
+            var filesEqual1 = contentFiles.SequenceEqual(compareFiles, fileCompare);
+            var filesEqual2 = compareFiles.SequenceEqual(contentFiles, fileCompare);
             if (filesEqual1 & filesEqual2)
                 return true;
             else
@@ -301,19 +301,19 @@ namespace Harmony.Desktop
             {
                 try
                 {
-                    string tempKey = _compareLocation + "temp";
-                    if (Directory.Exists(tempKey))
+                    string tempLocation = _compareLocation + "temp";
+                    if (Directory.Exists(tempLocation))
                     {
-                        Directory.Delete(tempKey, true);
+                        Directory.Delete(tempLocation, true);
                     }
 
-                    DirectoryCopy(StagingLocation, tempKey, true);
+                    DirectoryCopy(StagingLocation, tempLocation, true);
 
                     if (dirInfo.Exists)
                     {
                         Directory.Delete(_compareLocation, true);
                     }
-                    Directory.Move(tempKey, _compareLocation);
+                    Directory.Move(tempLocation, _compareLocation);
                     Directory.CreateDirectory(_compareLocation);
                     return true;
                 }
