@@ -154,8 +154,7 @@ namespace Harmony.Desktop
                 _sourceLocation = StandardSource;
             }
 
-            string expandedSource = Environment.ExpandEnvironmentVariables(_sourceLocation);
-            _sourceLocation = expandedSource;
+            _sourceLocation = Environment.ExpandEnvironmentVariables(_sourceLocation);
 
             // Staging, target and compare folders are each named by StandardTitle under their own
             // root, so titles must be unique among standards.
