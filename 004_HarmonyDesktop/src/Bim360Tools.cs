@@ -12,9 +12,9 @@ namespace Harmony.Desktop
 
             try
             {
-                string uninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Desktop\NameSpace";
+                string nameSpaceKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Desktop\NameSpace";
                 using var hive = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.CurrentUser, Microsoft.Win32.RegistryView.Registry64);
-                using var key = hive.OpenSubKey(uninstallKey);
+                using var key = hive.OpenSubKey(nameSpaceKey);
 
                 if (key != null)
                 {
@@ -37,9 +37,9 @@ namespace Harmony.Desktop
                     }
                 }
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log("BIM 360 search through registry run into and error" + hr.Message);
+                Harmony.Common.SolutionTools.Log("BIM 360 search through registry run into and error" + ex.Message);
             }
             // The result is an empty string when neither the registry nor either folder under the
             // profile gives a location.
