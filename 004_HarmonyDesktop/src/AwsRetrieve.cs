@@ -18,7 +18,7 @@ namespace Harmony.Desktop
         private string bucketPrefix;
         private string localStagingRoot;
         private IAmazonS3 s3Client;
-        private bool bWasProblemDownloading;
+        private bool downloadStatusOK;
         private readonly HashSet<string> remoteFileSet = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private bool bFilesDeleted = false;
 
@@ -92,13 +92,13 @@ namespace Harmony.Desktop
         }
 
         /// <summary>
-        /// Despite the field name, true means no problem has been seen; every failure path sets it
-        /// to false and nothing sets it back.
+        /// True means no problem has been seen; every failure path sets it to false and nothing
+        /// sets it back.
         /// </summary>
         public bool DownloadStatusOK
         {
-            get { return bWasProblemDownloading; }
-            set { bWasProblemDownloading = value; }
+            get { return downloadStatusOK; }
+            set { downloadStatusOK = value; }
         }
 
         public HashSet<string> RemoteFileNames
@@ -164,7 +164,7 @@ namespace Harmony.Desktop
                             RemoteFileNames.Add(keyName);
                         }
                         // Check if the file needs to be updated.
-                        bool bIsUpToDate = false;
+                        bool needsDownload = false;
                         var metadataRequest = new GetObjectMetadataRequest
                         {
                             BucketName = bucketName,
@@ -183,14 +183,14 @@ namespace Harmony.Desktop
                             {
                                 // Here true means a download is needed, either because the size
                                 // differs or because the file is missing.
-                                bIsUpToDate = true;
+                                needsDownload = true;
                             }
                         }
                         else
                         {
-                            bIsUpToDate = true;
+                            needsDownload = true;
                         }
-                        if (bIsUpToDate)
+                        if (needsDownload)
                         {
                             if (File.Exists(localFilePath))
                             {
@@ -297,9 +297,9 @@ namespace Harmony.Desktop
         /// </summary>
         private string GetRelativePath(string fromPathName, string toPathName)
         {
-            Uri path1Uri = new Uri(EndWithSeparator(fromPathName));
-            Uri path2Uri = new Uri(toPathName);
-            return Uri.UnescapeDataString(path1Uri.MakeRelativeUri(path2Uri).ToString()).Replace('/', '\\');
+            Uri fromUri = new Uri(EndWithSeparator(fromPathName));
+            Uri toUri = new Uri(toPathName);
+            return Uri.UnescapeDataString(fromUri.MakeRelativeUri(toUri).ToString()).Replace('/', '\\');
         }
 
         private bool IsWithinStaging(string candidatePath)
