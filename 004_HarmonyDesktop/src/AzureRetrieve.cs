@@ -16,7 +16,7 @@ namespace Harmony.Desktop
     {
         readonly string serviceUrl;      // https://<account>.blob.core.windows.net
         readonly string containerName;   // container
-        readonly string blobEndswith;    // prefix inside the container 
+        readonly string blobPrefix;      // prefix inside the container 
         readonly string stageRoot;       // local staging folder (no trailing slash needed)
         bool downloadStatusOK = false;
         /// <summary>
@@ -24,7 +24,7 @@ namespace Harmony.Desktop
         /// CleanupStaging matches them against Windows paths under stageRoot.
         /// </summary>
         readonly HashSet<string> remoteFileNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        bool filesdeleted = false;
+        bool filesDeleted = false;
         #region Constructor
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Harmony.Desktop
         {
             // Starts as true; any listing, download or cleanup failure sets it to false and
             // nothing sets it back.
-            DownloadStatusOKPrivateProperty(true);
+            SetDownloadStatusOK(true);
             FilesDeleted = false;
             var parts = sourceLocation.Split(new[] { '\\' }, 2);
             serviceUrl = parts[0];
@@ -46,13 +46,13 @@ namespace Harmony.Desktop
             if (containerAndBlobPattern.Length > 1)
             {
                 // normalize pattern to use forward-slashes for prefix semantics and ensure trailing slash
-                blobEndswith = containerAndBlobPattern[1].Replace('\\', '/') + "/";
+                blobPrefix = containerAndBlobPattern[1].Replace('\\', '/') + "/";
             }
             else
             {
                 // An empty prefix lists the whole container and turns off prefix stripping in
                 // ListBlobAsync.
-                blobEndswith = string.Empty;
+                blobPrefix = string.Empty;
             }
             stageRoot = stagingLocation;
 
@@ -63,7 +63,7 @@ namespace Harmony.Desktop
         #region Properties
 
         public bool DownloadStatusOK { get { return downloadStatusOK; } }
-        private void DownloadStatusOKPrivateProperty(bool value) { downloadStatusOK = value; }
+        private void SetDownloadStatusOK(bool value) { downloadStatusOK = value; }
         public HashSet<string> RemoteFileNames
         {
             get
@@ -73,8 +73,8 @@ namespace Harmony.Desktop
         }
         public bool FilesDeleted
         {
-            get { return filesdeleted; }
-            set { filesdeleted = value; }
+            get { return filesDeleted; }
+            set { filesDeleted = value; }
         }
         #endregion
 
@@ -85,9 +85,9 @@ namespace Harmony.Desktop
         /// </summary>
         public static async Task<AzureRetrieve> CreateAsync(string sourceLocation, string stagingLocation)
         {
-            var stage = new AzureRetrieve(sourceLocation, stagingLocation);
-            await stage.ListBlobs();
-            return stage;
+            var azureRetrieve = new AzureRetrieve(sourceLocation, stagingLocation);
+            await azureRetrieve.ListBlobs();
+            return azureRetrieve;
         }
         private async Task ListBlobs()
         {
@@ -98,10 +98,10 @@ namespace Harmony.Desktop
 
                 await ListBlobAsync(containerClient);
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log($"ListBlobs threw exception: {hr}");
-                DownloadStatusOKPrivateProperty(false);
+                Harmony.Common.SolutionTools.Log($"ListBlobs threw exception: {ex}");
+                SetDownloadStatusOK(false);
             }
         }
         private async Task ListBlobAsync(BlobContainerClient containerClient)
@@ -111,15 +111,15 @@ namespace Harmony.Desktop
                 string sStagedFile = string.Empty;
                 // The listing is flat, so every blob name is a full path and "folders" only exist
                 // as the '/' segments inside names.
-                await foreach (var blobItem in containerClient.GetBlobsAsync(BlobTraits.None, BlobStates.None, blobEndswith, CancellationToken.None))
+                await foreach (var blobItem in containerClient.GetBlobsAsync(BlobTraits.None, BlobStates.None, blobPrefix, CancellationToken.None))
                 {
                     //ensure the prefix isn't accidentally included in local path
                     string relative = blobItem.Name;
                     // Strips the prefix so that local paths and RemoteFileNames are relative to
                     // stageRoot rather than to the container.
-                    if (!string.IsNullOrEmpty(blobEndswith) && relative.StartsWith(blobEndswith, StringComparison.OrdinalIgnoreCase))
+                    if (!string.IsNullOrEmpty(blobPrefix) && relative.StartsWith(blobPrefix, StringComparison.OrdinalIgnoreCase))
                     {
-                        relative = relative.Substring(blobEndswith.Length);
+                        relative = relative.Substring(blobPrefix.Length);
                     }
 
                     // Maintain a list of blob file names for comparison to locally staged copies.
@@ -180,19 +180,19 @@ namespace Harmony.Desktop
                             var blobClient = containerClient.GetBlobClient(blobItem.Name);
                             await DownloadBlobAsync(blobClient, sStagedFile);
                         }
-                        catch (Exception hr)
+                        catch (Exception ex)
                         {
-                            Harmony.Common.SolutionTools.Log($"ListBlobAsync threw exception on blob.name = {blobItem.Name}, it was excaped and set to true: {hr}");
-                            DownloadStatusOKPrivateProperty(false);
+                            Harmony.Common.SolutionTools.Log($"ListBlobAsync threw exception on blob.name = {blobItem.Name}, it was excaped and set to true: {ex}");
+                            SetDownloadStatusOK(false);
                         }
                     }
                 }
 
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log($"ListBlobAsync threw exception: {hr}");
-                DownloadStatusOKPrivateProperty(false);
+                Harmony.Common.SolutionTools.Log($"ListBlobAsync threw exception: {ex}");
+                SetDownloadStatusOK(false);
             }
         }
 
@@ -222,15 +222,15 @@ namespace Harmony.Desktop
                     SafeFileMove(tempPath, destinationPath);
                 }
             }
-            catch (System.IO.DirectoryNotFoundException hr)
+            catch (System.IO.DirectoryNotFoundException ex)
             {
-                Harmony.Common.SolutionTools.Log($"DownloadBlobAsync threw System.IO.DirectoryNotFoundException on path = {destinationPath}: {hr}");
-                DownloadStatusOKPrivateProperty(false);
+                Harmony.Common.SolutionTools.Log($"DownloadBlobAsync threw System.IO.DirectoryNotFoundException on path = {destinationPath}: {ex}");
+                SetDownloadStatusOK(false);
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log($"DownloadBlobAsync threw exception on blobclient.name = {blobClient.Name} and path = {destinationPath} : {hr}");
-                DownloadStatusOKPrivateProperty(false);
+                Harmony.Common.SolutionTools.Log($"DownloadBlobAsync threw exception on blobclient.name = {blobClient.Name} and path = {destinationPath} : {ex}");
+                SetDownloadStatusOK(false);
             }
         }
 
@@ -328,18 +328,18 @@ namespace Harmony.Desktop
                             File.Delete(file);
                             FilesDeleted = true;
                         }
-                        catch (Exception hr)
+                        catch (Exception ex)
                         {
-                            Harmony.Common.SolutionTools.Log($"Error deleting {file}: {hr}");
+                            Harmony.Common.SolutionTools.Log($"Error deleting {file}: {ex}");
                         }
                     }
                 }
 
             }
-            catch (Exception hr)
+            catch (Exception ex)
             {
-                Harmony.Common.SolutionTools.Log($"CleanupStaging failed: {hr}");
-                DownloadStatusOKPrivateProperty(false);
+                Harmony.Common.SolutionTools.Log($"CleanupStaging failed: {ex}");
+                SetDownloadStatusOK(false);
             }
 
         }
