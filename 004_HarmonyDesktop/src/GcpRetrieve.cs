@@ -42,7 +42,7 @@ namespace Harmony.Desktop
 
             // The download runs inside the constructor, so DownloadStatusOK and RemoteFileNames
             // are already filled in when construction returns.
-            FillDownloadResourceItem();
+            LoadBucketObjects();
         }
 
         public bool DownloadStatusOK
@@ -67,7 +67,7 @@ namespace Harmony.Desktop
             set { _filesDeleted = value; }
         }
 
-        private void FillDownloadResourceItem()
+        private void LoadBucketObjects()
         {
             try
             {
@@ -106,8 +106,8 @@ namespace Harmony.Desktop
                         bool localDownloadNeeded = false;
                         if (File.Exists(localFilePath))
                         {
-                            FileInfo fi = new FileInfo(localFilePath);
-                            if ((long)gcpFile.Size.Value != fi.Length)
+                            FileInfo localInfo = new FileInfo(localFilePath);
+                            if ((long)gcpFile.Size.Value != localInfo.Length)
                             {
                                 localDownloadNeeded = true;
                             }
@@ -221,16 +221,16 @@ namespace Harmony.Desktop
                             File.Delete(localFile);
                             FilesDeleted = true;
                         }
-                        catch(Exception ex3)
+                        catch(Exception ex)
                         {
-                            SolutionTools.Log(string.Format("Delete [{0}] attempt failed with : {1}", localFile, ex3));
+                            SolutionTools.Log(string.Format("Delete [{0}] attempt failed with : {1}", localFile, ex));
                         }
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                SolutionTools.Log(string.Format("Error encountered in CleanupStaging : {0}", ex2));
+                SolutionTools.Log(string.Format("Error encountered in CleanupStaging : {0}", ex));
                 DownloadStatusOK = false;
             }
         }
