@@ -170,8 +170,7 @@ namespace Harmony.Desktop
         private string GetRelativePath(string relativeTo, string path)
         {
             var uri = new Uri(AppendDirectorySeparatorChar(relativeTo));
-            var rel = Uri.UnescapeDataString(uri.MakeRelativeUri(new Uri(path)).ToString()).Replace('/', '\\');
-            return rel;
+            return Uri.UnescapeDataString(uri.MakeRelativeUri(new Uri(path)).ToString()).Replace('/', '\\');
         }
 
         private bool IsWithinStagingDirectory(string path)
