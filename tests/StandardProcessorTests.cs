@@ -326,7 +326,7 @@ namespace Harmony.Tests
                 WriteStandard(item.StagingLocation);
                 var run = Run(item);
                 Assert.False(run.Success);
-                Assert.Equal(MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED, run.Message);
+                Assert.Equal(MessageStrings.CLOUD_RESOURCE_DOWNLOAD_FAILED, run.Message);
                 Assert.Equal(Staged, Listing(item.StagingLocation));
                 var registry = TakeRegistry(item);
                 Assert.Equal(GlobalVariables.COMPLETE, registry.status);

@@ -36,11 +36,11 @@ namespace Harmony.Desktop
         public const string NETWORK_SOURCE_UNAVAILABLE = "The source folder of this standard is not available.";
         public const string LOCAL_RUNTIME_OF = "The local copy of ";
         public const string IS_CURRENT = " is current.";
-        public const string CLOUD_RESOURCE_DOWNOAD_FAILED = "The standard could not be downloaded from its cloud source.";
-        public const string AZURE_DOWNLOAD_BLANK = "The cloud source of this standard holds no files.";
+        public const string CLOUD_RESOURCE_DOWNLOAD_FAILED = "The standard could not be downloaded from its cloud source.";
+        public const string CLOUD_DOWNLOAD_BLANK = "The cloud source of this standard holds no files.";
         public const string AZURE_DOWNLOAD_FAILED = "The standard could not be staged from its cloud source.";
         public const string AMAZON_DOWNLOAD_BLANK = "The Amazon S3 source of this standard holds no files.";
-        public const string AZURE_STAGING_FAILED = "The staging folder of this standard does not exist.";
+        public const string STAGING_FOLDER_MISSING = "The staging folder of this standard does not exist.";
     }
 
     public static class UserMessageFrags

@@ -260,7 +260,7 @@ namespace Harmony.Desktop
                         registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.FAILURE, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
-                        Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
+                        Message = MessageStrings.CLOUD_RESOURCE_DOWNLOAD_FAILED;
                         Success = false;
                         return;
                     }
@@ -279,7 +279,7 @@ namespace Harmony.Desktop
                         registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.FAILURE, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
-                        Message = MessageStrings.AZURE_DOWNLOAD_BLANK;
+                        Message = MessageStrings.CLOUD_DOWNLOAD_BLANK;
                         Success = false;
                         return;
                     }
@@ -294,7 +294,7 @@ namespace Harmony.Desktop
                         registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.FAILURE, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
-                        Message = MessageStrings.AZURE_DOWNLOAD_BLANK;
+                        Message = MessageStrings.CLOUD_DOWNLOAD_BLANK;
                         Success = false;
                         return;
                     }
@@ -387,7 +387,7 @@ namespace Harmony.Desktop
                         registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.FAILURE, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
-                        Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
+                        Message = MessageStrings.CLOUD_RESOURCE_DOWNLOAD_FAILED;
                         Success = false;
                         return;
                     }
@@ -509,7 +509,7 @@ namespace Harmony.Desktop
                         registry.Write(regpath, RegMsg.STATUS, RegMsg.LAST_CHECK_FAILED, RegistryValueKind.String);
                         registry.Write(regpath, RegMsg.RESULT, RegMsg.FAILURE, RegistryValueKind.String);
                         registry.WriteLocalTimeStamp(regpath, RegMsg.TIMESTAMP, DateTime.Now);
-                        Message = MessageStrings.CLOUD_RESOURCE_DOWNOAD_FAILED;
+                        Message = MessageStrings.CLOUD_RESOURCE_DOWNLOAD_FAILED;
                         Success = false;
                         return;
                     }
@@ -637,8 +637,8 @@ namespace Harmony.Desktop
             // and record a failure.
             if (!stagingLocation.Exists)
             {
-                SolutionTools.Log(MessageStrings.AZURE_STAGING_FAILED);
-                throw new DirectoryNotFoundException(MessageStrings.AZURE_STAGING_FAILED);
+                SolutionTools.Log(MessageStrings.STAGING_FOLDER_MISSING);
+                throw new DirectoryNotFoundException(MessageStrings.STAGING_FOLDER_MISSING);
             }
             foreach (var f in stagingLocation.GetFiles())
             {
