@@ -396,138 +396,138 @@ namespace Harmony.DesignApps
             if (!string.IsNullOrEmpty(AcadTrustedPathValue))
             {
                 // Create a parameter node
-                XmlNode newElem3 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode3 = xCad.CreateElement("name");
-                nameNode3.InnerText = "registry";
-                newElem3.AppendChild(nameNode3);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "registry";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode3 = xCad.CreateElement("type");
-                typeNode3.InnerText = "AcadTrustedPath";
-                newElem3.AppendChild(typeNode3);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadTrustedPath";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode3 = xCad.CreateElement("description");
-                descNode3.InnerText = "The AutoCAD trusted paths to set";
-                newElem3.AppendChild(descNode3);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode3 = xCad.CreateElement("value");
+                XmlNode valueNode = xCad.CreateElement("value");
                 // Multiple paths travel as one string. Any separators inside it are kept as
                 // written, and neither side splits them.
-                valueNode3.InnerText = AcadTrustedPathValue;
-                newElem3.AppendChild(valueNode3);
+                valueNode.InnerText = AcadTrustedPathValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem3);
+                root.AppendChild(newElem);
             }
 
             // AcadMainCui
             if (!string.IsNullOrEmpty(AcadMainCui))
             {
                 // Create a parameter node
-                XmlNode newElem4 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode4 = xCad.CreateElement("name");
-                nameNode4.InnerText = "command";
-                newElem4.AppendChild(nameNode4);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "command";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode4 = xCad.CreateElement("type");
-                typeNode4.InnerText = "AcadMainCui";
-                newElem4.AppendChild(typeNode4);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadMainCui";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode4 = xCad.CreateElement("description");
-                descNode4.InnerText = "The AutoCAD trusted paths to set";
-                newElem4.AppendChild(descNode4);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode4 = xCad.CreateElement("value");
-                valueNode4.InnerText = AcadMainCui;
-                newElem4.AppendChild(valueNode4);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadMainCui;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem4);
+                root.AppendChild(newElem);
             }
 
             // AcadEnterpriseCui
             if (!string.IsNullOrEmpty(AcadEnterpriseCui))
             {
                 // Create a parameter node
-                XmlNode newElem5 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode5 = xCad.CreateElement("name");
-                nameNode5.InnerText = "command";
-                newElem5.AppendChild(nameNode5);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "command";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode5 = xCad.CreateElement("type");
-                typeNode5.InnerText = "AcadEnterpriseCui";
-                newElem5.AppendChild(typeNode5);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadEnterpriseCui";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode5 = xCad.CreateElement("description");
-                descNode5.InnerText = "The enterprise cui to set for AutoCAD";
-                newElem5.AppendChild(descNode5);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The enterprise cui to set for AutoCAD";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode5 = xCad.CreateElement("value");
-                valueNode5.InnerText = AcadEnterpriseCui;
-                newElem5.AppendChild(valueNode5);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadEnterpriseCui;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem5);
+                root.AppendChild(newElem);
             }
             
             // AcadSupportPathValue
             if (!string.IsNullOrEmpty(AcadSupportPathValue))
             {
                 // Create a parameter node
-                XmlNode newElem2 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode2 = xCad.CreateElement("name");
+                XmlNode nameNode = xCad.CreateElement("name");
                 // The support path is one of the parameters that carries an append child. An
                 // absent append child is read as true.
-                nameNode2.InnerText = "variable";
-                newElem2.AppendChild(nameNode2);
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode2 = xCad.CreateElement("type");
-                typeNode2.InnerText = "AcadSupportPath";
-                newElem2.AppendChild(typeNode2);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadSupportPath";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode2 = xCad.CreateElement("description");
-                descNode2.InnerText = "The AutoCAD trusted paths to set";
-                newElem2.AppendChild(descNode2);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode2 = xCad.CreateElement("value");
-                valueNode2.InnerText = AcadSupportPathValue;
-                newElem2.AppendChild(valueNode2);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadSupportPathValue;
+                newElem.AppendChild(valueNode);
 
                 // Set the append/overwrite AutoCAD support path flag.
-                XmlNode appendNode2 = xCad.CreateElement("append");
+                XmlNode appendNode = xCad.CreateElement("append");
                 // Booleans are written as "True" or "False". The reader only checks for the exact
                 // text "True", so any other spelling reads back as false.
                 if (AcadSupportPathAppend)
                 {
-                    appendNode2.InnerText = "True";
+                    appendNode.InnerText = "True";
                 }
                 else
                 {
-                    appendNode2.InnerText = "False"; 
+                    appendNode.InnerText = "False"; 
                 }
-                newElem2.AppendChild(appendNode2);
+                newElem.AppendChild(appendNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem2);
+                root.AppendChild(newElem);
             }
 
             // AcadPlotSpoolerPathValue
@@ -564,546 +564,546 @@ namespace Harmony.DesignApps
             if (!string.IsNullOrEmpty(AcadPrinterConfigurationValue))
             {
                 // Create a parameter node
-                XmlNode newElem11 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode11 = xCad.CreateElement("name");
-                nameNode11.InnerText = "variable";
-                newElem11.AppendChild(nameNode11);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode11 = xCad.CreateElement("type");
-                typeNode11.InnerText = "AcadPrinterConfigurationValue";
-                newElem11.AppendChild(typeNode11);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadPrinterConfigurationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode11 = xCad.CreateElement("description");
-                descNode11.InnerText = "The AutoCAD trusted paths to set";
-                newElem11.AppendChild(descNode11);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode11 = xCad.CreateElement("value");
-                valueNode11.InnerText = AcadPrinterConfigurationValue;
-                newElem11.AppendChild(valueNode11);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadPrinterConfigurationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem11);
+                root.AppendChild(newElem);
             }
 
             // AcadPrinterDescriptionValue
             if (!string.IsNullOrEmpty(AcadPrinterDescriptionValue))
             {
                 // Create a parameter node
-                XmlNode newElem12 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode12 = xCad.CreateElement("name");
-                nameNode12.InnerText = "variable";
-                newElem12.AppendChild(nameNode12);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode12 = xCad.CreateElement("type");
-                typeNode12.InnerText = "AcadPrinterDescriptionValue";
-                newElem12.AppendChild(typeNode12);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadPrinterDescriptionValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode12 = xCad.CreateElement("description");
-                descNode12.InnerText = "The AutoCAD trusted paths to set";
-                newElem12.AppendChild(descNode12);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode12 = xCad.CreateElement("value");
-                valueNode12.InnerText = AcadPrinterDescriptionValue;
-                newElem12.AppendChild(valueNode12);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadPrinterDescriptionValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem12);
+                root.AppendChild(newElem);
             }
             
             // AcadPlotStyleLocationValue
             if (!string.IsNullOrEmpty(AcadPlotStyleLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem13 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode13 = xCad.CreateElement("name");
-                nameNode13.InnerText = "variable";
-                newElem13.AppendChild(nameNode13);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode13 = xCad.CreateElement("type");
-                typeNode13.InnerText = "AcadPlotStyleLocationValue";
-                newElem13.AppendChild(typeNode13);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadPlotStyleLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode13 = xCad.CreateElement("description");
-                descNode13.InnerText = "The AutoCAD trusted paths to set";
-                newElem13.AppendChild(descNode13);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode13 = xCad.CreateElement("value");
-                valueNode13.InnerText = AcadPlotStyleLocationValue;
-                newElem13.AppendChild(valueNode13);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadPlotStyleLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem13);
+                root.AppendChild(newElem);
             }
 
             // AcadTemplatesLocationValue
             if (!string.IsNullOrEmpty(AcadTemplatesLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem14 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode14 = xCad.CreateElement("name");
-                nameNode14.InnerText = "variable";
-                newElem14.AppendChild(nameNode14);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode14 = xCad.CreateElement("type");
-                typeNode14.InnerText = "AcadTemplatesLocationValue";
-                newElem14.AppendChild(typeNode14);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadTemplatesLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode14 = xCad.CreateElement("description");
-                descNode14.InnerText = "The AutoCAD trusted paths to set";
-                newElem14.AppendChild(descNode14);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode14 = xCad.CreateElement("value");
-                valueNode14.InnerText = AcadTemplatesLocationValue;
-                newElem14.AppendChild(valueNode14);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadTemplatesLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem14);
+                root.AppendChild(newElem);
             }
 
             // AcadSheetSetTemplatesLocationValue
             if (!string.IsNullOrEmpty(AcadSheetSetTemplatesLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem15 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode15 = xCad.CreateElement("name");
-                nameNode15.InnerText = "variable";
-                newElem15.AppendChild(nameNode15);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode15 = xCad.CreateElement("type");
-                typeNode15.InnerText = "AcadSheetSetTemplatesLocationValue";
-                newElem15.AppendChild(typeNode15);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadSheetSetTemplatesLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode15 = xCad.CreateElement("description");
-                descNode15.InnerText = "The AutoCAD trusted paths to set";
-                newElem15.AppendChild(descNode15);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode15 = xCad.CreateElement("value");
-                valueNode15.InnerText = AcadSheetSetTemplatesLocationValue;
-                newElem15.AppendChild(valueNode15);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadSheetSetTemplatesLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem15);
+                root.AppendChild(newElem);
             }
 
             // AcadQnewTemplateValue
             if (!string.IsNullOrEmpty(AcadQnewTemplateValue))
             {
                 // Create a parameter node
-                XmlNode newElem16 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode16 = xCad.CreateElement("name");
-                nameNode16.InnerText = "variable";
-                newElem16.AppendChild(nameNode16);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode16 = xCad.CreateElement("type");
-                typeNode16.InnerText = "AcadQnewTemplateValue";
-                newElem16.AppendChild(typeNode16);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadQnewTemplateValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode16 = xCad.CreateElement("description");
-                descNode16.InnerText = "The AutoCAD trusted paths to set";
-                newElem16.AppendChild(descNode16);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode16 = xCad.CreateElement("value");
-                valueNode16.InnerText = AcadQnewTemplateValue;
-                newElem16.AppendChild(valueNode16);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadQnewTemplateValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem16);
+                root.AppendChild(newElem);
             }
 
             // AcadSheetTemplateValue
             if (!string.IsNullOrEmpty(AcadSheetTemplateValue))
             {
                 // Create a parameter node
-                XmlNode newElem17 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode17 = xCad.CreateElement("name");
-                nameNode17.InnerText = "variable";
-                newElem17.AppendChild(nameNode17);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode17 = xCad.CreateElement("type");
-                typeNode17.InnerText = "AcadSheetTemplateValue";
-                newElem17.AppendChild(typeNode17);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadSheetTemplateValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode17 = xCad.CreateElement("description");
-                descNode17.InnerText = "The AutoCAD trusted paths to set";
-                newElem17.AppendChild(descNode17);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode17 = xCad.CreateElement("value");
-                valueNode17.InnerText = AcadSheetTemplateValue;
-                newElem17.AppendChild(valueNode17);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadSheetTemplateValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem17);
+                root.AppendChild(newElem);
             }
 
             // AcadLogFileLocationValue
             if (!string.IsNullOrEmpty(AcadLogFileLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem18 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode18 = xCad.CreateElement("name");
-                nameNode18.InnerText = "registry";
-                newElem18.AppendChild(nameNode18);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "registry";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode18 = xCad.CreateElement("type");
-                typeNode18.InnerText = "AcadLogFileLocationValue";
-                newElem18.AppendChild(typeNode18);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadLogFileLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode18 = xCad.CreateElement("description");
-                descNode18.InnerText = "The AutoCAD trusted paths to set";
-                newElem18.AppendChild(descNode18);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode18 = xCad.CreateElement("value");
-                valueNode18.InnerText = AcadLogFileLocationValue;
-                newElem18.AppendChild(valueNode18);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadLogFileLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem18);
+                root.AppendChild(newElem);
             }
 
             // AcadTempFileLocationValue
             if (!string.IsNullOrEmpty(AcadTempFileLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem19 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode19 = xCad.CreateElement("name");
-                nameNode19.InnerText = "command";
-                newElem19.AppendChild(nameNode19);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "command";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode19 = xCad.CreateElement("type");
-                typeNode19.InnerText = "AcadTempFileLocationValue";
-                newElem19.AppendChild(typeNode19);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadTempFileLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode19 = xCad.CreateElement("description");
-                descNode19.InnerText = "The AutoCAD trusted paths to set";
-                newElem19.AppendChild(descNode19);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode19 = xCad.CreateElement("value");
-                valueNode19.InnerText = AcadTempFileLocationValue;
-                newElem19.AppendChild(valueNode19);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadTempFileLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem19);
+                root.AppendChild(newElem);
             }
 
             // AcadTempXrefFileLocationValue
             if (!string.IsNullOrEmpty(AcadTempXrefFileLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem20 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode20 = xCad.CreateElement("name");
-                nameNode20.InnerText = "registry";
-                newElem20.AppendChild(nameNode20);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "registry";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode20 = xCad.CreateElement("type");
-                typeNode20.InnerText = "AcadTempXrefFileLocationValue";
-                newElem20.AppendChild(typeNode20);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadTempXrefFileLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode20 = xCad.CreateElement("description");
-                descNode20.InnerText = "The AutoCAD trusted paths to set";
-                newElem20.AppendChild(descNode20);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode20 = xCad.CreateElement("value");
-                valueNode20.InnerText = AcadTempXrefFileLocationValue;
-                newElem20.AppendChild(valueNode20);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadTempXrefFileLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem20);
+                root.AppendChild(newElem);
             }
 
             // AcadAutoSaveLocationValue
             if (!string.IsNullOrEmpty(AcadAutoSaveLocationValue))
             {
                 // Create a parameter node
-                XmlNode newElem21 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode21 = xCad.CreateElement("name");
-                nameNode21.InnerText = "registry";
-                newElem21.AppendChild(nameNode21);
+                XmlNode nameNode = xCad.CreateElement("name");
+                nameNode.InnerText = "registry";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode21 = xCad.CreateElement("type");
-                typeNode21.InnerText = "AcadAutoSaveLocationValue";
-                newElem21.AppendChild(typeNode21);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadAutoSaveLocationValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode21 = xCad.CreateElement("description");
-                descNode21.InnerText = "The AutoCAD trusted paths to set";
-                newElem21.AppendChild(descNode21);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode21 = xCad.CreateElement("value");
-                valueNode21.InnerText = AcadAutoSaveLocationValue;
-                newElem21.AppendChild(valueNode21);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadAutoSaveLocationValue;
+                newElem.AppendChild(valueNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem21);
+                root.AppendChild(newElem);
             }
 
             // AcadToolPalettesPathValue
             if (!string.IsNullOrEmpty(AcadToolPalettesPathValue))
             {
                 // Create a parameter node
-                XmlNode newElem22 = xCad.CreateElement("parameter");
+                XmlNode newElem = xCad.CreateElement("parameter");
 
                 // Set the name element of the new node
-                XmlNode nameNode22 = xCad.CreateElement("name");
+                XmlNode nameNode = xCad.CreateElement("name");
                 // The tool palettes path also carries an append child, with the same default of
                 // true on read.
-                nameNode22.InnerText = "variable";
-                newElem22.AppendChild(nameNode22);
+                nameNode.InnerText = "variable";
+                newElem.AppendChild(nameNode);
 
                 // Set the type of the new node
-                XmlNode typeNode22 = xCad.CreateElement("type");
-                typeNode22.InnerText = "AcadToolPalettesPathValue";
-                newElem22.AppendChild(typeNode22);
+                XmlNode typeNode = xCad.CreateElement("type");
+                typeNode.InnerText = "AcadToolPalettesPathValue";
+                newElem.AppendChild(typeNode);
 
                 // Set the description element of the new node
-                XmlNode descNode22 = xCad.CreateElement("description");
-                descNode22.InnerText = "The AutoCAD trusted paths to set";
-                newElem22.AppendChild(descNode22);
+                XmlNode descNode = xCad.CreateElement("description");
+                descNode.InnerText = "The AutoCAD trusted paths to set";
+                newElem.AppendChild(descNode);
                 
                 // Set the value of the new node
-                XmlNode valueNode22 = xCad.CreateElement("value");
-                valueNode22.InnerText = AcadToolPalettesPathValue;
-                newElem22.AppendChild(valueNode22);
+                XmlNode valueNode = xCad.CreateElement("value");
+                valueNode.InnerText = AcadToolPalettesPathValue;
+                newElem.AppendChild(valueNode);
 
                 // Set the append/overwrite AutoCAD tool palattes path flag.
-                XmlNode appendNode2 = xCad.CreateElement("append");
+                XmlNode appendNode = xCad.CreateElement("append");
                 // This follows the same "True" and "False" convention as the support path append
                 // flag.
                 if (AcadToolPalettesPathAppend)
                 {
-                    appendNode2.InnerText = "True";
+                    appendNode.InnerText = "True";
                 }
                 else
                 {
-                    appendNode2.InnerText = "False"; 
+                    appendNode.InnerText = "False"; 
                 }
-                newElem22.AppendChild(appendNode2);
+                newElem.AppendChild(appendNode);
                 
                 // Append the new parameter to the root node
-                root.AppendChild(newElem22);
+                root.AppendChild(newElem);
             }
 
 			// C3dPressureNetworkCatalogDbFile
 			if (!string.IsNullOrEmpty(C3dPressureNetworkCatalogDbFile))
 			{
 				// Create a parameter node
-				XmlNode newElem24 = xCad.CreateElement("parameter");
+				XmlNode newElem = xCad.CreateElement("parameter");
 
 				// Set the name element of the new node
-				XmlNode nameNode24 = xCad.CreateElement("name");
+				XmlNode nameNode = xCad.CreateElement("name");
                 // When AcadProductVersion equals this exact string, the name child gets a
                 // different label. Comparison is ordinal string equality, so "25" or "25.00" take
                 // the else branch.
                 if ( AcadProductVersion == "25.0" )
                 {
-                    nameNode24.InnerText = "C3dPressureNetworkCatalogSqliteFile";
+                    nameNode.InnerText = "C3dPressureNetworkCatalogSqliteFile";
                 }
                 else
                 {
-                    nameNode24.InnerText = "C3dPressureNetworkCatalogDbFile";
+                    nameNode.InnerText = "C3dPressureNetworkCatalogDbFile";
                 }
-				newElem24.AppendChild(nameNode24);
+				newElem.AppendChild(nameNode);
 
                 // Any UnitOfMeasure other than exactly "English", including null, gets the Metric
                 // type. The reader maps both types to the same property.
                 if (UnitOfMeasure == "English")
                 {
 				    // Set the type of the new node
-				    XmlNode typeNode24 = xCad.CreateElement("type");
-				    typeNode24.InnerText = "Civil 3d Pressure Network Catalog File English";
-				    newElem24.AppendChild(typeNode24);
+				    XmlNode typeNode = xCad.CreateElement("type");
+				    typeNode.InnerText = "Civil 3d Pressure Network Catalog File English";
+				    newElem.AppendChild(typeNode);
                 }
                 else
                 {
 				    // Set the type of the new node
 				    XmlNode typeNode = xCad.CreateElement("type");
 				    typeNode.InnerText = "Civil 3d Pressure Network Catalog File Metric";
-				    newElem24.AppendChild(typeNode);
+				    newElem.AppendChild(typeNode);
                 }
 
 				// Set the description element of the new node
-				XmlNode descNode24 = xCad.CreateElement("description");
-				descNode24.InnerText = "The enterprise cui to set for AutoCAD";
-				newElem24.AppendChild(descNode24);
+				XmlNode descNode = xCad.CreateElement("description");
+				descNode.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem.AppendChild(descNode);
 
 				// Set the value of the new node
-				XmlNode valueNode24 = xCad.CreateElement("value");
-				valueNode24.InnerText = C3dPressureNetworkCatalogDbFile;
-				newElem24.AppendChild(valueNode24);
+				XmlNode valueNode = xCad.CreateElement("value");
+				valueNode.InnerText = C3dPressureNetworkCatalogDbFile;
+				newElem.AppendChild(valueNode);
 
 				// Append the new parameter to the root node
-				root.AppendChild(newElem24);
+				root.AppendChild(newElem);
 			}
             
 			// C3dPipeNetworkPipeCatalog
 			if (!string.IsNullOrEmpty(C3dPipeNetworkPipeCatalog))
 			{
 				// Create a parameter node
-				XmlNode newElem23 = xCad.CreateElement("parameter");
+				XmlNode newElem = xCad.CreateElement("parameter");
 
 				// Set the name element of the new node
-				XmlNode nameNode23 = xCad.CreateElement("name");
+				XmlNode nameNode = xCad.CreateElement("name");
                 // This uses the same exact-string version switch as the pressure catalog above,
                 // choosing which label the name child carries.
                 if ( AcadProductVersion == "25.0" )
                 {
-				    nameNode23.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
+				    nameNode.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
                 }
                 else
                 {
-				    nameNode23.InnerText = "C3dPipeNetworkPipeCatalog";
+				    nameNode.InnerText = "C3dPipeNetworkPipeCatalog";
                 }
-				newElem23.AppendChild(nameNode23);
+				newElem.AppendChild(nameNode);
 
                 if (UnitOfMeasure == "English")
                 {
 				    // Set the type of the new node
-				    XmlNode typeNode23 = xCad.CreateElement("type");
-				    typeNode23.InnerText = "Civil 3d Pipe Catalog File English";
-				    newElem23.AppendChild(typeNode23);
+				    XmlNode typeNode = xCad.CreateElement("type");
+				    typeNode.InnerText = "Civil 3d Pipe Catalog File English";
+				    newElem.AppendChild(typeNode);
                 }
                 else
                 {
 				    // Set the type of the new node
 				    XmlNode typeNode = xCad.CreateElement("type");
 				    typeNode.InnerText = "Civil 3d Pipe Catalog File Metric";
-				    newElem23.AppendChild(typeNode);
+				    newElem.AppendChild(typeNode);
                 }
 
 				// Set the description element of the new node
-				XmlNode descNode23 = xCad.CreateElement("description");
-				descNode23.InnerText = "The enterprise cui to set for AutoCAD";
-				newElem23.AppendChild(descNode23);
+				XmlNode descNode = xCad.CreateElement("description");
+				descNode.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem.AppendChild(descNode);
 
 				// Set the value of the new node
-				XmlNode valueNode23 = xCad.CreateElement("value");
-				valueNode23.InnerText = C3dPipeNetworkPipeCatalog;
-				newElem23.AppendChild(valueNode23);
+				XmlNode valueNode = xCad.CreateElement("value");
+				valueNode.InnerText = C3dPipeNetworkPipeCatalog;
+				newElem.AppendChild(valueNode);
 
 				// Append the new parameter to the root node
-				root.AppendChild(newElem23);
+				root.AppendChild(newElem);
 			}
           
 			// C3dPipeNetworkStructureCatalog
 			if (!string.IsNullOrEmpty(C3dPipeNetworkStructureCatalog))
 			{
 				// Create a parameter node
-				XmlNode newElem26 = xCad.CreateElement("parameter");
+				XmlNode newElem = xCad.CreateElement("parameter");
 
 				// Set the name element of the new node
-				XmlNode nameNode26 = xCad.CreateElement("name");
-				nameNode26.InnerText = "C3dPipeNetworkStructureCatalog";
-				newElem26.AppendChild(nameNode26);
+				XmlNode nameNode = xCad.CreateElement("name");
+				nameNode.InnerText = "C3dPipeNetworkStructureCatalog";
+				newElem.AppendChild(nameNode);
 
 				// Set the type of the new node
-				XmlNode typeNode26 = xCad.CreateElement("type");
-				typeNode26.InnerText = "C3dPipeNetworkStructureCatalog";
-				newElem26.AppendChild(typeNode26);
+				XmlNode typeNode = xCad.CreateElement("type");
+				typeNode.InnerText = "C3dPipeNetworkStructureCatalog";
+				newElem.AppendChild(typeNode);
 
 				// Set the description element of the new node
-				XmlNode descNode26 = xCad.CreateElement("description");
-				descNode26.InnerText = "The Civil 3d structure catalog to set";
-				newElem26.AppendChild(descNode26);
+				XmlNode descNode = xCad.CreateElement("description");
+				descNode.InnerText = "The Civil 3d structure catalog to set";
+				newElem.AppendChild(descNode);
 
 				// Set the value of the new node
-				XmlNode valueNode26 = xCad.CreateElement("value");
-				valueNode26.InnerText = C3dPipeNetworkStructureCatalog;
-				newElem26.AppendChild(valueNode26);
+				XmlNode valueNode = xCad.CreateElement("value");
+				valueNode.InnerText = C3dPipeNetworkStructureCatalog;
+				newElem.AppendChild(valueNode);
 
 				// Append the new parameter to the root node
-				root.AppendChild(newElem26);
+				root.AppendChild(newElem);
 			}
 
 			// C3dPipeNetworkSharedContentPath
 			if (!string.IsNullOrEmpty(C3dPipeNetworkSharedContentPath))
 			{
 				// Create a parameter node
-				XmlNode newElem25 = xCad.CreateElement("parameter");
+				XmlNode newElem = xCad.CreateElement("parameter");
 
 				// Set the name element of the new node
-				XmlNode nameNode25 = xCad.CreateElement("name");
+				XmlNode nameNode = xCad.CreateElement("name");
                 // The name child uses the same version switch as the pipe catalog. The reader
                 // tells this entry apart from the pipe catalog only by its type child.
                 if ( AcadProductVersion == "25.0" )
                 {
-				    nameNode25.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
+				    nameNode.InnerText = "C3dPipeNetworkPipeCatalogXmlFile";
                 }
                 else
                 {
-				    nameNode25.InnerText = "C3dPipeNetworkPipeCatalog";
+				    nameNode.InnerText = "C3dPipeNetworkPipeCatalog";
                 }
-				newElem25.AppendChild(nameNode25);
+				newElem.AppendChild(nameNode);
                 
 				// Set the type of the new node
 				XmlNode typeNode = xCad.CreateElement("type");
 				typeNode.InnerText = "Civil 3d Content File Shared";
-				newElem25.AppendChild(typeNode);
+				newElem.AppendChild(typeNode);
 
 				// Set the description element of the new node
-				XmlNode descNode25 = xCad.CreateElement("description");
-				descNode25.InnerText = "The enterprise cui to set for AutoCAD";
-				newElem25.AppendChild(descNode25);
+				XmlNode descNode = xCad.CreateElement("description");
+				descNode.InnerText = "The enterprise cui to set for AutoCAD";
+				newElem.AppendChild(descNode);
                 
 				// Set the value of the new node
-				XmlNode valueNode25 = xCad.CreateElement("value");
-				valueNode25.InnerText = C3dPipeNetworkSharedContentPath;
-				newElem25.AppendChild(valueNode25);
+				XmlNode valueNode = xCad.CreateElement("value");
+				valueNode.InnerText = C3dPipeNetworkSharedContentPath;
+				newElem.AppendChild(valueNode);
 
 				// Append the new parameter to the root node
-				root.AppendChild(newElem25);
+				root.AppendChild(newElem);
 			}
 
             // AdditionalContent
@@ -1111,15 +1111,15 @@ namespace Harmony.DesignApps
             {
                 // The extra startup text goes into a separate element, outside the parameter list,
                 // so the parameter loop in the reader never sees it.
-                XmlNode newElem6 = xCad.CreateElement("lispOutputFile");
+                XmlNode newElem = xCad.CreateElement("lispOutputFile");
                 
-                XmlNode contentNode6 = xCad.CreateElement("lispLine");
+                XmlNode contentNode = xCad.CreateElement("lispLine");
                 // InnerText escapes markup characters, so parentheses, quotes and angle brackets
                 // in the startup text survive the round trip unchanged.
-                contentNode6.InnerText = AdditionalContent;
-                newElem6.AppendChild(contentNode6);
+                contentNode.InnerText = AdditionalContent;
+                newElem.AppendChild(contentNode);
                 
-                root.AppendChild(newElem6);
+                root.AppendChild(newElem);
             }
 
             // Encrypt the file
