@@ -13,7 +13,7 @@ namespace Harmony.DesignApps
         /// <summary>
         /// This is the instructions file path, used by both the writer and the reader.
         /// </summary>
-        private string _ofilename;
+        private string _instructionFile;
 
         private string _AcadFile;
 	    private string _Platform;
@@ -69,7 +69,7 @@ namespace Harmony.DesignApps
             // The path is used both for writing and for reading, and it is not checked here. The
             // write method creates only the shared instructions folder, so the path is expected to
             // point inside it.
-            _ofilename = filename;
+            _instructionFile = filename;
 			// The platform is written as a root attribute on every save. The reader never reads it
 			// back, so after a read it keeps this default.
 			this.Platform = "Design Web";
@@ -340,9 +340,9 @@ namespace Harmony.DesignApps
         {
             // Deleting first means a failed write leaves no file rather than a stale one from an
             // earlier run.
-            if (File.Exists(_ofilename)) 
+            if (File.Exists(_instructionFile)) 
             { 
-                File.Delete(_ofilename); 
+                File.Delete(_instructionFile); 
             }
 
             // Save fails if the target folder does not exist. This creates the shared instructions
@@ -355,14 +355,14 @@ namespace Harmony.DesignApps
             xOutDoc.AppendChild(xRootNode);
 
             // Save the document to a file and auto-indent the output.
-            xOutDoc.Save(_ofilename);
+            xOutDoc.Save(_instructionFile);
 
             // Read the document in includign whitespace nodes
             XmlDocument xCad = new XmlDocument();
             // Whitespace must be set before Load, otherwise whitespace-only text nodes are dropped
             // while the file is parsed.
             xCad.PreserveWhitespace = true;  
-            xCad.Load(_ofilename);
+            xCad.Load(_instructionFile);
 
             // Obtain the root node of the XmlDocument
             XmlNode root = xCad.SelectSingleNode("input");
@@ -1127,7 +1127,7 @@ namespace Harmony.DesignApps
 
             // This overwrites the plain file saved earlier with the encrypted document, at the
             // same path that ReadAcadComposerFile loads.
-            xCad.Save(_ofilename);
+            xCad.Save(_instructionFile);
         }
         
         /// <summary>
@@ -1140,7 +1140,7 @@ namespace Harmony.DesignApps
             XmlDocument xCad = new XmlDocument();
             // Loading throws if the file is missing or is not well-formed XML. Nothing here
             // catches that, so the caller sees the exception.
-            xCad.Load(_ofilename);
+            xCad.Load(_instructionFile);
 
             // Decryption has to run before any attribute or element is read, because the encrypted
             // content is not readable XML until this call returns.
