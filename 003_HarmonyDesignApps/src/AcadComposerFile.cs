@@ -1172,7 +1172,7 @@ namespace Harmony.DesignApps
 
             // GetElementsByTagName searches the whole document, not only direct children of the
             // root. A parameter that appears twice with the same type lets the later one win.
-            foreach (System.Xml.XmlNode node in xCad.GetElementsByTagName("parameter") )
+            foreach (XmlNode node in xCad.GetElementsByTagName("parameter") )
             {
                 // The type child picks the property to fill, not the name child. Several
                 // parameters share a name such as "command", "variable" or "registry", so only the
@@ -1324,7 +1324,7 @@ namespace Harmony.DesignApps
             // If the file holds more than one lispOutputFile, the last one wins. Only the first
             // lispLine inside each is read. With no such element, AdditionalContent keeps whatever
             // value it had before the call.
-            foreach (System.Xml.XmlNode node in xCad.GetElementsByTagName("lispOutputFile") )
+            foreach (XmlNode node in xCad.GetElementsByTagName("lispOutputFile") )
             {
                 AdditionalContent = node["lispLine"].InnerText;
             }
