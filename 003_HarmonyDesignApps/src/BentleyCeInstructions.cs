@@ -262,511 +262,503 @@ namespace Harmony.DesignApps
             //USTN_CONFIGURATION
             if (!string.IsNullOrEmpty(UstnConfigurationValue))
             {
-                XmlNode setting1 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZC = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZC.InnerText = GlobalVariables.UstnConfiguration;
-                setting1.AppendChild(sUstnZC);
-                XmlElement sUstnZV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZV.InnerText = UstnConfigurationValue;
-                setting1.AppendChild(sUstnZV);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnConfiguration;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnConfigurationValue;
+                setting.AppendChild(valueElement);
                 // Every setting except the user configuration gets an Islocked child.
                 // ReadOrdComposerFile reads that child without a null check, so any setting that
                 // carries a lock must keep it.
-                XmlElement sUstnZL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnConfigurationLock)
                 {
-                    sUstnZL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting1.AppendChild(sUstnZL);
-                rootElement.AppendChild(setting1);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_ORGANIZATION
             if (!string.IsNullOrEmpty(UstnOrganizationValue))
             {
-                XmlNode setting2 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZN.InnerText = GlobalVariables.UstnOrganization;
-                setting2.AppendChild(sUstnZN);
-                XmlElement sUstnZQ = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZQ.InnerText = UstnOrganizationValue;
-                setting2.AppendChild(sUstnZQ);
-                XmlElement sUstnZT = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnOrganization;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnOrganizationValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnOrganizationLock)
                 {
-                    sUstnZT.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZT.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting2.AppendChild(sUstnZT);
-                rootElement.AppendChild(setting2);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //CIVIL_ORGANIZATION_ROOT
             if (!string.IsNullOrEmpty(CivilOrganizationRootValue))
             {
-                XmlNode setting3 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sCivMUstnZN = ordFile.CreateElement(GlobalVariables.Name);
-                sCivMUstnZN.InnerText = GlobalVariables.CivilOrganizationRoot;
-                setting3.AppendChild(sCivMUstnZN);
-                XmlElement sCivMUstnZQ = ordFile.CreateElement(GlobalVariables.Value);
-                sCivMUstnZQ.InnerText = CivilOrganizationRootValue;
-                setting3.AppendChild(sCivMUstnZQ);
-                XmlElement sCivMUstnZT = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.CivilOrganizationRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = CivilOrganizationRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (CivilOrganizationRootLock)
                 {
-                    sCivMUstnZT.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sCivMUstnZT.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting3.AppendChild(sCivMUstnZT);
-                rootElement.AppendChild(setting3);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESROOT
             if (!string.IsNullOrEmpty(UstnWorkspacesRootValue))
             {
-                XmlNode setting4 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZD = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZD.InnerText = GlobalVariables.UstnWorkspacesRoot;
-                setting4.AppendChild(sUstnZD);
-                XmlElement sUstnZH = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZH.InnerText = UstnWorkspacesRootValue;
-                setting4.AppendChild(sUstnZH);
-                XmlElement sUstnZK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspacesRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspacesRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspacesRootLock)
                 {
-                    sUstnZK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting4.AppendChild(sUstnZK);
-                rootElement.AppendChild(setting4);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACENAME
             if (!string.IsNullOrEmpty(UstnWorkspaceNameValue))
             {
-                XmlNode setting5 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJ = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJ.InnerText = GlobalVariables.UstnWorkspaceName;
-                setting5.AppendChild(sUstnZJ);
-                XmlElement sUstnZSP = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSP.InnerText = UstnWorkspaceNameValue;
-                setting5.AppendChild(sUstnZSP);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceName;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceNameValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceNameLock)
                 {
-                    sUstnZSL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting5.AppendChild(sUstnZSL);
-                rootElement.AppendChild(setting5);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACEROOT
             if (!string.IsNullOrEmpty(UstnWorkspaceRootValue))
             {
-                XmlNode setting6 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZP = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZP.InnerText = GlobalVariables.UstnWorkspaceRoot;
-                setting6.AppendChild(sUstnZP);
-                XmlElement sUstnZR = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZR.InnerText = UstnWorkspaceRootValue;
-                setting6.AppendChild(sUstnZR);
-                XmlElement sUstnZS = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceRootLock)
                 {
-                    sUstnZS.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZS.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting6.AppendChild(sUstnZS);
-                rootElement.AppendChild(setting6);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESTANDARDS
             if (!string.IsNullOrEmpty(UstnWorkspaceStandardsValue))
             {
-                XmlNode setting7 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSE = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSE.InnerText = GlobalVariables.UstnWorkspaceStandards;
-                setting7.AppendChild(sUstnZSE);
-                XmlElement sUstnZS2 = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2.InnerText = UstnWorkspaceStandardsValue;
-                setting7.AppendChild(sUstnZS2);
-                XmlElement sUstnZST = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceStandards;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceStandardsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceStandardsLock)
                 {
-                    sUstnZST.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZST.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting7.AppendChild(sUstnZST);
-                rootElement.AppendChild(setting7);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESLIST
             if (!string.IsNullOrEmpty(UstnWorkspacesListValue))
             {
-                XmlNode setting8 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZDV = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZDV.InnerText = GlobalVariables.UstnWorkspacesList;
-                setting8.AppendChild(sUstnZDV);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSL.InnerText = UstnWorkspacesListValue;
-                setting8.AppendChild(sUstnZSL);
-                XmlElement sUstnZDD = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspacesList;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspacesListValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspacesListLock)
                 {
-                    sUstnZDD.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDD.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting8.AppendChild(sUstnZDD);
-                rootElement.AppendChild(setting8);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSROOT_PW
             if (!string.IsNullOrEmpty(UstnWorksetsRootPwValue))
             {
-                XmlNode setting9 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSR = ordFile.CreateElement(GlobalVariables.Name);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
                 // The Pw and NoPw forms of a setting share the same name text. Only the Epyt
                 // attribute on the name element, TrueOrd or FalseOrd, tells them apart when the
                 // file is read, so the attribute must stay on both forms.
-                sUstnZSR.InnerText = GlobalVariables.UstnWorksetsRoot;
-                setting9.AppendChild(sUstnZSR);
-                XmlElement sUstnZSRE = sUstnZSR as XmlElement;
-                sUstnZSRE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSO.InnerText = UstnWorksetsRootPwValue;
-                setting9.AppendChild(sUstnZSO);
-                XmlElement sUstnZSC = ordFile.CreateElement(GlobalVariables.Islocked);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsRoot;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsRootPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsRootPwLock)
                 {
-                    sUstnZSC.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSC.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting9.AppendChild(sUstnZSC);
-                rootElement.AppendChild(setting9);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSROOT_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetsRootNoPwValue))
             {
-                XmlNode setting10 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRN.InnerText = GlobalVariables.UstnWorksetsRoot;
-                setting10.AppendChild(sUstnZSRN);
-                XmlElement sUstnZSRNE = sUstnZSRN as XmlElement;
-                sUstnZSRNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSON = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSON.InnerText = UstnWorksetsRootNoPwValue;
-                setting10.AppendChild(sUstnZSON);
-                XmlElement sUstnZSCN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsRoot;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsRootNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsRootNoPwLock)
                 {
-                    sUstnZSCN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSCN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting10.AppendChild(sUstnZSCN);
-                rootElement.AppendChild(setting10);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETNAME_PW
             if (!string.IsNullOrEmpty(UstnWorksetNamePwValue))
             {
-                XmlNode setting11 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJS = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJS.InnerText = GlobalVariables.UstnWorksetName;
-                setting11.AppendChild(sUstnZJS);
-                XmlElement sUstnZJSE = sUstnZJS as XmlElement;
-                sUstnZJSE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSWN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSWN.InnerText = UstnWorksetNamePwValue;
-                setting11.AppendChild(sUstnZSWN);
-                XmlElement sUstnZDWN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetName;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetNamePwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetNamePwLock)
                 {
-                    sUstnZDWN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDWN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting11.AppendChild(sUstnZDWN);
-                rootElement.AppendChild(setting11);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETNAME_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetNameNoPwValue))
             {
-                XmlNode setting12 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJSN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJSN.InnerText = GlobalVariables.UstnWorksetName;
-                setting12.AppendChild(sUstnZJSN);
-                XmlElement sUstnZJSNE = sUstnZJSN as XmlElement;
-                sUstnZJSNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSWNN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSWNN.InnerText = UstnWorksetNameNoPwValue;
-                setting12.AppendChild(sUstnZSWNN);
-                XmlElement sUstnZDWNN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetName;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetNameNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetNameNoPwLock)
                 {
-                    sUstnZDWNN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDWNN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting12.AppendChild(sUstnZDWNN);
-                rootElement.AppendChild(setting12);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETROOT_ORIG - always PW
             if (!string.IsNullOrEmpty(UstnWorksetRootValue))
             {
                 // Pw form of the original workset root. The name is the same as the NoPw block
                 // below; the Epyt attribute is TrueOrd here.
-                XmlNode setting13 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRO = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRO.InnerText = GlobalVariables.UstnWorksetRootOrig;
-                setting13.AppendChild(sUstnZSRO);
-                XmlElement sUstnZSROE = sUstnZSRO as XmlElement;
-                sUstnZSROE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSCO = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSCO.InnerText = UstnWorksetRootValue;
-                setting13.AppendChild(sUstnZSCO);
-                XmlElement sUstnZCOL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetRootOrig;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetRootLock)
                 {
-                    sUstnZCOL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZCOL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting13.AppendChild(sUstnZCOL);
-                rootElement.AppendChild(setting13);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETROOT_ORIG - always NO PW
             if (!string.IsNullOrEmpty(UstnWorksetRootNoPwValue))
             {
-                XmlNode setting14 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRON = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRON.InnerText = GlobalVariables.UstnWorksetRootOrig;
-                setting14.AppendChild(sUstnZSRON);
-                XmlElement sUstnZSRONE = sUstnZSRON as XmlElement;
-                sUstnZSRONE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSCON = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSCON.InnerText = UstnWorksetRootNoPwValue;
-                setting14.AppendChild(sUstnZSCON);
-                XmlElement sUstnZCOLN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetRootOrig;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetRootNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetRootNoPwLock)
                 {
-                    sUstnZCOLN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZCOLN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting14.AppendChild(sUstnZCOLN);
-                rootElement.AppendChild(setting14);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSTANDARDS_PW
             if (!string.IsNullOrEmpty(UstnWorksetStandardsValue))
             {
-                XmlNode setting15 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSES = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSES.InnerText = GlobalVariables.UstnWorksetsStandards;
-                setting15.AppendChild(sUstnZSES);
-                XmlElement sUstnZSESE = sUstnZSES as XmlElement;
-                sUstnZSESE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
-                XmlElement sUstnZS2N = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2N.InnerText = UstnWorksetStandardsValue;
-                setting15.AppendChild(sUstnZS2N);
-                XmlElement sUstnZSTN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsStandards;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetStandardsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetStandardsLock)
                 {
-                    sUstnZSTN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSTN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting15.AppendChild(sUstnZSTN);
-                rootElement.AppendChild(setting15);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSTANDARDS_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetStandardsNoPwValue))
             {
-                XmlNode setting16 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSESN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSESN.InnerText = GlobalVariables.UstnWorksetsStandards;
-                setting16.AppendChild(sUstnZSESN);
-                XmlElement sUstnZSESNE = sUstnZSESN as XmlElement;
-                sUstnZSESNE.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
-                XmlElement sUstnZS2NN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2NN.InnerText = UstnWorksetStandardsNoPwValue;
-                setting16.AppendChild(sUstnZS2NN);
-                XmlElement sUstnZSTNN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsStandards;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.Epyt, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetStandardsNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetStandardsNoPwLock)
                 {
-                    sUstnZSTNN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSTNN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting16.AppendChild(sUstnZSTNN);
-                rootElement.AppendChild(setting16);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSLIST
             if (!string.IsNullOrEmpty(UstnWorksetsListValue))
             {
-                XmlNode setting17 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSL.InnerText = GlobalVariables.UstnWorksetsList;
-                setting17.AppendChild(sUstnZSL);
-                XmlElement sUstnZSLV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSLV.InnerText = UstnWorksetsListValue;
-                setting17.AppendChild(sUstnZSLV);
-                XmlElement sUstnZSLLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsList;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsListValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsListLock)
                 {
-                    sUstnZSLLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSLLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting17.AppendChild(sUstnZSLLOCK);
-                rootElement.AppendChild(setting17);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETDGNs
             if (!string.IsNullOrEmpty(UstnWorksetDgnsValue))
             {
-                XmlNode setting18 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSD = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSD.InnerText = GlobalVariables.UstnWorksetDgns;
-                setting18.AppendChild(sUstnZSD);
-                XmlElement sUstnZSDV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDV.InnerText = UstnWorksetDgnsValue;
-                setting18.AppendChild(sUstnZSDV);
-                XmlElement sUstnZSDLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetDgns;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetDgnsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetDgnsLock)
                 {
-                    sUstnZSDLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting18.AppendChild(sUstnZSDLOCK);
-                rootElement.AppendChild(setting18);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETOUT
             if (!string.IsNullOrEmpty(UstnWorksetOutValue))
             {
-                XmlNode setting19 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSO.InnerText = GlobalVariables.UstnWorkesetOut;
-                setting19.AppendChild(sUstnZSO);
-                XmlElement sUstnZSOV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSOV.InnerText = UstnWorksetOutValue;
-                setting19.AppendChild(sUstnZSOV);
-                XmlElement sUstnZSOLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkesetOut;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetOutValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetOutLock)
                 {
-                    sUstnZSOLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSOLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting19.AppendChild(sUstnZSOLOCK);
-                rootElement.AppendChild(setting19);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSDGNWSROOT
             if (!string.IsNullOrEmpty(UstnWorksetsDgnWsRootValue))
             {
-                XmlNode setting20 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSDWSR = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSDWSR.InnerText = GlobalVariables.UstnWorksetsDgnsWsRoot;
-                setting20.AppendChild(sUstnZSDWSR);
-                XmlElement sUstnZSDWSRV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDWSRV.InnerText = UstnWorksetsDgnWsRootValue;
-                setting20.AppendChild(sUstnZSDWSRV);
-                XmlElement sUstnZSDWSRLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsDgnsWsRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsDgnWsRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsDgnWsRootLock)
                 {
-                    sUstnZSDWSRLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDWSRLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting20.AppendChild(sUstnZSDWSRLOCK);
-                rootElement.AppendChild(setting20);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSDGNWS
             if (!string.IsNullOrEmpty(UstnWorksetDgnWsValue))
             {
-                XmlNode setting21 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSDWS = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSDWS.InnerText = GlobalVariables.UstnWorksetsDgnWs;
-                setting21.AppendChild(sUstnZSDWS);
-                XmlElement sUstnZSDWSV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDWSV.InnerText = UstnWorksetDgnWsValue;
-                setting21.AppendChild(sUstnZSDWSV);
-                XmlElement sUstnZSDWSLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsDgnWs;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetDgnWsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetDgnWsLock)
                 {
-                    sUstnZSDWSLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDWSLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting21.AppendChild(sUstnZSDWSLOCK);
-                rootElement.AppendChild(setting21);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             // The user configuration has no Islocked element, and the reader does not look for
             // one.
             if (!string.IsNullOrEmpty(UstnUserConfigurationValue))
             {
-                XmlNode setting22 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSU = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSU.InnerText = GlobalVariables.UstnUserConfiguration;
-                setting22.AppendChild(sUstnZSU);
-                XmlElement sUstnZSUV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSUV.InnerText = UstnUserConfigurationValue;
-                setting22.AppendChild(sUstnZSUV);
-                rootElement.AppendChild(setting22);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnUserConfiguration;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnUserConfigurationValue;
+                setting.AppendChild(valueElement);
+                rootElement.AppendChild(setting);
             }
             // Additional content and the configuration file location are stored as their own
             // elements, not as settings, so the switch in ReadOrdComposerFile never sees them.
             if (!string.IsNullOrEmpty(AdditionalContent))
             {
-                XmlNode additionalSettings1 = ordFile.CreateElement(GlobalVariables.AdditionalSettings);
+                XmlNode additionalSettings = ordFile.CreateElement(GlobalVariables.AdditionalSettings);
                 XmlElement additionalValues = ordFile.CreateElement(GlobalVariables.Value);
                 additionalValues.InnerText = AdditionalContent;
-                additionalSettings1.AppendChild(additionalValues);
-                rootElement.AppendChild(additionalSettings1);
+                additionalSettings.AppendChild(additionalValues);
+                rootElement.AppendChild(additionalSettings);
             }
             if (!string.IsNullOrEmpty(ProjectWiseCfgLocation))
             {
