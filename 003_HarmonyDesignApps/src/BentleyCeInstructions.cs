@@ -903,16 +903,16 @@ namespace Harmony.DesignApps
             SetDgnAppSettings(rootXNode);
             // Settings are matched on the text of their Name child. Names not listed in the switch
             // are ignored. If a name occurs more than once, the last one in the document wins.
-            foreach (XmlNode node1 in doc.GetElementsByTagName(GlobalVariables.Setting))
+            foreach (XmlNode settingNode in doc.GetElementsByTagName(GlobalVariables.Setting))
             {
-                setting = node1[GlobalVariables.Name].InnerText;
+                setting = settingNode[GlobalVariables.Name].InnerText;
                 switch (setting)
                 {
                     case GlobalVariables.UstnConfiguration:
-                        UstnConfigurationValue = node1[GlobalVariables.Value].InnerText;
+                        UstnConfigurationValue = settingNode[GlobalVariables.Value].InnerText;
                         // Any Islocked text other than TrueOrd, including an empty one, reads as
                         // unlocked.
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnConfigurationLock = true;
                         }
@@ -922,8 +922,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnOrganization:
-                        UstnOrganizationValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnOrganizationValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnOrganizationLock = true;
                         }
@@ -933,8 +933,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.CivilOrganizationRoot:
-                        CivilOrganizationRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        CivilOrganizationRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             CivilOrganizationRootLock = true;
                         }
@@ -944,8 +944,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspacesRoot:
-                        UstnWorkspacesRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspacesRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspacesRootLock = true;
                         }
@@ -955,8 +955,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceName:
-                        UstnWorkspaceNameValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceNameValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceNameLock = true;
                         }
@@ -966,8 +966,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceRoot:
-                        UstnWorkspaceRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceRootLock = true;
                         }
@@ -977,8 +977,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceStandards:
-                        UstnWorkspaceStandardsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceStandardsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceStandardsLock = true;
                         }
@@ -988,8 +988,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspacesList:
-                        UstnWorkspacesListValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspacesListValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspacesListLock = true;
                         }
@@ -1001,20 +1001,20 @@ namespace Harmony.DesignApps
                     // A workset root with no Epyt attribute is treated as the Pw form. Only an
                     // explicit FalseOrd sends the value to the NoPw properties.
                     case GlobalVariables.UstnWorksetsRoot:
-                        XmlElement instanceXnode1 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance = string.Empty;
-                        if (instanceXnode1 != null && instanceXnode1.HasAttribute(GlobalVariables.Epyt))
+                        XmlElement worksetsRootKey = settingNode[GlobalVariables.Name];
+                        string worksetsRootForm = string.Empty;
+                        if (worksetsRootKey != null && worksetsRootKey.HasAttribute(GlobalVariables.Epyt))
                         {
-                            instance = instanceXnode1.GetAttribute(GlobalVariables.Epyt);
+                            worksetsRootForm = worksetsRootKey.GetAttribute(GlobalVariables.Epyt);
                         }
                         else
                         {
-                            instance = GlobalVariables.TrueOrd;
+                            worksetsRootForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance == GlobalVariables.FalseOrd)
+                        if (worksetsRootForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetsRootNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetsRootNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetsRootNoPwLock = true;
                             }
@@ -1026,8 +1026,8 @@ namespace Harmony.DesignApps
                             // with the next setting.
                             break;
                         }
-                        UstnWorksetsRootPwValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsRootPwValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsRootPwLock = true;
                         }
@@ -1038,20 +1038,20 @@ namespace Harmony.DesignApps
                         break;
                     // Same Pw/NoPw split as the workset root: a missing attribute means Pw.
                     case GlobalVariables.UstnWorksetName:
-                        XmlElement instanceXnode2 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance2 = string.Empty;
-                        if (instanceXnode2 != null && instanceXnode2.HasAttribute(GlobalVariables.Epyt))
+                        XmlElement worksetNameKey = settingNode[GlobalVariables.Name];
+                        string worksetNameForm = string.Empty;
+                        if (worksetNameKey != null && worksetNameKey.HasAttribute(GlobalVariables.Epyt))
                         {
-                            instance2 = instanceXnode2.GetAttribute(GlobalVariables.Epyt);
+                            worksetNameForm = worksetNameKey.GetAttribute(GlobalVariables.Epyt);
                         }
                         else
                         {
-                            instance2 = GlobalVariables.TrueOrd;
+                            worksetNameForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance2 == GlobalVariables.FalseOrd)
+                        if (worksetNameForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetNameNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetNameNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetNameNoPwLock = true;
                             }
@@ -1061,8 +1061,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetNamePwValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetNamePwValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetNamePwLock = true;
                         }
@@ -1074,20 +1074,20 @@ namespace Harmony.DesignApps
                     // Same Pw/NoPw split for the original workset root, which is written twice
                     // under one name.
                     case GlobalVariables.UstnWorksetRootOrig:
-                        XmlElement instanceXnode3 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance3 = string.Empty;
-                        if (instanceXnode3 != null && instanceXnode3.HasAttribute(GlobalVariables.Epyt))
+                        XmlElement worksetRootKey = settingNode[GlobalVariables.Name];
+                        string worksetRootForm = string.Empty;
+                        if (worksetRootKey != null && worksetRootKey.HasAttribute(GlobalVariables.Epyt))
                         {
-                            instance3 = instanceXnode3.GetAttribute(GlobalVariables.Epyt);
+                            worksetRootForm = worksetRootKey.GetAttribute(GlobalVariables.Epyt);
                         }
                         else
                         {
-                            instance3 = GlobalVariables.TrueOrd;
+                            worksetRootForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance3 == GlobalVariables.FalseOrd)
+                        if (worksetRootForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetRootNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetRootNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetRootNoPwLock = true;
                             }
@@ -1097,8 +1097,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetRootLock = true;
                         }
@@ -1109,20 +1109,20 @@ namespace Harmony.DesignApps
                         break;
                     // Same Pw/NoPw split for workset standards.
                     case GlobalVariables.UstnWorksetsStandards:
-                        XmlElement instanceXnode4 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance4 = string.Empty;
-                        if (instanceXnode4 != null && instanceXnode4.HasAttribute(GlobalVariables.Epyt))
+                        XmlElement worksetStandardsKey = settingNode[GlobalVariables.Name];
+                        string worksetStandardsForm = string.Empty;
+                        if (worksetStandardsKey != null && worksetStandardsKey.HasAttribute(GlobalVariables.Epyt))
                         {
-                            instance4 = instanceXnode4.GetAttribute(GlobalVariables.Epyt);
+                            worksetStandardsForm = worksetStandardsKey.GetAttribute(GlobalVariables.Epyt);
                         }
                         else
                         {
-                            instance4 = GlobalVariables.TrueOrd;
+                            worksetStandardsForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance4 == GlobalVariables.FalseOrd)
+                        if (worksetStandardsForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetStandardsNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetStandardsNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetStandardsNoPwLock = true;
                             }
@@ -1132,8 +1132,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetStandardsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetStandardsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetStandardsLock = true;
                         }
@@ -1143,8 +1143,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsList:
-                        UstnWorksetsListValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsListValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsListLock = true;
                         }
@@ -1154,8 +1154,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetDgns:
-                        UstnWorksetDgnsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetDgnsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetDgnsLock = true;
                         }
@@ -1165,8 +1165,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkesetOut:
-                        UstnWorksetOutValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetOutValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetOutLock = true;
                         }
@@ -1176,8 +1176,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsDgnsWsRoot:
-                        UstnWorksetsDgnWsRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsDgnWsRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsDgnWsRootLock = true;
                         }
@@ -1187,8 +1187,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsDgnWs:
-                        UstnWorksetDgnWsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetDgnWsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetDgnWsLock = true;
                         }
@@ -1198,22 +1198,22 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnUserConfiguration:
-                        UstnUserConfigurationValue = node1[GlobalVariables.Value].InnerText;
+                        UstnUserConfigurationValue = settingNode[GlobalVariables.Value].InnerText;
                         break;
                     default:
                         break;
                 }
             }
             // Only the last additional-settings element is kept if several are present.
-            foreach (XmlNode node2 in doc.GetElementsByTagName(GlobalVariables.AdditionalSettings))
+            foreach (XmlNode additionalSettings in doc.GetElementsByTagName(GlobalVariables.AdditionalSettings))
             {
-                AdditionalContent = node2[GlobalVariables.Value].InnerText;
+                AdditionalContent = additionalSettings[GlobalVariables.Value].InnerText;
             }
             // Only the last location element is kept if several are present. When the file has
             // none, ProjectWiseCfgLocation keeps its earlier value.
-            foreach (XmlNode node3 in doc.GetElementsByTagName(GlobalVariables.PwCfgLoc))
+            foreach (XmlNode projectWiseCfgLoc in doc.GetElementsByTagName(GlobalVariables.PwCfgLoc))
             {
-                ProjectWiseCfgLocation = node3[GlobalVariables.Value].InnerText;
+                ProjectWiseCfgLocation = projectWiseCfgLoc[GlobalVariables.Value].InnerText;
             }
         }
 
