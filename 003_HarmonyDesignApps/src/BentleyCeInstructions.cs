@@ -1225,7 +1225,7 @@ namespace Harmony.DesignApps
         /// Copies every value read from the instruction file into one application's desktop
         /// configuration object.
         /// </summary>
-        void GetConfigFileSettings(BentleyCeDesktopCfgFile cfg1)
+        void GetConfigFileSettings(BentleyCeDesktopCfgFile desktopCfg)
         {
             try
             {
@@ -1234,57 +1234,57 @@ namespace Harmony.DesignApps
                 // its own value. Any exception from this copy is discarded.
                 if (!string.IsNullOrEmpty(HarmonyStandardId))
                 {
-                    cfg1.HarmonyStandardId = HarmonyStandardId;
+                    desktopCfg.HarmonyStandardId = HarmonyStandardId;
                 }
             }
             catch { }
-            cfg1.HarmonyInstructionName = HarmonyInstructionName;
-            cfg1.UstnConfigurationValue = UstnConfigurationValue;
-            cfg1.UstnConfigurationLock = UstnConfigurationLock;
-            cfg1.UstnOrganizationValue = UstnOrganizationValue;
-            cfg1.UstnOrganizationLock = UstnOrganizationLock;
-            cfg1.CivilOrganizationRootValue = CivilOrganizationRootValue;
-            cfg1.CivilOrganizationRootLock = CivilOrganizationRootLock;
-            cfg1.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
-            cfg1.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
-            cfg1.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
-            cfg1.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
-            cfg1.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
-            cfg1.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
-            cfg1.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
-            cfg1.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
-            cfg1.UstnWorkspacesListValue = UstnWorkspacesListValue;
-            cfg1.UstnWorkspacesListLock = UstnWorkspacesListLock;
-            cfg1.UstnUserConfigurationValue = UstnUserConfigurationValue;
-            cfg1.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
-            cfg1.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
-            cfg1.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
+            desktopCfg.HarmonyInstructionName = HarmonyInstructionName;
+            desktopCfg.UstnConfigurationValue = UstnConfigurationValue;
+            desktopCfg.UstnConfigurationLock = UstnConfigurationLock;
+            desktopCfg.UstnOrganizationValue = UstnOrganizationValue;
+            desktopCfg.UstnOrganizationLock = UstnOrganizationLock;
+            desktopCfg.CivilOrganizationRootValue = CivilOrganizationRootValue;
+            desktopCfg.CivilOrganizationRootLock = CivilOrganizationRootLock;
+            desktopCfg.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
+            desktopCfg.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
+            desktopCfg.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
+            desktopCfg.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
+            desktopCfg.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
+            desktopCfg.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
+            desktopCfg.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
+            desktopCfg.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
+            desktopCfg.UstnWorkspacesListValue = UstnWorkspacesListValue;
+            desktopCfg.UstnWorkspacesListLock = UstnWorkspacesListLock;
+            desktopCfg.UstnUserConfigurationValue = UstnUserConfigurationValue;
+            desktopCfg.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
+            desktopCfg.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
+            desktopCfg.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
             // The NoPw override is also never read from the file; only the caller supplies it.
-            cfg1.UstnWorksetsRootNoPwValueOverride = UstnWorksetsRootNoPwValueOverride;
-            cfg1.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
-            cfg1.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
-            cfg1.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
-            cfg1.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
-            cfg1.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
-            cfg1.UstnWorksetRootValue = UstnWorksetRootValue;
-            cfg1.UstnWorksetRootLock = UstnWorksetRootLock;
-            cfg1.UstnWorksetRootNoPwValue = UstnWorksetRootNoPwValue;
-            cfg1.UstnWorksetRootNoPwLock = UstnWorksetRootNoPwLock;
-            cfg1.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
-            cfg1.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
-            cfg1.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
-            cfg1.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
-            cfg1.UstnWorksetsListValue = UstnWorksetsListValue;
-            cfg1.UstnWorksetsListLock = UstnWorksetsListLock;
-            cfg1.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
-            cfg1.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
-            cfg1.UstnWorksetOutValue = UstnWorksetOutValue;
-            cfg1.UstnWorksetOutLock = UstnWorksetOutLock;
-            cfg1.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
-            cfg1.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
-            cfg1.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
-            cfg1.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
-            cfg1.AdditionalContent = AdditionalContent;
+            desktopCfg.UstnWorksetsRootNoPwValueOverride = UstnWorksetsRootNoPwValueOverride;
+            desktopCfg.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
+            desktopCfg.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
+            desktopCfg.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
+            desktopCfg.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
+            desktopCfg.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
+            desktopCfg.UstnWorksetRootValue = UstnWorksetRootValue;
+            desktopCfg.UstnWorksetRootLock = UstnWorksetRootLock;
+            desktopCfg.UstnWorksetRootNoPwValue = UstnWorksetRootNoPwValue;
+            desktopCfg.UstnWorksetRootNoPwLock = UstnWorksetRootNoPwLock;
+            desktopCfg.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
+            desktopCfg.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
+            desktopCfg.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
+            desktopCfg.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
+            desktopCfg.UstnWorksetsListValue = UstnWorksetsListValue;
+            desktopCfg.UstnWorksetsListLock = UstnWorksetsListLock;
+            desktopCfg.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
+            desktopCfg.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
+            desktopCfg.UstnWorksetOutValue = UstnWorksetOutValue;
+            desktopCfg.UstnWorksetOutLock = UstnWorksetOutLock;
+            desktopCfg.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
+            desktopCfg.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
+            desktopCfg.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
+            desktopCfg.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
+            desktopCfg.AdditionalContent = AdditionalContent;
         }
 
         /// <summary>
@@ -1292,51 +1292,51 @@ namespace Harmony.DesignApps
         /// GetConfigFileSettings except HarmonyStandardId, the NoPw override and the NoPw original
         /// workset root.
         /// </summary>
-        void GetPwConfigFileSettings(BentleyCePwCfgFile cfg2)
+        void GetPwConfigFileSettings(BentleyCePwCfgFile pwCfg)
         {
-            cfg2.HarmonyInstructionName = HarmonyInstructionName;
-            cfg2.UstnConfigurationValue = UstnConfigurationValue;
-            cfg2.UstnConfigurationLock = UstnConfigurationLock;
-            cfg2.UstnOrganizationValue = UstnOrganizationValue;
-            cfg2.UstnOrganizationLock = UstnOrganizationLock;
-            cfg2.CivilOrganizationRootValue = CivilOrganizationRootValue;
-            cfg2.CivilOrganizationRootLock = CivilOrganizationRootLock;
-            cfg2.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
-            cfg2.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
-            cfg2.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
-            cfg2.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
-            cfg2.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
-            cfg2.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
-            cfg2.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
-            cfg2.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
-            cfg2.UstnWorkspacesListValue = UstnWorkspacesListValue;
-            cfg2.UstnWorkspacesListLock = UstnWorkspacesListLock;
-            cfg2.UstnUserConfigurationValue = UstnUserConfigurationValue;
-            cfg2.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
-            cfg2.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
-            cfg2.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
-            cfg2.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
-            cfg2.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
-            cfg2.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
-            cfg2.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
-            cfg2.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
-            cfg2.UstnWorksetRootValue = UstnWorksetRootValue;
-            cfg2.UstnWorksetRootLock = UstnWorksetRootLock;
-            cfg2.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
-            cfg2.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
-            cfg2.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
-            cfg2.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
-            cfg2.UstnWorksetsListValue = UstnWorksetsListValue;
-            cfg2.UstnWorksetsListLock = UstnWorksetsListLock;
-            cfg2.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
-            cfg2.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
-            cfg2.UstnWorksetOutValue = UstnWorksetOutValue;
-            cfg2.UstnWorksetOutLock = UstnWorksetOutLock;
-            cfg2.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
-            cfg2.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
-            cfg2.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
-            cfg2.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
-            cfg2.AdditionalContent = AdditionalContent;
+            pwCfg.HarmonyInstructionName = HarmonyInstructionName;
+            pwCfg.UstnConfigurationValue = UstnConfigurationValue;
+            pwCfg.UstnConfigurationLock = UstnConfigurationLock;
+            pwCfg.UstnOrganizationValue = UstnOrganizationValue;
+            pwCfg.UstnOrganizationLock = UstnOrganizationLock;
+            pwCfg.CivilOrganizationRootValue = CivilOrganizationRootValue;
+            pwCfg.CivilOrganizationRootLock = CivilOrganizationRootLock;
+            pwCfg.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
+            pwCfg.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
+            pwCfg.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
+            pwCfg.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
+            pwCfg.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
+            pwCfg.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
+            pwCfg.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
+            pwCfg.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
+            pwCfg.UstnWorkspacesListValue = UstnWorkspacesListValue;
+            pwCfg.UstnWorkspacesListLock = UstnWorkspacesListLock;
+            pwCfg.UstnUserConfigurationValue = UstnUserConfigurationValue;
+            pwCfg.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
+            pwCfg.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
+            pwCfg.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
+            pwCfg.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
+            pwCfg.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
+            pwCfg.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
+            pwCfg.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
+            pwCfg.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
+            pwCfg.UstnWorksetRootValue = UstnWorksetRootValue;
+            pwCfg.UstnWorksetRootLock = UstnWorksetRootLock;
+            pwCfg.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
+            pwCfg.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
+            pwCfg.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
+            pwCfg.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
+            pwCfg.UstnWorksetsListValue = UstnWorksetsListValue;
+            pwCfg.UstnWorksetsListLock = UstnWorksetsListLock;
+            pwCfg.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
+            pwCfg.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
+            pwCfg.UstnWorksetOutValue = UstnWorksetOutValue;
+            pwCfg.UstnWorksetOutLock = UstnWorksetOutLock;
+            pwCfg.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
+            pwCfg.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
+            pwCfg.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
+            pwCfg.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
+            pwCfg.AdditionalContent = AdditionalContent;
         }
 
         /// <summary>
@@ -1356,83 +1356,83 @@ namespace Harmony.DesignApps
                     // desktop file and network file are written only if the object reports the
                     // application installed. A selected but uninstalled application is skipped
                     // without notice.
-                    BentleyCeDesktopCfgFile cfg1 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyMicrostationCe);
-                    if (cfg1.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyMicrostationCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg1);
-                        cfg1.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg1.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenBridgeModeler == true)
                 {
-                    BentleyCeDesktopCfgFile cfg2 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBridgeModelerCe);
-                    if (cfg2.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBridgeModelerCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg2);
-                        cfg2.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg2.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenBuildings == true)
                 {
-                    BentleyCeDesktopCfgFile cfg3 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBuildingsCe);
-                    if (cfg3.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBuildingsCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg3);
-                        cfg3.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg3.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenPlantModeler == true)
                 {
-                    BentleyCeDesktopCfgFile cfg4 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantModelerCe);
-                    if (cfg4.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantModelerCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg4);
-                        cfg4.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg4.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenPlantPID == true)
                 {
-                    BentleyCeDesktopCfgFile cfg5 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantPIDCe);
-                    if (cfg5.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantPIDCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg5);
-                        cfg5.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg5.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenRail == true)
                 {
-                    BentleyCeDesktopCfgFile cfg6 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenRailCe);
-                    if (cfg6.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenRailCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg6);
-                        cfg6.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg6.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenRoads == true)
                 {
 
-                    BentleyCeDesktopCfgFile cfg7 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOrdCe);
-                    if (cfg7.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOrdCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg7);
-                        cfg7.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg7.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenSite == true)
                 {
-                    BentleyCeDesktopCfgFile cfg8 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenSiteCe);
-                    if (cfg8.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenSiteCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg8);
-                        cfg8.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg8.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
             }
