@@ -863,16 +863,13 @@ namespace Harmony.DesignApps
 
         void UnsetApp(string product)
         {
-            AppUnsetter acu = new AppUnsetter(product);
+            AppUnsetter unsetter = new AppUnsetter(product);
 
-            string exceptionMessage = string.Empty;
-
-            var (message, unset) = acu.UnsetApp();
-            exceptionMessage = message;
+            var (message, unset) = unsetter.UnsetApp();
 
             if (!unset)
             {
-                SolutionTools.Log(exceptionMessage);
+                SolutionTools.Log(message);
             }
         }
 
