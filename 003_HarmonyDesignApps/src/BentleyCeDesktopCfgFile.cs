@@ -751,18 +751,18 @@ namespace Harmony.DesignApps
                 {
                     continue;
                 }
-                String matchinDirect = line.Substring(equals + 1).Trim();
+                String productFolder = line.Substring(equals + 1).Trim();
                 String configLocation = String.Empty;
                 // The Designer shares its key text with the Modeler; its file tells it apart.
                 if (locationFile == GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocation)
                 {
                     // Designer installs keep their configuration one level deeper, under
                     // Civil\PowerCivil.
-                    configLocation = matchinDirect + "\\" + "Civil\\PowerCivil\\" + GlobalVariables.bentleyConfigLocation;
+                    configLocation = productFolder + "\\" + "Civil\\PowerCivil\\" + GlobalVariables.bentleyConfigLocation;
                 }
                 else
                 {
-                    configLocation = matchinDirect + "\\" + GlobalVariables.bentleyConfigLocation;
+                    configLocation = productFolder + "\\" + GlobalVariables.bentleyConfigLocation;
                 }
 
                 ConfigFileLocations.Add(configLocation);
