@@ -712,8 +712,7 @@ namespace Harmony.DesignApps
                 String newOriginalConfigFile = _bentleyCfgFile + "." + "org";
                 if (File.Exists(newOriginalConfigFile))
                 {
-                    String renameExitingVersion = SolutionTools.GetTimeBasedId();
-                    newOriginalConfigFile += renameExitingVersion;
+                    newOriginalConfigFile += SolutionTools.GetTimeBasedId();
                 }
                 File.Move(_bentleyCfgFile, newOriginalConfigFile);
             }

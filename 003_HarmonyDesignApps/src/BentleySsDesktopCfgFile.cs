@@ -113,8 +113,7 @@ namespace Harmony.DesignApps
                 var oldPath = _bentleyCfgFile + ".dgnlib_customization_harmony";
                 if (File.Exists(oldPath))
                 {
-                    var timeId = SolutionTools.GetTimeBasedId();
-                    oldPath = oldPath + timeId;
+                    oldPath = oldPath + SolutionTools.GetTimeBasedId();
                 }
 
                 File.Move(_bentleyCfgFile, oldPath);
