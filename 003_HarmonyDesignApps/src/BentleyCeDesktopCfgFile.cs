@@ -25,7 +25,7 @@ namespace Harmony.DesignApps
 
         // The left-hand sides of the lines this class writes into configuration files.
         private const string HarmonyConfigFileVariable = "HARMONY_NETWORK_CONFIGURATION";
-        private const string ConfigFileIncludeLable = "HARMONY_NETWORK_INCLUDE";
+        private const string ConfigFileIncludeLabel = "HARMONY_NETWORK_INCLUDE";
         private const string OriginalConfigNameLabel = "#/ HARMONY_CONFIGURATION_NAME";
 
         #endregion Private Fields
@@ -162,7 +162,7 @@ namespace Harmony.DesignApps
                 string separator = "#/--------------------------------------------------/#";
                 return String.Join(Environment.NewLine, "", "", separator,
                     HarmonyConfigFileVariable + "=" + GlobalVariables.harmonyNetworkVariable,
-                    ConfigFileIncludeLable + "=\"" + GlobalVariables.harmonyNetworkFile,
+                    ConfigFileIncludeLabel + "=\"" + GlobalVariables.harmonyNetworkFile,
                     separator, "", "");
             }
         }
