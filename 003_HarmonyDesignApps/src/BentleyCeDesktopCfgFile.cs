@@ -632,7 +632,7 @@ namespace Harmony.DesignApps
         private bool ExistingHarmonyConfigFileExists()
         {
             string line;
-            bool includeFound = false;
+            bool identifierFound = false;
 
             if (File.Exists(_bentleyCfgFile))
             {
@@ -642,14 +642,14 @@ namespace Harmony.DesignApps
                     {
                         if (line.Contains(_productIdentifierName))
                         {
-                            includeFound = true;
+                            identifierFound = true;
                             break;
                         }
                     }
                 }
             }
 
-            return includeFound;
+            return identifierFound;
         }
 
         /// <summary>
@@ -659,7 +659,7 @@ namespace Harmony.DesignApps
         public void CheckNameOfHarmonyManagedConfigFile(String configName)
         {
             string line;
-            bool includeFound;
+            bool configNameFound;
 
             foreach (String location in ConfigFileLocations)
             {
@@ -667,7 +667,7 @@ namespace Harmony.DesignApps
                 _bentleyCfgFileOriginal = _bentleyCfgFile + "." + "org";
                 // The flag is reset for each location so that a match at one location does not
                 // carry over to the next.
-                includeFound = false;
+                configNameFound = false;
 
                 if (File.Exists(_bentleyCfgFile))
                 {
@@ -677,14 +677,14 @@ namespace Harmony.DesignApps
                         {
                             if (line.Contains(configName))
                             {
-                                includeFound = true;
+                                configNameFound = true;
                                 break;
                             }
                         }
                     }
                 }
 
-                if (includeFound && ExistingHarmonyConfigFileExists())
+                if (configNameFound && ExistingHarmonyConfigFileExists())
                 {
                     DeleteHarmonyDesktopConfigFile();
                     RestoreNonHarmonyDesktopConfigFileName();
