@@ -25,7 +25,7 @@ namespace Harmony.DesignApps
 
         // The left-hand sides of the lines this class writes into configuration files.
         private const string HarmonyConfigFileVariable = "HARMONY_NETWORK_CONFIGURATION";
-        private const string ConfigFileIncludeLable = "HARMONY_NETWORK_INCLUDE";
+        private const string ConfigFileIncludeLabel = "HARMONY_NETWORK_INCLUDE";
         private const string OriginalConfigNameLabel = "#/ HARMONY_CONFIGURATION_NAME";
 
         #endregion Private Fields
@@ -162,7 +162,7 @@ namespace Harmony.DesignApps
                 string separator = "#/--------------------------------------------------/#";
                 return String.Join(Environment.NewLine, "", "", separator,
                     HarmonyConfigFileVariable + "=" + GlobalVariables.harmonyNetworkVariable,
-                    ConfigFileIncludeLable + "=\"" + GlobalVariables.harmonyNetworkFile,
+                    ConfigFileIncludeLabel + "=\"" + GlobalVariables.harmonyNetworkFile,
                     separator, "", "");
             }
         }
@@ -632,7 +632,7 @@ namespace Harmony.DesignApps
         private bool ExistingHarmonyConfigFileExists()
         {
             string line;
-            bool includeFound = false;
+            bool identifierFound = false;
 
             if (File.Exists(_bentleyCfgFile))
             {
@@ -642,14 +642,14 @@ namespace Harmony.DesignApps
                     {
                         if (line.Contains(_productIdentifierName))
                         {
-                            includeFound = true;
+                            identifierFound = true;
                             break;
                         }
                     }
                 }
             }
 
-            return includeFound;
+            return identifierFound;
         }
 
         /// <summary>
@@ -659,7 +659,7 @@ namespace Harmony.DesignApps
         public void CheckNameOfHarmonyManagedConfigFile(String configName)
         {
             string line;
-            bool includeFound;
+            bool configNameFound;
 
             foreach (String location in ConfigFileLocations)
             {
@@ -667,7 +667,7 @@ namespace Harmony.DesignApps
                 _bentleyCfgFileOriginal = _bentleyCfgFile + "." + "org";
                 // The flag is reset for each location so that a match at one location does not
                 // carry over to the next.
-                includeFound = false;
+                configNameFound = false;
 
                 if (File.Exists(_bentleyCfgFile))
                 {
@@ -677,14 +677,14 @@ namespace Harmony.DesignApps
                         {
                             if (line.Contains(configName))
                             {
-                                includeFound = true;
+                                configNameFound = true;
                                 break;
                             }
                         }
                     }
                 }
 
-                if (includeFound && ExistingHarmonyConfigFileExists())
+                if (configNameFound && ExistingHarmonyConfigFileExists())
                 {
                     DeleteHarmonyDesktopConfigFile();
                     RestoreNonHarmonyDesktopConfigFileName();
@@ -712,8 +712,7 @@ namespace Harmony.DesignApps
                 String newOriginalConfigFile = _bentleyCfgFile + "." + "org";
                 if (File.Exists(newOriginalConfigFile))
                 {
-                    String renameExitingVersion = SolutionTools.GetTimeBasedId();
-                    newOriginalConfigFile += renameExitingVersion;
+                    newOriginalConfigFile += SolutionTools.GetTimeBasedId();
                 }
                 File.Move(_bentleyCfgFile, newOriginalConfigFile);
             }
@@ -751,18 +750,18 @@ namespace Harmony.DesignApps
                 {
                     continue;
                 }
-                String matchinDirect = line.Substring(equals + 1).Trim();
+                String productFolder = line.Substring(equals + 1).Trim();
                 String configLocation = String.Empty;
                 // The Designer shares its key text with the Modeler; its file tells it apart.
                 if (locationFile == GlobalVariables.bentleyOpenBridgeDesignerCeConfigLocation)
                 {
                     // Designer installs keep their configuration one level deeper, under
                     // Civil\PowerCivil.
-                    configLocation = matchinDirect + "\\" + "Civil\\PowerCivil\\" + GlobalVariables.bentleyConfigLocation;
+                    configLocation = productFolder + "\\" + "Civil\\PowerCivil\\" + GlobalVariables.bentleyConfigLocation;
                 }
                 else
                 {
-                    configLocation = matchinDirect + "\\" + GlobalVariables.bentleyConfigLocation;
+                    configLocation = productFolder + "\\" + GlobalVariables.bentleyConfigLocation;
                 }
 
                 ConfigFileLocations.Add(configLocation);

@@ -262,511 +262,503 @@ namespace Harmony.DesignApps
             //USTN_CONFIGURATION
             if (!string.IsNullOrEmpty(UstnConfigurationValue))
             {
-                XmlNode setting1 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZC = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZC.InnerText = GlobalVariables.UstnConfiguration;
-                setting1.AppendChild(sUstnZC);
-                XmlElement sUstnZV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZV.InnerText = UstnConfigurationValue;
-                setting1.AppendChild(sUstnZV);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnConfiguration;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnConfigurationValue;
+                setting.AppendChild(valueElement);
                 // Every setting except the user configuration gets an Islocked child.
                 // ReadOrdComposerFile reads that child without a null check, so any setting that
                 // carries a lock must keep it.
-                XmlElement sUstnZL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnConfigurationLock)
                 {
-                    sUstnZL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting1.AppendChild(sUstnZL);
-                rootElement.AppendChild(setting1);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_ORGANIZATION
             if (!string.IsNullOrEmpty(UstnOrganizationValue))
             {
-                XmlNode setting2 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZN.InnerText = GlobalVariables.UstnOrganization;
-                setting2.AppendChild(sUstnZN);
-                XmlElement sUstnZQ = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZQ.InnerText = UstnOrganizationValue;
-                setting2.AppendChild(sUstnZQ);
-                XmlElement sUstnZT = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnOrganization;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnOrganizationValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnOrganizationLock)
                 {
-                    sUstnZT.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZT.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting2.AppendChild(sUstnZT);
-                rootElement.AppendChild(setting2);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //CIVIL_ORGANIZATION_ROOT
             if (!string.IsNullOrEmpty(CivilOrganizationRootValue))
             {
-                XmlNode setting3 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sCivMUstnZN = ordFile.CreateElement(GlobalVariables.Name);
-                sCivMUstnZN.InnerText = GlobalVariables.CivilOrganizationRoot;
-                setting3.AppendChild(sCivMUstnZN);
-                XmlElement sCivMUstnZQ = ordFile.CreateElement(GlobalVariables.Value);
-                sCivMUstnZQ.InnerText = CivilOrganizationRootValue;
-                setting3.AppendChild(sCivMUstnZQ);
-                XmlElement sCivMUstnZT = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.CivilOrganizationRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = CivilOrganizationRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (CivilOrganizationRootLock)
                 {
-                    sCivMUstnZT.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sCivMUstnZT.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting3.AppendChild(sCivMUstnZT);
-                rootElement.AppendChild(setting3);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESROOT
             if (!string.IsNullOrEmpty(UstnWorkspacesRootValue))
             {
-                XmlNode setting4 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZD = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZD.InnerText = GlobalVariables.UstnWorkspacesRoot;
-                setting4.AppendChild(sUstnZD);
-                XmlElement sUstnZH = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZH.InnerText = UstnWorkspacesRootValue;
-                setting4.AppendChild(sUstnZH);
-                XmlElement sUstnZK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspacesRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspacesRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspacesRootLock)
                 {
-                    sUstnZK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting4.AppendChild(sUstnZK);
-                rootElement.AppendChild(setting4);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACENAME
             if (!string.IsNullOrEmpty(UstnWorkspaceNameValue))
             {
-                XmlNode setting5 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJ = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJ.InnerText = GlobalVariables.UstnWorkspaceName;
-                setting5.AppendChild(sUstnZJ);
-                XmlElement sUstnZSP = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSP.InnerText = UstnWorkspaceNameValue;
-                setting5.AppendChild(sUstnZSP);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceName;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceNameValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceNameLock)
                 {
-                    sUstnZSL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting5.AppendChild(sUstnZSL);
-                rootElement.AppendChild(setting5);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACEROOT
             if (!string.IsNullOrEmpty(UstnWorkspaceRootValue))
             {
-                XmlNode setting6 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZP = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZP.InnerText = GlobalVariables.UstnWorkspaceRoot;
-                setting6.AppendChild(sUstnZP);
-                XmlElement sUstnZR = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZR.InnerText = UstnWorkspaceRootValue;
-                setting6.AppendChild(sUstnZR);
-                XmlElement sUstnZS = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceRootLock)
                 {
-                    sUstnZS.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZS.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting6.AppendChild(sUstnZS);
-                rootElement.AppendChild(setting6);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESTANDARDS
             if (!string.IsNullOrEmpty(UstnWorkspaceStandardsValue))
             {
-                XmlNode setting7 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSE = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSE.InnerText = GlobalVariables.UstnWorkspaceStandards;
-                setting7.AppendChild(sUstnZSE);
-                XmlElement sUstnZS2 = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2.InnerText = UstnWorkspaceStandardsValue;
-                setting7.AppendChild(sUstnZS2);
-                XmlElement sUstnZST = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspaceStandards;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspaceStandardsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspaceStandardsLock)
                 {
-                    sUstnZST.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZST.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting7.AppendChild(sUstnZST);
-                rootElement.AppendChild(setting7);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSPACESLIST
             if (!string.IsNullOrEmpty(UstnWorkspacesListValue))
             {
-                XmlNode setting8 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZDV = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZDV.InnerText = GlobalVariables.UstnWorkspacesList;
-                setting8.AppendChild(sUstnZDV);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSL.InnerText = UstnWorkspacesListValue;
-                setting8.AppendChild(sUstnZSL);
-                XmlElement sUstnZDD = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorkspacesList;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorkspacesListValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorkspacesListLock)
                 {
-                    sUstnZDD.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDD.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting8.AppendChild(sUstnZDD);
-                rootElement.AppendChild(setting8);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSROOT_PW
             if (!string.IsNullOrEmpty(UstnWorksetsRootPwValue))
             {
-                XmlNode setting9 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSR = ordFile.CreateElement(GlobalVariables.Name);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
                 // The Pw and NoPw forms of a setting share the same name text. Only the ProjectWise
                 // attribute on the name element, TrueOrd or FalseOrd, tells them apart when the
                 // file is read, so the attribute must stay on both forms.
-                sUstnZSR.InnerText = GlobalVariables.UstnWorksetsRoot;
-                setting9.AppendChild(sUstnZSR);
-                XmlElement sUstnZSRE = sUstnZSR as XmlElement;
-                sUstnZSRE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSO.InnerText = UstnWorksetsRootPwValue;
-                setting9.AppendChild(sUstnZSO);
-                XmlElement sUstnZSC = ordFile.CreateElement(GlobalVariables.Islocked);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsRoot;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsRootPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsRootPwLock)
                 {
-                    sUstnZSC.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSC.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting9.AppendChild(sUstnZSC);
-                rootElement.AppendChild(setting9);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSROOT_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetsRootNoPwValue))
             {
-                XmlNode setting10 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRN.InnerText = GlobalVariables.UstnWorksetsRoot;
-                setting10.AppendChild(sUstnZSRN);
-                XmlElement sUstnZSRNE = sUstnZSRN as XmlElement;
-                sUstnZSRNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSON = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSON.InnerText = UstnWorksetsRootNoPwValue;
-                setting10.AppendChild(sUstnZSON);
-                XmlElement sUstnZSCN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsRoot;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsRootNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsRootNoPwLock)
                 {
-                    sUstnZSCN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSCN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting10.AppendChild(sUstnZSCN);
-                rootElement.AppendChild(setting10);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETNAME_PW
             if (!string.IsNullOrEmpty(UstnWorksetNamePwValue))
             {
-                XmlNode setting11 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJS = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJS.InnerText = GlobalVariables.UstnWorksetName;
-                setting11.AppendChild(sUstnZJS);
-                XmlElement sUstnZJSE = sUstnZJS as XmlElement;
-                sUstnZJSE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSWN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSWN.InnerText = UstnWorksetNamePwValue;
-                setting11.AppendChild(sUstnZSWN);
-                XmlElement sUstnZDWN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetName;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetNamePwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetNamePwLock)
                 {
-                    sUstnZDWN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDWN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting11.AppendChild(sUstnZDWN);
-                rootElement.AppendChild(setting11);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETNAME_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetNameNoPwValue))
             {
-                XmlNode setting12 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZJSN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZJSN.InnerText = GlobalVariables.UstnWorksetName;
-                setting12.AppendChild(sUstnZJSN);
-                XmlElement sUstnZJSNE = sUstnZJSN as XmlElement;
-                sUstnZJSNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSWNN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSWNN.InnerText = UstnWorksetNameNoPwValue;
-                setting12.AppendChild(sUstnZSWNN);
-                XmlElement sUstnZDWNN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetName;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetNameNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetNameNoPwLock)
                 {
-                    sUstnZDWNN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZDWNN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting12.AppendChild(sUstnZDWNN);
-                rootElement.AppendChild(setting12);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETROOT_ORIG - always PW
             if (!string.IsNullOrEmpty(UstnWorksetRootValue))
             {
                 // Pw form of the original workset root. The name is the same as the NoPw block
                 // below; the ProjectWise attribute is TrueOrd here.
-                XmlNode setting13 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRO = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRO.InnerText = GlobalVariables.UstnWorksetRootOrig;
-                setting13.AppendChild(sUstnZSRO);
-                XmlElement sUstnZSROE = sUstnZSRO as XmlElement;
-                sUstnZSROE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
-                XmlElement sUstnZSCO = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSCO.InnerText = UstnWorksetRootValue;
-                setting13.AppendChild(sUstnZSCO);
-                XmlElement sUstnZCOL = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetRootOrig;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetRootLock)
                 {
-                    sUstnZCOL.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZCOL.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting13.AppendChild(sUstnZCOL);
-                rootElement.AppendChild(setting13);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETROOT_ORIG - always NO PW
             if (!string.IsNullOrEmpty(UstnWorksetRootNoPwValue))
             {
-                XmlNode setting14 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSRON = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSRON.InnerText = GlobalVariables.UstnWorksetRootOrig;
-                setting14.AppendChild(sUstnZSRON);
-                XmlElement sUstnZSRONE = sUstnZSRON as XmlElement;
-                sUstnZSRONE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
-                XmlElement sUstnZSCON = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSCON.InnerText = UstnWorksetRootNoPwValue;
-                setting14.AppendChild(sUstnZSCON);
-                XmlElement sUstnZCOLN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetRootOrig;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetRootNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetRootNoPwLock)
                 {
-                    sUstnZCOLN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZCOLN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting14.AppendChild(sUstnZCOLN);
-                rootElement.AppendChild(setting14);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSTANDARDS_PW
             if (!string.IsNullOrEmpty(UstnWorksetStandardsValue))
             {
-                XmlNode setting15 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSES = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSES.InnerText = GlobalVariables.UstnWorksetsStandards;
-                setting15.AppendChild(sUstnZSES);
-                XmlElement sUstnZSESE = sUstnZSES as XmlElement;
-                sUstnZSESE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
-                XmlElement sUstnZS2N = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2N.InnerText = UstnWorksetStandardsValue;
-                setting15.AppendChild(sUstnZS2N);
-                XmlElement sUstnZSTN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsStandards;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.TrueOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetStandardsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetStandardsLock)
                 {
-                    sUstnZSTN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSTN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting15.AppendChild(sUstnZSTN);
-                rootElement.AppendChild(setting15);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSTANDARDS_NOPW
             if (!string.IsNullOrEmpty(UstnWorksetStandardsNoPwValue))
             {
-                XmlNode setting16 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSESN = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSESN.InnerText = GlobalVariables.UstnWorksetsStandards;
-                setting16.AppendChild(sUstnZSESN);
-                XmlElement sUstnZSESNE = sUstnZSESN as XmlElement;
-                sUstnZSESNE.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
-                XmlElement sUstnZS2NN = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZS2NN.InnerText = UstnWorksetStandardsNoPwValue;
-                setting16.AppendChild(sUstnZS2NN);
-                XmlElement sUstnZSTNN = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsStandards;
+                setting.AppendChild(nameElement);
+                nameElement.SetAttribute(GlobalVariables.ProjectWise, GlobalVariables.FalseOrd);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetStandardsNoPwValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetStandardsNoPwLock)
                 {
-                    sUstnZSTNN.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSTNN.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting16.AppendChild(sUstnZSTNN);
-                rootElement.AppendChild(setting16);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSLIST
             if (!string.IsNullOrEmpty(UstnWorksetsListValue))
             {
-                XmlNode setting17 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSL = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSL.InnerText = GlobalVariables.UstnWorksetsList;
-                setting17.AppendChild(sUstnZSL);
-                XmlElement sUstnZSLV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSLV.InnerText = UstnWorksetsListValue;
-                setting17.AppendChild(sUstnZSLV);
-                XmlElement sUstnZSLLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsList;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsListValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsListLock)
                 {
-                    sUstnZSLLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSLLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting17.AppendChild(sUstnZSLLOCK);
-                rootElement.AppendChild(setting17);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETDGNs
             if (!string.IsNullOrEmpty(UstnWorksetDgnsValue))
             {
-                XmlNode setting18 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSD = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSD.InnerText = GlobalVariables.UstnWorksetDgns;
-                setting18.AppendChild(sUstnZSD);
-                XmlElement sUstnZSDV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDV.InnerText = UstnWorksetDgnsValue;
-                setting18.AppendChild(sUstnZSDV);
-                XmlElement sUstnZSDLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetDgns;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetDgnsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetDgnsLock)
                 {
-                    sUstnZSDLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting18.AppendChild(sUstnZSDLOCK);
-                rootElement.AppendChild(setting18);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETOUT
             if (!string.IsNullOrEmpty(UstnWorksetOutValue))
             {
-                XmlNode setting19 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSO = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSO.InnerText = GlobalVariables.UstnWorksetOut;
-                setting19.AppendChild(sUstnZSO);
-                XmlElement sUstnZSOV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSOV.InnerText = UstnWorksetOutValue;
-                setting19.AppendChild(sUstnZSOV);
-                XmlElement sUstnZSOLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetOut;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetOutValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetOutLock)
                 {
-                    sUstnZSOLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSOLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting19.AppendChild(sUstnZSOLOCK);
-                rootElement.AppendChild(setting19);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSDGNWSROOT
             if (!string.IsNullOrEmpty(UstnWorksetsDgnWsRootValue))
             {
-                XmlNode setting20 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSDWSR = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSDWSR.InnerText = GlobalVariables.UstnWorksetsDgnsWsRoot;
-                setting20.AppendChild(sUstnZSDWSR);
-                XmlElement sUstnZSDWSRV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDWSRV.InnerText = UstnWorksetsDgnWsRootValue;
-                setting20.AppendChild(sUstnZSDWSRV);
-                XmlElement sUstnZSDWSRLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsDgnsWsRoot;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetsDgnWsRootValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetsDgnWsRootLock)
                 {
-                    sUstnZSDWSRLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDWSRLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting20.AppendChild(sUstnZSDWSRLOCK);
-                rootElement.AppendChild(setting20);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             //USTN_WORKSETSDGNWS
             if (!string.IsNullOrEmpty(UstnWorksetDgnWsValue))
             {
-                XmlNode setting21 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSDWS = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSDWS.InnerText = GlobalVariables.UstnWorksetsDgnWs;
-                setting21.AppendChild(sUstnZSDWS);
-                XmlElement sUstnZSDWSV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSDWSV.InnerText = UstnWorksetDgnWsValue;
-                setting21.AppendChild(sUstnZSDWSV);
-                XmlElement sUstnZSDWSLOCK = ordFile.CreateElement(GlobalVariables.Islocked);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnWorksetsDgnWs;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnWorksetDgnWsValue;
+                setting.AppendChild(valueElement);
+                XmlElement lockElement = ordFile.CreateElement(GlobalVariables.Islocked);
                 if (UstnWorksetDgnWsLock)
                 {
-                    sUstnZSDWSLOCK.InnerText = GlobalVariables.TrueOrd;
+                    lockElement.InnerText = GlobalVariables.TrueOrd;
                 }
                 else
                 {
-                    sUstnZSDWSLOCK.InnerText = GlobalVariables.FalseOrd;
+                    lockElement.InnerText = GlobalVariables.FalseOrd;
                 }
-                setting21.AppendChild(sUstnZSDWSLOCK);
-                rootElement.AppendChild(setting21);
+                setting.AppendChild(lockElement);
+                rootElement.AppendChild(setting);
             }
             // The user configuration has no Islocked element, and the reader does not look for
             // one.
             if (!string.IsNullOrEmpty(UstnUserConfigurationValue))
             {
-                XmlNode setting22 = ordFile.CreateElement(GlobalVariables.Setting);
-                XmlElement sUstnZSU = ordFile.CreateElement(GlobalVariables.Name);
-                sUstnZSU.InnerText = GlobalVariables.UstnUserConfiguration;
-                setting22.AppendChild(sUstnZSU);
-                XmlElement sUstnZSUV = ordFile.CreateElement(GlobalVariables.Value);
-                sUstnZSUV.InnerText = UstnUserConfigurationValue;
-                setting22.AppendChild(sUstnZSUV);
-                rootElement.AppendChild(setting22);
+                XmlNode setting = ordFile.CreateElement(GlobalVariables.Setting);
+                XmlElement nameElement = ordFile.CreateElement(GlobalVariables.Name);
+                nameElement.InnerText = GlobalVariables.UstnUserConfiguration;
+                setting.AppendChild(nameElement);
+                XmlElement valueElement = ordFile.CreateElement(GlobalVariables.Value);
+                valueElement.InnerText = UstnUserConfigurationValue;
+                setting.AppendChild(valueElement);
+                rootElement.AppendChild(setting);
             }
             // Additional content and the configuration file location are stored as their own
             // elements, not as settings, so the switch in ReadOrdComposerFile never sees them.
             if (!string.IsNullOrEmpty(AdditionalContent))
             {
-                XmlNode additionalSettings1 = ordFile.CreateElement(GlobalVariables.AdditionalSettings);
+                XmlNode additionalSettings = ordFile.CreateElement(GlobalVariables.AdditionalSettings);
                 XmlElement additionalValues = ordFile.CreateElement(GlobalVariables.Value);
                 additionalValues.InnerText = AdditionalContent;
-                additionalSettings1.AppendChild(additionalValues);
-                rootElement.AppendChild(additionalSettings1);
+                additionalSettings.AppendChild(additionalValues);
+                rootElement.AppendChild(additionalSettings);
             }
             if (!string.IsNullOrEmpty(ProjectWiseCfgLocation))
             {
@@ -871,16 +863,13 @@ namespace Harmony.DesignApps
 
         void UnsetApp(string product)
         {
-            AppUnsetter acu = new AppUnsetter(product);
+            AppUnsetter unsetter = new AppUnsetter(product);
 
-            string exceptionMessage = string.Empty;
-
-            var (message, unset) = acu.UnsetApp();
-            exceptionMessage = message;
+            var (message, unset) = unsetter.UnsetApp();
 
             if (!unset)
             {
-                SolutionTools.Log(exceptionMessage);
+                SolutionTools.Log(message);
             }
         }
 
@@ -911,16 +900,16 @@ namespace Harmony.DesignApps
             SetDgnAppSettings(rootXNode);
             // Settings are matched on the text of their Name child. Names not listed in the switch
             // are ignored. If a name occurs more than once, the last one in the document wins.
-            foreach (XmlNode node1 in doc.GetElementsByTagName(GlobalVariables.Setting))
+            foreach (XmlNode settingNode in doc.GetElementsByTagName(GlobalVariables.Setting))
             {
-                setting = node1[GlobalVariables.Name].InnerText;
+                setting = settingNode[GlobalVariables.Name].InnerText;
                 switch (setting)
                 {
                     case GlobalVariables.UstnConfiguration:
-                        UstnConfigurationValue = node1[GlobalVariables.Value].InnerText;
+                        UstnConfigurationValue = settingNode[GlobalVariables.Value].InnerText;
                         // Any Islocked text other than TrueOrd, including an empty one, reads as
                         // unlocked.
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnConfigurationLock = true;
                         }
@@ -930,8 +919,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnOrganization:
-                        UstnOrganizationValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnOrganizationValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnOrganizationLock = true;
                         }
@@ -941,8 +930,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.CivilOrganizationRoot:
-                        CivilOrganizationRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        CivilOrganizationRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             CivilOrganizationRootLock = true;
                         }
@@ -952,8 +941,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspacesRoot:
-                        UstnWorkspacesRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspacesRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspacesRootLock = true;
                         }
@@ -963,8 +952,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceName:
-                        UstnWorkspaceNameValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceNameValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceNameLock = true;
                         }
@@ -974,8 +963,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceRoot:
-                        UstnWorkspaceRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceRootLock = true;
                         }
@@ -985,8 +974,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspaceStandards:
-                        UstnWorkspaceStandardsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspaceStandardsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspaceStandardsLock = true;
                         }
@@ -996,8 +985,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorkspacesList:
-                        UstnWorkspacesListValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorkspacesListValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorkspacesListLock = true;
                         }
@@ -1009,20 +998,20 @@ namespace Harmony.DesignApps
                     // A workset root with no ProjectWise attribute is treated as the Pw form. Only an
                     // explicit FalseOrd sends the value to the NoPw properties.
                     case GlobalVariables.UstnWorksetsRoot:
-                        XmlElement instanceXnode1 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance = string.Empty;
-                        if (instanceXnode1 != null && instanceXnode1.HasAttribute(GlobalVariables.ProjectWise))
+                        XmlElement worksetsRootKey = settingNode[GlobalVariables.Name];
+                        string worksetsRootForm = string.Empty;
+                        if (worksetsRootKey != null && worksetsRootKey.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance = instanceXnode1.GetAttribute(GlobalVariables.ProjectWise);
+                            worksetsRootForm = worksetsRootKey.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
-                            instance = GlobalVariables.TrueOrd;
+                            worksetsRootForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance == GlobalVariables.FalseOrd)
+                        if (worksetsRootForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetsRootNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetsRootNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetsRootNoPwLock = true;
                             }
@@ -1034,8 +1023,8 @@ namespace Harmony.DesignApps
                             // with the next setting.
                             break;
                         }
-                        UstnWorksetsRootPwValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsRootPwValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsRootPwLock = true;
                         }
@@ -1046,20 +1035,20 @@ namespace Harmony.DesignApps
                         break;
                     // Same Pw/NoPw split as the workset root: a missing attribute means Pw.
                     case GlobalVariables.UstnWorksetName:
-                        XmlElement instanceXnode2 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance2 = string.Empty;
-                        if (instanceXnode2 != null && instanceXnode2.HasAttribute(GlobalVariables.ProjectWise))
+                        XmlElement worksetNameKey = settingNode[GlobalVariables.Name];
+                        string worksetNameForm = string.Empty;
+                        if (worksetNameKey != null && worksetNameKey.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance2 = instanceXnode2.GetAttribute(GlobalVariables.ProjectWise);
+                            worksetNameForm = worksetNameKey.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
-                            instance2 = GlobalVariables.TrueOrd;
+                            worksetNameForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance2 == GlobalVariables.FalseOrd)
+                        if (worksetNameForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetNameNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetNameNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetNameNoPwLock = true;
                             }
@@ -1069,8 +1058,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetNamePwValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetNamePwValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetNamePwLock = true;
                         }
@@ -1082,20 +1071,20 @@ namespace Harmony.DesignApps
                     // Same Pw/NoPw split for the original workset root, which is written twice
                     // under one name.
                     case GlobalVariables.UstnWorksetRootOrig:
-                        XmlElement instanceXnode3 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance3 = string.Empty;
-                        if (instanceXnode3 != null && instanceXnode3.HasAttribute(GlobalVariables.ProjectWise))
+                        XmlElement worksetRootKey = settingNode[GlobalVariables.Name];
+                        string worksetRootForm = string.Empty;
+                        if (worksetRootKey != null && worksetRootKey.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance3 = instanceXnode3.GetAttribute(GlobalVariables.ProjectWise);
+                            worksetRootForm = worksetRootKey.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
-                            instance3 = GlobalVariables.TrueOrd;
+                            worksetRootForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance3 == GlobalVariables.FalseOrd)
+                        if (worksetRootForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetRootNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetRootNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetRootNoPwLock = true;
                             }
@@ -1105,8 +1094,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetRootLock = true;
                         }
@@ -1117,20 +1106,20 @@ namespace Harmony.DesignApps
                         break;
                     // Same Pw/NoPw split for workset standards.
                     case GlobalVariables.UstnWorksetsStandards:
-                        XmlElement instanceXnode4 = node1[GlobalVariables.Name] as XmlElement;
-                        string instance4 = string.Empty;
-                        if (instanceXnode4 != null && instanceXnode4.HasAttribute(GlobalVariables.ProjectWise))
+                        XmlElement worksetStandardsKey = settingNode[GlobalVariables.Name];
+                        string worksetStandardsForm = string.Empty;
+                        if (worksetStandardsKey != null && worksetStandardsKey.HasAttribute(GlobalVariables.ProjectWise))
                         {
-                            instance4 = instanceXnode4.GetAttribute(GlobalVariables.ProjectWise);
+                            worksetStandardsForm = worksetStandardsKey.GetAttribute(GlobalVariables.ProjectWise);
                         }
                         else
                         {
-                            instance4 = GlobalVariables.TrueOrd;
+                            worksetStandardsForm = GlobalVariables.TrueOrd;
                         }
-                        if (instance4 == GlobalVariables.FalseOrd)
+                        if (worksetStandardsForm == GlobalVariables.FalseOrd)
                         {
-                            UstnWorksetStandardsNoPwValue = node1[GlobalVariables.Value].InnerText;
-                            if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                            UstnWorksetStandardsNoPwValue = settingNode[GlobalVariables.Value].InnerText;
+                            if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                             {
                                 UstnWorksetStandardsNoPwLock = true;
                             }
@@ -1140,8 +1129,8 @@ namespace Harmony.DesignApps
                             }
                             break;
                         }
-                        UstnWorksetStandardsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetStandardsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetStandardsLock = true;
                         }
@@ -1151,8 +1140,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsList:
-                        UstnWorksetsListValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsListValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsListLock = true;
                         }
@@ -1162,8 +1151,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetDgns:
-                        UstnWorksetDgnsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetDgnsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetDgnsLock = true;
                         }
@@ -1173,8 +1162,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetOut:
-                        UstnWorksetOutValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetOutValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetOutLock = true;
                         }
@@ -1184,8 +1173,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsDgnsWsRoot:
-                        UstnWorksetsDgnWsRootValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetsDgnWsRootValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetsDgnWsRootLock = true;
                         }
@@ -1195,8 +1184,8 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnWorksetsDgnWs:
-                        UstnWorksetDgnWsValue = node1[GlobalVariables.Value].InnerText;
-                        if (node1[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
+                        UstnWorksetDgnWsValue = settingNode[GlobalVariables.Value].InnerText;
+                        if (settingNode[GlobalVariables.Islocked].InnerText == GlobalVariables.TrueOrd)
                         {
                             UstnWorksetDgnWsLock = true;
                         }
@@ -1206,22 +1195,22 @@ namespace Harmony.DesignApps
                         }
                         break;
                     case GlobalVariables.UstnUserConfiguration:
-                        UstnUserConfigurationValue = node1[GlobalVariables.Value].InnerText;
+                        UstnUserConfigurationValue = settingNode[GlobalVariables.Value].InnerText;
                         break;
                     default:
                         break;
                 }
             }
             // Only the last additional-settings element is kept if several are present.
-            foreach (XmlNode node2 in doc.GetElementsByTagName(GlobalVariables.AdditionalSettings))
+            foreach (XmlNode additionalSettings in doc.GetElementsByTagName(GlobalVariables.AdditionalSettings))
             {
-                AdditionalContent = node2[GlobalVariables.Value].InnerText;
+                AdditionalContent = additionalSettings[GlobalVariables.Value].InnerText;
             }
             // Only the last location element is kept if several are present. When the file has
             // none, ProjectWiseCfgLocation keeps its earlier value.
-            foreach (XmlNode node3 in doc.GetElementsByTagName(GlobalVariables.PwCfgLoc))
+            foreach (XmlNode projectWiseCfgLoc in doc.GetElementsByTagName(GlobalVariables.PwCfgLoc))
             {
-                ProjectWiseCfgLocation = node3[GlobalVariables.Value].InnerText;
+                ProjectWiseCfgLocation = projectWiseCfgLoc[GlobalVariables.Value].InnerText;
             }
         }
 
@@ -1233,7 +1222,7 @@ namespace Harmony.DesignApps
         /// Copies every value read from the instruction file into one application's desktop
         /// configuration object.
         /// </summary>
-        void GetConfigFileSettings(BentleyCeDesktopCfgFile cfg1)
+        void GetConfigFileSettings(BentleyCeDesktopCfgFile desktopCfg)
         {
             try
             {
@@ -1242,57 +1231,57 @@ namespace Harmony.DesignApps
                 // its own value. Any exception from this copy is discarded.
                 if (!string.IsNullOrEmpty(HarmonyStandardId))
                 {
-                    cfg1.HarmonyStandardId = HarmonyStandardId;
+                    desktopCfg.HarmonyStandardId = HarmonyStandardId;
                 }
             }
             catch { }
-            cfg1.HarmonyInstructionName = HarmonyInstructionName;
-            cfg1.UstnConfigurationValue = UstnConfigurationValue;
-            cfg1.UstnConfigurationLock = UstnConfigurationLock;
-            cfg1.UstnOrganizationValue = UstnOrganizationValue;
-            cfg1.UstnOrganizationLock = UstnOrganizationLock;
-            cfg1.CivilOrganizationRootValue = CivilOrganizationRootValue;
-            cfg1.CivilOrganizationRootLock = CivilOrganizationRootLock;
-            cfg1.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
-            cfg1.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
-            cfg1.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
-            cfg1.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
-            cfg1.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
-            cfg1.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
-            cfg1.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
-            cfg1.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
-            cfg1.UstnWorkspacesListValue = UstnWorkspacesListValue;
-            cfg1.UstnWorkspacesListLock = UstnWorkspacesListLock;
-            cfg1.UstnUserConfigurationValue = UstnUserConfigurationValue;
-            cfg1.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
-            cfg1.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
-            cfg1.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
+            desktopCfg.HarmonyInstructionName = HarmonyInstructionName;
+            desktopCfg.UstnConfigurationValue = UstnConfigurationValue;
+            desktopCfg.UstnConfigurationLock = UstnConfigurationLock;
+            desktopCfg.UstnOrganizationValue = UstnOrganizationValue;
+            desktopCfg.UstnOrganizationLock = UstnOrganizationLock;
+            desktopCfg.CivilOrganizationRootValue = CivilOrganizationRootValue;
+            desktopCfg.CivilOrganizationRootLock = CivilOrganizationRootLock;
+            desktopCfg.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
+            desktopCfg.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
+            desktopCfg.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
+            desktopCfg.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
+            desktopCfg.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
+            desktopCfg.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
+            desktopCfg.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
+            desktopCfg.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
+            desktopCfg.UstnWorkspacesListValue = UstnWorkspacesListValue;
+            desktopCfg.UstnWorkspacesListLock = UstnWorkspacesListLock;
+            desktopCfg.UstnUserConfigurationValue = UstnUserConfigurationValue;
+            desktopCfg.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
+            desktopCfg.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
+            desktopCfg.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
             // The NoPw override is also never read from the file; only the caller supplies it.
-            cfg1.UstnWorksetsRootNoPwValueOverride = UstnWorksetsRootNoPwValueOverride;
-            cfg1.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
-            cfg1.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
-            cfg1.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
-            cfg1.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
-            cfg1.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
-            cfg1.UstnWorksetRootValue = UstnWorksetRootValue;
-            cfg1.UstnWorksetRootLock = UstnWorksetRootLock;
-            cfg1.UstnWorksetRootNoPwValue = UstnWorksetRootNoPwValue;
-            cfg1.UstnWorksetRootNoPwLock = UstnWorksetRootNoPwLock;
-            cfg1.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
-            cfg1.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
-            cfg1.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
-            cfg1.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
-            cfg1.UstnWorksetsListValue = UstnWorksetsListValue;
-            cfg1.UstnWorksetsListLock = UstnWorksetsListLock;
-            cfg1.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
-            cfg1.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
-            cfg1.UstnWorksetOutValue = UstnWorksetOutValue;
-            cfg1.UstnWorksetOutLock = UstnWorksetOutLock;
-            cfg1.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
-            cfg1.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
-            cfg1.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
-            cfg1.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
-            cfg1.AdditionalContent = AdditionalContent;
+            desktopCfg.UstnWorksetsRootNoPwValueOverride = UstnWorksetsRootNoPwValueOverride;
+            desktopCfg.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
+            desktopCfg.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
+            desktopCfg.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
+            desktopCfg.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
+            desktopCfg.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
+            desktopCfg.UstnWorksetRootValue = UstnWorksetRootValue;
+            desktopCfg.UstnWorksetRootLock = UstnWorksetRootLock;
+            desktopCfg.UstnWorksetRootNoPwValue = UstnWorksetRootNoPwValue;
+            desktopCfg.UstnWorksetRootNoPwLock = UstnWorksetRootNoPwLock;
+            desktopCfg.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
+            desktopCfg.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
+            desktopCfg.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
+            desktopCfg.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
+            desktopCfg.UstnWorksetsListValue = UstnWorksetsListValue;
+            desktopCfg.UstnWorksetsListLock = UstnWorksetsListLock;
+            desktopCfg.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
+            desktopCfg.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
+            desktopCfg.UstnWorksetOutValue = UstnWorksetOutValue;
+            desktopCfg.UstnWorksetOutLock = UstnWorksetOutLock;
+            desktopCfg.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
+            desktopCfg.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
+            desktopCfg.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
+            desktopCfg.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
+            desktopCfg.AdditionalContent = AdditionalContent;
         }
 
         /// <summary>
@@ -1300,51 +1289,51 @@ namespace Harmony.DesignApps
         /// GetConfigFileSettings except HarmonyStandardId, the NoPw override and the NoPw original
         /// workset root.
         /// </summary>
-        void GetPwConfigFileSettings(BentleyCePwCfgFile cfg2)
+        void GetPwConfigFileSettings(BentleyCePwCfgFile pwCfg)
         {
-            cfg2.HarmonyInstructionName = HarmonyInstructionName;
-            cfg2.UstnConfigurationValue = UstnConfigurationValue;
-            cfg2.UstnConfigurationLock = UstnConfigurationLock;
-            cfg2.UstnOrganizationValue = UstnOrganizationValue;
-            cfg2.UstnOrganizationLock = UstnOrganizationLock;
-            cfg2.CivilOrganizationRootValue = CivilOrganizationRootValue;
-            cfg2.CivilOrganizationRootLock = CivilOrganizationRootLock;
-            cfg2.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
-            cfg2.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
-            cfg2.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
-            cfg2.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
-            cfg2.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
-            cfg2.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
-            cfg2.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
-            cfg2.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
-            cfg2.UstnWorkspacesListValue = UstnWorkspacesListValue;
-            cfg2.UstnWorkspacesListLock = UstnWorkspacesListLock;
-            cfg2.UstnUserConfigurationValue = UstnUserConfigurationValue;
-            cfg2.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
-            cfg2.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
-            cfg2.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
-            cfg2.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
-            cfg2.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
-            cfg2.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
-            cfg2.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
-            cfg2.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
-            cfg2.UstnWorksetRootValue = UstnWorksetRootValue;
-            cfg2.UstnWorksetRootLock = UstnWorksetRootLock;
-            cfg2.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
-            cfg2.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
-            cfg2.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
-            cfg2.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
-            cfg2.UstnWorksetsListValue = UstnWorksetsListValue;
-            cfg2.UstnWorksetsListLock = UstnWorksetsListLock;
-            cfg2.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
-            cfg2.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
-            cfg2.UstnWorksetOutValue = UstnWorksetOutValue;
-            cfg2.UstnWorksetOutLock = UstnWorksetOutLock;
-            cfg2.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
-            cfg2.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
-            cfg2.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
-            cfg2.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
-            cfg2.AdditionalContent = AdditionalContent;
+            pwCfg.HarmonyInstructionName = HarmonyInstructionName;
+            pwCfg.UstnConfigurationValue = UstnConfigurationValue;
+            pwCfg.UstnConfigurationLock = UstnConfigurationLock;
+            pwCfg.UstnOrganizationValue = UstnOrganizationValue;
+            pwCfg.UstnOrganizationLock = UstnOrganizationLock;
+            pwCfg.CivilOrganizationRootValue = CivilOrganizationRootValue;
+            pwCfg.CivilOrganizationRootLock = CivilOrganizationRootLock;
+            pwCfg.UstnWorkspacesRootValue = UstnWorkspacesRootValue;
+            pwCfg.UstnWorkspacesRootLock = UstnWorkspacesRootLock;
+            pwCfg.UstnWorkspaceNameValue = UstnWorkspaceNameValue;
+            pwCfg.UstnWorkspaceNameLock = UstnWorkspaceNameLock;
+            pwCfg.UstnWorkspaceRootValue = UstnWorkspaceRootValue;
+            pwCfg.UstnWorkspaceRootLock = UstnWorkspaceRootLock;
+            pwCfg.UstnWorkspaceStandardsValue = UstnWorkspaceStandardsValue;
+            pwCfg.UstnWorkspaceStandardsLock = UstnWorkspaceStandardsLock;
+            pwCfg.UstnWorkspacesListValue = UstnWorkspacesListValue;
+            pwCfg.UstnWorkspacesListLock = UstnWorkspacesListLock;
+            pwCfg.UstnUserConfigurationValue = UstnUserConfigurationValue;
+            pwCfg.UstnWorksetsRootPwValue = UstnWorksetsRootPwValue;
+            pwCfg.UstnWorksetsRootPwLock = UstnWorksetsRootPwLock;
+            pwCfg.UstnWorksetsRootNoPwValue = UstnWorksetsRootNoPwValue;
+            pwCfg.UstnWorksetsRootNoPwLock = UstnWorksetsRootNoPwLock;
+            pwCfg.UstnWorksetNamePwValue = UstnWorksetNamePwValue;
+            pwCfg.UstnWorksetNamePwLock = UstnWorksetNamePwLock;
+            pwCfg.UstnWorksetNameNoPwValue = UstnWorksetNameNoPwValue;
+            pwCfg.UstnWorksetNameNoPwLock = UstnWorksetNameNoPwLock;
+            pwCfg.UstnWorksetRootValue = UstnWorksetRootValue;
+            pwCfg.UstnWorksetRootLock = UstnWorksetRootLock;
+            pwCfg.UstnWorksetStandardsValue = UstnWorksetStandardsValue;
+            pwCfg.UstnWorksetStandardsLock = UstnWorksetStandardsLock;
+            pwCfg.UstnWorksetStandardsNoPwValue = UstnWorksetStandardsNoPwValue;
+            pwCfg.UstnWorksetStandardsNoPwLock = UstnWorksetStandardsNoPwLock;
+            pwCfg.UstnWorksetsListValue = UstnWorksetsListValue;
+            pwCfg.UstnWorksetsListLock = UstnWorksetsListLock;
+            pwCfg.UstnWorksetDgnsValue = UstnWorksetDgnsValue;
+            pwCfg.UstnWorksetDgnsLock = UstnWorksetDgnsLock;
+            pwCfg.UstnWorksetOutValue = UstnWorksetOutValue;
+            pwCfg.UstnWorksetOutLock = UstnWorksetOutLock;
+            pwCfg.UstnWorksetsDgnWsRootValue = UstnWorksetsDgnWsRootValue;
+            pwCfg.UstnWorksetsDgnWsRootLock = UstnWorksetsDgnWsRootLock;
+            pwCfg.UstnWorksetDgnWsValue = UstnWorksetDgnWsValue;
+            pwCfg.UstnWorksetDgnWsLock = UstnWorksetDgnWsLock;
+            pwCfg.AdditionalContent = AdditionalContent;
         }
 
         /// <summary>
@@ -1364,83 +1353,83 @@ namespace Harmony.DesignApps
                     // desktop file and network file are written only if the object reports the
                     // application installed. A selected but uninstalled application is skipped
                     // without notice.
-                    BentleyCeDesktopCfgFile cfg1 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyMicrostationCe);
-                    if (cfg1.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyMicrostationCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg1);
-                        cfg1.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg1.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenBridgeModeler == true)
                 {
-                    BentleyCeDesktopCfgFile cfg2 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBridgeModelerCe);
-                    if (cfg2.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBridgeModelerCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg2);
-                        cfg2.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg2.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenBuildings == true)
                 {
-                    BentleyCeDesktopCfgFile cfg3 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBuildingsCe);
-                    if (cfg3.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenBuildingsCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg3);
-                        cfg3.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg3.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenPlantModeler == true)
                 {
-                    BentleyCeDesktopCfgFile cfg4 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantModelerCe);
-                    if (cfg4.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantModelerCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg4);
-                        cfg4.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg4.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenPlantPID == true)
                 {
-                    BentleyCeDesktopCfgFile cfg5 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantPIDCe);
-                    if (cfg5.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenPlantPIDCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg5);
-                        cfg5.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg5.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenRail == true)
                 {
-                    BentleyCeDesktopCfgFile cfg6 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenRailCe);
-                    if (cfg6.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenRailCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg6);
-                        cfg6.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg6.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenRoads == true)
                 {
 
-                    BentleyCeDesktopCfgFile cfg7 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOrdCe);
-                    if (cfg7.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOrdCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg7);
-                        cfg7.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg7.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
                 if (OpenSite == true)
                 {
-                    BentleyCeDesktopCfgFile cfg8 = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenSiteCe);
-                    if (cfg8.AppInstalled == true)
+                    BentleyCeDesktopCfgFile desktopCfg = new BentleyCeDesktopCfgFile(GlobalVariables.bentleyOpenSiteCe);
+                    if (desktopCfg.AppInstalled == true)
                     {
-                        GetConfigFileSettings(cfg8);
-                        cfg8.WriteToBentleyOrdCeLocalDesktopConfigFile();
-                        cfg8.CreateHarmonyNetworkOrdConfigFile();
+                        GetConfigFileSettings(desktopCfg);
+                        desktopCfg.WriteToBentleyOrdCeLocalDesktopConfigFile();
+                        desktopCfg.CreateHarmonyNetworkOrdConfigFile();
                     }
                 }
             }
