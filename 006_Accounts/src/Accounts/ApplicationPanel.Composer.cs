@@ -30,20 +30,18 @@ namespace Accounts
                     switch (ProductComboBox.Text)
                     {
                         case string selected when selected == CallerValidator.cs(607450136):
-                            AcadComposerFile statement;
-                            AcadComposerFile project;
                             // The file name is built from the version and profile text before
                             // either is checked for emptiness. An empty profile or version still
                             // yields a name here, and the empty-field checks further down stop the
                             // run before anything is written.
-                            string microStationInstructionsFile = CallerValidator.cs(607443259) + AcadVersionBox.Text + CallerValidator.cs(607440598) + AcadProfileBox.Text + CallerValidator.cs(607440590);
+                            string acadInstructionsFile = CallerValidator.cs(607443259) + AcadVersionBox.Text + CallerValidator.cs(607440598) + AcadProfileBox.Text + CallerValidator.cs(607440590);
                             instructionsFilePath = string.Empty;
                             // Path.Combine throws on characters that are illegal in a path, and
                             // typed profile or version text can contain them. The catch turns that
                             // into a message and stops before the file object is created.
                             try
                             {
-                                instructionsFilePath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, microStationInstructionsFile);
+                                instructionsFilePath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, acadInstructionsFile);
                             }
                             catch
                             {
@@ -52,19 +50,19 @@ namespace Accounts
                             }
                             // Only the target path is set here. Nothing reaches disk until
                             // CreateEncryptedAcadInstructionsFile runs at the end of this case.
-                            statement = new AcadComposerFile(instructionsFilePath);
+                            AcadComposerFile acadCompFile = new AcadComposerFile(instructionsFilePath);
                             if (string.IsNullOrEmpty(AcadProfileBox.Text))
                             {
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607440561), GlobalVariables.appName);
                                 return;
                             }
-                            statement.AcadProfileName = AcadProfileBox.Text;
+                            acadCompFile.AcadProfileName = AcadProfileBox.Text;
                             // The two Contains tests run in this order. A product text that
                             // contains the first token takes the combo text as the product name as
                             // it stands, and the variant radios are then ignored.
                             if (ProductComboBox.Text.Contains(CallerValidator.cs(607450122)))
                             {
-                                statement.AcadProductName = ProductComboBox.Text;
+                                acadCompFile.AcadProductName = ProductComboBox.Text;
                             }
                             else if (ProductComboBox.Text.Contains(CallerValidator.cs(607450136)))
                             {
@@ -74,31 +72,31 @@ namespace Accounts
                                 // the same value the case label matched on.
                                 if (AcadVariantOneRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607450460);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607450460);
                                 }
                                 else if (AcadVariantTwoRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607440716);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607440716);
                                 }
                                 else if (AcadVariantThreeRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607440755);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607440755);
                                 }
                                 else if (AcadVariantFourRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607440664);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607440664);
                                 }
                                 else if (AcadVariantFiveRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607450582);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607450582);
                                 }
                                 else if (AcadVariantSixRadio.IsChecked ?? false)
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607450598);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607450598);
                                 }
                                 else
                                 {
-                                    statement.AcadProductName = CallerValidator.cs(607450136);
+                                    acadCompFile.AcadProductName = CallerValidator.cs(607450136);
                                 }
                             }
                             if (string.IsNullOrEmpty(AcadVersionBox.Text))
@@ -106,78 +104,78 @@ namespace Accounts
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607440641), GlobalVariables.appName);
                                 return;
                             }
-                            statement.AcadProductVersion = AcadVersionBox.Text;
+                            acadCompFile.AcadProductVersion = AcadVersionBox.Text;
                             
                             // Optional Parameters
                             if (!string.IsNullOrEmpty(AcadTrustedPathBox.Text))
                             {
-                                statement.AcadTrustedPathValue = FormatTrustedPath(AcadTrustedPathBox.Text);
+                                acadCompFile.AcadTrustedPathValue = FormatTrustedPath(AcadTrustedPathBox.Text);
                             }
                             // The CUI fields and the plot, template and location fields below are
                             // assigned even when empty. The file object therefore always receives
                             // them, possibly as empty strings.
-                            statement.AcadMainCui = AcadMainCuiBox.Text;
-                            statement.AcadEnterpriseCui = AcadEnterpriseCuiBox.Text;
+                            acadCompFile.AcadMainCui = AcadMainCuiBox.Text;
+                            acadCompFile.AcadEnterpriseCui = AcadEnterpriseCuiBox.Text;
                             // The append flag is only set when a support path is given. With an
                             // empty path, both the value and the flag keep whatever default the
                             // file object has.
                             if (!string.IsNullOrEmpty(AcadSupportPathBox.Text))
                             {
-                                statement.AcadSupportPathValue = AcadSupportPathBox.Text;
+                                acadCompFile.AcadSupportPathValue = AcadSupportPathBox.Text;
                                 if (AcadSupportPathAppendCheck.IsChecked ?? false)
                                 {
-                                    statement.AcadSupportPathAppend = true;
+                                    acadCompFile.AcadSupportPathAppend = true;
                                 }
                                 else
                                 {
-                                    statement.AcadSupportPathAppend = false;
+                                    acadCompFile.AcadSupportPathAppend = false;
                                 }
                             }
                             // Same rule as the support path: the append flag is only written
                             // together with a non-empty tool palettes path.
                             if (!string.IsNullOrEmpty(AcadToolPalettesPathBox.Text))
                             {
-                                statement.AcadToolPalettesPathValue = AcadToolPalettesPathBox.Text;
+                                acadCompFile.AcadToolPalettesPathValue = AcadToolPalettesPathBox.Text;
                                 if (AcadToolPalettesAppendCheck.IsChecked ?? false)
                                 {
-                                    statement.AcadToolPalettesPathAppend = true;
+                                    acadCompFile.AcadToolPalettesPathAppend = true;
                                 }
                                 else
                                 {
-                                    statement.AcadToolPalettesPathAppend = false;
+                                    acadCompFile.AcadToolPalettesPathAppend = false;
                                 }
                             }
-                            statement.AcadPlotSpoolerPathValue = AcadPlotSpoolerPathBox.Text;
-                            statement.AcadPrinterConfigurationValue = AcadPrinterConfigBox.Text;
-                            statement.AcadPrinterDescriptionValue = AcadPrinterDescriptionBox.Text;
-                            statement.AcadPlotStyleLocationValue = AcadPlotStyleLocationBox.Text;
-                            statement.AcadTemplatesLocationValue = AcadTemplatesLocationBox.Text;
-                            statement.AcadSheetSetTemplatesLocationValue = AcadSheetSetTemplatesBox.Text;
-                            statement.AcadQnewTemplateValue = AcadQnewTemplateBox.Text;
-                            statement.AcadSheetTemplateValue = AcadSheetTemplateBox.Text;
-                            statement.AcadLogFileLocationValue = AcadLogFileLocationBox.Text;
-                            statement.AcadTempFileLocationValue = AcadTempFileLocationBox.Text;
-                            statement.AcadTempXrefFileLocationValue = AcadTempXrefLocationBox.Text;
-                            statement.AcadAutoSaveLocationValue = AcadAutoSaveLocationBox.Text;
-                            statement.AdditionalContent = AcadAdditionalContentBox.Text;
+                            acadCompFile.AcadPlotSpoolerPathValue = AcadPlotSpoolerPathBox.Text;
+                            acadCompFile.AcadPrinterConfigurationValue = AcadPrinterConfigBox.Text;
+                            acadCompFile.AcadPrinterDescriptionValue = AcadPrinterDescriptionBox.Text;
+                            acadCompFile.AcadPlotStyleLocationValue = AcadPlotStyleLocationBox.Text;
+                            acadCompFile.AcadTemplatesLocationValue = AcadTemplatesLocationBox.Text;
+                            acadCompFile.AcadSheetSetTemplatesLocationValue = AcadSheetSetTemplatesBox.Text;
+                            acadCompFile.AcadQnewTemplateValue = AcadQnewTemplateBox.Text;
+                            acadCompFile.AcadSheetTemplateValue = AcadSheetTemplateBox.Text;
+                            acadCompFile.AcadLogFileLocationValue = AcadLogFileLocationBox.Text;
+                            acadCompFile.AcadTempFileLocationValue = AcadTempFileLocationBox.Text;
+                            acadCompFile.AcadTempXrefFileLocationValue = AcadTempXrefLocationBox.Text;
+                            acadCompFile.AcadAutoSaveLocationValue = AcadAutoSaveLocationBox.Text;
+                            acadCompFile.AdditionalContent = AcadAdditionalContentBox.Text;
                             // The add-on version is required only once an add-on product is
                             // chosen. The product name is lower-cased with the current culture
                             // before the version is checked, so a missing version still returns
                             // before any write.
                             if (!string.IsNullOrEmpty(CadworxProductComboBox.Text))
                             {
-                                statement.CadworxProductName = CadworxProductComboBox.Text.ToLower();
+                                acadCompFile.CadworxProductName = CadworxProductComboBox.Text.ToLower();
                                 if (string.IsNullOrEmpty(CadworxVersionComboBox.Text))
                                 {
                                     UiHelper.ShowOnUiThread(CallerValidator.cs(607440674), GlobalVariables.appName);
                                     return;
                                 }
-                                statement.CadworxProductVersion = CadworxVersionComboBox.Text;
+                                acadCompFile.CadworxProductVersion = CadworxVersionComboBox.Text;
                             }
                             // Writes the encrypted file. Any exception from the write goes to the
                             // outer catch, which logs it and shows it, and the completion message
                             // and folder opening are then skipped.
-                            statement.CreateEncryptedAcadInstructionsFile();
+                            acadCompFile.CreateEncryptedAcadInstructionsFile();
                             break;
                         case string selected when selected == CallerValidator.cs(607440414):
                             // Same naming scheme as the first case, using the second panel's
@@ -194,101 +192,101 @@ namespace Accounts
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607440581), GlobalVariables.appName);
                                 return;
                             }
-                            project = new AcadComposerFile(instructionsFilePath);
+                            AcadComposerFile civilCompFile = new AcadComposerFile(instructionsFilePath);
                             if (string.IsNullOrEmpty(SecondProfileBox.Text))
                             {
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607440561), GlobalVariables.appName);
                                 return;
                             }
-                            project.AcadProfileName = SecondProfileBox.Text;
+                            civilCompFile.AcadProfileName = SecondProfileBox.Text;
                             // This case always uses this fixed product name. No variant radios are
                             // read here.
-                            project.AcadProductName = CallerValidator.cs(607450122);
+                            civilCompFile.AcadProductName = CallerValidator.cs(607450122);
                             if (string.IsNullOrEmpty(SecondVersionComboBox.Text))
                             {
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607440641), GlobalVariables.appName);
                                 return;
                             }
-                            project.AcadProductVersion = SecondVersionComboBox.Text;
+                            civilCompFile.AcadProductVersion = SecondVersionComboBox.Text;
                             {
                                 // Metric is the only state tested. Unchecked or indeterminate both
                                 // give the other unit, so a unit is always written.
                                 if (SecondMetricRadio.IsChecked ?? false)
                                 {
-                                    project.UnitOfMeasure = CallerValidator.cs(607440871);
+                                    civilCompFile.UnitOfMeasure = CallerValidator.cs(607440871);
                                 }
                                 else
                                 {
-                                    project.UnitOfMeasure = CallerValidator.cs(607440790);
+                                    civilCompFile.UnitOfMeasure = CallerValidator.cs(607440790);
                                 }
                             }
 
                             // Optional Parameters
                             if (!string.IsNullOrEmpty(SecondTrustedPathBox.Text))
                             {
-                                project.AcadTrustedPathValue = FormatTrustedPath(SecondTrustedPathBox.Text);
+                                civilCompFile.AcadTrustedPathValue = FormatTrustedPath(SecondTrustedPathBox.Text);
                             }
-                            project.AcadMainCui = SecondMainCuiBox.Text;
-                            project.AcadEnterpriseCui = SecondEnterpriseCuiBox.Text;
+                            civilCompFile.AcadMainCui = SecondMainCuiBox.Text;
+                            civilCompFile.AcadEnterpriseCui = SecondEnterpriseCuiBox.Text;
                             if (!string.IsNullOrEmpty(SecondSupportPathBox.Text))
                             {
-                                project.AcadSupportPathValue = SecondSupportPathBox.Text;
+                                civilCompFile.AcadSupportPathValue = SecondSupportPathBox.Text;
                                 if (SecondSupportPathAppendCheck.IsChecked ?? false)
                                 {
-                                    project.AcadSupportPathAppend = true;
+                                    civilCompFile.AcadSupportPathAppend = true;
                                 }
                                 else
                                 {
-                                    project.AcadSupportPathAppend = false;
+                                    civilCompFile.AcadSupportPathAppend = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(SecondToolPalettesPathBox.Text))
                             {
-                                project.AcadToolPalettesPathValue = SecondToolPalettesPathBox.Text;
+                                civilCompFile.AcadToolPalettesPathValue = SecondToolPalettesPathBox.Text;
                                 if (SecondToolPalettesAppendCheck.IsChecked ?? false)
                                 {
-                                    project.AcadToolPalettesPathAppend = true;
+                                    civilCompFile.AcadToolPalettesPathAppend = true;
                                 }
                                 else
                                 {
-                                    project.AcadToolPalettesPathAppend = false;
+                                    civilCompFile.AcadToolPalettesPathAppend = false;
                                 }
                             }
-                            project.AcadPlotSpoolerPathValue = SecondPlotSpoolerPathBox.Text;
-                            project.AcadPrinterConfigurationValue = SecondPrinterConfigBox.Text;
-                            project.AcadPrinterDescriptionValue = SecondPrinterDescriptionBox.Text;
-                            project.AcadPlotStyleLocationValue = SecondPlotStyleLocationBox.Text;
-                            project.AcadTemplatesLocationValue = SecondTemplatesLocationBox.Text;
-                            project.AcadSheetSetTemplatesLocationValue = SecondSheetSetTemplatesBox.Text;
+                            civilCompFile.AcadPlotSpoolerPathValue = SecondPlotSpoolerPathBox.Text;
+                            civilCompFile.AcadPrinterConfigurationValue = SecondPrinterConfigBox.Text;
+                            civilCompFile.AcadPrinterDescriptionValue = SecondPrinterDescriptionBox.Text;
+                            civilCompFile.AcadPlotStyleLocationValue = SecondPlotStyleLocationBox.Text;
+                            civilCompFile.AcadTemplatesLocationValue = SecondTemplatesLocationBox.Text;
+                            civilCompFile.AcadSheetSetTemplatesLocationValue = SecondSheetSetTemplatesBox.Text;
                             // These setters take their values from boxes whose names differ from
                             // the property names. The boxes are read as named, so a change to the
                             // XAML bindings must keep this pairing.
-                            project.AcadQnewTemplateValue = ConfigFileBox.Text;
-                            project.AcadSheetTemplateValue = SecondSheetTemplateBox.Text;
-                            project.AcadLogFileLocationValue = OutputFolderBox.Text;
-                            project.AcadTempFileLocationValue = CacheFolderBox.Text;
-                            project.AcadTempXrefFileLocationValue = LogFolderBox.Text;
-                            project.AcadAutoSaveLocationValue = ReportFolderBox.Text;
+                            civilCompFile.AcadQnewTemplateValue = ConfigFileBox.Text;
+                            civilCompFile.AcadSheetTemplateValue = SecondSheetTemplateBox.Text;
+                            civilCompFile.AcadLogFileLocationValue = OutputFolderBox.Text;
+                            civilCompFile.AcadTempFileLocationValue = CacheFolderBox.Text;
+                            civilCompFile.AcadTempXrefFileLocationValue = LogFolderBox.Text;
+                            civilCompFile.AcadAutoSaveLocationValue = ReportFolderBox.Text;
                             // The three C3d catalog and content properties are set only in this
                             // case.
-                            project.C3dPressureNetworkCatalogDbFile = C3dPressureNetworkCatalogBox.Text;
-                            project.C3dPipeNetworkPipeCatalog = ApcFolderBox.Text;
-                            project.C3dPipeNetworkSharedContentPath = BackupFolderBox.Text;
-                            project.AdditionalContent = SecondAdditionalContentBox.Text;
+                            civilCompFile.C3dPressureNetworkCatalogDbFile = C3dPressureNetworkCatalogBox.Text;
+                            civilCompFile.C3dPipeNetworkPipeCatalog = ApcFolderBox.Text;
+                            civilCompFile.C3dPipeNetworkSharedContentPath = BackupFolderBox.Text;
+                            civilCompFile.AdditionalContent = SecondAdditionalContentBox.Text;
 
                             // Same add-on rule as the first case: a chosen add-on product requires
                             // a version, otherwise nothing is written.
                             if (!string.IsNullOrEmpty(SecondCadworxProductComboBox.Text))
                             {
-                                project.CadworxProductName = SecondCadworxProductComboBox.Text.ToLower();
+                                civilCompFile.CadworxProductName = SecondCadworxProductComboBox.Text.ToLower();
                                 if (string.IsNullOrEmpty(SecondCadworxVersionComboBox.Text))
                                 {
                                     UiHelper.ShowOnUiThread(CallerValidator.cs(607440674), GlobalVariables.appName);
                                     return;
                                 }
-                                project.CadworxProductVersion = SecondCadworxVersionComboBox.Text;
+                                civilCompFile.CadworxProductVersion = SecondCadworxVersionComboBox.Text;
                             }
-                            project.CreateEncryptedAcadInstructionsFile();
+                            civilCompFile.CreateEncryptedAcadInstructionsFile();
                             break;
                         case string selected when selected == CallerValidator.cs(607440390):
                             // Here the instruction name is checked before it is used in the file
@@ -313,8 +311,8 @@ namespace Accounts
                             }
                             // Only the target path is set here. The file is written by
                             // CreateEncryptedOrdComposerFile at the end of the case.
-                            BentleyCeInstructions Openprojects = new BentleyCeInstructions(instructionsFilePath);
-                            Openprojects.HarmonyInstructionName = BentleyInstructionNameBox.Text;
+                            BentleyCeInstructions ceInstructions = new BentleyCeInstructions(instructionsFilePath);
+                            ceInstructions.HarmonyInstructionName = BentleyInstructionNameBox.Text;
                             // Every application flag is written true or false explicitly.
                             // mSAppSelected records whether at least one is on, and the check
                             // after the last flag rejects an instruction with no application.
@@ -322,74 +320,74 @@ namespace Accounts
                             if (MicrostationCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.Microstation = true;
+                                ceInstructions.Microstation = true;
                             }
                             else
                             {
-                                Openprojects.Microstation = false;
+                                ceInstructions.Microstation = false;
                             }
                             if (OpenBridgeModelerCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenBridgeModeler = true;
+                                ceInstructions.OpenBridgeModeler = true;
                             }
                             else
                             {
-                                Openprojects.OpenBridgeModeler = false;
+                                ceInstructions.OpenBridgeModeler = false;
                             }
                             if (OpenBuildingsCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenBuildings = true;
+                                ceInstructions.OpenBuildings = true;
                             }
                             else
                             {
-                                Openprojects.OpenBuildings = false;
+                                ceInstructions.OpenBuildings = false;
                             }
                             if (OpenPlantModelerCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenPlantModeler = true;
+                                ceInstructions.OpenPlantModeler = true;
                             }
                             else
                             {
-                                Openprojects.OpenPlantModeler = false;
+                                ceInstructions.OpenPlantModeler = false;
                             }
                             if (OpenPlantPidCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenPlantPID = true;
+                                ceInstructions.OpenPlantPID = true;
                             }
                             else
                             {
-                                Openprojects.OpenPlantPID = false;
+                                ceInstructions.OpenPlantPID = false;
                             }
                             if (OpenRailCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenRail = true;
+                                ceInstructions.OpenRail = true;
                             }
                             else
                             {
-                                Openprojects.OpenRail = false;
+                                ceInstructions.OpenRail = false;
                             }
                             if (OpenRoadsCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenRoads = true;
+                                ceInstructions.OpenRoads = true;
                             }
                             else
                             {
-                                Openprojects.OpenRoads = false;
+                                ceInstructions.OpenRoads = false;
                             }
                             if (OpenSiteCheck.IsChecked ?? false)
                             {
                                 mSAppSelected = true;
-                                Openprojects.OpenSite = true;
+                                ceInstructions.OpenSite = true;
                             }
                             else
                             {
-                                Openprojects.OpenSite = false;
+                                ceInstructions.OpenSite = false;
                             }
                             // Runs only after all eight flags are read, so every flag is set
                             // before this return.
@@ -405,56 +403,56 @@ namespace Accounts
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607439062), GlobalVariables.appName);
                                 return;
                             }
-                            Openprojects.UstnConfigurationValue = FormatConfigValue(ToolFolderBox.Text);
+                            ceInstructions.UstnConfigurationValue = FormatConfigValue(ToolFolderBox.Text);
                             if (UstnConfigurationLockCheck.IsChecked ?? false)
                             {
-                                Openprojects.UstnConfigurationLock = true;
+                                ceInstructions.UstnConfigurationLock = true;
                             }
                             else
                             {
-                                Openprojects.UstnConfigurationLock = false;
+                                ceInstructions.UstnConfigurationLock = false;
                             }
                             // Must stay after the configuration value is assigned. It copies the
                             // already formatted value, so both settings always carry the same
                             // string, and the user value has no lock flag of its own.
-                            Openprojects.UstnUserConfigurationValue = Openprojects.UstnConfigurationValue;
+                            ceInstructions.UstnUserConfigurationValue = ceInstructions.UstnConfigurationValue;
                             // For each optional path from here on, the value and its lock flag are
                             // set only when the box is non-empty. An empty box leaves both at the
                             // object's defaults.
                             if (!string.IsNullOrEmpty(IncludePathCombo.Text))
                             {
-                                Openprojects.UstnOrganizationValue = FormatConfigValue(IncludePathCombo.Text);
+                                ceInstructions.UstnOrganizationValue = FormatConfigValue(IncludePathCombo.Text);
                                 if (UstnOrganizationLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnOrganizationLock = true;
+                                    ceInstructions.UstnOrganizationLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnOrganizationLock = false;
+                                    ceInstructions.UstnOrganizationLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(CivilOrganizationRootBox.Text))
                             {
-                                Openprojects.CivilOrganizationRootValue = FormatConfigValue(CivilOrganizationRootBox.Text);
+                                ceInstructions.CivilOrganizationRootValue = FormatConfigValue(CivilOrganizationRootBox.Text);
                                 if (CivilOrganizationRootLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.CivilOrganizationRootLock = true;
+                                    ceInstructions.CivilOrganizationRootLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.CivilOrganizationRootLock = false;
+                                    ceInstructions.CivilOrganizationRootLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(DocPathCombo.Text))
                             {
-                                Openprojects.UstnWorkspacesRootValue = FormatConfigValue(DocPathCombo.Text);
+                                ceInstructions.UstnWorkspacesRootValue = FormatConfigValue(DocPathCombo.Text);
                                 if (UstnWorkspacesRootLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorkspacesRootLock = true;
+                                    ceInstructions.UstnWorkspacesRootLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorkspacesRootLock = false;
+                                    ceInstructions.UstnWorkspacesRootLock = false;
                                 }
                             }
                             // The workspace name is required even though the roots around it are
@@ -466,50 +464,50 @@ namespace Accounts
                             }
                             // The name is stored as typed, without FormatConfigValue, unlike the
                             // path values.
-                            Openprojects.UstnWorkspaceNameValue = UstnWorkspaceNameBox.Text;
+                            ceInstructions.UstnWorkspaceNameValue = UstnWorkspaceNameBox.Text;
                             if (UstnWorkspaceNameLockCheck.IsChecked ?? false)
                             {
-                                Openprojects.UstnWorkspaceNameLock = true;
+                                ceInstructions.UstnWorkspaceNameLock = true;
                             }
                             else
                             {
-                                Openprojects.UstnWorkspaceNameLock = false;
+                                ceInstructions.UstnWorkspaceNameLock = false;
                             }
                             if (!string.IsNullOrEmpty(ScriptPathCombo.Text))
                             {
-                                Openprojects.UstnWorkspaceRootValue = FormatConfigValue(ScriptPathCombo.Text);
+                                ceInstructions.UstnWorkspaceRootValue = FormatConfigValue(ScriptPathCombo.Text);
                                 if (UstnWorkspaceRootLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorkspaceRootLock = true;
+                                    ceInstructions.UstnWorkspaceRootLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorkspaceRootLock = false;
+                                    ceInstructions.UstnWorkspaceRootLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(ModelPathCombo.Text))
                             {
-                                Openprojects.UstnWorkspaceStandardsValue = FormatConfigValue(ModelPathCombo.Text);
+                                ceInstructions.UstnWorkspaceStandardsValue = FormatConfigValue(ModelPathCombo.Text);
                                 if (UstnWorkspaceStandardsLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorkspaceStandardsLock = true;
+                                    ceInstructions.UstnWorkspaceStandardsLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorkspaceStandardsLock = false;
+                                    ceInstructions.UstnWorkspaceStandardsLock = false;
                                 }
                             }
                             // The workspaces list is stored as typed, without FormatConfigValue.
                             if (!string.IsNullOrEmpty(ImagePathCombo.Text))
                             {
-                                Openprojects.UstnWorkspacesListValue = ImagePathCombo.Text;
+                                ceInstructions.UstnWorkspacesListValue = ImagePathCombo.Text;
                                 if (UstnWorkspacesListLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorkspacesListLock = true;
+                                    ceInstructions.UstnWorkspacesListLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorkspacesListLock = false;
+                                    ceInstructions.UstnWorkspacesListLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(UstnWorksetsRootPwBox.Text))
@@ -522,32 +520,31 @@ namespace Accounts
                                 // written.
                                 if (UstnWorksetsRootPwBox.Text.StartsWith(CallerValidator.cs(607445407)) && UstnWorksetsRootPwBox.Text.Contains(CallerValidator.cs(607438984)))
                                 {
-                                    string tmp = UstnWorksetsRootPwBox.Text.Substring(UstnWorksetsRootPwBox.Text.IndexOf('$'));
-                                    Openprojects.UstnWorksetsRootPwValue = FormatConfigValue(tmp);
+                                    ceInstructions.UstnWorksetsRootPwValue = FormatConfigValue(UstnWorksetsRootPwBox.Text.Substring(UstnWorksetsRootPwBox.Text.IndexOf('$')));
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetsRootPwValue = FormatConfigValue(UstnWorksetsRootPwBox.Text);
+                                    ceInstructions.UstnWorksetsRootPwValue = FormatConfigValue(UstnWorksetsRootPwBox.Text);
                                 }
                                 if (UstnWorksetsRootPwLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetsRootPwLock = true;
+                                    ceInstructions.UstnWorksetsRootPwLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetsRootPwLock = false;
+                                    ceInstructions.UstnWorksetsRootPwLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(LibraryPathCombo.Text))
                             {
-                                Openprojects.UstnWorksetsRootNoPwValue = FormatConfigValue(LibraryPathCombo.Text);
+                                ceInstructions.UstnWorksetsRootNoPwValue = FormatConfigValue(LibraryPathCombo.Text);
                                 if (UstnWorksetsRootNoPwLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetsRootNoPwLock = true;
+                                    ceInstructions.UstnWorksetsRootNoPwLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetsRootNoPwLock = false;
+                                    ceInstructions.UstnWorksetsRootNoPwLock = false;
                                 }
                             }
                             // Same prefix stripping as the workset root above, but the result is
@@ -556,120 +553,120 @@ namespace Accounts
                             {
                                 if (UstnWorksetNamePwBox.Text.StartsWith(CallerValidator.cs(607445407)) && UstnWorksetNamePwBox.Text.Contains(CallerValidator.cs(607438984)))
                                 {
-                                    Openprojects.UstnWorksetNamePwValue = UstnWorksetNamePwBox.Text.Substring(UstnWorksetNamePwBox.Text.IndexOf('$'));
+                                    ceInstructions.UstnWorksetNamePwValue = UstnWorksetNamePwBox.Text.Substring(UstnWorksetNamePwBox.Text.IndexOf('$'));
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetNamePwValue = UstnWorksetNamePwBox.Text;
+                                    ceInstructions.UstnWorksetNamePwValue = UstnWorksetNamePwBox.Text;
                                 }
                                 if (UstnWorksetNamePwLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetNamePwLock = true;
+                                    ceInstructions.UstnWorksetNamePwLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetNamePwLock = false;
+                                    ceInstructions.UstnWorksetNamePwLock = false;
                                 }
 
                             }
                             if (!string.IsNullOrEmpty(DllPathCombo.Text))
                             {
-                                Openprojects.UstnWorksetRootValue = FormatConfigValue(DllPathCombo.Text);
+                                ceInstructions.UstnWorksetRootValue = FormatConfigValue(DllPathCombo.Text);
                                 if (UstnWorksetRootLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetRootLock = true;
+                                    ceInstructions.UstnWorksetRootLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetRootLock = false;
+                                    ceInstructions.UstnWorksetRootLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(ExtraPathCombo.Text))
                             {
-                                Openprojects.UstnWorksetStandardsValue = FormatConfigValue(ExtraPathCombo.Text);
+                                ceInstructions.UstnWorksetStandardsValue = FormatConfigValue(ExtraPathCombo.Text);
                                 if (UstnWorksetStandardsLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetStandardsLock = true;
+                                    ceInstructions.UstnWorksetStandardsLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetStandardsLock = false;
+                                    ceInstructions.UstnWorksetStandardsLock = false;
                                 }
                             }
                             // The worksets list is stored as typed, without FormatConfigValue.
                             if (!string.IsNullOrEmpty(ProfilePathCombo.Text))
                             {
-                                Openprojects.UstnWorksetsListValue = ProfilePathCombo.Text;
+                                ceInstructions.UstnWorksetsListValue = ProfilePathCombo.Text;
                                 if (UstnWorksetsListLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetsListLock = true;
+                                    ceInstructions.UstnWorksetsListLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetsListLock = false;
+                                    ceInstructions.UstnWorksetsListLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(ThemePathCombo.Text))
                             {
-                                Openprojects.UstnWorksetDgnsValue = FormatConfigValue(ThemePathCombo.Text);
+                                ceInstructions.UstnWorksetDgnsValue = FormatConfigValue(ThemePathCombo.Text);
                                 if (UstnWorksetDgnsLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetDgnsLock = true;
+                                    ceInstructions.UstnWorksetDgnsLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetDgnsLock = false;
+                                    ceInstructions.UstnWorksetDgnsLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(SamplePathCombo.Text))
                             {
-                                Openprojects.UstnWorksetOutValue = FormatConfigValue(SamplePathCombo.Text);
+                                ceInstructions.UstnWorksetOutValue = FormatConfigValue(SamplePathCombo.Text);
                                 if (UstnWorksetOutLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetOutLock = true;
+                                    ceInstructions.UstnWorksetOutLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetOutLock = false;
+                                    ceInstructions.UstnWorksetOutLock = false;
                                 }
                             }
                             if (!string.IsNullOrEmpty(TestPathCombo.Text))
                             {
-                                Openprojects.UstnWorksetsDgnWsRootValue = FormatConfigValue(TestPathCombo.Text);
+                                ceInstructions.UstnWorksetsDgnWsRootValue = FormatConfigValue(TestPathCombo.Text);
                                 if (UstnWorksetsDgnWsRootLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetsDgnWsRootLock = true;
+                                    ceInstructions.UstnWorksetsDgnWsRootLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetsDgnWsRootLock = false;
+                                    ceInstructions.UstnWorksetsDgnWsRootLock = false;
                                 }
                             }
                             // This value is stored as typed, while its root in the block above is
                             // formatted.
                             if (!string.IsNullOrEmpty(BuildPathCombo.Text))
                             {
-                               Openprojects.UstnWorksetDgnWsValue = BuildPathCombo.Text;
+                               ceInstructions.UstnWorksetDgnWsValue = BuildPathCombo.Text;
                                 if (UstnWorksetDgnWsLockCheck.IsChecked ?? false)
                                 {
-                                    Openprojects.UstnWorksetDgnWsLock = true;
+                                    ceInstructions.UstnWorksetDgnWsLock = true;
                                 }
                                 else
                                 {
-                                    Openprojects.UstnWorksetDgnWsLock = false;
+                                    ceInstructions.UstnWorksetDgnWsLock = false;
                                 }
                             }
                             // Additional content and the ProjectWise location are set only when
                             // non-empty, so empty boxes leave the object's defaults.
                             if (!string.IsNullOrEmpty(ThirdAdditionalContentBox.Text))
                             {
-                                Openprojects.AdditionalContent = ThirdAdditionalContentBox.Text;
+                                ceInstructions.AdditionalContent = ThirdAdditionalContentBox.Text;
                             }
                             if (!string.IsNullOrEmpty(ProjectPathCombo.Text))
                             {
-                                Openprojects.ProjectWiseCfgLocation = ProjectPathCombo.Text;
+                                ceInstructions.ProjectWiseCfgLocation = ProjectPathCombo.Text;
                             }
-                            Openprojects.CreateEncryptedOrdComposerFile();
+                            ceInstructions.CreateEncryptedOrdComposerFile();
                             break;
                         case string selected when selected == CallerValidator.cs(607440424):
                             // The instruction name is not checked in this case. An empty name
@@ -685,17 +682,17 @@ namespace Accounts
                                 UiHelper.ShowOnUiThread(CallerValidator.cs(607438941), GlobalVariables.appName);
                                 return;
                             }
-                            BentleySsInstructions Settings = new BentleySsInstructions(instructionsFilePath);
-                            Settings.HarmonyInstructionName = SsInstructionNameBox.Text;
+                            BentleySsInstructions ssInstructions = new BentleySsInstructions(instructionsFilePath);
+                            ssInstructions.HarmonyInstructionName = SsInstructionNameBox.Text;
                             // The product name is the combo text itself, i.e. the value this case
                             // matched on.
-                            Settings.ProductName = ProductComboBox.Text;
-                            Settings.IncludeValue = SsIncludeValueBox.Text;
-                            Settings.AdditionalContent = SsAdditionalContentBox.Text;
-                            Settings.ProjectWiseCfgLocation = SsProjectWiseCfgBox.Text;
+                            ssInstructions.ProductName = ProductComboBox.Text;
+                            ssInstructions.IncludeValue = SsIncludeValueBox.Text;
+                            ssInstructions.AdditionalContent = SsAdditionalContentBox.Text;
+                            ssInstructions.ProjectWiseCfgLocation = SsProjectWiseCfgBox.Text;
                             // Unlike the other cases, this case requires no field and can write
                             // with every box empty.
-                            Settings.CreateEncryptedSsComposerFile();
+                            ssInstructions.CreateEncryptedSsComposerFile();
                             break;
                     } //EndSwitch
 
@@ -714,7 +711,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(CallerValidator.cs(607439192) + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
         /// <summary>
@@ -731,11 +728,11 @@ namespace Accounts
                 // Throws NullReferenceException if the sender is not a ComboBox, if nothing is
                 // selected, or if the item is not a ComboBoxItem. That exception is only logged:
                 // the user sees no message, and the panels stay as they were.
-                string central = ((sender as System.Windows.Controls.ComboBox).SelectedItem as System.Windows.Controls.ComboBoxItem).Content as string;
+                string selectedProduct = ((sender as System.Windows.Controls.ComboBox).SelectedItem as System.Windows.Controls.ComboBoxItem).Content as string;
 
                 // OptionsPanel is hidden in every case. A value that matches no case changes no
                 // panel and leaves ApplyButton as it was, although ResetInputs has already run.
-                switch (central)
+                switch (selectedProduct)
                 {
                     case string selected when selected == CallerValidator.cs(607450136):
                         FirstProductPanel.Visibility = System.Windows.Visibility.Visible;
