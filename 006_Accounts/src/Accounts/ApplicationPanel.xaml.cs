@@ -124,9 +124,6 @@ namespace Accounts
                         #region Redefine Interface
 
                         // Read Instruction File for Product Name
-                        AcadComposerFile acadCompFile;
-                        AcadComposerFile civilCompFile;
-
                         // The AutoCAD test uses Contains but the Civil 3D test uses exact
                         // equality. A product type that merely contains the AutoCAD full name is
                         // therefore read as AutoCAD. A Civil 3D name with extra text matches
@@ -138,7 +135,7 @@ namespace Accounts
                             #region AutoCAD Instructions
 
                             // Open File
-                            acadCompFile = new AcadComposerFile(sInstructionFile);
+                            AcadComposerFile acadCompFile = new AcadComposerFile(sInstructionFile);
                             acadCompFile.ReadAcadComposerFile();
 
                             // Update Interface
@@ -408,7 +405,7 @@ namespace Accounts
                             #region Civil 3D Instructions
 
                             // Open File
-                            civilCompFile = new AcadComposerFile(sInstructionFile);
+                            AcadComposerFile civilCompFile = new AcadComposerFile(sInstructionFile);
                             civilCompFile.ReadAcadComposerFile();
 
                             // Update Interface
@@ -744,8 +741,8 @@ namespace Accounts
                             #region Ord Install
 
                             // Open file
-                            BentleyCeInstructions nmCeFile = new BentleyCeInstructions(sInstructionFile);
-                            nmCeFile.ReadOrdComposerFile();
+                            BentleyCeInstructions ceInstructions = new BentleyCeInstructions(sInstructionFile);
+                            ceInstructions.ReadOrdComposerFile();
 
                             // Redefine Interface
 
@@ -760,16 +757,16 @@ namespace Accounts
 
                             // The markup prefix the writer adds is removed by its own length.
                             // StartsWith here uses the current culture.
-                            if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
+                            if (ceInstructions.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
+                                BentleyInstructionNameBox.Text = ceInstructions.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
-                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
+                                BentleyInstructionNameBox.Text = ceInstructions.HarmonyInstructionName;
 
                             #region Civil Rail
 
                             // Every product check is set both ways. The file fully decides these
                             // boxes, unlike the append checks, which are only cleared.
-                            if (nmCeFile.OpenRail)
+                            if (ceInstructions.OpenRail)
                             {
                                 OpenRailCheck.IsChecked = true;
                             }
@@ -782,7 +779,7 @@ namespace Accounts
 
                             #region Civil Roads
 
-                            if (nmCeFile.OpenRoads)
+                            if (ceInstructions.OpenRoads)
                             {
                                 OpenRoadsCheck.IsChecked = true;
                             }
@@ -795,7 +792,7 @@ namespace Accounts
 
                             #region Civil Site
 
-                            if (nmCeFile.OpenSite)
+                            if (ceInstructions.OpenSite)
                             {
                                 OpenSiteCheck.IsChecked = true;
                             }
@@ -808,7 +805,7 @@ namespace Accounts
 
                             #region MicroStation
 
-                            if (nmCeFile.Microstation)
+                            if (ceInstructions.Microstation)
                             {
                                 MicrostationCheck.IsChecked = true;
                             }
@@ -821,7 +818,7 @@ namespace Accounts
 
                             #region Open Bridge
 
-                            if (nmCeFile.OpenBridgeModeler)
+                            if (ceInstructions.OpenBridgeModeler)
                             {
                                 OpenBridgeModelerCheck.IsChecked = true;
                             }
@@ -834,7 +831,7 @@ namespace Accounts
 
                             #region Open Building Designer
 
-                            if (nmCeFile.OpenBuildings)
+                            if (ceInstructions.OpenBuildings)
                             {
                                 OpenBuildingsCheck.IsChecked = true;
                             }
@@ -847,7 +844,7 @@ namespace Accounts
 
                             #region Open Plant Modeler
 
-                            if (nmCeFile.OpenPlantModeler)
+                            if (ceInstructions.OpenPlantModeler)
                             {
                                 OpenPlantModelerCheck.IsChecked = true;
                             }
@@ -860,7 +857,7 @@ namespace Accounts
 
                             #region Open Plant P&ID
 
-                            if (nmCeFile.OpenPlantPID)
+                            if (ceInstructions.OpenPlantPID)
                             {
                                 OpenPlantPidCheck.IsChecked = true;
                             }
@@ -877,92 +874,92 @@ namespace Accounts
                             // missing value clears the field instead of leaving the previous text.
                             // Each lock box is only unchecked, so a lock defaults to on after the
                             // reset.
-                            ToolFolderBox.Text = nmCeFile.UstnConfigurationValue;
-                            if (!nmCeFile.UstnConfigurationLock)
+                            ToolFolderBox.Text = ceInstructions.UstnConfigurationValue;
+                            if (!ceInstructions.UstnConfigurationLock)
                                 UstnConfigurationLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Organization Folder
 
-                            IncludePathCombo.Text = nmCeFile.UstnOrganizationValue;
-                            if (!nmCeFile.UstnOrganizationLock)
+                            IncludePathCombo.Text = ceInstructions.UstnOrganizationValue;
+                            if (!ceInstructions.UstnOrganizationLock)
                                 UstnOrganizationLockCheck.IsChecked = false;
-                            CivilOrganizationRootBox.Text = nmCeFile.CivilOrganizationRootValue;
-                            if (!nmCeFile.CivilOrganizationRootLock)
+                            CivilOrganizationRootBox.Text = ceInstructions.CivilOrganizationRootValue;
+                            if (!ceInstructions.CivilOrganizationRootLock)
                                 CivilOrganizationRootLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Workspace Configurations
 
-                            DocPathCombo.Text = nmCeFile.UstnWorkspacesRootValue;
-                            if (!nmCeFile.UstnWorkspacesRootLock)
+                            DocPathCombo.Text = ceInstructions.UstnWorkspacesRootValue;
+                            if (!ceInstructions.UstnWorkspacesRootLock)
                                 UstnWorkspacesRootLockCheck.IsChecked = false;
-                            UstnWorkspaceNameBox.Text = nmCeFile.UstnWorkspaceNameValue;
-                            if (!nmCeFile.UstnWorkspaceNameLock)
+                            UstnWorkspaceNameBox.Text = ceInstructions.UstnWorkspaceNameValue;
+                            if (!ceInstructions.UstnWorkspaceNameLock)
                                 UstnWorkspaceNameLockCheck.IsChecked = false;
-                            ScriptPathCombo.Text = nmCeFile.UstnWorkspaceRootValue;
-                            if (!nmCeFile.UstnWorkspaceRootLock)
+                            ScriptPathCombo.Text = ceInstructions.UstnWorkspaceRootValue;
+                            if (!ceInstructions.UstnWorkspaceRootLock)
                                 UstnWorkspaceRootLockCheck.IsChecked = false;
-                            ModelPathCombo.Text = nmCeFile.UstnWorkspaceStandardsValue;
-                            if (!nmCeFile.UstnWorkspaceStandardsLock)
+                            ModelPathCombo.Text = ceInstructions.UstnWorkspaceStandardsValue;
+                            if (!ceInstructions.UstnWorkspaceStandardsLock)
                                 UstnWorkspaceStandardsLockCheck.IsChecked = false;
-                            ImagePathCombo.Text = nmCeFile.UstnWorkspacesListValue;
-                            if (!nmCeFile.UstnWorkspacesListLock)
+                            ImagePathCombo.Text = ceInstructions.UstnWorkspacesListValue;
+                            if (!ceInstructions.UstnWorkspacesListLock)
                                 UstnWorkspacesListLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region User Workset Configurations
 
-                            UstnWorksetsRootPwBox.Text = nmCeFile.UstnWorksetsRootPwValue;
-                            if (!nmCeFile.UstnWorksetsRootPwLock)
+                            UstnWorksetsRootPwBox.Text = ceInstructions.UstnWorksetsRootPwValue;
+                            if (!ceInstructions.UstnWorksetsRootPwLock)
                                 UstnWorksetsRootPwLockCheck.IsChecked = false;
-                            LibraryPathCombo.Text = nmCeFile.UstnWorksetsRootNoPwValue;
-                            if (!nmCeFile.UstnWorksetsRootNoPwLock)
+                            LibraryPathCombo.Text = ceInstructions.UstnWorksetsRootNoPwValue;
+                            if (!ceInstructions.UstnWorksetsRootNoPwLock)
                                 UstnWorksetsRootNoPwLockCheck.IsChecked = false;
-                            UstnWorksetNamePwBox.Text = nmCeFile.UstnWorksetNamePwValue;
-                            if (!nmCeFile.UstnWorksetNamePwLock)
+                            UstnWorksetNamePwBox.Text = ceInstructions.UstnWorksetNamePwValue;
+                            if (!ceInstructions.UstnWorksetNamePwLock)
                                 UstnWorksetNamePwLockCheck.IsChecked = false;
-                            DllPathCombo.Text = nmCeFile.UstnWorksetRootValue;
-                            if (!nmCeFile.UstnWorksetRootLock)
+                            DllPathCombo.Text = ceInstructions.UstnWorksetRootValue;
+                            if (!ceInstructions.UstnWorksetRootLock)
                                 UstnWorksetRootLockCheck.IsChecked = false;
-                            ExtraPathCombo.Text = nmCeFile.UstnWorksetStandardsValue;
-                            if (!nmCeFile.UstnWorksetStandardsLock)
+                            ExtraPathCombo.Text = ceInstructions.UstnWorksetStandardsValue;
+                            if (!ceInstructions.UstnWorksetStandardsLock)
                                 UstnWorksetStandardsLockCheck.IsChecked = false;
-                            ProfilePathCombo.Text = nmCeFile.UstnWorksetsListValue;
-                            if (!nmCeFile.UstnWorksetsListLock)
+                            ProfilePathCombo.Text = ceInstructions.UstnWorksetsListValue;
+                            if (!ceInstructions.UstnWorksetsListLock)
                                 UstnWorksetsListLockCheck.IsChecked = false;
-                            ThemePathCombo.Text = nmCeFile.UstnWorksetDgnsValue;
-                            if (!nmCeFile.UstnWorksetDgnsLock)
+                            ThemePathCombo.Text = ceInstructions.UstnWorksetDgnsValue;
+                            if (!ceInstructions.UstnWorksetDgnsLock)
                                 UstnWorksetDgnsLockCheck.IsChecked = false;
-                            SamplePathCombo.Text = nmCeFile.UstnWorksetOutValue;
-                            if (!nmCeFile.UstnWorksetOutLock)
+                            SamplePathCombo.Text = ceInstructions.UstnWorksetOutValue;
+                            if (!ceInstructions.UstnWorksetOutLock)
                                 UstnWorksetOutLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region WorkSpace Configuration
 
-                            TestPathCombo.Text = nmCeFile.UstnWorksetsDgnWsRootValue;
-                            if (!nmCeFile.UstnWorksetsDgnWsRootLock)
+                            TestPathCombo.Text = ceInstructions.UstnWorksetsDgnWsRootValue;
+                            if (!ceInstructions.UstnWorksetsDgnWsRootLock)
                                 UstnWorksetsDgnWsRootLockCheck.IsChecked = false;
-                            BuildPathCombo.Text = nmCeFile.UstnWorksetDgnWsValue;
-                            if (!nmCeFile.UstnWorksetDgnWsLock)
+                            BuildPathCombo.Text = ceInstructions.UstnWorksetDgnWsValue;
+                            if (!ceInstructions.UstnWorksetDgnWsLock)
                                 UstnWorksetDgnWsLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Environment Variables
 
-                            ThirdAdditionalContentBox.Text = nmCeFile.AdditionalContent;
+                            ThirdAdditionalContentBox.Text = ceInstructions.AdditionalContent;
 
                             #endregion
 
                             #region Locations
 
-                            ProjectPathCombo.Text = nmCeFile.ProjectWiseCfgLocation;
+                            ProjectPathCombo.Text = ceInstructions.ProjectWiseCfgLocation;
 
                             #endregion
 
@@ -975,45 +972,45 @@ namespace Accounts
                             #region SS Install
 
                             // Open File
-                            BentleySsInstructions nmCeFile = new BentleySsInstructions(sInstructionFile);
+                            BentleySsInstructions ssInstructions = new BentleySsInstructions(sInstructionFile);
                             // The SS reader is used for every Bentley product type that is not CE,
                             // including unknown ones.
-                            nmCeFile.ReadSsComposerFile();
+                            ssInstructions.ReadSsComposerFile();
 
                             // Redefine Interface
 
                             #region MicroStation
 
                             // SS Header Tab
-                            ProductComboBox.Text = nmCeFile.ProductName;
+                            ProductComboBox.Text = ssInstructions.ProductName;
 
                             #endregion
 
                             #region Enable User Profile Modifications
 
                             // This is the same prefix strip as in the CE branch.
-                            if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
+                            if (ssInstructions.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
+                                SsInstructionNameBox.Text = ssInstructions.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
-                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
+                                SsInstructionNameBox.Text = ssInstructions.HarmonyInstructionName;
 
                             #endregion
 
                             #region Settings
 
-                            SsIncludeValueBox.Text = nmCeFile.IncludeValue;
+                            SsIncludeValueBox.Text = ssInstructions.IncludeValue;
 
                             #endregion
 
                             #region Locations
 
-                            SsProjectWiseCfgBox.Text = nmCeFile.ProjectWiseCfgLocation;
+                            SsProjectWiseCfgBox.Text = ssInstructions.ProjectWiseCfgLocation;
 
                             #endregion
 
                             #region Environment Variables
 
-                            SsAdditionalContentBox.Text = nmCeFile.AdditionalContent;
+                            SsAdditionalContentBox.Text = ssInstructions.AdditionalContent;
 
                             #endregion
 
