@@ -52,7 +52,7 @@ namespace Accounts
                             // cleared selection, a non-string item or a row with no
                             // StandardInfoModel changes nothing.
                             BtnInfrastructureApply.IsEnabled = true;
-                            CheckInfrastructureBackgrounds(true);
+                            SetStandardModified(true);
                         }
                     }
                 }
@@ -78,7 +78,7 @@ namespace Accounts
                         // Whatever was in the output folder before is replaced, not appended to.
                         standard.StandardTarget = selectedPath;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                 }
             }

@@ -1042,7 +1042,7 @@ namespace Accounts
                 // Enable Apply
                 BtnInfrastructureApply.IsEnabled = true;
 
-                CheckInfrastructureBackgrounds(true);
+                SetStandardModified(true);
 
                 // Check for Specific Column so we can verify the Standard Source Location
                 if (e.Column is DataGridBoundColumn dataGridBoundColumn)
@@ -1118,13 +1118,13 @@ namespace Accounts
         }
 
         /// <summary>
-        /// Runs only after StartApplyValidation passes. The Apply state is reset once the save has
+        /// Runs only after IsStandardModified passes. The Apply state is reset once the save has
         /// started, and the returned task ends when the save has finished; save failures do not
         /// reach this catch.
         /// </summary>
         private async Task SaveCurrentStandard()
         {
-            if (StartApplyValidation())
+            if (IsStandardModified())
             {
                 try
                 {
@@ -1135,7 +1135,7 @@ namespace Accounts
                     Task save = SaveStandardAsync(standard);
 
                     // Disable Apply
-                    CheckInfrastructureBackgrounds(false);
+                    SetStandardModified(false);
                     await save;
                 }
                 catch (Exception ex)
@@ -1411,18 +1411,18 @@ namespace Accounts
             UxDgMain.ItemsSource = allStandards;
 
             BtnInfrastructureApply.IsEnabled = false;
-            CheckInfrastructureBackgrounds(false);
+            SetStandardModified(false);
         }
 
         /// <summary>
         /// True while the selected standard holds an edit that is not saved yet.
         /// </summary>
-        private bool StartApplyValidation()
+        private bool IsStandardModified()
         {
             return _standardModified;
         }
 
-        private void CheckInfrastructureBackgrounds(bool modified)
+        private void SetStandardModified(bool modified)
         {
             _standardModified = modified;
         }
@@ -1577,7 +1577,7 @@ namespace Accounts
         /// <summary>
         /// Opens the source picker that matches the row's infrastructure type. Each picker is an
         /// independent if, and the first three return at once. A confirmed pick sets the source,
-        /// enables Apply and marks the backgrounds. A cancelled pick changes nothing.
+        /// enables Apply and marks the standard modified. A cancelled pick changes nothing.
         /// </summary>
         private void OnBrowseSourceClick(object sender, RoutedEventArgs e)
         {
@@ -1598,7 +1598,7 @@ namespace Accounts
                     {
                         standard.StandardSource = credentialDialog.GetDomain() + Common.Resources.cStringBackslash + credentialDialog.GetUser();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1618,7 +1618,7 @@ namespace Accounts
                         // first\second\third. The title is not set in this branch.
                         standard.StandardSource = tripleSegmentDialog.GetFirstSegment() + Common.Resources.cStringBackslash + tripleSegmentDialog.GetSecondSegment() + Common.Resources.cStringBackslash + tripleSegmentDialog.GetThirdSegment();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1636,7 +1636,7 @@ namespace Accounts
                     {
                         standard.StandardSource = pairSegmentDialog.GetFirstSegment() + Common.Resources.cStringBackslash + pairSegmentDialog.GetSecondSegment();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1669,7 +1669,7 @@ namespace Accounts
                         standard.StandardTitle = standard.StandardSource.Split('\\').Last();
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -1700,7 +1700,7 @@ namespace Accounts
                         standard.StandardTitle = datasourceBrowser.ProjectName;
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -1731,7 +1731,7 @@ namespace Accounts
                         standard.StandardTitle = standard.StandardSource.Split('\\').Last();
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                 }
 
