@@ -26,7 +26,7 @@ namespace Accounts
         private ObservableCollection<StandardInfoModel> allStandards = new ObservableCollection<StandardInfoModel>();
 
         // The standards selected in the grid, which make the playlist.
-        private readonly List<StandardInfoModel> hlPlaylist = new List<StandardInfoModel>();
+        private readonly List<StandardInfoModel> playlist = new List<StandardInfoModel>();
 
         // Shown while a standard is saved.
         private ProgressWindow _loadingWindow;
@@ -1258,12 +1258,12 @@ namespace Accounts
                 // remove.
                 foreach (StandardInfoModel addedStandard in e.AddedItems)
                 {
-                    hlPlaylist.Add(addedStandard);
+                    playlist.Add(addedStandard);
                 }
 
                 foreach (StandardInfoModel removedStandard in e.RemovedItems)
                 {
-                    hlPlaylist.Remove(removedStandard);
+                    playlist.Remove(removedStandard);
                 }
             }
             catch (Exception ex)
@@ -1519,14 +1519,14 @@ namespace Accounts
                 // selection stops with a message.
                 SaveCurrentStandard();
 
-                if (hlPlaylist.Count == 0)
+                if (playlist.Count == 0)
                 {
                     UiHelper.ShowOnUiThread(@"No selection was made for instructions. Please select an instruction to Add To Playlist", GlobalVariables.appName);
 
                     return;
                 }
 
-                AppBootstrap.WritePlaylist(hlPlaylist);
+                AppBootstrap.WritePlaylist(playlist);
 
                 UiHelper.ShowOnUiThread($@"Playlist was created as requested. Values were stored @{GlobalVariables.playlistOutputPath}", GlobalVariables.appName);
 
