@@ -74,9 +74,8 @@ namespace Accounts
                 {
                     if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        String selectedPath = dialog.SelectedPath;
                         // Whatever was in the output folder before is replaced, not appended to.
-                        standard.StandardTarget = selectedPath;
+                        standard.StandardTarget = dialog.SelectedPath;
                         BtnInfrastructureApply.IsEnabled = true;
                         SetStandardModified(true);
                     }
@@ -85,7 +84,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log("route Output Folder Error:" + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
@@ -109,10 +108,9 @@ namespace Accounts
         // Recalculate Job Destination when JobName text changed
         private void OnPathTextChanged(object sender, TextChangedEventArgs e)
         {
-            string workspaceName = UstnWorkspaceNameBox.Text;
             // The preview path is rebuilt from the workspace name on every keystroke, so it always
             // mirrors the box. An empty name yields the fixed prefix followed by two backslashes.
-            ImagePathCombo.Text = "(R:\\Jobs\\PELVONO_PAN_HD\\" + workspaceName + "\\02_Construction_Documents)";
+            ImagePathCombo.Text = "(R:\\Jobs\\PELVONO_PAN_HD\\" + UstnWorkspaceNameBox.Text + "\\02_Construction_Documents)";
         }
 
         // event handler for help words

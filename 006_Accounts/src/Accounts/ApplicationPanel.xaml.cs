@@ -1221,7 +1221,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(StringTable.Get(607439836) + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
@@ -1295,7 +1295,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
@@ -1534,9 +1534,9 @@ namespace Accounts
                 // that path.
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
-            catch (Exception saEx)
+            catch (Exception ex)
             {
-                SolutionTools.Log($@"Problem while attempting to generate a playlist |Message| {saEx.Message}");
+                SolutionTools.Log($@"Problem while attempting to generate a playlist |Message| {ex.Message}");
 
                 UiHelper.ShowOnUiThread($@"Problem While Attempting to Build Playlist. Please Verify the Specific Page, Instruction or Standard then Try Again.", GlobalVariables.appName);
             }
@@ -1566,9 +1566,9 @@ namespace Accounts
 
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
-            catch (Exception saEx)
+            catch (Exception ex)
             {
-                SolutionTools.Log(@"Problem while attempting to process standards to playlist |Message| " + saEx.Message);
+                SolutionTools.Log(@"Problem while attempting to process standards to playlist |Message| " + ex.Message);
 
                 UiHelper.ShowOnUiThread($@"Problem While Attempting to Build Full Standards Playlist. Please Verify the Particular Standard Location then Try Again.", GlobalVariables.appName);
             }
@@ -1723,9 +1723,7 @@ namespace Accounts
                     if (fbd.ShowDialog() == DialogResult.OK)
                     {
                         // Process Right Value
-                        string standardItem = fbd.SelectedPath;
-
-                        standard.StandardSource = standardItem;
+                        standard.StandardSource = fbd.SelectedPath;
 
                         // Fill Standard Title with Display Title
                         standard.StandardTitle = standard.StandardSource.Split('\\').Last();
@@ -1740,7 +1738,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(@"Problem While Attempting to Retrieve Source Standard " + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
