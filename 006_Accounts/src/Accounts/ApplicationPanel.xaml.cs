@@ -1068,15 +1068,15 @@ namespace Accounts
                                     standard.StandardSource = standard.StandardSource.Remove(0, 3);
                                 }
 
-                                string alternateString = @"(default, default)";
+                                string marker = @"(default, default)";
 
-                                if (standard.StandardSource.Contains(alternateString))
+                                if (standard.StandardSource.Contains(marker))
                                 {
-                                    int alternateStringIndex = standard.StandardSource.IndexOf(alternateString, StringComparison.Ordinal);
-                                    int alternateStringLength = alternateString.Length;
+                                    int markerIndex = standard.StandardSource.IndexOf(marker, StringComparison.Ordinal);
+                                    int markerLength = marker.Length;
 
-                                    string firstPart = standard.StandardSource.Substring(0, alternateStringIndex);
-                                    string secondPart = standard.StandardSource.Substring(alternateStringIndex + alternateStringLength);
+                                    string firstPart = standard.StandardSource.Substring(0, markerIndex);
+                                    string secondPart = standard.StandardSource.Substring(markerIndex + markerLength);
 
                                     standard.StandardSource = firstPart + secondPart;
                                 }
