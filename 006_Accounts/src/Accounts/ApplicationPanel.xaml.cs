@@ -1351,10 +1351,10 @@ namespace Accounts
                 if (string.IsNullOrEmpty((UxDgMain.Items[i] as StandardInfoModel).StandardId))
                 {
                     // Selects the current cell
-                    object cell = UxDgMain.Items[i];
-                    UxDgMain.SelectedItem = cell;
+                    object item = UxDgMain.Items[i];
+                    UxDgMain.SelectedItem = item;
 
-                    UxDgMain.ScrollIntoView(cell);
+                    UxDgMain.ScrollIntoView(item);
 
                     return;
                 }
