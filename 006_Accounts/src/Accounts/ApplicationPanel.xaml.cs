@@ -26,7 +26,7 @@ namespace Accounts
         private ObservableCollection<StandardInfoModel> allStandards = new ObservableCollection<StandardInfoModel>();
 
         // The standards selected in the grid, which make the playlist.
-        private readonly List<StandardInfoModel> hlPlaylist = new List<StandardInfoModel>();
+        private readonly List<StandardInfoModel> playlist = new List<StandardInfoModel>();
 
         // Shown while a standard is saved.
         private ProgressWindow _loadingWindow;
@@ -124,9 +124,6 @@ namespace Accounts
                         #region Redefine Interface
 
                         // Read Instruction File for Product Name
-                        AcadComposerFile acadCompFile;
-                        AcadComposerFile civilCompFile;
-
                         // The AutoCAD test uses Contains but the Civil 3D test uses exact
                         // equality. A product type that merely contains the AutoCAD full name is
                         // therefore read as AutoCAD. A Civil 3D name with extra text matches
@@ -138,7 +135,7 @@ namespace Accounts
                             #region AutoCAD Instructions
 
                             // Open File
-                            acadCompFile = new AcadComposerFile(sInstructionFile);
+                            AcadComposerFile acadCompFile = new AcadComposerFile(sInstructionFile);
                             acadCompFile.ReadAcadComposerFile();
 
                             // Update Interface
@@ -408,7 +405,7 @@ namespace Accounts
                             #region Civil 3D Instructions
 
                             // Open File
-                            civilCompFile = new AcadComposerFile(sInstructionFile);
+                            AcadComposerFile civilCompFile = new AcadComposerFile(sInstructionFile);
                             civilCompFile.ReadAcadComposerFile();
 
                             // Update Interface
@@ -744,8 +741,8 @@ namespace Accounts
                             #region Ord Install
 
                             // Open file
-                            BentleyCeInstructions nmCeFile = new BentleyCeInstructions(sInstructionFile);
-                            nmCeFile.ReadOrdComposerFile();
+                            BentleyCeInstructions ceInstructions = new BentleyCeInstructions(sInstructionFile);
+                            ceInstructions.ReadOrdComposerFile();
 
                             // Redefine Interface
 
@@ -760,16 +757,16 @@ namespace Accounts
 
                             // The markup prefix the writer adds is removed by its own length.
                             // StartsWith here uses the current culture.
-                            if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
+                            if (ceInstructions.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
+                                BentleyInstructionNameBox.Text = ceInstructions.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
-                                BentleyInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
+                                BentleyInstructionNameBox.Text = ceInstructions.HarmonyInstructionName;
 
                             #region Civil Rail
 
                             // Every product check is set both ways. The file fully decides these
                             // boxes, unlike the append checks, which are only cleared.
-                            if (nmCeFile.OpenRail)
+                            if (ceInstructions.OpenRail)
                             {
                                 OpenRailCheck.IsChecked = true;
                             }
@@ -782,7 +779,7 @@ namespace Accounts
 
                             #region Civil Roads
 
-                            if (nmCeFile.OpenRoads)
+                            if (ceInstructions.OpenRoads)
                             {
                                 OpenRoadsCheck.IsChecked = true;
                             }
@@ -795,7 +792,7 @@ namespace Accounts
 
                             #region Civil Site
 
-                            if (nmCeFile.OpenSite)
+                            if (ceInstructions.OpenSite)
                             {
                                 OpenSiteCheck.IsChecked = true;
                             }
@@ -808,7 +805,7 @@ namespace Accounts
 
                             #region MicroStation
 
-                            if (nmCeFile.Microstation)
+                            if (ceInstructions.Microstation)
                             {
                                 MicrostationCheck.IsChecked = true;
                             }
@@ -821,7 +818,7 @@ namespace Accounts
 
                             #region Open Bridge
 
-                            if (nmCeFile.OpenBridgeModeler)
+                            if (ceInstructions.OpenBridgeModeler)
                             {
                                 OpenBridgeModelerCheck.IsChecked = true;
                             }
@@ -834,7 +831,7 @@ namespace Accounts
 
                             #region Open Building Designer
 
-                            if (nmCeFile.OpenBuildings)
+                            if (ceInstructions.OpenBuildings)
                             {
                                 OpenBuildingsCheck.IsChecked = true;
                             }
@@ -847,7 +844,7 @@ namespace Accounts
 
                             #region Open Plant Modeler
 
-                            if (nmCeFile.OpenPlantModeler)
+                            if (ceInstructions.OpenPlantModeler)
                             {
                                 OpenPlantModelerCheck.IsChecked = true;
                             }
@@ -860,7 +857,7 @@ namespace Accounts
 
                             #region Open Plant P&ID
 
-                            if (nmCeFile.OpenPlantPID)
+                            if (ceInstructions.OpenPlantPID)
                             {
                                 OpenPlantPidCheck.IsChecked = true;
                             }
@@ -877,92 +874,92 @@ namespace Accounts
                             // missing value clears the field instead of leaving the previous text.
                             // Each lock box is only unchecked, so a lock defaults to on after the
                             // reset.
-                            ToolFolderBox.Text = nmCeFile.UstnConfigurationValue;
-                            if (!nmCeFile.UstnConfigurationLock)
+                            ToolFolderBox.Text = ceInstructions.UstnConfigurationValue;
+                            if (!ceInstructions.UstnConfigurationLock)
                                 UstnConfigurationLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Organization Folder
 
-                            IncludePathCombo.Text = nmCeFile.UstnOrganizationValue;
-                            if (!nmCeFile.UstnOrganizationLock)
+                            IncludePathCombo.Text = ceInstructions.UstnOrganizationValue;
+                            if (!ceInstructions.UstnOrganizationLock)
                                 UstnOrganizationLockCheck.IsChecked = false;
-                            CivilOrganizationRootBox.Text = nmCeFile.CivilOrganizationRootValue;
-                            if (!nmCeFile.CivilOrganizationRootLock)
+                            CivilOrganizationRootBox.Text = ceInstructions.CivilOrganizationRootValue;
+                            if (!ceInstructions.CivilOrganizationRootLock)
                                 CivilOrganizationRootLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Workspace Configurations
 
-                            DocPathCombo.Text = nmCeFile.UstnWorkspacesRootValue;
-                            if (!nmCeFile.UstnWorkspacesRootLock)
+                            DocPathCombo.Text = ceInstructions.UstnWorkspacesRootValue;
+                            if (!ceInstructions.UstnWorkspacesRootLock)
                                 UstnWorkspacesRootLockCheck.IsChecked = false;
-                            UstnWorkspaceNameBox.Text = nmCeFile.UstnWorkspaceNameValue;
-                            if (!nmCeFile.UstnWorkspaceNameLock)
+                            UstnWorkspaceNameBox.Text = ceInstructions.UstnWorkspaceNameValue;
+                            if (!ceInstructions.UstnWorkspaceNameLock)
                                 UstnWorkspaceNameLockCheck.IsChecked = false;
-                            ScriptPathCombo.Text = nmCeFile.UstnWorkspaceRootValue;
-                            if (!nmCeFile.UstnWorkspaceRootLock)
+                            ScriptPathCombo.Text = ceInstructions.UstnWorkspaceRootValue;
+                            if (!ceInstructions.UstnWorkspaceRootLock)
                                 UstnWorkspaceRootLockCheck.IsChecked = false;
-                            ModelPathCombo.Text = nmCeFile.UstnWorkspaceStandardsValue;
-                            if (!nmCeFile.UstnWorkspaceStandardsLock)
+                            ModelPathCombo.Text = ceInstructions.UstnWorkspaceStandardsValue;
+                            if (!ceInstructions.UstnWorkspaceStandardsLock)
                                 UstnWorkspaceStandardsLockCheck.IsChecked = false;
-                            ImagePathCombo.Text = nmCeFile.UstnWorkspacesListValue;
-                            if (!nmCeFile.UstnWorkspacesListLock)
+                            ImagePathCombo.Text = ceInstructions.UstnWorkspacesListValue;
+                            if (!ceInstructions.UstnWorkspacesListLock)
                                 UstnWorkspacesListLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region User Workset Configurations
 
-                            UstnWorksetsRootPwBox.Text = nmCeFile.UstnWorksetsRootPwValue;
-                            if (!nmCeFile.UstnWorksetsRootPwLock)
+                            UstnWorksetsRootPwBox.Text = ceInstructions.UstnWorksetsRootPwValue;
+                            if (!ceInstructions.UstnWorksetsRootPwLock)
                                 UstnWorksetsRootPwLockCheck.IsChecked = false;
-                            LibraryPathCombo.Text = nmCeFile.UstnWorksetsRootNoPwValue;
-                            if (!nmCeFile.UstnWorksetsRootNoPwLock)
+                            LibraryPathCombo.Text = ceInstructions.UstnWorksetsRootNoPwValue;
+                            if (!ceInstructions.UstnWorksetsRootNoPwLock)
                                 UstnWorksetsRootNoPwLockCheck.IsChecked = false;
-                            UstnWorksetNamePwBox.Text = nmCeFile.UstnWorksetNamePwValue;
-                            if (!nmCeFile.UstnWorksetNamePwLock)
+                            UstnWorksetNamePwBox.Text = ceInstructions.UstnWorksetNamePwValue;
+                            if (!ceInstructions.UstnWorksetNamePwLock)
                                 UstnWorksetNamePwLockCheck.IsChecked = false;
-                            DllPathCombo.Text = nmCeFile.UstnWorksetRootValue;
-                            if (!nmCeFile.UstnWorksetRootLock)
+                            DllPathCombo.Text = ceInstructions.UstnWorksetRootValue;
+                            if (!ceInstructions.UstnWorksetRootLock)
                                 UstnWorksetRootLockCheck.IsChecked = false;
-                            ExtraPathCombo.Text = nmCeFile.UstnWorksetStandardsValue;
-                            if (!nmCeFile.UstnWorksetStandardsLock)
+                            ExtraPathCombo.Text = ceInstructions.UstnWorksetStandardsValue;
+                            if (!ceInstructions.UstnWorksetStandardsLock)
                                 UstnWorksetStandardsLockCheck.IsChecked = false;
-                            ProfilePathCombo.Text = nmCeFile.UstnWorksetsListValue;
-                            if (!nmCeFile.UstnWorksetsListLock)
+                            ProfilePathCombo.Text = ceInstructions.UstnWorksetsListValue;
+                            if (!ceInstructions.UstnWorksetsListLock)
                                 UstnWorksetsListLockCheck.IsChecked = false;
-                            ThemePathCombo.Text = nmCeFile.UstnWorksetDgnsValue;
-                            if (!nmCeFile.UstnWorksetDgnsLock)
+                            ThemePathCombo.Text = ceInstructions.UstnWorksetDgnsValue;
+                            if (!ceInstructions.UstnWorksetDgnsLock)
                                 UstnWorksetDgnsLockCheck.IsChecked = false;
-                            SamplePathCombo.Text = nmCeFile.UstnWorksetOutValue;
-                            if (!nmCeFile.UstnWorksetOutLock)
+                            SamplePathCombo.Text = ceInstructions.UstnWorksetOutValue;
+                            if (!ceInstructions.UstnWorksetOutLock)
                                 UstnWorksetOutLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region WorkSpace Configuration
 
-                            TestPathCombo.Text = nmCeFile.UstnWorksetsDgnWsRootValue;
-                            if (!nmCeFile.UstnWorksetsDgnWsRootLock)
+                            TestPathCombo.Text = ceInstructions.UstnWorksetsDgnWsRootValue;
+                            if (!ceInstructions.UstnWorksetsDgnWsRootLock)
                                 UstnWorksetsDgnWsRootLockCheck.IsChecked = false;
-                            BuildPathCombo.Text = nmCeFile.UstnWorksetDgnWsValue;
-                            if (!nmCeFile.UstnWorksetDgnWsLock)
+                            BuildPathCombo.Text = ceInstructions.UstnWorksetDgnWsValue;
+                            if (!ceInstructions.UstnWorksetDgnWsLock)
                                 UstnWorksetDgnWsLockCheck.IsChecked = false;
 
                             #endregion
 
                             #region Environment Variables
 
-                            ThirdAdditionalContentBox.Text = nmCeFile.AdditionalContent;
+                            ThirdAdditionalContentBox.Text = ceInstructions.AdditionalContent;
 
                             #endregion
 
                             #region Locations
 
-                            ProjectPathCombo.Text = nmCeFile.ProjectWiseCfgLocation;
+                            ProjectPathCombo.Text = ceInstructions.ProjectWiseCfgLocation;
 
                             #endregion
 
@@ -975,45 +972,45 @@ namespace Accounts
                             #region SS Install
 
                             // Open File
-                            BentleySsInstructions nmCeFile = new BentleySsInstructions(sInstructionFile);
+                            BentleySsInstructions ssInstructions = new BentleySsInstructions(sInstructionFile);
                             // The SS reader is used for every Bentley product type that is not CE,
                             // including unknown ones.
-                            nmCeFile.ReadSsComposerFile();
+                            ssInstructions.ReadSsComposerFile();
 
                             // Redefine Interface
 
                             #region MicroStation
 
                             // SS Header Tab
-                            ProductComboBox.Text = nmCeFile.ProductName;
+                            ProductComboBox.Text = ssInstructions.ProductName;
 
                             #endregion
 
                             #region Enable User Profile Modifications
 
                             // This is the same prefix strip as in the CE branch.
-                            if (nmCeFile.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
-                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
+                            if (ssInstructions.HarmonyInstructionName.StartsWith(Common.Resources.cStringOrdInstMarkup))
+                                SsInstructionNameBox.Text = ssInstructions.HarmonyInstructionName.Remove(0, Common.Resources.cStringOrdInstMarkup.Length);
                             else
-                                SsInstructionNameBox.Text = nmCeFile.HarmonyInstructionName;
+                                SsInstructionNameBox.Text = ssInstructions.HarmonyInstructionName;
 
                             #endregion
 
                             #region Settings
 
-                            SsIncludeValueBox.Text = nmCeFile.IncludeValue;
+                            SsIncludeValueBox.Text = ssInstructions.IncludeValue;
 
                             #endregion
 
                             #region Locations
 
-                            SsProjectWiseCfgBox.Text = nmCeFile.ProjectWiseCfgLocation;
+                            SsProjectWiseCfgBox.Text = ssInstructions.ProjectWiseCfgLocation;
 
                             #endregion
 
                             #region Environment Variables
 
-                            SsAdditionalContentBox.Text = nmCeFile.AdditionalContent;
+                            SsAdditionalContentBox.Text = ssInstructions.AdditionalContent;
 
                             #endregion
 
@@ -1045,7 +1042,7 @@ namespace Accounts
                 // Enable Apply
                 BtnInfrastructureApply.IsEnabled = true;
 
-                CheckInfrastructureBackgrounds(true);
+                SetStandardModified(true);
 
                 // Check for Specific Column so we can verify the Standard Source Location
                 if (e.Column is DataGridBoundColumn dataGridBoundColumn)
@@ -1071,15 +1068,15 @@ namespace Accounts
                                     standard.StandardSource = standard.StandardSource.Remove(0, 3);
                                 }
 
-                                string alternateString = @"(default, default)";
+                                string marker = @"(default, default)";
 
-                                if (standard.StandardSource.Contains(alternateString))
+                                if (standard.StandardSource.Contains(marker))
                                 {
-                                    int alternateStringIndex = standard.StandardSource.IndexOf(alternateString, StringComparison.Ordinal);
-                                    int alternateStringLength = alternateString.Length;
+                                    int markerIndex = standard.StandardSource.IndexOf(marker, StringComparison.Ordinal);
+                                    int markerLength = marker.Length;
 
-                                    string firstPart = standard.StandardSource.Substring(0, alternateStringIndex);
-                                    string secondPart = standard.StandardSource.Substring(alternateStringIndex + alternateStringLength);
+                                    string firstPart = standard.StandardSource.Substring(0, markerIndex);
+                                    string secondPart = standard.StandardSource.Substring(markerIndex + markerLength);
 
                                     standard.StandardSource = firstPart + secondPart;
                                 }
@@ -1121,13 +1118,13 @@ namespace Accounts
         }
 
         /// <summary>
-        /// Runs only after StartApplyValidation passes. The Apply state is reset once the save has
+        /// Runs only after IsStandardModified passes. The Apply state is reset once the save has
         /// started, and the returned task ends when the save has finished; save failures do not
         /// reach this catch.
         /// </summary>
         private async Task SaveCurrentStandard()
         {
-            if (StartApplyValidation())
+            if (IsStandardModified())
             {
                 try
                 {
@@ -1138,7 +1135,7 @@ namespace Accounts
                     Task save = SaveStandardAsync(standard);
 
                     // Disable Apply
-                    CheckInfrastructureBackgrounds(false);
+                    SetStandardModified(false);
                     await save;
                 }
                 catch (Exception ex)
@@ -1224,7 +1221,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(StringTable.Get(607439836) + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
@@ -1261,12 +1258,12 @@ namespace Accounts
                 // remove.
                 foreach (StandardInfoModel addedStandard in e.AddedItems)
                 {
-                    hlPlaylist.Add(addedStandard);
+                    playlist.Add(addedStandard);
                 }
 
                 foreach (StandardInfoModel removedStandard in e.RemovedItems)
                 {
-                    hlPlaylist.Remove(removedStandard);
+                    playlist.Remove(removedStandard);
                 }
             }
             catch (Exception ex)
@@ -1298,7 +1295,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
@@ -1354,10 +1351,10 @@ namespace Accounts
                 if (string.IsNullOrEmpty((UxDgMain.Items[i] as StandardInfoModel).StandardId))
                 {
                     // Selects the current cell
-                    object cell = UxDgMain.Items[i];
-                    UxDgMain.SelectedItem = cell;
+                    object item = UxDgMain.Items[i];
+                    UxDgMain.SelectedItem = item;
 
-                    UxDgMain.ScrollIntoView(cell);
+                    UxDgMain.ScrollIntoView(item);
 
                     return;
                 }
@@ -1414,18 +1411,18 @@ namespace Accounts
             UxDgMain.ItemsSource = allStandards;
 
             BtnInfrastructureApply.IsEnabled = false;
-            CheckInfrastructureBackgrounds(false);
+            SetStandardModified(false);
         }
 
         /// <summary>
         /// True while the selected standard holds an edit that is not saved yet.
         /// </summary>
-        private bool StartApplyValidation()
+        private bool IsStandardModified()
         {
             return _standardModified;
         }
 
-        private void CheckInfrastructureBackgrounds(bool modified)
+        private void SetStandardModified(bool modified)
         {
             _standardModified = modified;
         }
@@ -1522,14 +1519,14 @@ namespace Accounts
                 // selection stops with a message.
                 SaveCurrentStandard();
 
-                if (hlPlaylist.Count == 0)
+                if (playlist.Count == 0)
                 {
                     UiHelper.ShowOnUiThread(@"No selection was made for instructions. Please select an instruction to Add To Playlist", GlobalVariables.appName);
 
                     return;
                 }
 
-                AppBootstrap.WritePlaylist(hlPlaylist);
+                AppBootstrap.WritePlaylist(playlist);
 
                 UiHelper.ShowOnUiThread($@"Playlist was created as requested. Values were stored @{GlobalVariables.playlistOutputPath}", GlobalVariables.appName);
 
@@ -1537,9 +1534,9 @@ namespace Accounts
                 // that path.
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
-            catch (Exception saEx)
+            catch (Exception ex)
             {
-                SolutionTools.Log($@"Problem while attempting to generate a playlist |Message| {saEx.Message}");
+                SolutionTools.Log($@"Problem while attempting to generate a playlist |Message| {ex.Message}");
 
                 UiHelper.ShowOnUiThread($@"Problem While Attempting to Build Playlist. Please Verify the Specific Page, Instruction or Standard then Try Again.", GlobalVariables.appName);
             }
@@ -1569,9 +1566,9 @@ namespace Accounts
 
                 Process.Start(GlobalVariables.playlistOutputPath);
             }
-            catch (Exception saEx)
+            catch (Exception ex)
             {
-                SolutionTools.Log(@"Problem while attempting to process standards to playlist |Message| " + saEx.Message);
+                SolutionTools.Log(@"Problem while attempting to process standards to playlist |Message| " + ex.Message);
 
                 UiHelper.ShowOnUiThread($@"Problem While Attempting to Build Full Standards Playlist. Please Verify the Particular Standard Location then Try Again.", GlobalVariables.appName);
             }
@@ -1580,7 +1577,7 @@ namespace Accounts
         /// <summary>
         /// Opens the source picker that matches the row's infrastructure type. Each picker is an
         /// independent if, and the first three return at once. A confirmed pick sets the source,
-        /// enables Apply and marks the backgrounds. A cancelled pick changes nothing.
+        /// enables Apply and marks the standard modified. A cancelled pick changes nothing.
         /// </summary>
         private void OnBrowseSourceClick(object sender, RoutedEventArgs e)
         {
@@ -1601,7 +1598,7 @@ namespace Accounts
                     {
                         standard.StandardSource = credentialDialog.GetDomain() + Common.Resources.cStringBackslash + credentialDialog.GetUser();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1621,7 +1618,7 @@ namespace Accounts
                         // first\second\third. The title is not set in this branch.
                         standard.StandardSource = tripleSegmentDialog.GetFirstSegment() + Common.Resources.cStringBackslash + tripleSegmentDialog.GetSecondSegment() + Common.Resources.cStringBackslash + tripleSegmentDialog.GetThirdSegment();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1639,7 +1636,7 @@ namespace Accounts
                     {
                         standard.StandardSource = pairSegmentDialog.GetFirstSegment() + Common.Resources.cStringBackslash + pairSegmentDialog.GetSecondSegment();
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
 
                     return;
@@ -1672,7 +1669,7 @@ namespace Accounts
                         standard.StandardTitle = standard.StandardSource.Split('\\').Last();
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -1703,7 +1700,7 @@ namespace Accounts
                         standard.StandardTitle = datasourceBrowser.ProjectName;
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -1726,15 +1723,13 @@ namespace Accounts
                     if (fbd.ShowDialog() == DialogResult.OK)
                     {
                         // Process Right Value
-                        string standardItem = fbd.SelectedPath;
-
-                        standard.StandardSource = standardItem;
+                        standard.StandardSource = fbd.SelectedPath;
 
                         // Fill Standard Title with Display Title
                         standard.StandardTitle = standard.StandardSource.Split('\\').Last();
                         standard.StandardDisplayTitle = standard.StandardTitle;
                         BtnInfrastructureApply.IsEnabled = true;
-                        CheckInfrastructureBackgrounds(true);
+                        SetStandardModified(true);
                     }
                 }
 
@@ -1743,7 +1738,7 @@ namespace Accounts
             catch (Exception ex)
             {
                 SolutionTools.Log(@"Problem While Attempting to Retrieve Source Standard " + ex.Message);
-                UiHelper.ShowOnUiThread(ex.Message.ToString(), GlobalVariables.appName);
+                UiHelper.ShowOnUiThread(ex.Message, GlobalVariables.appName);
             }
         }
 
