@@ -10,7 +10,7 @@ namespace Harmony.Tests
 {
     /// <summary>
     /// The rules of AdminPanel's standard jobs that name no WPF type: the administrator check
-    /// before a standard is created (k), the release checks (m) and the standard editor's model (r).
+    /// before a standard is created (k), the release checks (ReleaseChecks) and the standard editor's model (r).
     /// </summary>
     public class AdminPanelTests
     {
@@ -56,13 +56,13 @@ namespace Harmony.Tests
                 GlobalVariables.organizationCode = "ORG1";
                 new CatalogueSynchroniser().RefreshFromCloud();
 
-                Assert.False(m.df(null));
-                Assert.False(m.df(new StandardInfoModel()));
+                Assert.False(ReleaseChecks.IsStored(null));
+                Assert.False(ReleaseChecks.IsStored(new StandardInfoModel()));
                 StandardInfoModel roads = new StandardInfoModel { StandardId = "7", StandardVersion = "1" };
-                Assert.True(m.df(roads));
-                Assert.True(m.dg(roads));
+                Assert.True(ReleaseChecks.IsStored(roads));
+                Assert.True(ReleaseChecks.IsVersionUnchanged(roads));
                 roads.StandardVersion = "2";
-                Assert.False(m.dg(roads));
+                Assert.False(ReleaseChecks.IsVersionUnchanged(roads));
             }
         }
 

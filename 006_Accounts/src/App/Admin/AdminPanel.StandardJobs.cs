@@ -140,11 +140,11 @@ namespace App.Admin
 			try
 			{
 				RecordItem standardItem = context.Item;
-				if (!m.df(standardItem))
+				if (!ReleaseChecks.IsStored(standardItem))
 				{
 					MessageBox.Show("No selected standard found", GlobalVariables.appName);
 				}
-				else if (m.dg(standardItem))
+				else if (ReleaseChecks.IsVersionUnchanged(standardItem))
 				{
 					MessageBox.Show("The current version number was not changed.", GlobalVariables.appName);
 				}

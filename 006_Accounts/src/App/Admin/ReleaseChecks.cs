@@ -3,12 +3,12 @@ namespace App.Admin
 	/// <summary>
 	/// The checks AdminPanel makes before it releases a standard.
 	/// </summary>
-	public static class m
+	public static class ReleaseChecks
 	{
 		/// <summary>
 		/// A standard is found when a row is selected and it is stored (it has an id).
 		/// </summary>
-		public static bool df(StandardInfoModel item)
+		public static bool IsStored(StandardInfoModel item)
 		{
 			return item != null && !string.IsNullOrEmpty(item.StandardId);
 		}
@@ -17,7 +17,7 @@ namespace App.Admin
 		/// True when the local master catalogue holds the standard with the same version number,
 		/// so there is no new version to release.
 		/// </summary>
-		public static bool dg(StandardInfoModel item)
+		public static bool IsVersionUnchanged(StandardInfoModel item)
 		{
 			foreach (StandardInfoModel stored in new CatalogueSynchroniser().Resources())
 			{
