@@ -10,7 +10,8 @@ namespace Harmony.Tests
 {
     /// <summary>
     /// The rules of AdminPanel's standard jobs that name no WPF type: the administrator check
-    /// before a standard is created (k), the release checks (ReleaseChecks) and the standard editor's model (r).
+    /// before a standard is created (k), the release checks (ReleaseChecks) and the standard
+    /// editor's model (StandardEditorModel).
     /// </summary>
     public class AdminPanelTests
     {
@@ -77,9 +78,9 @@ namespace Harmony.Tests
                 File.WriteAllText(Path.Combine(resource.StagingLocation, "Autodesk Civil.xml"), "x");
                 File.WriteAllText(Path.Combine(resource.StagingLocation, "Blocks", "Autodesk Sign.dwg"), "x");
 
-                r editor = new r(resource);
-                editor.arz();
-                editor.ase();
+                StandardEditorModel editor = new StandardEditorModel(resource);
+                editor.ListFiles();
+                editor.ListInstructionFiles();
 
                 Assert.Equal(2, editor.Files.Count);
                 Assert.Contains(Path.Combine("Blocks", "Autodesk Sign.dwg"), editor.Files);

@@ -70,11 +70,11 @@ namespace App.Admin
 							{
 								this.HideProgressWindow();
 							}
-							r editWindow = new r(context.Resource);
-							editWindow.arz();
-							editWindow.ase();
-							editWindow.ei(context.Note);
-							new IiIIIliI1ill(editWindow).ShowDialog();
+							StandardEditorModel editor = new StandardEditorModel(context.Resource);
+							editor.ListFiles();
+							editor.ListInstructionFiles();
+							editor.SetNote(context.Note);
+							new StandardEditorWindow(editor).ShowDialog();
 						}
 						else
 						{

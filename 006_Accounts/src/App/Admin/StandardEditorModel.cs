@@ -7,11 +7,11 @@ namespace App.Admin
 	/// <summary>
 	/// The standard editor's model: the standard whose current version AdminPanel brought into its
 	/// staging folder, the files of that version, the instruction files among them and the note of
-	/// the retrieval. IiIIIliI1ill shows it.
+	/// the retrieval. StandardEditorWindow shows it.
 	/// </summary>
-	public sealed class r
+	public sealed class StandardEditorModel
 	{
-		public r(ResourceItem resource)
+		public StandardEditorModel(ResourceItem resource)
 		{
 			Resource = resource;
 		}
@@ -27,7 +27,7 @@ namespace App.Admin
 		/// <summary>
 		/// Lists every file of the current version, relative to the staging folder.
 		/// </summary>
-		public void arz()
+		public void ListFiles()
 		{
 			Files.Clear();
 			if (Directory.Exists(Resource.StagingLocation))
@@ -43,7 +43,7 @@ namespace App.Admin
 		/// Lists the instruction files: the top-level files whose names carry a design application's
 		/// marker, the ones StandardProcessor applies.
 		/// </summary>
-		public void ase()
+		public void ListInstructionFiles()
 		{
 			InstructionFiles.Clear();
 			if (Directory.Exists(Resource.StagingLocation))
@@ -58,7 +58,7 @@ namespace App.Admin
 			}
 		}
 
-		public void ei(string note)
+		public void SetNote(string note)
 		{
 			Note = note;
 		}

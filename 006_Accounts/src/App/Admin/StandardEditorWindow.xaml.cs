@@ -4,14 +4,15 @@ using System.Windows;
 namespace App.Admin
 {
 	/// <summary>
-	/// The standard editor AdminPanel opens on a standard's current version (r): its details, the
-	/// retrieval note, its instruction files and files, and its staging folder to work in.
+	/// The standard editor AdminPanel opens on a standard's current version
+	/// (StandardEditorModel): its details, the retrieval note, its instruction files and files,
+	/// and its staging folder to work in.
 	/// </summary>
-	public sealed partial class IiIIIliI1ill : Window
+	public sealed partial class StandardEditorWindow : Window
 	{
-		private readonly r model;
+		private readonly StandardEditorModel model;
 
-		public IiIIIliI1ill(r editor)
+		public StandardEditorWindow(StandardEditorModel editor)
 		{
 			InitializeComponent();
 			model = editor;
