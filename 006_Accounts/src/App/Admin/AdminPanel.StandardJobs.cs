@@ -106,8 +106,8 @@ namespace App.Admin
 				adminCheck.cz(this.currentUserText.Text);
 				if (await adminCheck.aru())
 				{
-					I1iIil1Il1II standardWindow = new I1iIil1Il1II();
-					standardWindow.gw(this.currentUserText.Text);
+					NewStandardWindow standardWindow = new NewStandardWindow();
+					standardWindow.ShowAddedBy(this.currentUserText.Text);
 					standardWindow.ShowDialog();
 					// True only when the dialog closed with DialogResult true. Null and false both
 					// count as not added.

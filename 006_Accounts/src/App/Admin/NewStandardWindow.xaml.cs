@@ -8,9 +8,9 @@ namespace App.Admin
 	/// through the catalogue (the cloud, then the local master catalogue). DialogResult is true once
 	/// it is stored.
 	/// </summary>
-	public sealed partial class I1iIil1Il1II : Window
+	public sealed partial class NewStandardWindow : Window
 	{
-		public I1iIil1Il1II()
+		public NewStandardWindow()
 		{
 			InitializeComponent();
 		}
@@ -18,7 +18,7 @@ namespace App.Admin
 		/// <summary>
 		/// The administrator who adds the standard, shown on the dialog.
 		/// </summary>
-		public void gw(string userName)
+		public void ShowAddedBy(string userName)
 		{
 			UserText.Text = "Added by " + userName;
 		}
