@@ -520,7 +520,7 @@ namespace App.Admin
                     {
                         // Uses the grid's selected item as the edited row. This is not taken from
                         // the event args.
-                        RecordItem record = (RecordItem)recordGrid.SelectedItem;
+                        StandardInfoModel record = (StandardInfoModel)recordGrid.SelectedItem;
                         // An empty source skips all clean-up and leaves the title untouched.
                         if (!string.IsNullOrEmpty(record.StandardSource))
                         {
@@ -590,7 +590,7 @@ namespace App.Admin
             {
                 try
                 {
-                    RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                    StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                     ApplyStandardAsync(selected);
                     // The flag is cleared right after ApplyStandardAsync is called, not when its
                     // work completes. If the call throws, the flag stays set.
@@ -602,7 +602,7 @@ namespace App.Admin
                 }
             }
         }
-        private bool IsStandardComplete(RecordItem record)
+        private bool IsStandardComplete(StandardInfoModel record)
         {
             // A standard is complete only when both source and target are non-empty.
             // Whitespace-only values count as present.
@@ -672,7 +672,7 @@ namespace App.Admin
             {
                 // Applies the selected row when a row edit ends, whether or not the busy flag is
                 // set. Unlike TryApplySelected, it leaves the flag alone.
-                RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);
             }
             catch (Exception ex)
@@ -692,11 +692,11 @@ namespace App.Admin
                 }
                 // Records mirrors the grid's multi-selection by adding and removing the changed
                 // items. The playlist export reads this list.
-                foreach (RecordItem added in e.AddedItems)
+                foreach (StandardInfoModel added in e.AddedItems)
                 {
                     Records.Add(added);
                 }
-                foreach (RecordItem removed in e.RemovedItems)
+                foreach (StandardInfoModel removed in e.RemovedItems)
                 {
                     Records.Remove(removed);
                 }
@@ -712,7 +712,7 @@ namespace App.Admin
             {
                 // A direct cast is used. A selected item of another type throws and is reported by
                 // the catch below.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 if (selected == null)
                 {
                     return;
@@ -735,7 +735,7 @@ namespace App.Admin
                 MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
-        private void ClearInfrastructure(RecordItem record)
+        private void ClearInfrastructure(StandardInfoModel record)
         {
             try
             {
@@ -755,7 +755,7 @@ namespace App.Admin
             recordGrid.CommitEdit();
             recordGrid.CommitEdit();
             recordGrid.Items.Refresh();
-            RecordItem newRecord = new RecordItem();
+            StandardInfoModel newRecord = new StandardInfoModel();
             // The empty id marks the row as new. The loop below relies on it to find and select
             // the row.
             newRecord.StandardId = string.Empty;
@@ -766,7 +766,7 @@ namespace App.Admin
             // to.
             for (int index = 0; index < recordGrid.Items.Count; index++)
             {
-                if (string.IsNullOrEmpty((recordGrid.Items[index] as RecordItem).StandardId))
+                if (string.IsNullOrEmpty((recordGrid.Items[index] as StandardInfoModel).StandardId))
                 {
                     object item = recordGrid.Items[index];
                     recordGrid.SelectedItem = item;
@@ -845,7 +845,7 @@ namespace App.Admin
             {
                 // Assumes a row is selected. With none selected, the null dereference below is
                 // reported through the catch.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 // Puts the row into edit mode so that RowEditEnding fires and applies the changed
                 // source later.
                 recordGrid.BeginEdit();
@@ -975,7 +975,7 @@ namespace App.Admin
             try
             {
                 // Only the target changes. The title keeps coming from the source.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 recordGrid.BeginEdit();
                 System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
                 if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -1000,7 +1000,7 @@ namespace App.Admin
             {
                 // Unlike TryApplySelected, this applies the selected row regardless of the busy
                 // flag and leaves the flag as it is.
-                RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);
             }
             catch (Exception ex)
@@ -1065,7 +1065,7 @@ namespace App.Admin
         /// it. A standard that is not saved is reported and keeps its edits in the grid. It opens
         /// no progress window, because EditStandard opens its own right after it.
         /// </summary>
-        private async void ApplyStandardAsync(RecordItem standard)
+        private async void ApplyStandardAsync(StandardInfoModel standard)
         {
             try
             {

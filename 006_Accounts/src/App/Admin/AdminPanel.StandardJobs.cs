@@ -13,7 +13,7 @@ namespace App.Admin
 	{
 		/// <summary>
 		/// Opens the selected standard's current version in an edit dialog. Nothing opens unless a
-		/// row is selected, the row is a RecordItem, the standard is complete and a source location
+		/// row is selected, the row is a StandardInfoModel, the standard is complete and a source location
 		/// exists.
 		/// </summary>
 		private async void EditStandard(object sender, RoutedEventArgs e)
@@ -29,7 +29,7 @@ namespace App.Admin
 					// Starts empty so the note passed to the edit window is never null, even if
 					// retrieval sets nothing.
 					context.Note = string.Empty;
-					RecordItem standardItem = this.recordGrid.SelectedItem as RecordItem;
+					StandardInfoModel standardItem = this.recordGrid.SelectedItem as StandardInfoModel;
 					if (standardItem == null)
 					{
 						MessageBox.Show("No selected standard found", GlobalVariables.appName);
@@ -132,14 +132,14 @@ namespace App.Admin
 		/// Releases one standard after confirmation, then reloads the grid and reselects the
 		/// released row by display title.
 		/// </summary>
-		private async void ReleaseStandard(RecordItem item)
+		private async void ReleaseStandard(StandardInfoModel item)
 		{
 			AdminPanel.ItemContext context = new AdminPanel.ItemContext();
 			context.Item = item;
 			context.View = this;
 			try
 			{
-				RecordItem standardItem = context.Item;
+				StandardInfoModel standardItem = context.Item;
 				if (!ReleaseChecks.IsStored(standardItem))
 				{
 					MessageBox.Show("No selected standard found", GlobalVariables.appName);
@@ -185,9 +185,9 @@ namespace App.Admin
 						for (int i = 0; i < this.recordGrid.Items.Count; i++)
 						{
 							// Matching is by display title, so with duplicate titles the first
-							// match is selected. A non-RecordItem row throws, and the empty catch
+							// match is selected. A non-StandardInfoModel row throws, and the empty catch
 							// stops the search silently.
-							if ((this.recordGrid.Items[i] as RecordItem).StandardDisplayTitle == standardItem.StandardDisplayTitle)
+							if ((this.recordGrid.Items[i] as StandardInfoModel).StandardDisplayTitle == standardItem.StandardDisplayTitle)
 							{
 								object selectItem = this.recordGrid.Items[i];
 								this.recordGrid.SelectedItem = selectItem;
@@ -214,7 +214,7 @@ namespace App.Admin
 		/// </summary>
 		private void ReleaseSelectedStandard(object sender, RoutedEventArgs e)
 		{
-			this.ReleaseStandard(this.recordGrid.SelectedItem as RecordItem);
+			this.ReleaseStandard(this.recordGrid.SelectedItem as StandardInfoModel);
 		}
 
 		/// <summary>
@@ -237,7 +237,7 @@ namespace App.Admin
 					// Default text. It is shown only if some sync sets HasChanges, and the sync
 					// may replace it.
 					selected.Message = "There were problems with the syncronization.";
-					foreach (RecordItem item in this.Records)
+					foreach (StandardInfoModel item in this.Records)
 					{
 						AdminPanel.ItemIterationContext context = new AdminPanel.ItemIterationContext();
 						context.Summary = selected;
@@ -280,7 +280,7 @@ namespace App.Admin
 			{
 			}
 
-			public RecordItem Item;
+			public StandardInfoModel Item;
 
 			public AdminPanel View;
 		}
@@ -313,7 +313,7 @@ namespace App.Admin
 			{
 			}
 
-			public RecordItem Item;
+			public StandardInfoModel Item;
 
 			public AdminPanel.ImportResult Summary;
 		}

@@ -1,5 +1,4 @@
-// The page's grid rows are the program's StandardInfoModel, and its sign-in dialog is LoginWindow.
-global using RecordItem = StandardInfoModel;
+// The page's sign-in dialog is LoginWindow.
 using LoginDialog = Accounts.LoginWindow;
 using System;
 using System.Collections.Generic;
@@ -22,9 +21,9 @@ namespace App.Admin
 
 		private bool isLoaded;
 
-		public System.Collections.Generic.List<RecordItem> Records = new System.Collections.Generic.List<RecordItem>();
+		public System.Collections.Generic.List<StandardInfoModel> Records = new System.Collections.Generic.List<StandardInfoModel>();
 
-		public System.Collections.ObjectModel.ObservableCollection<RecordItem> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<RecordItem>();
+		public System.Collections.ObjectModel.ObservableCollection<StandardInfoModel> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<StandardInfoModel>();
 		// dropdown list: the infrastructures that BrowseStandardSource, OnCellEditEnding and WarnOnRestrictedSelection tell apart
 		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
 		public System.Collections.Generic.List<string> comboOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none" + ""};
