@@ -81,9 +81,9 @@ namespace App.Admin
                         // ******************* Trusted Path *****************
                         if (!string.IsNullOrEmpty(this.AcadTrustedPathBox.Text))
                         {
-                            // Only the trusted path goes through EnsureTrailingExtension. The
+                            // Only the trusted path goes through FormatTrustedPath. The
                             // other AutoCAD paths are stored exactly as typed.
-                            acadFile.AcadTrustedPathValue = this.EnsureTrailingExtension(this.AcadTrustedPathBox.Text);
+                            acadFile.AcadTrustedPathValue = this.FormatTrustedPath(this.AcadTrustedPathBox.Text);
                         }
 
                         // ******************* Main CUIX *******************
@@ -236,8 +236,8 @@ namespace App.Admin
                         if (!string.IsNullOrEmpty(this.AcadSecondaryTrustedPathBox.Text))
                         {
                             // As in the AutoCAD branch, only the trusted path gets
-                            // EnsureTrailingExtension.
-                            acadFile.AcadTrustedPathValue = this.EnsureTrailingExtension(this.AcadSecondaryTrustedPathBox.Text);
+                            // FormatTrustedPath.
+                            acadFile.AcadTrustedPathValue = this.FormatTrustedPath(this.AcadSecondaryTrustedPathBox.Text);
                         }
 
                         // ******************* Main CUIX *******************

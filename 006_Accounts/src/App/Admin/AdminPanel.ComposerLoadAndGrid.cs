@@ -649,7 +649,7 @@ namespace App.Admin
             {
             }
         }
-        private void RunStandardsExport(object sender, RoutedEventArgs e)
+        private void RefreshFromCloud(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -685,20 +685,20 @@ namespace App.Admin
             try
             {
                 // SelectionChanged also bubbles up from selectors inside the grid's cells. Only
-                // events raised by the grid itself may change Records.
+                // events raised by the grid itself may change SelectedRecords.
                 if (e.OriginalSource != sender)
                 {
                     return;
                 }
-                // Records mirrors the grid's multi-selection by adding and removing the changed
-                // items. The playlist export reads this list.
+                // SelectedRecords mirrors the grid's multi-selection by adding and removing the
+                // changed items. The playlist export reads this list.
                 foreach (StandardInfoModel added in e.AddedItems)
                 {
-                    Records.Add(added);
+                    SelectedRecords.Add(added);
                 }
                 foreach (StandardInfoModel removed in e.RemovedItems)
                 {
-                    Records.Remove(removed);
+                    SelectedRecords.Remove(removed);
                 }
             }
             catch (Exception ex)
@@ -780,13 +780,13 @@ namespace App.Admin
             // Disables the whole panel while the progress window is open, so no further grid input
             // can start competing work.
             this.IsEnabled = false;
-            controlState = new ProgressWindow();
-            controlState.Show();
+            loadingWindow = new ProgressWindow();
+            loadingWindow.Show();
         }
         private void HideProgressWindow()
         {
             // Sets the bar to 100, which closes the progress window, and re-enables the panel.
-            controlState.UpdateProgress(100);
+            loadingWindow.UpdateProgress(100);
             this.IsEnabled = true;
         }
         private void ExportPlaylist(object sender, RoutedEventArgs e)
@@ -796,16 +796,16 @@ namespace App.Admin
                 // Applies pending edits of the selected row first, so the exported playlist
                 // reflects them.
                 TryApplySelected();
-                // Records holds the standards selected in the grid. With none selected, nothing is
-                // exported.
-                if (Records.Count == 0)
+                // SelectedRecords holds the standards selected in the grid. With none selected,
+                // nothing is exported.
+                if (SelectedRecords.Count == 0)
                 {
                     MessageBox.Show(StringLookup.Get(1220817914), GlobalVariables.appName);
                     return;
                 }
                 // This overload exports only the selected standards. The licensed export below
                 // calls the parameterless overload instead.
-                AppBootstrap.WritePlaylist(Records);
+                AppBootstrap.WritePlaylist(SelectedRecords);
                 MessageBox.Show(StringLookup.Get(1220820543) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
                 // Opens the output path with the shell's default handler. A missing path throws,
                 // and the catch shows the generic failure message.

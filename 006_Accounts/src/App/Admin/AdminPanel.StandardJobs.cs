@@ -227,7 +227,7 @@ namespace App.Admin
 			{
 				AdminPanel.ImportResult selected = new AdminPanel.ImportResult();
 				// With no records nothing is synced.
-				if (this.Records.Count == 0)
+				if (this.SelectedRecords.Count == 0)
 				{
 					MessageBox.Show("Please select standard to edit", GlobalVariables.appName);
 				}
@@ -237,7 +237,7 @@ namespace App.Admin
 					// Default text. It is shown only if some sync sets HasChanges, and the sync
 					// may replace it.
 					selected.Message = "There were problems with the syncronization.";
-					foreach (StandardInfoModel item in this.Records)
+					foreach (StandardInfoModel item in this.SelectedRecords)
 					{
 						AdminPanel.ItemIterationContext context = new AdminPanel.ItemIterationContext();
 						context.Summary = selected;

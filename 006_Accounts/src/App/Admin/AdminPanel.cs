@@ -17,16 +17,16 @@ namespace App.Admin
 		private bool isBusy;
 
 		public LoginDialog loginDialog;
-		private ProgressWindow controlState;
+		private ProgressWindow loadingWindow;
 
 		private bool isLoaded;
 
-		public System.Collections.Generic.List<StandardInfoModel> Records = new System.Collections.Generic.List<StandardInfoModel>();
+		public System.Collections.Generic.List<StandardInfoModel> SelectedRecords = new System.Collections.Generic.List<StandardInfoModel>();
 
 		public System.Collections.ObjectModel.ObservableCollection<StandardInfoModel> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<StandardInfoModel>();
 		// dropdown list: the infrastructures that BrowseStandardSource, OnCellEditEnding and WarnOnRestrictedSelection tell apart
-		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
-		public System.Collections.Generic.List<string> comboOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none" + ""};
+		public System.Collections.Generic.List<string> infrastructureNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
+		public System.Collections.Generic.List<string> statusOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none"};
 
 		public AdminPanel()
 		{
@@ -36,7 +36,7 @@ namespace App.Admin
 				LoadGridData();
 				InitializeSelectors();
 				HideScrollViewers();
-				ResetFilterInput();
+				ResetProductSelection();
 			}
 			catch (Exception ex)
 			{
@@ -144,8 +144,8 @@ namespace App.Admin
 				CatalogueSynchroniser dataProvider = new CatalogueSynchroniser();
 				ObservedRecords = dataProvider.Resources();
 				recordGrid.ItemsSource = ObservedRecords;
-				ColumnTypeColumn.ItemsSource = columnTypeNames;
-				OptionColumn.ItemsSource = comboOptions;
+				InfrastructureColumn.ItemsSource = infrastructureNames;
+				StatusColumn.ItemsSource = statusOptions;
 				SaveChangesButton.IsEnabled = false;
 				this.SetIsBusy(false);
 			}
@@ -172,7 +172,7 @@ namespace App.Admin
 			}
 		}
 
-		private void ResetFilterInput()
+		private void ResetProductSelection()
 		{
 			try
 			{
@@ -203,7 +203,7 @@ namespace App.Admin
 			return value;
 		}
 
-		private string EnsureTrailingExtension(string value)
+		private string FormatTrustedPath(string value)
 		{
 			try
 			{
