@@ -506,11 +506,11 @@ namespace App.Admin
         {
             try
             {
-                // Any finished cell edit enables saving and sets the busy flag, whatever the
+                // Any finished cell edit enables saving and sets the modified flag, whatever the
                 // column. The source clean-up below runs only for the column whose binding path
                 // matches the resource.
                 SaveChangesButton.IsEnabled = true;
-                SetIsBusy(true);
+                SetStandardModified(true);
                 DataGridBoundColumn column = e.Column as DataGridBoundColumn;
                 if (column != null)
                 {
@@ -583,10 +583,10 @@ namespace App.Admin
         }
         private void TryApplySelected()
         {
-            // Applies the selected row only while the busy flag is set. The edit and browse
+            // Applies the selected row only while the modified flag is set. The edit and browse
             // handlers set this flag when they change a row. The flag is cleared after the apply
             // call returns.
-            if (GetIsBusy())
+            if (IsStandardModified())
             {
                 try
                 {
@@ -594,7 +594,7 @@ namespace App.Admin
                     ApplyStandardAsync(selected);
                     // The flag is cleared right after ApplyStandardAsync is called, not when its
                     // work completes. If the call throws, the flag stays set.
-                    SetIsBusy(false);
+                    SetStandardModified(false);
                 }
                 catch (Exception ex)
                 {
@@ -670,7 +670,7 @@ namespace App.Admin
         {
             try
             {
-                // Applies the selected row when a row edit ends, whether or not the busy flag is
+                // Applies the selected row when a row edit ends, whether or not the modified flag is
                 // set. Unlike TryApplySelected, it leaves the flag alone.
                 StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);
@@ -862,7 +862,7 @@ namespace App.Admin
                         // code that splits the source depends on this order.
                         selected.StandardSource = datasourceDialog.GetDomain() + StringLookup.Get(1220818162) + datasourceDialog.GetUser();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     // The three dialog branches return whether or not the dialog was accepted.
                     // This skips the folder and datasource checks below.
@@ -878,7 +878,7 @@ namespace App.Admin
                         // Joins three parts with the same separator resource, in dialog order.
                         selected.StandardSource = threePartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + threePartDialog.GetSecondSegment() + StringLookup.Get(1220818162) + threePartDialog.GetThirdSegment();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     return;
                 }
@@ -892,7 +892,7 @@ namespace App.Admin
                         // Joins two parts with the same separator resource.
                         selected.StandardSource = twoPartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + twoPartDialog.GetSecondSegment();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     return;
                 }
@@ -915,11 +915,11 @@ namespace App.Admin
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
-                        // Cancelling returns without touching the row or the busy flag.
+                        // Cancelling returns without touching the row or the modified flag.
                         return;
                     }
                 }
@@ -942,7 +942,7 @@ namespace App.Admin
                         selected.StandardTitle = datasourceBrowser.ProjectName;
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -960,7 +960,7 @@ namespace App.Admin
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                 }
             }
@@ -985,7 +985,7 @@ namespace App.Admin
                     // changed.
                     selected.StandardTarget = selectedPath;
                     SaveChangesButton.IsEnabled = true;
-                    SetIsBusy(true);
+                    SetStandardModified(true);
                 }
             }
             catch (Exception ex)
@@ -998,7 +998,7 @@ namespace App.Admin
         {
             try
             {
-                // Unlike TryApplySelected, this applies the selected row regardless of the busy
+                // Unlike TryApplySelected, this applies the selected row regardless of the modified
                 // flag and leaves the flag as it is.
                 StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);

@@ -14,7 +14,7 @@ namespace App.Admin
 {
 	public sealed partial class AdminPanel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
 	{
-		private bool isBusy;
+		private bool standardModified;
 
 		public LoginDialog loginDialog;
 		private ProgressWindow loadingWindow;
@@ -44,15 +44,15 @@ namespace App.Admin
 			}
 		}
 
-		public bool GetIsBusy()
+		public bool IsStandardModified()
 		{
-			return isBusy;
+			return standardModified;
 		}
 
-		public void SetIsBusy(bool value)
+		public void SetStandardModified(bool value)
 		{
-			// set isBusy flag = {true/false}
-			isBusy = value;
+			// set standardModified flag = {true/false}
+			standardModified = value;
 		}
 
 		private void ClearSelection(int index)
@@ -147,7 +147,7 @@ namespace App.Admin
 				InfrastructureColumn.ItemsSource = infrastructureNames;
 				StatusColumn.ItemsSource = statusOptions;
 				SaveChangesButton.IsEnabled = false;
-				this.SetIsBusy(false);
+				this.SetStandardModified(false);
 			}
 			catch (Exception ex)
 			{
