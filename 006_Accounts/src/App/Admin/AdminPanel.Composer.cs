@@ -31,18 +31,16 @@ namespace App.Admin
                         // give "AcadInstructions-2024-Civil" followed by the extension. It is
                         // built before the profile and version are checked for empty, so the name
                         // is only final once those checks pass.
-                        var instructionPart1 = $"AcadInstructions-" + this.AcadVersionSelector.Text + $"-" + this.AcadProfileNameBox.Text;
+                        var instructionName = "AcadInstructions-" + this.AcadVersionSelector.Text + "-" + this.AcadProfileNameBox.Text;
 
-                        var instructionPart2 = $"" + GlobalVariables.Extension;
-
-                        var instructionPart3 = instructionPart1 + instructionPart2;
+                        var instructionFileName = instructionName + GlobalVariables.Extension;
 
                         try
                         {
                             // Path.Combine throws on illegal path characters, so a profile name
                             // with such characters ends up here. The user gets a generic message
                             // and no file is written.
-                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionPart3);
+                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionFileName);
                         }
                         catch
                         {
@@ -183,15 +181,13 @@ namespace App.Admin
                     {
                         // The name pattern matches the AutoCAD branch, so the same version and
                         // profile entered on either panel produce the same file name.
-                        var instructionPart1 = $"AcadInstructions-" + this.AcadSecondaryVersionSelector.Text + $"-" + this.AcadSecondaryProfileBox.Text;
+                        var instructionName = "AcadInstructions-" + this.AcadSecondaryVersionSelector.Text + "-" + this.AcadSecondaryProfileBox.Text;
 
-                        var instructionPart2 = $"" + GlobalVariables.Extension;
-
-                        var instructionPart3 = instructionPart1 + instructionPart2;
+                        var instructionFileName = instructionName + GlobalVariables.Extension;
 
                         try
                         {
-                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionPart3);
+                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionFileName);
                         }
                         catch
                         {
@@ -344,13 +340,13 @@ namespace App.Admin
 
                         // The OpenRail Designer branch uses the same "OrdInstructions-" prefix, so
                         // the same name entered in both panels maps to the same file.
-                        var instructionPart1 = $"OrdInstructions-" + this.BentleyCeHarmonyNameBox.Text;
+                        var instructionName = "OrdInstructions-" + this.BentleyCeHarmonyNameBox.Text;
 
-                        var ordPathPart3 = instructionPart1 + $"" + GlobalVariables.Extension;
+                        var instructionFileName = instructionName + GlobalVariables.Extension;
 
                         try
                         {
-                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, ordPathPart3);
+                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionFileName);
                         }
                         catch
                         {
@@ -806,13 +802,13 @@ namespace App.Admin
                             return;
                         }
 
-                        var instructionPart1 = $"OrdInstructions-" + this.BentleySsHarmonyNameBox.Text;
+                        var instructionName = "OrdInstructions-" + this.BentleySsHarmonyNameBox.Text;
 
-                        var ordPathPart3 = instructionPart1 + $"" + GlobalVariables.Extension;
+                        var instructionFileName = instructionName + GlobalVariables.Extension;
 
                         try
                         {
-                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, ordPathPart3);
+                            instructionPath = System.IO.Path.Combine(GlobalVariables.localAppInstructionsPath, instructionFileName);
                         }
                         catch
                         {
