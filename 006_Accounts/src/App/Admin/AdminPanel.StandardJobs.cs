@@ -13,8 +13,8 @@ namespace App.Admin
 	{
 		/// <summary>
 		/// Opens the selected standard's current version in an edit dialog. Nothing opens unless a
-		/// row is selected, the row is a StandardInfoModel, the standard is complete and a source location
-		/// exists.
+		/// row is selected, the row is a StandardInfoModel, the standard is complete and a source
+		/// location exists.
 		/// </summary>
 		private async void EditStandard(object sender, RoutedEventArgs e)
 		{
@@ -156,8 +156,7 @@ namespace App.Admin
 						standardItem.StandardStatus = "New Version";
 					}
 					string msgRelease = "This will release " + standardItem.StandardDisplayTitle + ". Are you sure you want to continue?";
-					MessageBoxImage icon = MessageBoxImage.Question;
-					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 					{
 						this.ShowProgressWindow();
 						try
@@ -185,8 +184,8 @@ namespace App.Admin
 						for (int i = 0; i < this.recordGrid.Items.Count; i++)
 						{
 							// Matching is by display title, so with duplicate titles the first
-							// match is selected. A non-StandardInfoModel row throws, and the empty catch
-							// stops the search silently.
+							// match is selected. A non-StandardInfoModel row throws, and the empty
+							// catch stops the search silently.
 							if ((this.recordGrid.Items[i] as StandardInfoModel).StandardDisplayTitle == standardItem.StandardDisplayTitle)
 							{
 								object selectItem = this.recordGrid.Items[i];
@@ -225,7 +224,7 @@ namespace App.Admin
 		{
 			try
 			{
-				AdminPanel.ImportResult selected = new AdminPanel.ImportResult();
+				AdminPanel.ImportResult summary = new AdminPanel.ImportResult();
 				// With no records nothing is synced.
 				if (this.SelectedRecords.Count == 0)
 				{
@@ -233,18 +232,17 @@ namespace App.Admin
 				}
 				else
 				{
-					selected.HasChanges = false;
+					summary.HasChanges = false;
 					// Default text. It is shown only if some sync sets HasChanges, and the sync
 					// may replace it.
-					selected.Message = "There were problems with the syncronization.";
+					summary.Message = "There were problems with the syncronization.";
 					foreach (StandardInfoModel item in this.SelectedRecords)
 					{
 						AdminPanel.ItemIterationContext context = new AdminPanel.ItemIterationContext();
-						context.Summary = selected;
+						context.Summary = summary;
 						context.Item = item;
-						string primaryMsg = "This will syncronize " + context.Item.StandardDisplayTitle + ". Are you sure you want to continue?";
-						MessageBoxImage icon = MessageBoxImage.Question;
-						if (MessageBox.Show(primaryMsg, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+						string msgSync = "This will syncronize " + context.Item.StandardDisplayTitle + ". Are you sure you want to continue?";
+						if (MessageBox.Show(msgSync, GlobalVariables.appName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 						{
 							this.ShowProgressWindow();
 							try
@@ -259,10 +257,10 @@ namespace App.Admin
 					}
 					// The grid reloads and the message shows only when at least one sync reported
 					// changes.
-					if (selected.HasChanges)
+					if (summary.HasChanges)
 					{
 						this.LoadGridData();
-						MessageBox.Show(selected.Message, GlobalVariables.appName);
+						MessageBox.Show(summary.Message, GlobalVariables.appName);
 					}
 				}
 			}
