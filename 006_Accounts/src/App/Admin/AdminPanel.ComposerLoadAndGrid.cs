@@ -853,10 +853,9 @@ namespace App.Admin
                 {
                     CredentialDialog datasourceDialog = new CredentialDialog(selected.StandardSource);
                     bool? dialogResult = datasourceDialog.ShowDialog();
-                    bool accepted = true;
                     // True only when the dialog returned true. A false or null result leaves the
                     // row unchanged.
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Builds the source as datasource, separator resource, then path. Other
                         // code that splits the source depends on this order.
@@ -872,8 +871,7 @@ namespace App.Admin
                 {
                     TripleSegmentDialog threePartDialog = new TripleSegmentDialog(selected.StandardSource);
                     bool? dialogResult = threePartDialog.ShowDialog();
-                    bool accepted = true;
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Joins three parts with the same separator resource, in dialog order.
                         selected.StandardSource = threePartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + threePartDialog.GetSecondSegment() + StringLookup.Get(1220818162) + threePartDialog.GetThirdSegment();
@@ -886,8 +884,7 @@ namespace App.Admin
                 {
                     PairSegmentDialog twoPartDialog = new PairSegmentDialog(selected.StandardSource);
                     bool? dialogResult = twoPartDialog.ShowDialog();
-                    bool accepted = true;
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Joins two parts with the same separator resource.
                         selected.StandardSource = twoPartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + twoPartDialog.GetSecondSegment();
@@ -955,8 +952,7 @@ namespace App.Admin
                     System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
                     if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        string selectedPath = folderBrowser.SelectedPath;
-                        selected.StandardSource = selectedPath;
+                        selected.StandardSource = folderBrowser.SelectedPath;
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
@@ -980,10 +976,9 @@ namespace App.Admin
                 System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
                 if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string selectedPath = folderBrowser.SelectedPath;
                     // Only a confirmed folder choice updates the target and marks the grid as
                     // changed.
-                    selected.StandardTarget = selectedPath;
+                    selected.StandardTarget = folderBrowser.SelectedPath;
                     SaveChangesButton.IsEnabled = true;
                     SetStandardModified(true);
                 }
