@@ -41,7 +41,7 @@ namespace App.Admin
                 System.IO.File.Delete(GlobalVariables.localStandardsCatalogue);
                 SolutionTools.CreateLocalStandardsCatalogue();
             }
-            Resources = GetoLocalCatalogue();
+            Resources = GetLocalCatalogue();
             resourceList.ItemsSource = Resources;
         }
 
@@ -51,7 +51,7 @@ namespace App.Admin
         /// list source: a row missing an element stops the read, the user is told, and the rows
         /// read before it are shown.
         /// </summary>
-        ObservableCollection<ResourceItem> GetoLocalCatalogue()
+        ObservableCollection<ResourceItem> GetLocalCatalogue()
         {
             return new ObservableCollection<ResourceItem>(new ResourceLoader().Retrieve());
         }
@@ -115,7 +115,7 @@ namespace App.Admin
                         {
                             // This runs back on the UI thread after the await, so the ListView can
                             // be updated here.
-                            Resources = GetoLocalCatalogue();
+                            Resources = GetLocalCatalogue();
                             resourceList.ItemsSource = Resources;
                             System.Windows.MessageBox.Show(result, GlobalVariables.appName);
                         }
@@ -141,10 +141,10 @@ namespace App.Admin
                     System.Windows.MessageBox.Show("Please select an item from the list!");
                 }
             }
-            catch (Exception al)
+            catch (Exception ex)
             {
-                SolutionTools.Log("CloudLibraryTab:btn_from_cloud_Click: " + al.Message);
-                System.Windows.MessageBox.Show(al.Message.ToString(), GlobalVariables.appName);
+                SolutionTools.Log("CloudLibraryTab:btn_from_cloud_Click: " + ex.Message);
+                System.Windows.MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
 
@@ -186,16 +186,16 @@ namespace App.Admin
 
                     if (updateLocalList)
                     {
-                        Resources = GetoLocalCatalogue();
+                        Resources = GetLocalCatalogue();
                         resourceList.ItemsSource = Resources;
                     }
                     MessageBox.Show(result, GlobalVariables.appName);
                 }
             }
-            catch (Exception al)
+            catch (Exception ex)
             {
-                SolutionTools.Log("CloudLibraryTab:btn_refresh_Click: " + al.Message);
-                MessageBox.Show(al.Message.ToString(), GlobalVariables.appName);
+                SolutionTools.Log("CloudLibraryTab:btn_refresh_Click: " + ex.Message);
+                MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
 
@@ -242,21 +242,21 @@ namespace App.Admin
                     ResourceItem item = resourceList.SelectedItem as ResourceItem;
                     if (item != null)
                     {
-                        List<AutodeskProfileInfo> apinfo = DiskTools.GetAutodeskProfileInfos(item.StagingLocation);
-                        if (apinfo.Count > 0)
+                        List<AutodeskProfileInfo> profileInfos = DiskTools.GetAutodeskProfileInfos(item.StagingLocation);
+                        if (profileInfos.Count > 0)
                         {
-                            foreach (AutodeskProfileInfo api in apinfo)
+                            foreach (AutodeskProfileInfo profileInfo in profileInfos)
                             {
-                                AutodeskProfileUnsetter.UnsetAutodeskProfile(api);
+                                AutodeskProfileUnsetter.UnsetAutodeskProfile(profileInfo);
                             }
                         }
 
-                        List<BentleyConfigInfo> bcinfo = DiskTools.GetBentleyConfigInfos(item.StagingLocation);
-                        if (bcinfo.Count > 0)
+                        List<BentleyConfigInfo> configInfos = DiskTools.GetBentleyConfigInfos(item.StagingLocation);
+                        if (configInfos.Count > 0)
                         {
-                            foreach (BentleyConfigInfo bci in bcinfo)
+                            foreach (BentleyConfigInfo configInfo in configInfos)
                             {
-                                BentleyConfigUnsetter.UnsetBentleyConfig(bci);
+                                BentleyConfigUnsetter.UnsetBentleyConfig(configInfo);
                             }
                         }
 
@@ -284,12 +284,12 @@ namespace App.Admin
 
                 // Runs even when nothing was selected, so the list is always reread after a remove
                 // attempt.
-                Resources = GetoLocalCatalogue();
+                Resources = GetLocalCatalogue();
                 resourceList.ItemsSource = Resources;
             }
-            catch (Exception al)
+            catch (Exception ex)
             {
-                SolutionTools.Log("Btn_Remove: " + al.Message);
+                SolutionTools.Log("Btn_Remove: " + ex.Message);
                 System.Windows.MessageBox.Show("There was a problem with the removal transaction. Please try again.", GlobalVariables.appName);
             }
         }
