@@ -18,15 +18,14 @@ namespace App.Admin
         public List<ResourceItem> SelectedResources;
         private GridViewColumnHeader _lastHeaderClicked;
         private SortAdorner _lastAdorner;
-        private ProgressWindow _loader;
+        private ProgressWindow _progressWindow;
 
         public PlaylistPanel()
         {
             // InitializeComponent must run first so resourceList, processButton and the panels
             // exist before they are filled or toggled.
             InitializeComponent();
-            ResourceLoader myPlayListReader = new ResourceLoader();
-            resourceList.ItemsSource = myPlayListReader.Retrieve();
+            resourceList.ItemsSource = new ResourceLoader().Retrieve();
             // Runs after ItemsSource is set because the empty check reads
             // resourceList.Items.Count.
             UpdateStackOrList();
@@ -73,7 +72,7 @@ namespace App.Admin
 
 
         // Populate a list of resources to pass to our processor.
-        private void lvResults_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void resourceList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
@@ -91,7 +90,7 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                SolutionTools.Log("Error with lvResults_SelectionChanged: " + ex.Message);
+                SolutionTools.Log("Error with resourceList_SelectionChanged: " + ex.Message);
             }
         }
 
@@ -112,14 +111,14 @@ namespace App.Admin
             }
             catch (Exception ex)
             {
-                 string t = "Error with beginning to retrieve Assets: " + ex.Message.ToString();
-                SolutionTools.Log(t);
-                MessageBox.Show(t, GlobalVariables.appName);
+                 string message = "Error with beginning to retrieve Assets: " + ex.Message.ToString();
+                SolutionTools.Log(message);
+                MessageBox.Show(message, GlobalVariables.appName);
             }
         }
 
         // Populate the list again
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btnRefresh_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -138,11 +137,11 @@ namespace App.Admin
             }
         }
 
-        private void loader_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        private void worker_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
-            // Raised on the thread that started the worker, so touching _loader here stays on the
+            // Raised on the thread that started the worker, so touching _progressWindow here stays on the
             // UI thread.
-            _loader.SetPercent(e.ProgressPercentage);
+            _progressWindow.SetPercent(e.ProgressPercentage);
         }
 
         // Start loading standards
@@ -152,15 +151,15 @@ namespace App.Admin
             {
                 // Progress reporting must be enabled before RunWorkerAsync, or ReportProgress
                 // throws.
-                System.ComponentModel.BackgroundWorker loader = new System.ComponentModel.BackgroundWorker
+                System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker
                 {
                     WorkerReportsProgress = true
                 };
 
                 // what to do in the background thread
-                loader.DoWork += ProcessStandards;
-                loader.ProgressChanged += loader_ProgressChanged;
-                loader.RunWorkerAsync();
+                worker.DoWork += ProcessStandards;
+                worker.ProgressChanged += worker_ProgressChanged;
+                worker.RunWorkerAsync();
             }
             catch (Exception ex)
             {
@@ -173,7 +172,7 @@ namespace App.Admin
         {
             // Runs on the worker thread, so disabling the panel and opening the progress window is
             // marshalled to the UI thread and waits until done.
-            this.Dispatcher.Invoke(new Action(args_doWorkStart));
+            this.Dispatcher.Invoke(new Action(DisableForWork));
 
             string resultNote = String.Empty;
             bool success = false;
@@ -215,7 +214,7 @@ namespace App.Admin
             }
 
             // Re-enables the panel on the UI thread; the progress window is left as is.
-            this.Dispatcher.Invoke(new Action(args_doWorkFinish));
+            this.Dispatcher.Invoke(new Action(EnableAfterWork));
         }
 
         // Create Playlist Button Clicked
@@ -228,11 +227,11 @@ namespace App.Admin
                     // Reads the item's Content as the destination name; a ComboBoxItem whose
                     // Content is not a string gives null.
                     String destination = (sourceComboBox.SelectedItem as ComboBoxItem).Content as String;
-                    ResourceValidator PlaylistCreator = new ResourceValidator(destination);
-                    PlaylistCreator.PopulateFromProjectWise();
-                    if (!PlaylistCreator.Succeeded())
+                    ResourceValidator playlistCreator = new ResourceValidator(destination);
+                    playlistCreator.PopulateFromProjectWise();
+                    if (!playlistCreator.Succeeded())
                     {
-                        MessageBox.Show("There was an error creating the playlist in " + destination + ". \n\n " + PlaylistCreator.ErrorMessage());
+                        MessageBox.Show("There was an error creating the playlist in " + destination + ". \n\n " + playlistCreator.ErrorMessage());
                     }
                 }
                 else
@@ -278,16 +277,16 @@ namespace App.Admin
         }
 
 
-        private void args_doWorkStart()
+        private void DisableForWork()
         {
             // Disabling the whole control blocks further clicks and selection changes while
             // SelectedResources is being iterated.
             IsEnabled = false;
-            _loader = new ProgressWindow();
-            _loader.Show();
+            _progressWindow = new ProgressWindow();
+            _progressWindow.Show();
         }
 
-        private void args_doWorkFinish()
+        private void EnableAfterWork()
         {
             IsEnabled = true;
         }
