@@ -7,8 +7,8 @@ namespace App.Admin
     /// </summary>
     public sealed class ContextualDialog : HamburgerMenuItem
     {
-        public ContextualDialog(MainMenuViewModel t)
-        : base(t)
+        public ContextualDialog(MainMenuViewModel mainViewModel)
+        : base(mainViewModel)
         {
         }
     }
