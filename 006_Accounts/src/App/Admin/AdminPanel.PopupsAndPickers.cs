@@ -356,14 +356,14 @@ namespace App.Admin
 			Popup68.IsOpen = true;
 		}
 
-		private void PickFile1(object sender, RoutedEventArgs e)
+		private void PickAcadMainCuiFile(object sender, RoutedEventArgs e)
 		{
 			// Both menu file pickers, for the main and the secondary profile, share the filter
 			// with this lookup key; changing it changes all four.
 			SelectFile(AcadMainCuiBox, StringLookup.Get(1220820354));
 		}
 
-		private void PickFile2(object sender, RoutedEventArgs e)
+		private void PickAcadEnterpriseCuiFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadEnterpriseCuiBox, StringLookup.Get(1220820354));
 		}
@@ -372,78 +372,78 @@ namespace App.Admin
 		/// Append pickers serve settings that hold a list of folders, and they add to the existing
 		/// text. Replace pickers serve settings that hold a single folder, and they overwrite it.
 		/// </summary>
-		private void PickFolderAppend1(object sender, RoutedEventArgs e)
+		private void AppendAcadSupportPathFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSupportPathBox);
 		}
 
-		private void PickFolderReplace1(object sender, RoutedEventArgs e)
+		private void PickAcadTrustedPathFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadTrustedPathBox);
 		}
 
-		private void PickFolderAppend2(object sender, RoutedEventArgs e)
+		private void AppendAcadToolPalettesPathFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadToolPalettesPathBox);
 		}
 
-		private void PickFolderReplace2(object sender, RoutedEventArgs e)
+		private void PickAcadPlotSpoolerPathFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadPlotSpoolerPathBox);
 		}
 
-		private void PickFolderAppend3(object sender, RoutedEventArgs e)
+		private void AppendAcadPrinterConfigFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadPrinterConfigBox);
 		}
 
-		private void PickFolderAppend4(object sender, RoutedEventArgs e)
+		private void AppendAcadPrinterDescriptionFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadPrinterDescriptionBox);
 		}
 
-		private void PickFolderAppend5(object sender, RoutedEventArgs e)
+		private void AppendAcadPlotStyleLocationFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadPlotStyleLocationBox);
 		}
 
-		private void PickFolderReplace3(object sender, RoutedEventArgs e)
+		private void PickAcadTemplatesLocationFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadTemplatesLocationBox);
 		}
 
-		private void PickFolderReplace4(object sender, RoutedEventArgs e)
+		private void PickAcadSheetSetTemplatesFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSheetSetTemplatesBox);
 		}
 
-		private void PickFile3(object sender, RoutedEventArgs e)
+		private void PickAcadQnewTemplateFile(object sender, RoutedEventArgs e)
 		{
 			// The template file pickers share this one filter, for both profiles.
 			SelectFile(AcadQnewTemplateBox, StringLookup.Get(1220820459));
 		}
 
-		private void PickFile4(object sender, RoutedEventArgs e)
+		private void PickAcadSheetTemplateFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadSheetTemplateBox, StringLookup.Get(1220820459));
 		}
 
-		private void PickFolderReplace5(object sender, RoutedEventArgs e)
+		private void PickAcadLogFileLocationFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadLogFileLocationBox);
 		}
 
-		private void PickFolderReplace6(object sender, RoutedEventArgs e)
+		private void PickAcadTempFileLocationFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadTempFileLocationBox);
 		}
 
-		private void PickFolderReplace7(object sender, RoutedEventArgs e)
+		private void PickAcadTempXrefLocationFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadTempXrefLocationBox);
 		}
 
-		private void PickFolderReplace8(object sender, RoutedEventArgs e)
+		private void PickAcadAutoSaveLocationFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadAutoSaveLocationBox);
 		}
@@ -452,72 +452,72 @@ namespace App.Admin
 		/// The secondary profile handlers mirror the main profile ones and use the same filters and
 		/// the same append or replace behaviour for each matching setting.
 		/// </summary>
-		private void PickFile5(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryMainCuiFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadSecondaryMainCuiBox, StringLookup.Get(1220820354));
 		}
 
-		private void PickFile6(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryEnterpriseCuiFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadSecondaryEnterpriseCuiBox, StringLookup.Get(1220820354));
 		}
 
-		private void PickFolderAppend6(object sender, RoutedEventArgs e)
+		private void AppendAcadSecondarySupportPathFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSecondarySupportPathBox);
 		}
 
-		private void PickFolderReplace9(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryTrustedPathFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSecondaryTrustedPathBox);
 		}
 
-		private void PickFolderAppend7(object sender, RoutedEventArgs e)
+		private void AppendAcadSecondaryToolPalettesFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSecondaryToolPalettesBox);
 		}
 
-		private void PickFolderReplace10(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryPlotSpoolerFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSecondaryPlotSpoolerBox);
 		}
 
-		private void PickFolderAppend8(object sender, RoutedEventArgs e)
+		private void AppendAcadSecondaryPrinterConfigFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSecondaryPrinterConfigBox);
 		}
 
-		private void PickFolderAppend9(object sender, RoutedEventArgs e)
+		private void AppendAcadSecondaryPrinterDescriptionFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSecondaryPrinterDescriptionBox);
 		}
 
-		private void PickFolderAppend10(object sender, RoutedEventArgs e)
+		private void AppendAcadSecondaryPlotStyleFolder(object sender, RoutedEventArgs e)
 		{
 			AppendFolder(AcadSecondaryPlotStyleBox);
 		}
 
-		private void PickFolderReplace11(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryTemplatesFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSecondaryTemplatesBox);
 		}
 
-		private void PickFolderReplace12(object sender, RoutedEventArgs e)
+		private void PickAcadSecondarySheetSetTemplatesFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSecondarySheetSetTemplatesBox);
 		}
 
-		private void PickFile7(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryQnewTemplateFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadSecondaryQnewTemplateBox, StringLookup.Get(1220820459));
 		}
 
-		private void PickFile8(object sender, RoutedEventArgs e)
+		private void PickAcadSecondarySheetTemplateFile(object sender, RoutedEventArgs e)
 		{
 			SelectFile(AcadSecondarySheetTemplateBox, StringLookup.Get(1220820459));
 		}
 
-		private void PickFolderReplace13(object sender, RoutedEventArgs e)
+		private void PickAcadSecondaryLogFileFolder(object sender, RoutedEventArgs e)
 		{
 			SelectFolder(AcadSecondaryLogFileBox);
 		}
