@@ -13,347 +13,348 @@ namespace App.Admin
 	public sealed partial class AdminPanel : UserControl
 	{
 		/// <summary>
-		/// Each OpenPopupN handler opens the help popup with the same number. The handler names and
-		/// the popup names must stay paired with the markup that wires them.
+		/// Each Open...Help handler opens the help popup of the same name, the one beside the box
+		/// the name is taken from. The handler names and the popup names must stay paired with the
+		/// markup that wires them.
 		/// </summary>
-		private void OpenPopup1(object sender, RoutedEventArgs e)
+		private void OpenAcadProfileNameHelp(object sender, RoutedEventArgs e)
 		{
-			Popup1.IsOpen = true;
+			AcadProfileNameHelp.IsOpen = true;
 		}
 
-		private void OpenPopup2(object sender, RoutedEventArgs e)
+		private void OpenAcadMainCuiHelp(object sender, RoutedEventArgs e)
 		{
-			Popup2.IsOpen = true;
+			AcadMainCuiHelp.IsOpen = true;
 		}
 
-		private void OpenPopup3(object sender, RoutedEventArgs e)
+		private void OpenAcadEnterpriseCuiHelp(object sender, RoutedEventArgs e)
 		{
-			Popup3.IsOpen = true;
+			AcadEnterpriseCuiHelp.IsOpen = true;
 		}
 
-		private void OpenPopup4(object sender, RoutedEventArgs e)
+		private void OpenAcadSupportPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup4.IsOpen = true;
+			AcadSupportPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup5(object sender, RoutedEventArgs e)
+		private void OpenAcadTrustedPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup5.IsOpen = true;
+			AcadTrustedPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup6(object sender, RoutedEventArgs e)
+		private void OpenAcadToolPalettesPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup6.IsOpen = true;
+			AcadToolPalettesPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup7(object sender, RoutedEventArgs e)
+		private void OpenAcadPlotSpoolerPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup7.IsOpen = true;
+			AcadPlotSpoolerPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup8(object sender, RoutedEventArgs e)
+		private void OpenAcadPrinterConfigHelp(object sender, RoutedEventArgs e)
 		{
-			Popup8.IsOpen = true;
+			AcadPrinterConfigHelp.IsOpen = true;
 		}
 
-		private void OpenPopup9(object sender, RoutedEventArgs e)
+		private void OpenAcadPrinterDescriptionHelp(object sender, RoutedEventArgs e)
 		{
-			Popup9.IsOpen = true;
+			AcadPrinterDescriptionHelp.IsOpen = true;
 		}
 
-		private void OpenPopup10(object sender, RoutedEventArgs e)
+		private void OpenAcadPlotStyleLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup10.IsOpen = true;
+			AcadPlotStyleLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup11(object sender, RoutedEventArgs e)
+		private void OpenAcadTemplatesLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup11.IsOpen = true;
+			AcadTemplatesLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup12(object sender, RoutedEventArgs e)
+		private void OpenAcadSheetSetTemplatesHelp(object sender, RoutedEventArgs e)
 		{
-			Popup12.IsOpen = true;
+			AcadSheetSetTemplatesHelp.IsOpen = true;
 		}
 
-		private void OpenPopup13(object sender, RoutedEventArgs e)
+		private void OpenAcadQnewTemplateHelp(object sender, RoutedEventArgs e)
 		{
-			Popup13.IsOpen = true;
+			AcadQnewTemplateHelp.IsOpen = true;
 		}
 
-		private void OpenPopup14(object sender, RoutedEventArgs e)
+		private void OpenAcadSheetTemplateHelp(object sender, RoutedEventArgs e)
 		{
-			Popup14.IsOpen = true;
+			AcadSheetTemplateHelp.IsOpen = true;
 		}
 
-		private void OpenPopup15(object sender, RoutedEventArgs e)
+		private void OpenAcadLogFileLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup15.IsOpen = true;
+			AcadLogFileLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup16(object sender, RoutedEventArgs e)
+		private void OpenAcadTempFileLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup16.IsOpen = true;
+			AcadTempFileLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup17(object sender, RoutedEventArgs e)
+		private void OpenAcadTempXrefLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup17.IsOpen = true;
+			AcadTempXrefLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup18(object sender, RoutedEventArgs e)
+		private void OpenAcadAutoSaveLocationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup18.IsOpen = true;
+			AcadAutoSaveLocationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup19(object sender, RoutedEventArgs e)
+		private void OpenAcadAdditionalContentHelp(object sender, RoutedEventArgs e)
 		{
-			Popup19.IsOpen = true;
+			AcadAdditionalContentHelp.IsOpen = true;
 		}
 
-		private void OpenPopup20(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryProfileHelp(object sender, RoutedEventArgs e)
 		{
-			Popup20.IsOpen = true;
+			AcadSecondaryProfileHelp.IsOpen = true;
 		}
 
-		private void OpenPopup21(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryMainCuiHelp(object sender, RoutedEventArgs e)
 		{
-			Popup21.IsOpen = true;
+			AcadSecondaryMainCuiHelp.IsOpen = true;
 		}
 
-		private void OpenPopup22(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryEnterpriseCuiHelp(object sender, RoutedEventArgs e)
 		{
-			Popup22.IsOpen = true;
+			AcadSecondaryEnterpriseCuiHelp.IsOpen = true;
 		}
 
-		private void OpenPopup23(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondarySupportPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup23.IsOpen = true;
+			AcadSecondarySupportPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup24(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryTrustedPathHelp(object sender, RoutedEventArgs e)
 		{
-			Popup24.IsOpen = true;
+			AcadSecondaryTrustedPathHelp.IsOpen = true;
 		}
 
-		private void OpenPopup25(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryToolPalettesHelp(object sender, RoutedEventArgs e)
 		{
-			Popup25.IsOpen = true;
+			AcadSecondaryToolPalettesHelp.IsOpen = true;
 		}
 
-		private void OpenPopup26(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryPlotSpoolerHelp(object sender, RoutedEventArgs e)
 		{
-			Popup26.IsOpen = true;
+			AcadSecondaryPlotSpoolerHelp.IsOpen = true;
 		}
 
-		private void OpenPopup27(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryPrinterConfigHelp(object sender, RoutedEventArgs e)
 		{
-			Popup27.IsOpen = true;
+			AcadSecondaryPrinterConfigHelp.IsOpen = true;
 		}
 
-		private void OpenPopup28(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryPrinterDescriptionHelp(object sender, RoutedEventArgs e)
 		{
-			Popup28.IsOpen = true;
+			AcadSecondaryPrinterDescriptionHelp.IsOpen = true;
 		}
 
-		private void OpenPopup29(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryPlotStyleHelp(object sender, RoutedEventArgs e)
 		{
-			Popup29.IsOpen = true;
+			AcadSecondaryPlotStyleHelp.IsOpen = true;
 		}
 
-		private void OpenPopup30(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryTemplatesHelp(object sender, RoutedEventArgs e)
 		{
-			Popup30.IsOpen = true;
+			AcadSecondaryTemplatesHelp.IsOpen = true;
 		}
 
-		private void OpenPopup31(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondarySheetSetTemplatesHelp(object sender, RoutedEventArgs e)
 		{
-			Popup31.IsOpen = true;
+			AcadSecondarySheetSetTemplatesHelp.IsOpen = true;
 		}
 
-		private void OpenPopup32(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryQnewTemplateHelp(object sender, RoutedEventArgs e)
 		{
-			Popup32.IsOpen = true;
+			AcadSecondaryQnewTemplateHelp.IsOpen = true;
 		}
 
-		private void OpenPopup33(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondarySheetTemplateHelp(object sender, RoutedEventArgs e)
 		{
-			Popup33.IsOpen = true;
+			AcadSecondarySheetTemplateHelp.IsOpen = true;
 		}
 
-		private void OpenPopup34(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryLogFileHelp(object sender, RoutedEventArgs e)
 		{
-			Popup34.IsOpen = true;
+			AcadSecondaryLogFileHelp.IsOpen = true;
 		}
 
-		private void OpenPopup35(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryTempFileHelp(object sender, RoutedEventArgs e)
 		{
-			Popup35.IsOpen = true;
+			AcadSecondaryTempFileHelp.IsOpen = true;
 		}
 
-		private void OpenPopup36(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryTempXrefHelp(object sender, RoutedEventArgs e)
 		{
-			Popup36.IsOpen = true;
+			AcadSecondaryTempXrefHelp.IsOpen = true;
 		}
 
-		private void OpenPopup37(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryAutoSaveHelp(object sender, RoutedEventArgs e)
 		{
-			Popup37.IsOpen = true;
+			AcadSecondaryAutoSaveHelp.IsOpen = true;
 		}
 
-		private void OpenPopup38(object sender, RoutedEventArgs e)
+		private void OpenC3dPressureNetworkCatalogHelp(object sender, RoutedEventArgs e)
 		{
-			Popup38.IsOpen = true;
+			C3dPressureNetworkCatalogHelp.IsOpen = true;
 		}
 
-		private void OpenPopup39(object sender, RoutedEventArgs e)
+		private void OpenC3dPipeNetworkPipeCatalogHelp(object sender, RoutedEventArgs e)
 		{
-			Popup39.IsOpen = true;
+			C3dPipeNetworkPipeCatalogHelp.IsOpen = true;
 		}
 
-		private void OpenPopup40(object sender, RoutedEventArgs e)
+		private void OpenC3dPipeNetworkStructureCatalogHelp(object sender, RoutedEventArgs e)
 		{
-			Popup40.IsOpen = true;
+			C3dPipeNetworkStructureCatalogHelp.IsOpen = true;
 		}
 
-		private void OpenPopup41(object sender, RoutedEventArgs e)
+		private void OpenC3dPipeNetworkSharedContentHelp(object sender, RoutedEventArgs e)
 		{
-			Popup41.IsOpen = true;
+			C3dPipeNetworkSharedContentHelp.IsOpen = true;
 		}
 
-		private void OpenPopup42(object sender, RoutedEventArgs e)
+		private void OpenAcadSecondaryAdditionalContentHelp(object sender, RoutedEventArgs e)
 		{
-			Popup42.IsOpen = true;
+			AcadSecondaryAdditionalContentHelp.IsOpen = true;
 		}
 
-		private void OpenPopup43(object sender, RoutedEventArgs e)
+		private void OpenBentleyCeHarmonyNameHelp(object sender, RoutedEventArgs e)
 		{
-			Popup43.IsOpen = true;
+			BentleyCeHarmonyNameHelp.IsOpen = true;
 		}
 
-		private void OpenPopup44(object sender, RoutedEventArgs e)
+		private void OpenUstnConfigurationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup44.IsOpen = true;
+			UstnConfigurationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup45(object sender, RoutedEventArgs e)
+		private void OpenUstnOrganizationHelp(object sender, RoutedEventArgs e)
 		{
-			Popup45.IsOpen = true;
+			UstnOrganizationHelp.IsOpen = true;
 		}
 
-		private void OpenPopup46(object sender, RoutedEventArgs e)
+		private void OpenCivilOrganizationRootHelp(object sender, RoutedEventArgs e)
 		{
-			Popup46.IsOpen = true;
+			CivilOrganizationRootHelp.IsOpen = true;
 		}
 
-		private void OpenPopup47(object sender, RoutedEventArgs e)
+		private void OpenUstnWorkspacesRootHelp(object sender, RoutedEventArgs e)
 		{
-			Popup47.IsOpen = true;
+			UstnWorkspacesRootHelp.IsOpen = true;
 		}
 
-		private void OpenPopup48(object sender, RoutedEventArgs e)
+		private void OpenUstnWorkspaceNameHelp(object sender, RoutedEventArgs e)
 		{
-			Popup48.IsOpen = true;
+			UstnWorkspaceNameHelp.IsOpen = true;
 		}
 
-		private void OpenPopup49(object sender, RoutedEventArgs e)
+		private void OpenUstnWorkspaceRootHelp(object sender, RoutedEventArgs e)
 		{
-			Popup49.IsOpen = true;
+			UstnWorkspaceRootHelp.IsOpen = true;
 		}
 
-		private void OpenPopup50(object sender, RoutedEventArgs e)
+		private void OpenUstnWorkspaceStandardsHelp(object sender, RoutedEventArgs e)
 		{
-			Popup50.IsOpen = true;
+			UstnWorkspaceStandardsHelp.IsOpen = true;
 		}
 
-		private void OpenPopup51(object sender, RoutedEventArgs e)
+		private void OpenUstnWorkspacesListHelp(object sender, RoutedEventArgs e)
 		{
-			Popup51.IsOpen = true;
+			UstnWorkspacesListHelp.IsOpen = true;
 		}
 
-		private void OpenPopup52(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetsRootPwHelp(object sender, RoutedEventArgs e)
 		{
-			Popup52.IsOpen = true;
+			UstnWorksetsRootPwHelp.IsOpen = true;
 		}
 
-		private void OpenPopup53(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetsRootNoPwHelp(object sender, RoutedEventArgs e)
 		{
-			Popup53.IsOpen = true;
+			UstnWorksetsRootNoPwHelp.IsOpen = true;
 		}
 
-		private void OpenPopup54(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetNamePwHelp(object sender, RoutedEventArgs e)
 		{
-			Popup54.IsOpen = true;
+			UstnWorksetNamePwHelp.IsOpen = true;
 		}
 
-		private void OpenPopup55(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetNameNoPwHelp(object sender, RoutedEventArgs e)
 		{
-			Popup55.IsOpen = true;
+			UstnWorksetNameNoPwHelp.IsOpen = true;
 		}
 
-		private void OpenPopup56(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetRootHelp(object sender, RoutedEventArgs e)
 		{
-			Popup56.IsOpen = true;
+			UstnWorksetRootHelp.IsOpen = true;
 		}
 
-		private void OpenPopup57(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetStandardsHelp(object sender, RoutedEventArgs e)
 		{
-			Popup57.IsOpen = true;
+			UstnWorksetStandardsHelp.IsOpen = true;
 		}
 
-		private void OpenPopup58(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetsListHelp(object sender, RoutedEventArgs e)
 		{
-			Popup58.IsOpen = true;
+			UstnWorksetsListHelp.IsOpen = true;
 		}
 
-		private void OpenPopup59(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetDgnsHelp(object sender, RoutedEventArgs e)
 		{
-			Popup59.IsOpen = true;
+			UstnWorksetDgnsHelp.IsOpen = true;
 		}
 
-		private void OpenPopup60(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetOutHelp(object sender, RoutedEventArgs e)
 		{
-			Popup60.IsOpen = true;
+			UstnWorksetOutHelp.IsOpen = true;
 		}
 
-		private void OpenPopup61(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetsDgnWsRootHelp(object sender, RoutedEventArgs e)
 		{
-			Popup61.IsOpen = true;
+			UstnWorksetsDgnWsRootHelp.IsOpen = true;
 		}
 
-		private void OpenPopup62(object sender, RoutedEventArgs e)
+		private void OpenUstnWorksetDgnWsHelp(object sender, RoutedEventArgs e)
 		{
-			Popup62.IsOpen = true;
+			UstnWorksetDgnWsHelp.IsOpen = true;
 		}
 
-		private void OpenPopup63(object sender, RoutedEventArgs e)
+		private void OpenBentleyCeAdditionalContentHelp(object sender, RoutedEventArgs e)
 		{
-			Popup63.IsOpen = true;
+			BentleyCeAdditionalContentHelp.IsOpen = true;
 		}
 
-		private void OpenPopup64(object sender, RoutedEventArgs e)
+		private void OpenProjectWiseCfgHelp(object sender, RoutedEventArgs e)
 		{
-			Popup64.IsOpen = true;
+			ProjectWiseCfgHelp.IsOpen = true;
 		}
 
-		private void OpenPopup65(object sender, RoutedEventArgs e)
+		private void OpenBentleySsHarmonyNameHelp(object sender, RoutedEventArgs e)
 		{
-			Popup65.IsOpen = true;
+			BentleySsHarmonyNameHelp.IsOpen = true;
 		}
 
-		private void OpenPopup66(object sender, RoutedEventArgs e)
+		private void OpenBentleySsIncludeValueHelp(object sender, RoutedEventArgs e)
 		{
-			Popup66.IsOpen = true;
+			BentleySsIncludeValueHelp.IsOpen = true;
 		}
 
-		private void OpenPopup67(object sender, RoutedEventArgs e)
+		private void OpenBentleySsProjectWiseCfgHelp(object sender, RoutedEventArgs e)
 		{
-			Popup67.IsOpen = true;
+			BentleySsProjectWiseCfgHelp.IsOpen = true;
 		}
 
-		private void OpenPopup68(object sender, RoutedEventArgs e)
+		private void OpenBentleySsAdditionalContentHelp(object sender, RoutedEventArgs e)
 		{
-			Popup68.IsOpen = true;
+			BentleySsAdditionalContentHelp.IsOpen = true;
 		}
 
 		private void PickAcadMainCuiFile(object sender, RoutedEventArgs e)
