@@ -1,5 +1,4 @@
-// The page's grid rows are the program's StandardInfoModel, and its sign-in dialog is LoginWindow.
-global using RecordItem = StandardInfoModel;
+// The page's sign-in dialog is LoginWindow.
 using LoginDialog = Accounts.LoginWindow;
 using System;
 using System.Collections.Generic;
@@ -15,19 +14,19 @@ namespace App.Admin
 {
 	public sealed partial class AdminPanel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
 	{
-		private bool isBusy;
+		private bool standardModified;
 
 		public LoginDialog loginDialog;
-		private ProgressWindow controlState;
+		private ProgressWindow loadingWindow;
 
 		private bool isLoaded;
 
-		public System.Collections.Generic.List<RecordItem> Records = new System.Collections.Generic.List<RecordItem>();
+		public System.Collections.Generic.List<StandardInfoModel> SelectedRecords = new System.Collections.Generic.List<StandardInfoModel>();
 
-		public System.Collections.ObjectModel.ObservableCollection<RecordItem> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<RecordItem>();
+		public System.Collections.ObjectModel.ObservableCollection<StandardInfoModel> ObservedRecords = new System.Collections.ObjectModel.ObservableCollection<StandardInfoModel>();
 		// dropdown list: the infrastructures that BrowseStandardSource, OnCellEditEnding and WarnOnRestrictedSelection tell apart
-		public System.Collections.Generic.List<string> columnTypeNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
-		public System.Collections.Generic.List<string> comboOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none" + ""};
+		public System.Collections.Generic.List<string> infrastructureNames = new System.Collections.Generic.List<string>{StringLookup.Get(1220806974), StringLookup.Get(1220807118), StringLookup.Get(1220807120), StringLookup.Get(1220807244), StringLookup.Get(1220806226), StringLookup.Get(1220807160)};
+		public System.Collections.Generic.List<string> statusOptions = new System.Collections.Generic.List<string>{"sql (input)", "net (input)", "none"};
 
 		public AdminPanel()
 		{
@@ -37,7 +36,7 @@ namespace App.Admin
 				LoadGridData();
 				InitializeSelectors();
 				HideScrollViewers();
-				ResetFilterInput();
+				ResetProductSelection();
 			}
 			catch (Exception ex)
 			{
@@ -45,15 +44,15 @@ namespace App.Admin
 			}
 		}
 
-		public bool GetIsBusy()
+		public bool IsStandardModified()
 		{
-			return isBusy;
+			return standardModified;
 		}
 
-		public void SetIsBusy(bool value)
+		public void SetStandardModified(bool value)
 		{
-			// set isBusy flag = {true/false}
-			isBusy = value;
+			// set standardModified flag = {true/false}
+			standardModified = value;
 		}
 
 		private void ClearSelection(int index)
@@ -145,10 +144,10 @@ namespace App.Admin
 				CatalogueSynchroniser dataProvider = new CatalogueSynchroniser();
 				ObservedRecords = dataProvider.Resources();
 				recordGrid.ItemsSource = ObservedRecords;
-				ColumnTypeColumn.ItemsSource = columnTypeNames;
-				OptionColumn.ItemsSource = comboOptions;
+				InfrastructureColumn.ItemsSource = infrastructureNames;
+				StatusColumn.ItemsSource = statusOptions;
 				SaveChangesButton.IsEnabled = false;
-				this.SetIsBusy(false);
+				this.SetStandardModified(false);
 			}
 			catch (Exception ex)
 			{
@@ -173,7 +172,7 @@ namespace App.Admin
 			}
 		}
 
-		private void ResetFilterInput()
+		private void ResetProductSelection()
 		{
 			try
 			{
@@ -204,7 +203,7 @@ namespace App.Admin
 			return value;
 		}
 
-		private string EnsureTrailingExtension(string value)
+		private string FormatTrustedPath(string value)
 		{
 			try
 			{

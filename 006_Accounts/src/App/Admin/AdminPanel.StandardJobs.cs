@@ -13,8 +13,8 @@ namespace App.Admin
 	{
 		/// <summary>
 		/// Opens the selected standard's current version in an edit dialog. Nothing opens unless a
-		/// row is selected, the row is a RecordItem, the standard is complete and a source location
-		/// exists.
+		/// row is selected, the row is a StandardInfoModel, the standard is complete and a source
+		/// location exists.
 		/// </summary>
 		private async void EditStandard(object sender, RoutedEventArgs e)
 		{
@@ -29,7 +29,7 @@ namespace App.Admin
 					// Starts empty so the note passed to the edit window is never null, even if
 					// retrieval sets nothing.
 					context.Note = string.Empty;
-					RecordItem standardItem = this.recordGrid.SelectedItem as RecordItem;
+					StandardInfoModel standardItem = this.recordGrid.SelectedItem as StandardInfoModel;
 					if (standardItem == null)
 					{
 						MessageBox.Show("No selected standard found", GlobalVariables.appName);
@@ -70,11 +70,11 @@ namespace App.Admin
 							{
 								this.HideProgressWindow();
 							}
-							r editWindow = new r(context.Resource);
-							editWindow.arz();
-							editWindow.ase();
-							editWindow.ei(context.Note);
-							new IiIIIliI1ill(editWindow).ShowDialog();
+							StandardEditorModel editor = new StandardEditorModel(context.Resource);
+							editor.ListFiles();
+							editor.ListInstructionFiles();
+							editor.SetNote(context.Note);
+							new StandardEditorWindow(editor).ShowDialog();
 						}
 						else
 						{
@@ -106,8 +106,8 @@ namespace App.Admin
 				adminCheck.cz(this.currentUserText.Text);
 				if (await adminCheck.aru())
 				{
-					I1iIil1Il1II standardWindow = new I1iIil1Il1II();
-					standardWindow.gw(this.currentUserText.Text);
+					NewStandardWindow standardWindow = new NewStandardWindow();
+					standardWindow.ShowAddedBy(this.currentUserText.Text);
 					standardWindow.ShowDialog();
 					// True only when the dialog closed with DialogResult true. Null and false both
 					// count as not added.
@@ -132,19 +132,19 @@ namespace App.Admin
 		/// Releases one standard after confirmation, then reloads the grid and reselects the
 		/// released row by display title.
 		/// </summary>
-		private async void ReleaseStandard(RecordItem item)
+		private async void ReleaseStandard(StandardInfoModel item)
 		{
 			AdminPanel.ItemContext context = new AdminPanel.ItemContext();
 			context.Item = item;
 			context.View = this;
 			try
 			{
-				RecordItem standardItem = context.Item;
-				if (!m.df(standardItem))
+				StandardInfoModel standardItem = context.Item;
+				if (!ReleaseChecks.IsStored(standardItem))
 				{
 					MessageBox.Show("No selected standard found", GlobalVariables.appName);
 				}
-				else if (m.dg(standardItem))
+				else if (ReleaseChecks.IsVersionUnchanged(standardItem))
 				{
 					MessageBox.Show("The current version number was not changed.", GlobalVariables.appName);
 				}
@@ -156,8 +156,7 @@ namespace App.Admin
 						standardItem.StandardStatus = "New Version";
 					}
 					string msgRelease = "This will release " + standardItem.StandardDisplayTitle + ". Are you sure you want to continue?";
-					MessageBoxImage icon = MessageBoxImage.Question;
-					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+					if (MessageBox.Show(msgRelease, GlobalVariables.appName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 					{
 						this.ShowProgressWindow();
 						try
@@ -185,9 +184,9 @@ namespace App.Admin
 						for (int i = 0; i < this.recordGrid.Items.Count; i++)
 						{
 							// Matching is by display title, so with duplicate titles the first
-							// match is selected. A non-RecordItem row throws, and the empty catch
-							// stops the search silently.
-							if ((this.recordGrid.Items[i] as RecordItem).StandardDisplayTitle == standardItem.StandardDisplayTitle)
+							// match is selected. A non-StandardInfoModel row throws, and the empty
+							// catch stops the search silently.
+							if ((this.recordGrid.Items[i] as StandardInfoModel).StandardDisplayTitle == standardItem.StandardDisplayTitle)
 							{
 								object selectItem = this.recordGrid.Items[i];
 								this.recordGrid.SelectedItem = selectItem;
@@ -214,7 +213,7 @@ namespace App.Admin
 		/// </summary>
 		private void ReleaseSelectedStandard(object sender, RoutedEventArgs e)
 		{
-			this.ReleaseStandard(this.recordGrid.SelectedItem as RecordItem);
+			this.ReleaseStandard(this.recordGrid.SelectedItem as StandardInfoModel);
 		}
 
 		/// <summary>
@@ -225,26 +224,25 @@ namespace App.Admin
 		{
 			try
 			{
-				AdminPanel.ImportResult selected = new AdminPanel.ImportResult();
+				AdminPanel.ImportResult summary = new AdminPanel.ImportResult();
 				// With no records nothing is synced.
-				if (this.Records.Count == 0)
+				if (this.SelectedRecords.Count == 0)
 				{
 					MessageBox.Show("Please select standard to edit", GlobalVariables.appName);
 				}
 				else
 				{
-					selected.HasChanges = false;
+					summary.HasChanges = false;
 					// Default text. It is shown only if some sync sets HasChanges, and the sync
 					// may replace it.
-					selected.Message = "There were problems with the syncronization.";
-					foreach (RecordItem item in this.Records)
+					summary.Message = "There were problems with the syncronization.";
+					foreach (StandardInfoModel item in this.SelectedRecords)
 					{
 						AdminPanel.ItemIterationContext context = new AdminPanel.ItemIterationContext();
-						context.Summary = selected;
+						context.Summary = summary;
 						context.Item = item;
-						string primaryMsg = "This will syncronize " + context.Item.StandardDisplayTitle + ". Are you sure you want to continue?";
-						MessageBoxImage icon = MessageBoxImage.Question;
-						if (MessageBox.Show(primaryMsg, GlobalVariables.appName, MessageBoxButton.YesNo, icon) == MessageBoxResult.Yes)
+						string msgSync = "This will syncronize " + context.Item.StandardDisplayTitle + ". Are you sure you want to continue?";
+						if (MessageBox.Show(msgSync, GlobalVariables.appName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 						{
 							this.ShowProgressWindow();
 							try
@@ -259,10 +257,10 @@ namespace App.Admin
 					}
 					// The grid reloads and the message shows only when at least one sync reported
 					// changes.
-					if (selected.HasChanges)
+					if (summary.HasChanges)
 					{
 						this.LoadGridData();
-						MessageBox.Show(selected.Message, GlobalVariables.appName);
+						MessageBox.Show(summary.Message, GlobalVariables.appName);
 					}
 				}
 			}
@@ -280,7 +278,7 @@ namespace App.Admin
 			{
 			}
 
-			public RecordItem Item;
+			public StandardInfoModel Item;
 
 			public AdminPanel View;
 		}
@@ -313,7 +311,7 @@ namespace App.Admin
 			{
 			}
 
-			public RecordItem Item;
+			public StandardInfoModel Item;
 
 			public AdminPanel.ImportResult Summary;
 		}

@@ -506,11 +506,11 @@ namespace App.Admin
         {
             try
             {
-                // Any finished cell edit enables saving and sets the busy flag, whatever the
+                // Any finished cell edit enables saving and sets the modified flag, whatever the
                 // column. The source clean-up below runs only for the column whose binding path
                 // matches the resource.
                 SaveChangesButton.IsEnabled = true;
-                SetIsBusy(true);
+                SetStandardModified(true);
                 DataGridBoundColumn column = e.Column as DataGridBoundColumn;
                 if (column != null)
                 {
@@ -520,7 +520,7 @@ namespace App.Admin
                     {
                         // Uses the grid's selected item as the edited row. This is not taken from
                         // the event args.
-                        RecordItem record = (RecordItem)recordGrid.SelectedItem;
+                        StandardInfoModel record = (StandardInfoModel)recordGrid.SelectedItem;
                         // An empty source skips all clean-up and leaves the title untouched.
                         if (!string.IsNullOrEmpty(record.StandardSource))
                         {
@@ -583,18 +583,18 @@ namespace App.Admin
         }
         private void TryApplySelected()
         {
-            // Applies the selected row only while the busy flag is set. The edit and browse
+            // Applies the selected row only while the modified flag is set. The edit and browse
             // handlers set this flag when they change a row. The flag is cleared after the apply
             // call returns.
-            if (GetIsBusy())
+            if (IsStandardModified())
             {
                 try
                 {
-                    RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                    StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                     ApplyStandardAsync(selected);
                     // The flag is cleared right after ApplyStandardAsync is called, not when its
                     // work completes. If the call throws, the flag stays set.
-                    SetIsBusy(false);
+                    SetStandardModified(false);
                 }
                 catch (Exception ex)
                 {
@@ -602,7 +602,7 @@ namespace App.Admin
                 }
             }
         }
-        private bool IsStandardComplete(RecordItem record)
+        private bool IsStandardComplete(StandardInfoModel record)
         {
             // A standard is complete only when both source and target are non-empty.
             // Whitespace-only values count as present.
@@ -649,7 +649,7 @@ namespace App.Admin
             {
             }
         }
-        private void RunStandardsExport(object sender, RoutedEventArgs e)
+        private void RefreshFromCloud(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -670,9 +670,9 @@ namespace App.Admin
         {
             try
             {
-                // Applies the selected row when a row edit ends, whether or not the busy flag is
+                // Applies the selected row when a row edit ends, whether or not the modified flag is
                 // set. Unlike TryApplySelected, it leaves the flag alone.
-                RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);
             }
             catch (Exception ex)
@@ -685,20 +685,20 @@ namespace App.Admin
             try
             {
                 // SelectionChanged also bubbles up from selectors inside the grid's cells. Only
-                // events raised by the grid itself may change Records.
+                // events raised by the grid itself may change SelectedRecords.
                 if (e.OriginalSource != sender)
                 {
                     return;
                 }
-                // Records mirrors the grid's multi-selection by adding and removing the changed
-                // items. The playlist export reads this list.
-                foreach (RecordItem added in e.AddedItems)
+                // SelectedRecords mirrors the grid's multi-selection by adding and removing the
+                // changed items. The playlist export reads this list.
+                foreach (StandardInfoModel added in e.AddedItems)
                 {
-                    Records.Add(added);
+                    SelectedRecords.Add(added);
                 }
-                foreach (RecordItem removed in e.RemovedItems)
+                foreach (StandardInfoModel removed in e.RemovedItems)
                 {
-                    Records.Remove(removed);
+                    SelectedRecords.Remove(removed);
                 }
             }
             catch (Exception ex)
@@ -712,7 +712,7 @@ namespace App.Admin
             {
                 // A direct cast is used. A selected item of another type throws and is reported by
                 // the catch below.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 if (selected == null)
                 {
                     return;
@@ -735,7 +735,7 @@ namespace App.Admin
                 MessageBox.Show(ex.Message.ToString(), GlobalVariables.appName);
             }
         }
-        private void ClearInfrastructure(RecordItem record)
+        private void ClearInfrastructure(StandardInfoModel record)
         {
             try
             {
@@ -755,7 +755,7 @@ namespace App.Admin
             recordGrid.CommitEdit();
             recordGrid.CommitEdit();
             recordGrid.Items.Refresh();
-            RecordItem newRecord = new RecordItem();
+            StandardInfoModel newRecord = new StandardInfoModel();
             // The empty id marks the row as new. The loop below relies on it to find and select
             // the row.
             newRecord.StandardId = string.Empty;
@@ -766,7 +766,7 @@ namespace App.Admin
             // to.
             for (int index = 0; index < recordGrid.Items.Count; index++)
             {
-                if (string.IsNullOrEmpty((recordGrid.Items[index] as RecordItem).StandardId))
+                if (string.IsNullOrEmpty((recordGrid.Items[index] as StandardInfoModel).StandardId))
                 {
                     object item = recordGrid.Items[index];
                     recordGrid.SelectedItem = item;
@@ -780,13 +780,13 @@ namespace App.Admin
             // Disables the whole panel while the progress window is open, so no further grid input
             // can start competing work.
             this.IsEnabled = false;
-            controlState = new ProgressWindow();
-            controlState.Show();
+            loadingWindow = new ProgressWindow();
+            loadingWindow.Show();
         }
         private void HideProgressWindow()
         {
             // Sets the bar to 100, which closes the progress window, and re-enables the panel.
-            controlState.UpdateProgress(100);
+            loadingWindow.UpdateProgress(100);
             this.IsEnabled = true;
         }
         private void ExportPlaylist(object sender, RoutedEventArgs e)
@@ -796,16 +796,16 @@ namespace App.Admin
                 // Applies pending edits of the selected row first, so the exported playlist
                 // reflects them.
                 TryApplySelected();
-                // Records holds the standards selected in the grid. With none selected, nothing is
-                // exported.
-                if (Records.Count == 0)
+                // SelectedRecords holds the standards selected in the grid. With none selected,
+                // nothing is exported.
+                if (SelectedRecords.Count == 0)
                 {
                     MessageBox.Show(StringLookup.Get(1220817914), GlobalVariables.appName);
                     return;
                 }
                 // This overload exports only the selected standards. The licensed export below
                 // calls the parameterless overload instead.
-                AppBootstrap.WritePlaylist(Records);
+                AppBootstrap.WritePlaylist(SelectedRecords);
                 MessageBox.Show(StringLookup.Get(1220820543) + GlobalVariables.playlistOutputPath, GlobalVariables.appName);
                 // Opens the output path with the shell's default handler. A missing path throws,
                 // and the catch shows the generic failure message.
@@ -845,7 +845,7 @@ namespace App.Admin
             {
                 // Assumes a row is selected. With none selected, the null dereference below is
                 // reported through the catch.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 // Puts the row into edit mode so that RowEditEnding fires and applies the changed
                 // source later.
                 recordGrid.BeginEdit();
@@ -853,16 +853,15 @@ namespace App.Admin
                 {
                     CredentialDialog datasourceDialog = new CredentialDialog(selected.StandardSource);
                     bool? dialogResult = datasourceDialog.ShowDialog();
-                    bool accepted = true;
                     // True only when the dialog returned true. A false or null result leaves the
                     // row unchanged.
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Builds the source as datasource, separator resource, then path. Other
                         // code that splits the source depends on this order.
                         selected.StandardSource = datasourceDialog.GetDomain() + StringLookup.Get(1220818162) + datasourceDialog.GetUser();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     // The three dialog branches return whether or not the dialog was accepted.
                     // This skips the folder and datasource checks below.
@@ -872,13 +871,12 @@ namespace App.Admin
                 {
                     TripleSegmentDialog threePartDialog = new TripleSegmentDialog(selected.StandardSource);
                     bool? dialogResult = threePartDialog.ShowDialog();
-                    bool accepted = true;
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Joins three parts with the same separator resource, in dialog order.
                         selected.StandardSource = threePartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + threePartDialog.GetSecondSegment() + StringLookup.Get(1220818162) + threePartDialog.GetThirdSegment();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     return;
                 }
@@ -886,13 +884,12 @@ namespace App.Admin
                 {
                     PairSegmentDialog twoPartDialog = new PairSegmentDialog(selected.StandardSource);
                     bool? dialogResult = twoPartDialog.ShowDialog();
-                    bool accepted = true;
-                    if (dialogResult.GetValueOrDefault() == accepted && dialogResult.HasValue)
+                    if (dialogResult == true)
                     {
                         // Joins two parts with the same separator resource.
                         selected.StandardSource = twoPartDialog.GetFirstSegment() + StringLookup.Get(1220818162) + twoPartDialog.GetSecondSegment();
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     return;
                 }
@@ -915,11 +912,11 @@ namespace App.Admin
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
-                        // Cancelling returns without touching the row or the busy flag.
+                        // Cancelling returns without touching the row or the modified flag.
                         return;
                     }
                 }
@@ -942,7 +939,7 @@ namespace App.Admin
                         selected.StandardTitle = datasourceBrowser.ProjectName;
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                     else
                     {
@@ -955,12 +952,11 @@ namespace App.Admin
                     System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
                     if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        string selectedPath = folderBrowser.SelectedPath;
-                        selected.StandardSource = selectedPath;
+                        selected.StandardSource = folderBrowser.SelectedPath;
                         selected.StandardTitle = selected.StandardSource.Split('\\').Last();
                         selected.StandardDisplayTitle = selected.StandardTitle;
                         SaveChangesButton.IsEnabled = true;
-                        SetIsBusy(true);
+                        SetStandardModified(true);
                     }
                 }
             }
@@ -975,17 +971,16 @@ namespace App.Admin
             try
             {
                 // Only the target changes. The title keeps coming from the source.
-                RecordItem selected = (RecordItem)recordGrid.SelectedItem;
+                StandardInfoModel selected = (StandardInfoModel)recordGrid.SelectedItem;
                 recordGrid.BeginEdit();
                 System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
                 if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string selectedPath = folderBrowser.SelectedPath;
                     // Only a confirmed folder choice updates the target and marks the grid as
                     // changed.
-                    selected.StandardTarget = selectedPath;
+                    selected.StandardTarget = folderBrowser.SelectedPath;
                     SaveChangesButton.IsEnabled = true;
-                    SetIsBusy(true);
+                    SetStandardModified(true);
                 }
             }
             catch (Exception ex)
@@ -998,9 +993,9 @@ namespace App.Admin
         {
             try
             {
-                // Unlike TryApplySelected, this applies the selected row regardless of the busy
+                // Unlike TryApplySelected, this applies the selected row regardless of the modified
                 // flag and leaves the flag as it is.
-                RecordItem selected = recordGrid.SelectedItem as RecordItem;
+                StandardInfoModel selected = recordGrid.SelectedItem as StandardInfoModel;
                 ApplyStandardAsync(selected);
             }
             catch (Exception ex)
@@ -1065,7 +1060,7 @@ namespace App.Admin
         /// it. A standard that is not saved is reported and keeps its edits in the grid. It opens
         /// no progress window, because EditStandard opens its own right after it.
         /// </summary>
-        private async void ApplyStandardAsync(RecordItem standard)
+        private async void ApplyStandardAsync(StandardInfoModel standard)
         {
             try
             {
