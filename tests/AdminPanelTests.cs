@@ -10,7 +10,7 @@ namespace Harmony.Tests
 {
     /// <summary>
     /// The rules of AdminPanel's standard jobs that name no WPF type: the administrator check
-    /// before a standard is created (k), the release checks (ReleaseChecks) and the standard
+    /// before a standard is created (AdminCheck), the release checks (ReleaseChecks) and the standard
     /// editor's model (StandardEditorModel).
     /// </summary>
     public class AdminPanelTests
@@ -23,19 +23,19 @@ namespace Harmony.Tests
             {
                 try
                 {
-                    k check = new k();
-                    check.cz("alice");
+                    AdminCheck check = new AdminCheck();
+                    check.SetUserName("alice");
                     // Nobody signed in on the page.
                     GlobalVariables.isAdmin = false;
                     GlobalVariables.adminUserName = "alice";
-                    Assert.False(await check.aru());
+                    Assert.False(await check.IsAdminAsync());
 
                     GlobalVariables.isAdmin = true;
-                    Assert.True(await check.aru());
+                    Assert.True(await check.IsAdminAsync());
 
                     // Another name than the one signed in.
-                    check.cz("bob");
-                    Assert.False(await check.aru());
+                    check.SetUserName("bob");
+                    Assert.False(await check.IsAdminAsync());
                 }
                 finally
                 {

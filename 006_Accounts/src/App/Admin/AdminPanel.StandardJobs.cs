@@ -102,9 +102,9 @@ namespace App.Admin
 		{
 			try
 			{
-				k adminCheck = new k();
-				adminCheck.cz(this.currentUserText.Text);
-				if (await adminCheck.aru())
+				AdminCheck adminCheck = new AdminCheck();
+				adminCheck.SetUserName(this.currentUserText.Text);
+				if (await adminCheck.IsAdminAsync())
 				{
 					NewStandardWindow standardWindow = new NewStandardWindow();
 					standardWindow.ShowAddedBy(this.currentUserText.Text);

@@ -9,16 +9,16 @@ namespace App.Admin
 	/// the administrator signed in on the page (LoginWindow), and the directory must still know
 	/// them. With nobody signed in it refuses.
 	/// </summary>
-	public sealed class k
+	public sealed class AdminCheck
 	{
 		private string userName;
 
-		public void cz(string value)
+		public void SetUserName(string value)
 		{
 			userName = value;
 		}
 
-		public async Task<bool> aru()
+		public async Task<bool> IsAdminAsync()
 		{
 			if (!GlobalVariables.isAdmin || string.IsNullOrEmpty(userName) || userName != GlobalVariables.adminUserName)
 			{
